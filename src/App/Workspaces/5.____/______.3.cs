@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace DrawingExports
+{
+    class DrawingExport
+    {
+        public static char SectionSeparator = '&';
+        public static char FieldSeparator = '$';
+        public List<LineRecords.LineRecord> Lines;
+        public string Title;
+        public string Footnote;
+        public double Width;
+        public double Height;
+
+        public DrawingExport()
+        {
+            Lines = new List<LineRecords.LineRecord>();
+            Title = "";
+            Footnote = "";
+        }
+
+        public string BuildText()
+        {
+            StringBuilder sb = new StringBuilder();
+
+            for (int i = 0; i < Lines.Count; i++)
+            {
+                sb.Append(Lines[i]);
+                if (i == Lines.Count - 1)
+                    break;
+                sb.Append(FieldSeparator);
+            }
+            sb.Append(SectionSeparator);
+            sb.Append(Title);
+            sb.Append(SectionSeparator);
+            sb.Append(Footnote);
+            sb.Append(SectionSeparator);
+            sb.Append(Width.ToString("0.000"));
+            sb.Append(SectionSeparator);
+            sb.Append(Height.ToString("0.000"));
+            return sb.ToString();
+        }
+
+        public override string ToString()
+        {
+            return BuildText();
+        }
+
+    }
+}

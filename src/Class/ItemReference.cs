@@ -1,0 +1,11 @@
+namespace References
+{
+    using Households;
+	using Telemetry;
+
+	class ItemReference
+	{
+		public Household Anchor;
+		public SensorReading Target;
+	}
+}

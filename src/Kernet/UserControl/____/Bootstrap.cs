@@ -1,0 +1,6 @@
+namespace TDQQ.aTool.智能修整
+{
+    public class Bootstrap
+    {
+    }
+}

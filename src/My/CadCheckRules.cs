@@ -1,0 +1,14 @@
+using System;
+using System.Linq;
+using SkyGe.GisBase;
+
+static partial class CadCheckRules {
+  private sealed partial class PointSets {
+    internal bool HasNoTangentNear(V3d a) {
+      return 相切tem.Where(b => Cal.Distance(a,b) < Radius).Count() == 0;
+    }
+    internal bool HasNoLinePointNear(V3d a) {
+      return 直线点tem.Where(b => Cal.Distance(a,b) < Radius).Count() == 0;
+    }
+  }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace RalvoDor._3输出.导航
+{
+    [System.Serializable]
+    public class TaskDat
+    {
+        public string projectFile;
+        public List<string> templateFile;
+        public string datFile;
+        public string saveDir;
+    }
+}

@@ -1,0 +1,12 @@
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using System.Windows.Forms;
+
+namespace CadAnnotations
+{
+    class EntityBinding
+    {
+        public ObjectId TargetId;
+        public int Ordinal;
+    }
+}

@@ -1,0 +1,20 @@
+using LanriNex;
+using SkyGIS;
+using ga;
+using ogr_csharp;
+using OSGeo.OGR;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.Interop;
+using Autodesk.AutoCAD.Interop.Common;
+
+namespace RalvoDor
+{
+    [功能组(图标 = @"资源\模块.png", 排序 = 7, 是否隐藏 = true)]
+    public class 测试功能
+    {
+        public 测试功能()
+        {
+            UIRibbon1.RemoveToolByGUID("站点范围查询");
+        }
+    }
+}
