@@ -97,8 +97,8 @@ namespace App.CadDatErrors
             {
                 AddToCache(cache, obj.en.Layer, GetEntityLab(obj), false);
             }
-            var configPath = (string)ConcatPaths(RalvoDor.AppHost.Paths.插件目录, StringTable.StringTable.GetStringByToken(49678));
-            var defaultPath = (string)ConcatPaths(RalvoDor.AppHost.Paths.插件目录, StringTable.StringTable.GetStringByToken(49714));
+            var configPath = (string)ConcatPaths(RalvoDor.AppHost.PluginPaths.插件目录, StringTable.StringTable.GetStringByToken(49678));
+            var defaultPath = (string)ConcatPaths(RalvoDor.AppHost.PluginPaths.插件目录, StringTable.StringTable.GetStringByToken(49714));
             var conf = RalvoDor.FileHelper.wjddx文件到对象<SkyEngin.ZJConf>(configPath);
             if (conf == null)
             {

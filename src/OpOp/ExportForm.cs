@@ -27,7 +27,7 @@ namespace App.Export
 			CoreSYS.OSEnvironment.CreateDirectory(folder);
 			string verpack = folder+StringTable.StringTable.GetStringByToken(54870)+RalvoDor.DatServices.get年月日时分秒文件名(DateTime.Now)+StringTable.StringTable.GetStringByToken(52938);
 			//打包
-			string[] dataPaths = System.IO.Directory.GetFiles(RalvoDor.AppHost.hj.插件目录+StringTable.StringTable.GetStringByToken(43662));
+			string[] dataPaths = System.IO.Directory.GetFiles(RalvoDor.AppHost.PluginPaths.插件目录+StringTable.StringTable.GetStringByToken(43662));
 			dataPaths = dataPaths.Where(ffffl =>!ffffl.Contains(StringTable.StringTable.GetStringByToken(54287)  )&&!ffffl.Contains(StringTable.StringTable.GetStringByToken(54293)  )  ).ToArray();
 			foreach (string dataPath in dataPaths)
             {

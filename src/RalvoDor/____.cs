@@ -1,26 +1,8 @@
-using 微元审核.Models;
-using LWFileServer.Models;
 using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using CoreSYS.Data;
-using GongSkyCAD.Models;
-using SkyRatus.Models;
-using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Geometry;
-using Autodesk.AutoCAD.EditorInput;
-using dbg = Autodesk.AutoCAD.DatabaseServices.DBGroup;
-using Adok = Autodesk.AutoCAD.DatabaseServices.OpenMode;
-using dbe = Autodesk.AutoCAD.DatabaseServices.Entity;
-using _DBox.Models;
-using attri = _symbol._attri;
 using CoreSYS;
-using 微元审核.Views;
-using mx = _mxDatabase.Models;
-using SkyXMLServer.Models;
 
 namespace RalvoDor
 {
@@ -36,7 +18,7 @@ namespace RalvoDor
     		AppHost.zd字典.保存();
     		string fname=FileHelper.bcwj保存文件对话框("所有文件(*.zip)|*.zip|","","所有文件(*.zip)","配置文件"+DatServices.get年月日时分秒文件名(DateTime.Now),"");
     		if(fname==""){return;}
-    		string[] ss=Directory.GetFiles(AppHost.PluginPaths.插件目录+"\\数据");
+    		string[] ss=Directory.GetFiles(Path.Combine(AppHost.PluginPaths.插件目录, "数据"));
     		ss=ss.Where(t=> OSEnvironment.GetKZM(t).ToUpper()=="LOG").ToArray();
     		string str=ZipOp.ZipFiles(fname,ss);
     		if(str!=""){MessageBox.Show(str);return;}
@@ -52,7 +34,7 @@ namespace RalvoDor
     		AppHost.zd字典.保存();
     		string fname=FileHelper.dkwj打开文件对话框("zip|*.zip;","配置文件","所有文件(*.zip)");
     		if(fname==""){return;}
-    		string dir=AppHost.PluginPaths.插件目录+"\\数据";
+    		string dir=Path.Combine(AppHost.PluginPaths.插件目录, "数据");
 			
 			string str=ZipOp.UnZipFile(fname,dir,"");
 			if(str!=""){MessageBox.Show(str);return;}

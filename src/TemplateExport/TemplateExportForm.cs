@@ -44,7 +44,7 @@ namespace TemplateExport
 			this.templateDirDialog.Text = RalvoDor.AppHost.AppContext.out模板文件夹;
 			if (RalvoDor.AppHost.AppContext.out模板文件夹 == "" || !Directory.Exists(RalvoDor.AppHost.AppContext.out模板文件夹))
 			{
-				this.templateDirDialog.Text = RalvoDor.AppHost.hj.插件目录 + StringTable.StringTable.GetStringByToken(52354);
+				this.templateDirDialog.Text = RalvoDor.AppHost.PluginPaths.插件目录 + StringTable.StringTable.GetStringByToken(52354);
 			}
 			else
 			{
@@ -410,13 +410,13 @@ namespace TemplateExport
 
 		void DefaultDirButton_Click(object sender, EventArgs e)
 		{
-			templateDirDialog.Text = RalvoDor.AppHost.hj.插件目录 + StringTable.StringTable.GetStringByToken(52354);
+			templateDirDialog.Text = RalvoDor.AppHost.PluginPaths.插件目录 + StringTable.StringTable.GetStringByToken(52354);
 			RalvoDor.UiHelper.qpk气泡框(templateDirDialog, StringTable.StringTable.GetStringByToken(52984));
 		}
 
 		void RunToolButton_Click(object sender, EventArgs e)
 		{
-			CoreSYS.OSEnvironment.OpenCmd(RalvoDor.AppHost.hj.平台目录 + StringTable.StringTable.GetStringByToken(52842), "");
+			CoreSYS.OSEnvironment.OpenCmd(RalvoDor.AppHost.PluginPaths.平台目录 + StringTable.StringTable.GetStringByToken(52842), "");
 		}
 
 		void LinkButton1_Click(object sender, EventArgs e)

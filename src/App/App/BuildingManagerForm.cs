@@ -683,7 +683,7 @@ namespace ParcelBuildingEditor
 
         private void openDir_Click(object sender, EventArgs e)
         {
-            var f = AppHost.环境.插件目录 + StringTable.StringTable.GetStringByToken(4770);
+            var f = AppHost.PluginPaths.插件目录 + StringTable.StringTable.GetStringByToken(4770);
             this.FromFile(f, this.btn_jzdMinus);
         }
 

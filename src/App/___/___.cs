@@ -66,11 +66,11 @@ namespace RalvoDor
 
         public static 总表 读取记忆()
         {
-            string savePath = AppHost.环境.插件目录 + StringTable.StringTable.GetStringByToken(37256);
+            string savePath = AppHost.PluginPaths.插件目录 + StringTable.StringTable.GetStringByToken(37256);
             总表 result = 序列化支持.读<总表>(savePath);
             if (result == null || result.宗地 == null || result.自然幢 == null)
             {
-                string defaultPath = AppHost.环境.插件目录 + StringTable.StringTable.GetStringByToken(142);
+                string defaultPath = AppHost.PluginPaths.插件目录 + StringTable.StringTable.GetStringByToken(142);
                 try
                 {
                     result = FileHelper.wjddx文件到对象<总表>(defaultPath);

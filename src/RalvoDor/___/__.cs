@@ -4,43 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Timers;
 using System.IO.Compression;
-using SkyGIS.Report.ExcelTool;
-using SkyGIS.ADO;
-using SkyGIS;
-using SkyGIS.Engine;
-using SkyGIS.Engine.CADEngine;
-using SkyGIS.Engine.CadDatOp;
-using SkyGIS.Engine.Exp;
-using SkyGIS.Engine.cmd;
-using SkyGIS.UI;
-using SkyGIS.Design;
-using RalvoDor;
-using RalvoDor.配置;
-using RalvoDor.配置.dat;
-using RalvoDor.data;
-using RalvoDor.配置.图层.dat;
-using SkyGIS.About;
-using RalvoDor.绘制;
-using SkyOffice.Excel;
-using CoreSYS;
-using Acad;
-using RalvoDor.电力设备;
-using SkyGIS.记忆管理;
-using EasyKF.EasyExcel.Excel;
-using EasyKF.EasyExcel.Word;
-using EasyKF.EasyExcel.Head;
-using EasyKF.EasyExcel.Func;
-using RalvoDor.二调转换;
-using CoordEngine;
-using CoordEngine.DTrans;
-using SkyGIS.View.As;
-using PKCD;
-using RalvoDor.汇总表;
-using SkyGIS.Report.ExcelTool.Report;
-using SkyGIS.宗地编号;
-using SkyGIS.界址标注;
-using SkyNet;
-
 #pragma warning disable CS1591 // 缺少对公共可见类型或成员的 XML 注释
 namespace RalvoDor
 #pragma warning restore CS1591 // 缺少对公共可见类型或成员的 XML 注释
@@ -92,12 +55,12 @@ namespace RalvoDor
         /// <returns>字典操作.</returns>
         public static 字典操作 读取记忆()
         {
-            var file = AppHost.环境.插件目录 + StringTable.StringTable.GetStringByToken(31840);
+            var file = AppHost.PluginPaths.插件目录 + StringTable.StringTable.GetStringByToken(31840);
             字典操作 o = 序列化支持.读<字典操作>(file);
             if (o == null || o.dats == null || o.dats.Count == 0)
             {
                 o = new 字典操作();
-                var oldFile = AppHost.环境.插件目录 + StringTable.StringTable.GetStringByToken(31864);
+                var oldFile = AppHost.PluginPaths.插件目录 + StringTable.StringTable.GetStringByToken(31864);
                 if (File.Exists(oldFile))
                 {
                     o = FileHelper.wjddx文件到对象<字典操作>(oldFile);

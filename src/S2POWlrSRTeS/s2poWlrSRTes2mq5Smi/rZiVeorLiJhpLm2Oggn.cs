@@ -254,7 +254,7 @@ namespace s2poWlrSRTes2mq5Smi
 
         internal static object GetAppHost()
         {
-            return RalvoDor.AppHost.hj;
+            return RalvoDor.AppHost.PluginPaths;
         }
 
         internal static object ConcatStrings(object first, object second)

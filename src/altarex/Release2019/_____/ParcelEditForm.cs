@@ -99,7 +99,7 @@ namespace CadastreEditor
 
 		private void BtnRefresh_Click(object sender, System.EventArgs e)
 		{
-			string pathName = AppHost.环境.插件目录 + "/案件信息";
+			string pathName = AppHost.PluginPaths.插件目录 + "/案件信息";
 			try
 			{
 				总表 总表2 = FileHelper.wjddx文件到对象<总表>(pathName);

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Windows.Forms;
 using CoreSYS;
 
@@ -12,30 +13,30 @@ namespace RalvoDor
 		[功能(图标 = "资源\\功能.png", 功能名称 = "导出演示数据", 默认命令 = "b1",排序 = 1)]
 		public void b1()
 		{
-            string str3 = AppHost.hj.插件目录 + @"\地籍数据包";
+            string str3 = Path.Combine(AppHost.PluginPaths.插件目录, "地籍数据包");
             string str = (string)OSEnvironment.OpenDirectory("导出地籍数据到", "");
             if (str == "" || !System.IO.Directory.Exists(str))
             {
                 return;
             }
-            string str2 = str + @"\地籍数据包";
+            string str2 = Path.Combine(str, "地籍数据包");
             OSEnvironment.CreateDirectory(str2);
             OSEnvironment.CopyFolder(str3, str2);
             Application.DoEvents();
-            OSEnvironment.OpenFileBrow(str2 + @"\演示地籍");
+            OSEnvironment.OpenFileBrow(Path.Combine(str2, "演示地籍"));
         }
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[功能(图标 = "资源\\功能.png", 功能名称 = "使用说明书", 默认命令 = "b2",排序 = 2)]
 		public void b2()
 		{
-			OSEnvironment.OpenCmd(AppHost.hj.插件目录 + @"\开发企业版说明书(必读).pdf", "");
+			OSEnvironment.OpenCmd(Path.Combine(AppHost.PluginPaths.插件目录, "开发企业版说明书(必读).pdf"), "");
 		}
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[功能(图标 = "资源\\功能.png", 功能名称 = "项目流程图", 默认命令 = "b3",排序 = 3)]
 		public void b3()
 		{
-			OSEnvironment.OpenCmd(AppHost.hj.插件目录 + @"\项目流程图.jpg", "");
+			OSEnvironment.OpenCmd(Path.Combine(AppHost.PluginPaths.插件目录, "项目流程图.jpg"), "");
 		}
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[功能(图标 = "资源\\功能.png", 功能名称 = "全程视频演示", 默认命令 = "b4",排序 = 4)]

@@ -1,4 +1,4 @@
-using SkyGIS.UCommand;
+using System.IO;
 using System.Windows.Forms;
 using CoreSYS;
 namespace RalvoDor
@@ -26,7 +26,7 @@ namespace RalvoDor
 		[功能(图标 = "资源\\功能.png", 功能名称 = "3、字段属性配置详解", 默认命令 = "t3",排序 = 3)]
         public void t3()
         {
-            OSEnvironment.OpenUrl(@"\帮助\字段配置详解.pdf");
+            OSEnvironment.OpenUrl(Path.Combine(AppHost.PluginPaths.插件目录, "帮助", "字段配置详解.pdf"));
         }
 
 
@@ -91,7 +91,7 @@ namespace RalvoDor
 		[功能(图标 = "资源\\功能.png", 功能名称 = "10、属性维护动态值和实际值的区别", 默认命令 = "y1",排序 = 10)]
         public void t10()
         {
-            OSEnvironment.OpenUrl(@"\帮助\字段配置详解.pdf");
+            OSEnvironment.OpenUrl(Path.Combine(AppHost.PluginPaths.插件目录, "帮助", "字段配置详解.pdf"));
         }
 
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -348,7 +348,7 @@ namespace RalvoDor
         }
         public  void ReadCode()
         {
-            string[] list = File.ReadAllText(AppHost.环境.插件目录 + @"My\code.txt", Encoding.UTF8)
+            string[] list = File.ReadAllText(AppHost.PluginPaths.插件目录 + @"My\code.txt", Encoding.UTF8)
                   .Replace("\r", "")
                   .Split('\n');
             code = new List<Code>();

@@ -56,15 +56,15 @@ namespace CuttingConfig
         public CuttingMainDat CuttingData;
         public string UserFilePath()
         {
-            return AppHost.hj.插件目录 + "\\数据库连接配置文件" +this.Text +  ".DAT";
+            return AppHost.PluginPaths.插件目录 + "\\数据库连接配置文件" +this.Text +  ".DAT";
         }
         public string PluginFilePath()
         {
-            return AppHost.hj.插件目录 + "\\数据库连接配置文件" + this.Text + ".DAT";
+            return AppHost.PluginPaths.插件目录 + "\\数据库连接配置文件" + this.Text + ".DAT";
         }
         public string DefaultFilePath()
         {
-            return AppHost.hj.插件目录 + "\\开发人员插件配置\\开发人员数据库连接配置文件" + this.Text + ".DAT";
+            return AppHost.PluginPaths.插件目录 + "\\开发人员插件配置\\开发人员数据库连接配置文件" + this.Text + ".DAT";
         }
 
         public void InitializeView(zdCachOp cacheOp,List<string> names)

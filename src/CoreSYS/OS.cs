@@ -1,0 +1,18 @@
+using System.Windows.Forms;
+
+namespace CoreSYS
+{
+	/// <summary>
+	/// 系统操作。
+	/// </summary>
+	public static class OS
+	{
+		/// <summary>
+		/// 复制文本到剪贴板。
+		/// </summary>
+		public static void SetCopyDat(string text)
+		{
+			Clipboard.SetText(text);
+		}
+	}
+}

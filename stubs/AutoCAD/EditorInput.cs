@@ -1,0 +1,390 @@
+// Stand-in for AutoCAD's Autodesk.AutoCAD.EditorInput (the host can't be had here): prompts are lines of text.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+
+namespace Autodesk.AutoCAD.EditorInput
+{
+    public enum PromptStatus { Error = -5001, Cancel = -5002, None = 5000, OK = 5100, Keyword = -5005, Modeless = 5027, Other = 5028 }
+
+    public class Keyword
+    {
+        internal Keyword(string global, string local, string display) { GlobalName = global; LocalName = local; DisplayName = display; }
+        public string GlobalName { get; set; }
+        public string LocalName { get; set; }
+        public string DisplayName { get; set; }
+    }
+
+    public class KeywordCollection : IEnumerable<Keyword>
+    {
+        readonly List<Keyword> list = new List<Keyword>();
+        public void Add(string globalName) => Add(globalName, globalName, globalName);
+        public void Add(string globalName, string localName) => Add(globalName, localName, localName);
+        public void Add(string globalName, string localName, string displayName) => list.Add(new Keyword(globalName, localName, displayName));
+        public int Count => list.Count;
+        public Keyword this[int index] => list[index];
+        public string Default { get; set; }
+        public IEnumerator<Keyword> GetEnumerator() => list.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        // A global or local name (any case), or a prefix that fits one keyword only.
+        internal Keyword Match(string word)
+        {
+            if (string.IsNullOrEmpty(word)) return null;
+            bool Eq(string a) => string.Equals(a, word, StringComparison.OrdinalIgnoreCase);
+            bool Pre(string a) => a != null && a.StartsWith(word, StringComparison.OrdinalIgnoreCase);
+            var exact = list.FirstOrDefault(k => Eq(k.GlobalName) || Eq(k.LocalName));
+            if (exact != null) return exact;
+            var some = list.Where(k => Pre(k.GlobalName) || Pre(k.LocalName)).ToList();
+            return some.Count == 1 ? some[0] : null;
+        }
+
+        internal string Display => "[" + string.Join("/", list.Select(k => k.DisplayName ?? k.LocalName)) + "]";
+    }
+
+    public abstract class PromptOptions
+    {
+        protected PromptOptions(string message) { Message = message; }
+        public string Message { get; set; }
+        public KeywordCollection Keywords { get; } = new KeywordCollection();
+        public bool AppendKeywordsToMessage { get; set; } = true;
+        internal virtual string DefaultText => Keywords.Default;
+        internal static string Compose(string message, KeywordCollection keywords, bool append, string defaultText)
+        {
+            var m = message ?? "";
+            var end = m.TrimEnd();
+            bool colon = end.EndsWith(":") || end.EndsWith("：");
+            if (append && keywords != null && keywords.Count > 0) m += " " + keywords.Display;
+            if (!string.IsNullOrEmpty(defaultText)) m += " <" + defaultText + ">";
+            return colon ? m : m + ": ";
+        }
+        internal string Prompt() => Compose(Message, Keywords, AppendKeywordsToMessage, DefaultText);
+    }
+
+    public class PromptStringOptions : PromptOptions
+    {
+        public PromptStringOptions(string message) : base(message) { }
+        public bool AllowSpaces { get; set; }
+        public string DefaultValue { get; set; } = "";
+        public bool UseDefaultValue { get; set; }
+        internal override string DefaultText => UseDefaultValue ? DefaultValue : null;
+    }
+
+    public class PromptKeywordOptions : PromptOptions
+    {
+        public PromptKeywordOptions(string message) : base(message) { }
+        public bool AllowNone { get; set; }
+    }
+
+    public class PromptPointOptions : PromptOptions
+    {
+        public PromptPointOptions(string message) : base(message) { }
+        public bool UseBasePoint { get; set; }
+        public Point3d BasePoint { get; set; }
+        public bool UseDashedLine { get; set; }
+        public bool AllowNone { get; set; }
+    }
+
+    public class PromptCornerOptions : PromptPointOptions
+    {
+        public PromptCornerOptions(string message, Point3d basePoint) : base(message) { BasePoint = basePoint; UseBasePoint = true; }
+    }
+
+    public abstract class PromptNumericalOptions : PromptOptions
+    {
+        protected PromptNumericalOptions(string message) : base(message) { }
+        public bool AllowNone { get; set; }
+        public bool AllowNegative { get; set; } = true;
+        public bool AllowZero { get; set; } = true;
+        public bool UseDefaultValue { get; set; }
+    }
+
+    public class PromptDoubleOptions : PromptNumericalOptions
+    {
+        public PromptDoubleOptions(string message) : base(message) { }
+        public double DefaultValue { get; set; }
+        internal override string DefaultText => UseDefaultValue ? DefaultValue.ToString(CultureInfo.InvariantCulture) : Keywords.Default;
+    }
+
+    public class PromptDistanceOptions : PromptDoubleOptions
+    {
+        public PromptDistanceOptions(string message) : base(message) { }
+        public bool UseBasePoint { get; set; }
+        public Point3d BasePoint { get; set; }
+        public bool Only2d { get; set; }
+    }
+
+    public class PromptIntegerOptions : PromptNumericalOptions
+    {
+        public PromptIntegerOptions(string message) : base(message) { }
+        public int DefaultValue { get; set; }
+        public int LowerLimit { get; set; } = -32768;
+        public int UpperLimit { get; set; } = 32767;
+        internal override string DefaultText => UseDefaultValue ? DefaultValue.ToString(CultureInfo.InvariantCulture) : Keywords.Default;
+    }
+
+    public class PromptEntityOptions : PromptOptions
+    {
+        internal readonly List<KeyValuePair<Type, bool>> allowed = new List<KeyValuePair<Type, bool>>();
+        internal string reject = "\n对象类型无效。";
+        public PromptEntityOptions(string message) : base(message) { }
+        public bool AllowNone { get; set; }
+        public bool AllowObjectOnLockedLayer { get; set; }
+        public void SetRejectMessage(string message) => reject = message;
+        public void AddAllowedClass(Type type, bool exactMatch) => allowed.Add(new KeyValuePair<Type, bool>(type, exactMatch));
+        public void RemoveAllowedClass(Type type) => allowed.RemoveAll(a => a.Key == type);
+    }
+
+    public class PromptSelectionOptions
+    {
+        public string MessageForAdding { get; set; }
+        public string MessageForRemoval { get; set; }
+        public bool SingleOnly { get; set; }
+        public bool AllowDuplicates { get; set; }
+        public bool RejectObjectsOnLockedLayers { get; set; }
+        public KeywordCollection Keywords { get; } = new KeywordCollection();
+    }
+
+    public abstract class PromptFileOptions : PromptOptions
+    {
+        protected PromptFileOptions(string message) : base(message) { }
+        public string DialogCaption { get; set; }
+        public string DialogName { get; set; }
+        public string Filter { get; set; }
+        public string InitialFileName { get; set; }
+        public string InitialDirectory { get; set; }
+    }
+
+    public class PromptSaveFileOptions : PromptFileOptions { public PromptSaveFileOptions(string message) : base(message) { } }
+    public class PromptOpenFileOptions : PromptFileOptions { public PromptOpenFileOptions(string message) : base(message) { } }
+
+    public class PromptResult
+    {
+        public PromptStatus Status { get; internal set; }
+        public string StringResult { get; internal set; }
+        public override string ToString() => "(" + Status + "," + StringResult + ")";
+    }
+
+    public class PromptPointResult : PromptResult { public Point3d Value { get; internal set; } }
+    public class PromptDoubleResult : PromptResult { public double Value { get; internal set; } }
+    public class PromptIntegerResult : PromptResult { public int Value { get; internal set; } }
+    public class PromptFileNameResult : PromptResult { }
+    public class PromptEntityResult : PromptResult
+    {
+        public ObjectId ObjectId { get; internal set; }
+        public Point3d PickedPoint { get; internal set; }
+    }
+    public class PromptSelectionResult : PromptResult { public SelectionSet Value { get; internal set; } }
+
+    public class SelectedObject
+    {
+        internal SelectedObject(ObjectId id) { ObjectId = id; }
+        public ObjectId ObjectId { get; }
+    }
+
+    public class SelectionSet : IEnumerable<SelectedObject>
+    {
+        readonly ObjectId[] ids;
+        internal SelectionSet(ObjectId[] ids) { this.ids = ids; }
+        public static SelectionSet FromObjectIds(ObjectId[] ids) => new SelectionSet((ObjectId[])ids.Clone());
+        public int Count => ids.Length;
+        public SelectedObject this[int index] => new SelectedObject(ids[index]);
+        public ObjectId[] GetObjectIds() => (ObjectId[])ids.Clone();
+        public IEnumerator<SelectedObject> GetEnumerator() => ids.Select(i => new SelectedObject(i)).GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    // Honours group codes 0 (entity type), 8 (layer), 62 (colour index) and 1001 (has XData of the app), each a
+    // comma-separated list with * and ? wildcards, all of which must hold; other codes (-4 operators too) are ignored.
+    public class SelectionFilter
+    {
+        readonly TypedValue[] values;
+        public SelectionFilter(TypedValue[] value) { values = value ?? new TypedValue[0]; }
+        public TypedValue[] GetFilter() => (TypedValue[])values.Clone();
+        internal bool Accepts(Entity e) => values.All(tv =>
+        {
+            var s = Convert.ToString(tv.Value, CultureInfo.InvariantCulture) ?? "";
+            switch (tv.TypeCode)
+            {
+                case 0: return Wild(e.DxfName, s);
+                case 8: return Wild(e.Layer, s);
+                case 62: return e.ColorIndex == Convert.ToInt32(tv.Value, CultureInfo.InvariantCulture);
+                case 1001: return e.xdata.Any(g => Wild(g.Key, s));
+                default: return true;
+            }
+        });
+        static bool Wild(string value, string patterns) => patterns.Split(',').Any(p =>
+            Regex.IsMatch(value ?? "", "^" + Regex.Escape(p.Trim()).Replace("\\*", ".*").Replace("\\?", ".") + "$", RegexOptions.IgnoreCase));
+    }
+
+    public sealed class Editor
+    {
+        string retry;
+        internal Editor(Document document) { Document = document; }
+        public Document Document { get; }
+        public Matrix3d CurrentUserCoordinateSystem { get; set; } = Matrix3d.Identity;
+        public void Regen() { }
+        public void UpdateScreen() { }
+        public void WriteMessage(string message, params object[] parameter) =>
+            Application.Output.Write(parameter == null || parameter.Length == 0 ? message : string.Format(message, parameter));
+
+        // Writes the prompt and reads one line; the answer is echoed unless it was typed at a terminal.
+        static string Ask(string prompt)
+        {
+            var o = Application.Output;
+            o.Write(prompt); o.Flush();
+            var line = Application.Input.ReadLine();
+            if (line == null || !(Application.Input is CommandLineReader) || Console.IsInputRedirected) o.WriteLine(line);
+            return line;
+        }
+
+        static R Make<R>(PromptStatus s, string str = null) where R : PromptResult, new() => new R { Status = s, StringResult = str };
+
+        // Asks until the handler takes the line (null from it means ask again) or a keyword is typed.
+        R Loop<R>(PromptOptions o, bool keywordsFirst, Func<string, R> handle) where R : PromptResult, new()
+        {
+            while (true)
+            {
+                var line = Ask(o.Prompt());
+                if (line == null) return Make<R>(PromptStatus.Cancel);
+                var s = line.Trim();
+                var k = s == "" ? null : o.Keywords.Match(s);
+                if (k != null && keywordsFirst) return Make<R>(PromptStatus.Keyword, k.GlobalName);
+                var r = handle(s);
+                if (r != null) return r;
+                if (k != null) return Make<R>(PromptStatus.Keyword, k.GlobalName);
+                Application.Output.WriteLine(retry ?? "无效输入");
+                retry = null;
+            }
+        }
+
+        public PromptResult GetString(string message) => GetString(new PromptStringOptions(message));
+        public PromptResult GetString(PromptStringOptions options)
+        {
+            var line = Ask(options.Prompt());
+            if (line == null) return Make<PromptResult>(PromptStatus.Cancel);
+            var s = line.Trim();
+            if (!options.AllowSpaces && s.IndexOf(' ') >= 0) s = s.Substring(0, s.IndexOf(' '));
+            return Make<PromptResult>(PromptStatus.OK, s == "" && options.UseDefaultValue ? options.DefaultValue : s);
+        }
+
+        public PromptResult GetKeywords(string message, params string[] globalKeywords)
+        {
+            var o = new PromptKeywordOptions(message);
+            foreach (var k in globalKeywords) o.Keywords.Add(k);
+            return GetKeywords(o);
+        }
+
+        public PromptResult GetKeywords(PromptKeywordOptions options) => Loop<PromptResult>(options, true, s =>
+            s != "" ? null : options.Keywords.Default != null ? Make<PromptResult>(PromptStatus.OK, options.Keywords.Default) : Make<PromptResult>(PromptStatus.None));
+
+        static bool TryPoint(string s, Point3d? basePoint, out Point3d p)
+        {
+            p = default(Point3d);
+            bool rel = s.StartsWith("@");
+            var parts = (rel ? s.Substring(1) : s).Split(',');
+            if (parts.Length < 2 || parts.Length > 3) return false;
+            var v = new double[3];
+            for (int i = 0; i < parts.Length; i++)
+                if (!double.TryParse(parts[i].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out v[i])) return false;
+            p = new Point3d(v);
+            if (rel && basePoint.HasValue) p = basePoint.Value + p.GetAsVector();
+            return true;
+        }
+
+        public PromptPointResult GetPoint(string message) => GetPoint(new PromptPointOptions(message));
+        public PromptPointResult GetPoint(PromptPointOptions options) => Loop<PromptPointResult>(options, false, s =>
+        {
+            if (s == "") return Make<PromptPointResult>(PromptStatus.None);
+            return TryPoint(s, options.UseBasePoint ? options.BasePoint : (Point3d?)null, out var p) ? new PromptPointResult { Status = PromptStatus.OK, Value = p } : null;
+        });
+
+        public PromptPointResult GetCorner(string message, Point3d basePoint) => GetPoint(new PromptCornerOptions(message, basePoint));
+        public PromptPointResult GetCorner(PromptCornerOptions options) => GetPoint(options);
+
+        PromptDoubleResult Number(PromptDoubleOptions o, Func<string, double?> parse) => Loop<PromptDoubleResult>(o, false, s =>
+        {
+            if (s == "") return o.UseDefaultValue ? new PromptDoubleResult { Status = PromptStatus.OK, Value = o.DefaultValue } : Make<PromptDoubleResult>(PromptStatus.None);
+            var d = parse(s);
+            if (d == null || (d < 0 && !o.AllowNegative) || (d == 0 && !o.AllowZero)) return null;
+            return new PromptDoubleResult { Status = PromptStatus.OK, Value = d.Value };
+        });
+        static double? ParseDouble(string s) => double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : (double?)null;
+        public PromptDoubleResult GetDouble(string message) => GetDouble(new PromptDoubleOptions(message));
+        public PromptDoubleResult GetDouble(PromptDoubleOptions options) => Number(options, ParseDouble);
+        public PromptDoubleResult GetDistance(string message) => GetDistance(new PromptDistanceOptions(message));
+        public PromptDoubleResult GetDistance(PromptDistanceOptions options) => Number(options, ParseDouble);
+
+        public PromptIntegerResult GetInteger(string message) => GetInteger(new PromptIntegerOptions(message));
+        public PromptIntegerResult GetInteger(PromptIntegerOptions o) => Loop<PromptIntegerResult>(o, false, s =>
+        {
+            if (s == "") return o.UseDefaultValue ? new PromptIntegerResult { Status = PromptStatus.OK, Value = o.DefaultValue } : Make<PromptIntegerResult>(PromptStatus.None);
+            if (!int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out var n)) return null;
+            if ((n < 0 && !o.AllowNegative) || (n == 0 && !o.AllowZero) || n < o.LowerLimit || n > o.UpperLimit) return null;
+            return new PromptIntegerResult { Status = PromptStatus.OK, Value = n };
+        });
+
+        Entity Find(string hex)
+        {
+            var db = Document.Database;
+            if (!long.TryParse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var h)) return null;
+            return db.TryGetObjectId(new Handle(h), out var id) && id.obj is Entity e && !e.IsErased ? e : null;
+        }
+
+        bool OnLockedLayer(Entity e) => ((LayerTableRecord)e.Database.LayerTable.Find(e.Layer))?.IsLocked == true;
+
+        public PromptEntityResult GetEntity(string message) => GetEntity(new PromptEntityOptions(message));
+        public PromptEntityResult GetEntity(PromptEntityOptions options) => Loop<PromptEntityResult>(options, true, s =>
+        {
+            if (s == "") return Make<PromptEntityResult>(PromptStatus.None);
+            var e = Find(s);
+            if (e == null) return null;
+            if (options.allowed.Count > 0 && !options.allowed.Any(a => a.Value ? e.GetType() == a.Key : a.Key.IsInstanceOfType(e))) { retry = options.reject; return null; }
+            if (!options.AllowObjectOnLockedLayer && OnLockedLayer(e)) { retry = "\n对象位于锁定的图层上。"; return null; }
+            return new PromptEntityResult { Status = PromptStatus.OK, ObjectId = e.ObjectId, PickedPoint = e.PickPoint };
+        });
+
+        // "ALL" takes every entity of model space; otherwise the line lists entity handles (hex) split by spaces or commas.
+        public PromptSelectionResult GetSelection() => GetSelection(new PromptSelectionOptions(), null);
+        public PromptSelectionResult GetSelection(SelectionFilter filter) => GetSelection(new PromptSelectionOptions(), filter);
+        public PromptSelectionResult GetSelection(PromptSelectionOptions options) => GetSelection(options, null);
+        public PromptSelectionResult GetSelection(PromptSelectionOptions options, SelectionFilter filter)
+        {
+            var line = Ask(PromptOptions.Compose(options.MessageForAdding ?? "选择对象", options.Keywords, true, null));
+            if (line == null) return Make<PromptSelectionResult>(PromptStatus.Cancel);
+            var s = line.Trim();
+            IEnumerable<Entity> found = s.Equals("ALL", StringComparison.OrdinalIgnoreCase)
+                ? Document.Database.ModelSpaceRecord.entities.Where(e => !e.IsErased)
+                : s.Split(new[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries).Select(Find).Where(e => e != null).Distinct();
+            if (options.RejectObjectsOnLockedLayers) found = found.Where(e => !OnLockedLayer(e));
+            return Result(found, filter, options.SingleOnly);
+        }
+
+        public PromptSelectionResult SelectAll() => SelectAll(null);
+        public PromptSelectionResult SelectAll(SelectionFilter filter) =>
+            Result(Document.Database.ModelSpaceRecord.entities.Where(e => !e.IsErased), filter, false);
+
+        public PromptSelectionResult SelectImplied() => Make<PromptSelectionResult>(PromptStatus.Error);
+
+        static PromptSelectionResult Result(IEnumerable<Entity> found, SelectionFilter filter, bool single)
+        {
+            var ids = found.Where(e => filter == null || filter.Accepts(e)).Select(e => e.ObjectId).Take(single ? 1 : int.MaxValue).ToArray();
+            return ids.Length == 0 ? Make<PromptSelectionResult>(PromptStatus.Error) : new PromptSelectionResult { Status = PromptStatus.OK, Value = new SelectionSet(ids) };
+        }
+
+        public PromptFileNameResult GetFileNameForSave(PromptSaveFileOptions options) => FileName(options);
+        public PromptFileNameResult GetFileNameForOpen(PromptOpenFileOptions options) => FileName(options);
+
+        static PromptFileNameResult FileName(PromptFileOptions o)
+        {
+            var s = Ask(o.Prompt())?.Trim().Trim('"').Trim();
+            return string.IsNullOrEmpty(s) ? Make<PromptFileNameResult>(PromptStatus.Cancel) : Make<PromptFileNameResult>(PromptStatus.OK, s);
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
+using RalvoDor;
+
+/// <summary>
+/// Runs the plug-in as the host does: AppHost.Initialize once, then commands by their 默认命令 with the
+/// prompts answered from the given lines. Files and URLs the commands open are caught by a stand-in
+/// opener put first on PATH; message boxes are closed and their texts kept.
+/// </summary>
+static class Cad
+{
+	public static readonly string Opened = Path.Combine(Path.GetTempPath(), "opened-" + Guid.NewGuid().ToString("N"));
+	public static readonly List<string> Messages = new List<string>();
+
+	static Cad()
+	{
+		string bin = Path.Combine(Path.GetTempPath(), "opener-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(bin);
+		string opener = Path.Combine(bin, "xdg-open");
+		File.WriteAllText(opener, "#!/bin/sh\nprintf '%s\\n' \"$*\" >> '" + Opened + "'\n");
+		Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
+		System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
+		Application.Idle += CloseMessageBoxes;
+		new AppHost().Initialize();
+	}
+
+	static void CloseMessageBoxes(object sender, EventArgs e)
+	{
+		foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+		{
+			if (form.GetType().Name == "MessageBoxForm")
+			{
+				Messages.Add((string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form));
+				form.Close();
+			}
+		}
+	}
+
+	/// <summary>Runs a command, answering its prompts with the lines; returns what it wrote to the command line.</summary>
+	public static string Run(string command, params string[] answers)
+	{
+		File.Delete(Opened);
+		var output = new StringWriter();
+		AcadApp.Input = new StringReader(string.Join("\n", answers) + "\n");
+		AcadApp.Output = output;
+		AcadApp.DocumentManager.MdiActiveDocument.SendStringToExecute(command + " ", true, false, true);
+		return output.ToString();
+	}
+
+	/// <summary>The lines the stand-in opener got from the last command.</summary>
+	public static string[] LastOpened()
+	{
+		for (int i = 0; i < 50 && !File.Exists(Opened); i++)
+		{
+			System.Threading.Thread.Sleep(100);
+		}
+		return File.Exists(Opened) ? File.ReadAllLines(Opened) : new string[0];
+	}
+}
