@@ -30,13 +30,13 @@ namespace XvugkiNS1exproGBCb
 
             #region Call.对象需要按图层取 代替.按图层.取对象
             az.z无法拓扑 = new List<SkyGIS.Engine.CadDatOp.ObjDat>();
-            ObjListExtensions.ForEachWithProgress(ListObj,EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15700),new ObjListExtensions.ObjAction(az.CollectUntopologized),100,true);
+            ObjListExtensions.ForEachWithProgress(ListObj,StringTable.StringTable.GetStringByToken(15700),new ObjListExtensions.ObjAction(az.CollectUntopologized),100,true);
             #endregion
 
             #region 判断对象是否重叠
-            nChuanChaWuLv= new LanriNex.Engine.DatError.NodeItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15722), false, true, false);
-            nDieJiaWuLv=new LanriNex.Engine.DatError.NodeItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15762), false, true, false);
-            nWeiChaJieDian=new LanriNex.Engine.DatError.NodeItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15794), false, true, false);
+            nChuanChaWuLv= new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(15722), false, true, false);
+            nDieJiaWuLv=new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(15762), false, true, false);
+            nWeiChaJieDian=new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(15794), false, true, false);
             nChuanChaWuLv.is是否显示统计信息 = false;
             nDieJiaWuLv.is是否显示统计信息 = false;
             nWeiChaJieDian.is是否显示统计信息 = false;
@@ -45,7 +45,7 @@ namespace XvugkiNS1exproGBCb
             az.fxObj = new List<SkyGIS.Engine.CadDatOp.ObjDat>();
             az.idts = new List<SkyGIS.Engine.CadDatOp.vsObj>();
             var lsObjVer_重叠 =new List<SkyGIS.Engine.CadDatOp.ObjVer>();//记录重叠的图块
-            ObjListExtensions.ForEachWithProgress(ListObj,EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15828),new ObjListExtensions.ObjAction(az.ProcessOverlaps),100,true);
+            ObjListExtensions.ForEachWithProgress(ListObj,StringTable.StringTable.GetStringByToken(15828),new ObjListExtensions.ObjAction(az.ProcessOverlaps),100,true);
             foreach(var v in az.fxObj)
             {
                 if(v.ver.ps!=null)
@@ -101,14 +101,14 @@ namespace XvugkiNS1exproGBCb
                         LanriNex.Engine.DatError.NodeItem node = null;
                         if (fInter_1 > fArear && fInter_2 > fArear && fJiaoJi_1 < 500 && fJiaoJi_2 < 500)
                         {
-                            node = new LanriNex.Engine.DatError.NodeItem(vs.vs.ToArray(), nDieJiaWuLv, string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15846), vs.Area , fInter_1 , fInter_2), false, true);
+                            node = new LanriNex.Engine.DatError.NodeItem(vs.vs.ToArray(), nDieJiaWuLv, string.Format(StringTable.StringTable.GetStringByToken(15846), vs.Area , fInter_1 , fInter_2), false, true);
                         }
                         else
                         {
-                            node = new LanriNex.Engine.DatError.NodeItem(vs.vs.ToArray(), nWeiChaJieDian, string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15846), vs.Area , fInter_1 , fInter_2), false, true);
+                            node = new LanriNex.Engine.DatError.NodeItem(vs.vs.ToArray(), nWeiChaJieDian, string.Format(StringTable.StringTable.GetStringByToken(15846), vs.Area , fInter_1 , fInter_2), false, true);
                         }
-                        new LanriNex.Engine.DatError.NodeItem(vs.重叠判断对象1, node, string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15904), fJiaoJi_1, fInter_1), true);
-                        new LanriNex.Engine.DatError.NodeItem(vs.重叠判断对象2, node, string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15904), fJiaoJi_2, fInter_2), true);
+                        new LanriNex.Engine.DatError.NodeItem(vs.重叠判断对象1, node, string.Format(StringTable.StringTable.GetStringByToken(15904), fJiaoJi_1, fInter_1), true);
+                        new LanriNex.Engine.DatError.NodeItem(vs.重叠判断对象2, node, string.Format(StringTable.StringTable.GetStringByToken(15904), fJiaoJi_2, fInter_2), true);
                     }
                 }
             }
@@ -192,7 +192,7 @@ namespace XvugkiNS1exproGBCb
             for (int i = 0; i < left.Count; i++)
             {
                 var v = left[i];
-                LanriNex.Engine.DatError.NodeItem nx = new LanriNex.Engine.DatError.NodeItem(v[0], nChuanChaWuLv, string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15950), i + 1), true);
+                LanriNex.Engine.DatError.NodeItem nx = new LanriNex.Engine.DatError.NodeItem(v[0], nChuanChaWuLv, string.Format(StringTable.StringTable.GetStringByToken(15950), i + 1), true);
                 foreach (var vx in v)
                 {
                     new LanriNex.Engine.DatError.NodeItem(vx, nx, true);
@@ -209,9 +209,9 @@ namespace XvugkiNS1exproGBCb
             {
                 nWeiChaJieDian.body[i].text = (i + 1).ToString() + nWeiChaJieDian.body[i].text;
             }
-            nChuanChaWuLv.text = nChuanChaWuLv.text.Replace(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15962), string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15974), nChuanChaWuLv.body.Count));
-            nDieJiaWuLv.text = nDieJiaWuLv.text.Replace(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15962), string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15974), nDieJiaWuLv.body.Count));
-            nWeiChaJieDian.text = nWeiChaJieDian.text.Replace(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16004), string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16018), nWeiChaJieDian.body.Count));
+            nChuanChaWuLv.text = nChuanChaWuLv.text.Replace(StringTable.StringTable.GetStringByToken(15962), string.Format(StringTable.StringTable.GetStringByToken(15974), nChuanChaWuLv.body.Count));
+            nDieJiaWuLv.text = nDieJiaWuLv.text.Replace(StringTable.StringTable.GetStringByToken(15962), string.Format(StringTable.StringTable.GetStringByToken(15974), nDieJiaWuLv.body.Count));
+            nWeiChaJieDian.text = nWeiChaJieDian.text.Replace(StringTable.StringTable.GetStringByToken(16004), string.Format(StringTable.StringTable.GetStringByToken(16018), nWeiChaJieDian.body.Count));
             #endregion
             return ListObj;
         }
@@ -238,17 +238,17 @@ namespace XvugkiNS1exproGBCb
 
             #region Call.对象需要按图层取 代替.按图层.取对象
             vO.z无法拓扑 = new List<SkyGIS.Engine.CadDatOp.ObjDat>();
-            ObjListExtensions.ForEachWithProgress(ListObj,EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15700),new ObjListExtensions.ObjAction(vO.CollectFailedTopology),100,true);
+            ObjListExtensions.ForEachWithProgress(ListObj,StringTable.StringTable.GetStringByToken(15700),new ObjListExtensions.ObjAction(vO.CollectFailedTopology),100,true);
             #endregion
 
             #region 判断对象是否重叠
-            nChuanChaWuLv= new LanriNex.Engine.DatError.NodeItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16042), true, false, false);
-            nDieJiaWuLv=new LanriNex.Engine.DatError.NodeItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16054), true, false, false);
-            nTopuError=new LanriNex.Engine.DatError.NodeItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16090), true, true, false);
-            nRepeatX = new LanriNex.Engine.DatError.NodeItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16126), true, false, false);
-            nUpTopu=new LanriNex.Engine.DatError.NodeItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16166), true, true, false);
-            nInRepeat=new LanriNex.Engine.DatError.NodeItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16184), true, false, false);
-            nRepeatMore=new LanriNex.Engine.DatError.NodeItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16200), true, false, false);
+            nChuanChaWuLv= new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16042), true, false, false);
+            nDieJiaWuLv=new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16054), true, false, false);
+            nTopuError=new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16090), true, true, false);
+            nRepeatX = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16126), true, false, false);
+            nUpTopu=new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16166), true, true, false);
+            nInRepeat=new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16184), true, false, false);
+            nRepeatMore=new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16200), true, false, false);
 
             List<SkyGIS.Engine.CadDatOp.ObjDat> lsNeiHuan = new List<SkyGIS.Engine.CadDatOp.ObjDat>();
             foreach (var obj_T in dObjGiveUp)
@@ -266,7 +266,7 @@ namespace XvugkiNS1exproGBCb
             vO.fxObj = new List<SkyGIS.Engine.CadDatOp.ObjDat>();
             vO.idts = new List<SkyGIS.Engine.CadDatOp.vsObj>();
             var lsObjVer_重叠 =new List<SkyGIS.Engine.CadDatOp.ObjVer>();//记录重叠的图块
-            ObjListExtensions.ForEachWithProgress(ListObj,EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15828),new ObjListExtensions.ObjAction(vO.ProcessOverlaps),100,true);
+            ObjListExtensions.ForEachWithProgress(ListObj,StringTable.StringTable.GetStringByToken(15828),new ObjListExtensions.ObjAction(vO.ProcessOverlaps),100,true);
             foreach(var v in vO.fxObj)
             {
                 if(v.ver.ps!=null)
@@ -310,7 +310,7 @@ namespace XvugkiNS1exproGBCb
                     string s层间不检查= "";
                     var tt1= RalvoDor.AppHost.AppContext.jz建筑.Get代码转名称(vs.重叠判断对象1.zd.CASS码_前缀);
                     var tt2 = RalvoDor.AppHost.AppContext.jz建筑.Get代码转名称(vs.重叠判断对象2.zd.CASS码_前缀);
-                    s层间不检查 = EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16214) + tt1 + EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16220) + tt2 + EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16214);
+                    s层间不检查 = StringTable.StringTable.GetStringByToken(16214) + tt1 + StringTable.StringTable.GetStringByToken(16220) + tt2 + StringTable.StringTable.GetStringByToken(16214);
                     double dArea_1 = vs.重叠判断对象1.ver.g.Area;
                     double dArea_2 = vs.重叠判断对象2.ver.g.Area;
                     double dChaJi = vs.Area;
@@ -324,7 +324,7 @@ namespace XvugkiNS1exproGBCb
                     double fJiaoJi_2 = vs.重叠判断对象2.ver.Arem;
                     if (vs.Area > 0)
                     {
-                        LanriNex.Engine.DatError.NodeItem node = new LanriNex.Engine.DatError.NodeItem(vs.vs.ToArray(), nDieJiaWuLv, string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16230), vs.Area,s层间不检查), false, true);
+                        LanriNex.Engine.DatError.NodeItem node = new LanriNex.Engine.DatError.NodeItem(vs.vs.ToArray(), nDieJiaWuLv, string.Format(StringTable.StringTable.GetStringByToken(16230), vs.Area,s层间不检查), false, true);
                         node.tag = vs;
                     }
                 }
@@ -426,12 +426,12 @@ namespace XvugkiNS1exproGBCb
                 }
                 if(v.Count- i_z != 1)
                 {
-                    state.cfNode = new LanriNex.Engine.DatError.NodeItem(v[0], nChuanChaWuLv, string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16266), v.Count), true);
+                    state.cfNode = new LanriNex.Engine.DatError.NodeItem(v[0], nChuanChaWuLv, string.Format(StringTable.StringTable.GetStringByToken(16266), v.Count), true);
                     if (menu == null)
                     {
                         menu=new ContextMenuStrip();
-                        mi删除单个 =new ToolStripMenuItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16296));
-                        mi显示单个 =new ToolStripMenuItem(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15506));
+                        mi删除单个 =new ToolStripMenuItem(StringTable.StringTable.GetStringByToken(16296));
+                        mi显示单个 =new ToolStripMenuItem(StringTable.StringTable.GetStringByToken(15506));
                         menu.Items.Add(mi删除单个);
                         menu.Items.Add(mi显示单个);
                         mi显示单个.Click += state.OnFixSelectedClicked;
@@ -448,7 +448,7 @@ namespace XvugkiNS1exproGBCb
             lsObjVer_重叠.SortSky(new LinqExp.CachedSortComparison<SkyGIS.Engine.CadDatOp.ObjVer>(DelegateCache.Instance.CompareVerArea));
             foreach (var p in lsObjVer_重叠)
             {
-                LanriNex.Engine.DatError.NodeItem node_3 = new LanriNex.Engine.DatError.NodeItem(p.ps.ToArray(), nTopuError, string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(16316), p.g.Area), false, true);
+                LanriNex.Engine.DatError.NodeItem node_3 = new LanriNex.Engine.DatError.NodeItem(p.ps.ToArray(), nTopuError, string.Format(StringTable.StringTable.GetStringByToken(16316), p.g.Area), false, true);
             }
             nRepeatX.body = nRepeatX.body.Distinct<LanriNex.Engine.DatError.NodeItem, string>(DelegateCache.Instance.NodeIdText).ToList();
             #endregion

@@ -5,7 +5,6 @@ namespace App.Export
     using Cadastre.Parcel;
     using CoreSYS;
     using CoreUI;
-    using EnOBgvYi6XZWuZhSO3H;
     using FieldData;
     using HouseholdMembers;
     using Households;
@@ -30,23 +29,23 @@ namespace App.Export
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExportParcelLayers(string lsX, string layName, List<ParcelBuilding> s界址点, ExportMode 方式)
         {
-            this.statusLabel.Text = StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
+            this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
             OS.DoEvents(0);
             GisVerOp.DelShp(lsX);
-            GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.GetStringByToken(55638));
+            GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.StringTable.GetStringByToken(55638));
             GisVer.Lay lay = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), (GisVer.GisType) 1, layName);
             List<string> fieldName = RalvoDor.AppHost.zd字段.界址点.字段名s.ToList<string>();
-            fieldName.Add(StringTable.GetStringByToken(55770));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55770));
             this.EnsureLayerFields(fieldName, lay);
             List<CadLabelTag> objs = ParcelDataLoader.Instance.LoadParcelObjects(RalvoDor.AppHost.zd字段.界址点, s界址点, false, true);
-            ThreadTask<CadLabelTag>.Run(false, objs, new ThreadTask<CadLabelTag>.RunObjectFun(this.RelayThirdNotice), Callbacks.TaskOkThird ?? (Callbacks.TaskOkThird = new ThreadTask<CadLabelTag>.TaskOKEvent(Callbacks.Instance.WriteTextMessage)), StringTable.GetStringByToken(55670));
+            ThreadTask<CadLabelTag>.Run(false, objs, new ThreadTask<CadLabelTag>.RunObjectFun(this.RelayThirdNotice), Callbacks.TaskOkThird ?? (Callbacks.TaskOkThird = new ThreadTask<CadLabelTag>.TaskOKEvent(Callbacks.Instance.WriteTextMessage)), StringTable.StringTable.GetStringByToken(55670));
             this.progressBar.Minimum = 0;
             this.progressBar.Value = 0;
             this.progressBar.Maximum = objs.Count;
             for (int num = 0; num < objs.Count; num++)
             {
                 this.progressBar.Value = num;
-                this.progressBar.Text = string.Format(StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(lsX), num, objs.Count);
+                this.progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(lsX), num, objs.Count);
                 OS.DoEvents(0);
                 List<string> attribute = new List<string>();
                 CadLabelTag rm = objs[num];
@@ -55,12 +54,12 @@ namespace App.Export
                     DataFieldItem jt = rm.Fields[j];
                     attribute.Add(jt.GetCachedValue());
                 }
-                attribute.Add(rm.LabOp().RunScript(StringTable.GetStringByToken(39566), "", true, StringTable.GetStringByToken(1858)));
+                attribute.Add(rm.LabOp().RunScript(StringTable.StringTable.GetStringByToken(39566), "", true, StringTable.StringTable.GetStringByToken(1858)));
                 GisVer.VerObj obj2 = new GisVer.VerObj(lay, new List<BoundaryPoint>(new BoundaryPoint[] { rm.TagPoint }), attribute);
                 lay.verOp.AddVerObj(obj2, false);
             }
             this.progressBar.Value = this.progressBar.Maximum;
-            this.progressBar.Text = string.Format(StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(lsX), s界址点.Count, s界址点.Count);
+            this.progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(lsX), s界址点.Count, s界址点.Count);
             lay.Save();
             op.Save(false);
             op.Close();
@@ -70,15 +69,15 @@ namespace App.Export
         private void ExportBuildingLayers(string lsX, string layName, List<ParcelBuilding> s界址区, ExportMode 方式)
         {
             LayerExportState igObj = new LayerExportState();
-            this.statusLabel.Text = StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
+            this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
             OS.DoEvents(0);
             GisVerOp.DelShp(lsX);
-            GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.GetStringByToken(55638));
+            GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.StringTable.GetStringByToken(55638));
             igObj.Layer = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), (GisVer.GisType) 2, layName);
             List<string> lres = new List<string>();
             lres.AddRange(new string[] { 
-                StringTable.GetStringByToken(34766), StringTable.GetStringByToken(24700), StringTable.GetStringByToken(55778), StringTable.GetStringByToken(55792), StringTable.GetStringByToken(55802), StringTable.GetStringByToken(55812), StringTable.GetStringByToken(55822), StringTable.GetStringByToken(55832), StringTable.GetStringByToken(55842), StringTable.GetStringByToken(55852), 
-                StringTable.GetStringByToken(55770)
+                StringTable.StringTable.GetStringByToken(34766), StringTable.StringTable.GetStringByToken(24700), StringTable.StringTable.GetStringByToken(55778), StringTable.StringTable.GetStringByToken(55792), StringTable.StringTable.GetStringByToken(55802), StringTable.StringTable.GetStringByToken(55812), StringTable.StringTable.GetStringByToken(55822), StringTable.StringTable.GetStringByToken(55832), StringTable.StringTable.GetStringByToken(55842), StringTable.StringTable.GetStringByToken(55852), 
+                StringTable.StringTable.GetStringByToken(55770)
              });
             this.EnsureLayerFields(lres, igObj.Layer);
             this.progressBar.Minimum = 0;
@@ -89,7 +88,7 @@ namespace App.Export
                 BodyContext ihObj = new BodyContext();
                 ihObj.LayerContext = igObj;
                 this.progressBar.Value = num;
-                this.progressBar.Text = string.Format(StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(lsX), num, s界址区.Count);
+                this.progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(lsX), num, s界址区.Count);
                 OS.DoEvents(0);
                 ihObj.Script = s界址区[num];
                 for (int j = 0; j < ihObj.Script.Buildings.Count; j++)
@@ -102,7 +101,7 @@ namespace App.Export
                 }
             }
             this.progressBar.Value = this.progressBar.Maximum;
-            this.progressBar.Text = string.Format(StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(lsX), s界址区.Count, s界址区.Count);
+            this.progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(lsX), s界址区.Count, s界址区.Count);
             igObj.Layer.Save();
             op.Save(false);
             op.Close();
@@ -112,14 +111,14 @@ namespace App.Export
         private void ExportBoundaryLines(string lsX, string layName, List<ParcelBuilding> s界址线, ExportMode 方式)
         {
             BoundaryExportState clObj = new BoundaryExportState();
-            this.statusLabel.Text = StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
+            this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
             OS.DoEvents(0);
             GisVerOp.DelShp(lsX);
-            GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.GetStringByToken(55638));
+            GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.StringTable.GetStringByToken(55638));
             clObj.Layer = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), (GisVer.GisType) 2, layName);
             List<string> fieldName = RalvoDor.AppHost.zd字段.界址线.字段名s;
-            fieldName.Add(StringTable.GetStringByToken(55860));
-            fieldName.Add(StringTable.GetStringByToken(55872));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55860));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55872));
             this.EnsureLayerFields(fieldName, clObj.Layer);
             this.progressBar.Minimum = 0;
             this.progressBar.Value = 0;
@@ -128,12 +127,12 @@ namespace App.Export
             for (int num = 0; num < s界址线.Count; num++)
             {
                 this.progressBar.Value = num;
-                this.progressBar.Text = string.Format(StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(lsX), num, s界址线.Count);
+                this.progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(lsX), num, s界址线.Count);
                 OS.DoEvents(0);
                 s界址线[num].ParcelObject.ForBody((clObj.BodyFunction ?? (clObj.BodyFunction = new ObjDat.bodyFunction(clObj.BuildLineGroups))));
             }
             this.progressBar.Value = this.progressBar.Maximum;
-            this.progressBar.Text = string.Format(StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(lsX), s界址线.Count, s界址线.Count);
+            this.progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(lsX), s界址线.Count, s界址线.Count);
             clObj.Layer.Save();
             op.Save(false);
             op.Close();
@@ -142,29 +141,29 @@ namespace App.Export
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExportHouseholdRecords(string lsX, string layName, List<ParcelBuilding> s户, ExportMode 方式)
         {
-            this.statusLabel.Text = StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
+            this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
             OS.DoEvents(0);
             GisVerOp.DelShp(lsX);
-            GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.GetStringByToken(55638));
+            GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.StringTable.GetStringByToken(55638));
             GisVer.Lay lay = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), (GisVer.GisType) 1, layName);
             List<string> fieldName = RalvoDor.AppHost.zd字段.户信息.字段名s;
-            fieldName.Insert(0, StringTable.GetStringByToken(55886));
-            fieldName.Insert(0, StringTable.GetStringByToken(34766));
-            fieldName.Add(StringTable.GetStringByToken(55896));
-            fieldName.Add(StringTable.GetStringByToken(55908));
-            fieldName.Add(StringTable.GetStringByToken(55920));
-            fieldName.Add(StringTable.GetStringByToken(55932));
-            fieldName.Add(StringTable.GetStringByToken(55944));
-            fieldName.Add(StringTable.GetStringByToken(55956));
-            fieldName.Add(StringTable.GetStringByToken(55968));
-            fieldName.Add(StringTable.GetStringByToken(55980));
-            fieldName.Add(StringTable.GetStringByToken(55994));
-            fieldName.Add(StringTable.GetStringByToken(56008));
-            fieldName.Add(StringTable.GetStringByToken(56022));
-            fieldName.Add(StringTable.GetStringByToken(56036));
-            fieldName.Add(StringTable.GetStringByToken(56050));
-            fieldName.Add(StringTable.GetStringByToken(56064));
-            fieldName.Add(StringTable.GetStringByToken(56078));
+            fieldName.Insert(0, StringTable.StringTable.GetStringByToken(55886));
+            fieldName.Insert(0, StringTable.StringTable.GetStringByToken(34766));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55896));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55908));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55920));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55932));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55944));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55956));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55968));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55980));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(55994));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(56008));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(56022));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(56036));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(56050));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(56064));
+            fieldName.Add(StringTable.StringTable.GetStringByToken(56078));
             this.EnsureLayerFields(fieldName, lay);
             this.progressBar.Minimum = 0;
             this.progressBar.Value = 0;
@@ -173,10 +172,10 @@ namespace App.Export
             for (int i = 0; i < s户.Count; i++)
             {
                 this.progressBar.Value = i;
-                this.progressBar.Text = string.Format(StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(lsX), i, s户.Count);
+                this.progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(lsX), i, s户.Count);
                 OS.DoEvents(0);
                 ParcelBuilding parcel = s户[i];
-                string layerName = parcel.ParcelObject.Lab.RunScript(StringTable.GetStringByToken(27316), "", true, StringTable.GetStringByToken(1858));
+                string layerName = parcel.ParcelObject.Lab.RunScript(StringTable.StringTable.GetStringByToken(27316), "", true, StringTable.StringTable.GetStringByToken(1858));
                 BuildingAreaCalculator fy = parcel.HouseholdPanel;
                 BoundaryPoint position = parcel.ParcelObject.ver.z质心最佳点;
                 foreach (AreaReportBuilder ut in fy.Zones.Reports)
@@ -234,7 +233,7 @@ namespace App.Export
                 }
             }
             this.progressBar.Value = this.progressBar.Maximum;
-            this.progressBar.Text = string.Format(StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(lsX), s户.Count, s户.Count);
+            this.progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(lsX), s户.Count, s户.Count);
             lay.Save();
             op.Save(false);
             op.Close();

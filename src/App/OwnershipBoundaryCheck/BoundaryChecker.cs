@@ -80,13 +80,13 @@ namespace OwnershipBoundaryCheck
             }
             groups = PolygonGroupService.GroupPolygonObjects(closedObjs, out ungrouped, false);
             groupCount = groups.Count;
-            if (PolygonGroupService.RequestConfirmation(groups, EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(3556)))
+            if (PolygonGroupService.RequestConfirmation(groups, StringTable.StringTable.GetStringByToken(3556)))
             {
-                closedObjs = PolygonGroupService.QueryObjDatsByIds(groups, EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(3556));
+                closedObjs = PolygonGroupService.QueryObjDatsByIds(groups, StringTable.StringTable.GetStringByToken(3556));
                 if (closedObjs.Count != groupCount)
                 {
                     HasErrors = true;
-                    MessageBox.Show(SkyGIS.CadEntityHelper.OutText(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(19054)));
+                    MessageBox.Show(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19054)));
                     return;
                 }
                 HasErrors = false;
@@ -94,14 +94,14 @@ namespace OwnershipBoundaryCheck
             else
             {
                 HasErrors = true;
-                RalvoDor.cad.sc(SkyGIS.CadEntityHelper.OutText(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(19290)), new object[0]);
+                RalvoDor.cad.sc(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
                 return;
             }
             boundaries = PolsOp.ToPols_(boundaries, out invalidPols, false);
             Topology = new ObjDatClassifier(boundaries, closedObjs, false);
-            CheckOverlaps(closedObjs, ungrouped, false, EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(21040), EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(21060));
-            CheckOverlaps(extraObjs, invalidPols, true, EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(21084), EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(21104));
-            BuildOwnershipNode(closedObjs, Topology.BuildingObjects, EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(15522), EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(7012), "", null, 7);
+            CheckOverlaps(closedObjs, ungrouped, false, StringTable.StringTable.GetStringByToken(21040), StringTable.StringTable.GetStringByToken(21060));
+            CheckOverlaps(extraObjs, invalidPols, true, StringTable.StringTable.GetStringByToken(21084), StringTable.StringTable.GetStringByToken(21104));
+            BuildOwnershipNode(closedObjs, Topology.BuildingObjects, StringTable.StringTable.GetStringByToken(15522), StringTable.StringTable.GetStringByToken(7012), "", null, 7);
             foreach (ObjDat item in closedObjs)
             {
                 Linker.CollectGroups(item, Topology);
@@ -109,7 +109,7 @@ namespace OwnershipBoundaryCheck
             unlinked = new List<ObjDat>();
             foreach (ObjDat item in Topology.BuildingObjects)
             {
-                if (item.par.GetObjRef(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(7012)).Cout == 0)
+                if (item.par.GetObjRef(StringTable.StringTable.GetStringByToken(7012)).Cout == 0)
                 {
                     unlinked.Add(item);
                 }

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using CadDataOps;
 using CoreSYS;
-using EnOBgvYi6XZWuZhSO3H;
 using RalvoDor;
 using LanriNex.Engine.DatError;
 using SkyGe.GisBase;
@@ -19,8 +18,8 @@ namespace XvugkiNS1exproGBCb
 		public static NodeItem CheckDanglingEnds(this List<ObjDat> objects)
 		{
 			DanglingCheckContext context = new DanglingCheckContext();
-			context.Parent = new NodeItem(StringTable.GetStringByToken(15202), true, false, false);
-			objects.ForEachWithProgress(StringTable.GetStringByToken(15254), context.ReportObject, 100, true);
+			context.Parent = new NodeItem(StringTable.StringTable.GetStringByToken(15202), true, false, false);
+			objects.ForEachWithProgress(StringTable.StringTable.GetStringByToken(15254), context.ReportObject, 100, true);
 			return context.Parent;
 		}
 
@@ -28,8 +27,8 @@ namespace XvugkiNS1exproGBCb
 		public static NodeItem CheckOpenRings(this List<ObjDat> objects)
 		{
 			BulgeChecker checker = new BulgeChecker();
-			checker.Parent = new NodeItem(StringTable.GetStringByToken(15278), true, false, false);
-			objects.ForEachWithProgress(StringTable.GetStringByToken(15344), checker.CheckBulges, 100, true);
+			checker.Parent = new NodeItem(StringTable.StringTable.GetStringByToken(15278), true, false, false);
+			objects.ForEachWithProgress(StringTable.StringTable.GetStringByToken(15344), checker.CheckBulges, 100, true);
 			return checker.Parent;
 		}
 
@@ -38,9 +37,9 @@ namespace XvugkiNS1exproGBCb
 		{
 			FaultCollectContext context = new FaultCollectContext();
 			context.IsForward = isForward;
-			context.Parent = new NodeItem(StringTable.GetStringByToken(15374), true, false, false);
+			context.Parent = new NodeItem(StringTable.StringTable.GetStringByToken(15374), true, false, false);
 			context.Objects = new List<ObjDat>();
-			objects.ForEachWithProgress(StringTable.GetStringByToken(15384), context.CheckSelfIntersection, 100, true);
+			objects.ForEachWithProgress(StringTable.StringTable.GetStringByToken(15384), context.CheckSelfIntersection, 100, true);
 			faultObjects = context.Objects;
 			return context.Parent;
 		}
@@ -52,12 +51,12 @@ namespace XvugkiNS1exproGBCb
 			context.CloseV3d = closedObjects;
 			context.LineV3d = lineObjects;
 			context.延长距离 = AppHost.AppContext.fw不到位延长距离;
-			NodeItem NodeItem = new NodeItem(title + StringTable.GetStringByToken(15404), true, false, false);
+			NodeItem NodeItem = new NodeItem(title + StringTable.StringTable.GetStringByToken(15404), true, false, false);
 			NodeItem.isError = true;
 			NodeItem.isOK = true;
 			context.Points = new List<V3d>();
-			context.LineV3d.ForEachWithProgress(title + StringTable.GetStringByToken(15426), context.JoinWithCloseLines, 100, true);
-			context.LineV3d.ForEachWithProgress(title + StringTable.GetStringByToken(15442), context.JoinWithLines, 100, true);
+			context.LineV3d.ForEachWithProgress(title + StringTable.StringTable.GetStringByToken(15426), context.JoinWithCloseLines, 100, true);
+			context.LineV3d.ForEachWithProgress(title + StringTable.StringTable.GetStringByToken(15442), context.JoinWithLines, 100, true);
 			context.Points = context.Points.Distinct((V3d p) => p).ToList<V3d>();
 			context.Points.SortSky((V3d p1, V3d p2) => p1.tagDis.CompareTo(p2.tagDis));
 			using (var enumerator = context.Points.GetEnumerator())
@@ -70,7 +69,7 @@ namespace XvugkiNS1exproGBCb
 					string text = GetLayerCode(tag.SourceObj);
 					string text2 = GetLayerCode(tag.TargetObj);
 					List<V3d> v3ds = tag.BuildGuidePoints(point);
-					handler.node = new NodeItem(v3ds, NodeItem, string.Format(StringTable.GetStringByToken(15458), new object[]
+					handler.node = new NodeItem(v3ds, NodeItem, string.Format(StringTable.StringTable.GetStringByToken(15458), new object[]
 					{
 						point.tagDis,
 						text,
@@ -78,8 +77,8 @@ namespace XvugkiNS1exproGBCb
 					}), false, true);
 					handler.node.tag = point;
 					ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
-					ToolStripMenuItem addFromMenu = new ToolStripMenuItem(StringTable.GetStringByToken(15498));
-					ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem(StringTable.GetStringByToken(15506));
+					ToolStripMenuItem addFromMenu = new ToolStripMenuItem(StringTable.StringTable.GetStringByToken(15498));
+					ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem(StringTable.StringTable.GetStringByToken(15506));
 					toolStripMenuItem.Click += handler.OnFixRequested;
 					contextMenuStrip.Items.Add(addFromMenu);
 					contextMenuStrip.Items.Add(toolStripMenuItem);
@@ -97,13 +96,13 @@ namespace XvugkiNS1exproGBCb
 			LayerCodeContext context = new LayerCodeContext();
 			context.obj = obj;
 			string text = (string)LookupNameByCode(AppHost.AppContext.jz建筑, context.obj.zd.CASS码_前缀);
-			if (text == StringTable.GetStringByToken(15514))
+			if (text == StringTable.StringTable.GetStringByToken(15514))
 			{
 				if ((from layer in ((记忆)GetAppContext()).layer_qs
 				where context.IsOnSameLayer(layer)
 				select layer).Count<string>() > 0)
 				{
-					text = StringTable.GetStringByToken(15522);
+					text = StringTable.StringTable.GetStringByToken(15522);
 				}
 			}
 			return text;
@@ -115,12 +114,12 @@ namespace XvugkiNS1exproGBCb
 			CrossingCheckContext context = new CrossingCheckContext();
 			context.ToObjs = targetObjects;
 			context.check2 = checkBoth;
-			NodeItem NodeItem = new NodeItem(title + StringTable.GetStringByToken(15404), true, false, false);
+			NodeItem NodeItem = new NodeItem(title + StringTable.StringTable.GetStringByToken(15404), true, false, false);
 			NodeItem.isError = true;
 			NodeItem.isOK = true;
 			context.OverlapPairs = new List<ConnectionPairBuilder>();
-			objects.ForEachWithProgress(title + StringTable.GetStringByToken(15426), context.FindOverlapsForward, 100, true);
-			context.ToObjs.ForEachWithProgress(title + StringTable.GetStringByToken(15442), context.FindOverlapsBackward, 100, true);
+			objects.ForEachWithProgress(title + StringTable.StringTable.GetStringByToken(15426), context.FindOverlapsForward, 100, true);
+			context.ToObjs.ForEachWithProgress(title + StringTable.StringTable.GetStringByToken(15442), context.FindOverlapsBackward, 100, true);
 			context.OverlapPairs = ConnectionPairBuilder.RemoveDuplicatePairs(context.OverlapPairs);
 			List<V3d> list = new List<V3d>();
 			using (List<ConnectionPairBuilder>.Enumerator enumerator = context.OverlapPairs.GetEnumerator())
@@ -142,7 +141,7 @@ namespace XvugkiNS1exproGBCb
 					string text = GetLayerCode(refresher.Polyline);
 					string text2 = GetLayerCode(refresher.Source);
 					List<V3d> v3ds = refresher.SplitPolyline(point);
-					menuContext.node = new NodeItem(v3ds, NodeItem, string.Format(StringTable.GetStringByToken(15532), new object[]
+					menuContext.node = new NodeItem(v3ds, NodeItem, string.Format(StringTable.StringTable.GetStringByToken(15532), new object[]
 					{
 						point.tagDis,
 						text,
@@ -150,8 +149,8 @@ namespace XvugkiNS1exproGBCb
 					}), false, true);
 					menuContext.node.tag = point;
 					ContextMenuStrip contextMenuStrip = new ContextMenuStrip();
-					ToolStripMenuItem addFromMenu = new ToolStripMenuItem(StringTable.GetStringByToken(15498));
-					ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem(StringTable.GetStringByToken(15506));
+					ToolStripMenuItem addFromMenu = new ToolStripMenuItem(StringTable.StringTable.GetStringByToken(15498));
+					ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem(StringTable.StringTable.GetStringByToken(15506));
 					toolStripMenuItem.Click += menuContext.OnFlyRequested;
 					contextMenuStrip.Items.Add(addFromMenu);
 					contextMenuStrip.Items.Add(toolStripMenuItem);
@@ -293,8 +292,8 @@ namespace XvugkiNS1exproGBCb
 		{
 			ShortSegmentChecker checker = new ShortSegmentChecker();
 			checker.距离容差 = tolerance;
-			checker.ParentNode = new NodeItem(StringTable.GetStringByToken(15570), true, false, false);
-			objects.ForEachWithProgress(StringTable.GetStringByToken(15602), checker.CheckShortSegments, 100, true);
+			checker.ParentNode = new NodeItem(StringTable.StringTable.GetStringByToken(15570), true, false, false);
+			objects.ForEachWithProgress(StringTable.StringTable.GetStringByToken(15602), checker.CheckShortSegments, 100, true);
 			return checker.ParentNode;
 		}
 
@@ -305,12 +304,12 @@ namespace XvugkiNS1exproGBCb
 			context.包围盒 = 包围盒;
 			context.容差 = tolerance;
 			context.最短距离 = minDistance;
-			NodeItem NodeItem = new NodeItem(StringTable.GetStringByToken(15622), true, false, false);
-			context.拐点与拐点距离太近1 = new NodeItem(StringTable.GetStringByToken(15638), NodeItem, (ContextMenuStrip)null, true);
-			context.线与线距离太近1 = new NodeItem(StringTable.GetStringByToken(15660), NodeItem, (ContextMenuStrip)null, true);
+			NodeItem NodeItem = new NodeItem(StringTable.StringTable.GetStringByToken(15622), true, false, false);
+			context.拐点与拐点距离太近1 = new NodeItem(StringTable.StringTable.GetStringByToken(15638), NodeItem, (ContextMenuStrip)null, true);
+			context.线与线距离太近1 = new NodeItem(StringTable.StringTable.GetStringByToken(15660), NodeItem, (ContextMenuStrip)null, true);
 			vertexNodes = context.拐点与拐点距离太近1;
 			lineNodes = context.线与线距离太近1;
-			objects.ForEachWithProgress(StringTable.GetStringByToken(15678), context.CheckProximity, 100, true);
+			objects.ForEachWithProgress(StringTable.StringTable.GetStringByToken(15678), context.CheckProximity, 100, true);
 			vertexNodes.body = RemoveDuplicateNodes(vertexNodes.body);
 			lineNodes.body = RemoveDuplicateNodes(lineNodes.body);
 			vertexNodes.body.SortSky((NodeItem n1, NodeItem n2) => n1.ps[0].tagDis.CompareTo(n2.ps[0].tagDis));

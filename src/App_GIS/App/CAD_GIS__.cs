@@ -127,7 +127,7 @@ namespace RalvoDor
                 {
                     SkyGIS.o.e.eve.sRun.AddFunOne(() =>
                     {
-                        CoreSYS.Steep.SteepShow(Localization.StringResources.C6LGP8m2Uy(33994));
+                        CoreSYS.Steep.SteepShow(StringTable.StringTable.GetStringByToken(33994));
                     }, 10);
                     return;
                 }
@@ -140,12 +140,12 @@ namespace RalvoDor
                     {
                         SkyGIS.o.e.eve.sRun.AddFunOne(() =>
                         {
-                            CoreSYS.Steep.SteepShow(Localization.StringResources.C6LGP8m2Uy(34046));
+                            CoreSYS.Steep.SteepShow(StringTable.StringTable.GetStringByToken(34046));
                         }, 10);
                         return;
                     }
 
-                    if (CoreSYS.OSEnvironment.ShowBox(string.Format("创建选择列表之外的闭合图形内的完全包围的实体图形为内环图形。\n如果未包围，则直接创建，确认继续？"), Localization.StringResources.C6LGP8m2Uy(618)) == false)
+                    if (CoreSYS.OSEnvironment.ShowBox(string.Format("创建选择列表之外的闭合图形内的完全包围的实体图形为内环图形。\n如果未包围，则直接创建，确认继续？"), StringTable.StringTable.GetStringByToken(618)) == false)
                     {
                         return;
                     }
@@ -285,7 +285,7 @@ namespace RalvoDor
                 }
                 else
                 {
-                    SkyGIS.o.e.sel.OutMsg(Localization.StringResources.C6LGP8m2Uy(28722));
+                    SkyGIS.o.e.sel.OutMsg(StringTable.StringTable.GetStringByToken(28722));
                 }
             }
             help(null);

@@ -1,4 +1,3 @@
-using Localization;
 using SkyGIS.Engine.CadDatOp;
 using System.Collections.Generic;
 
@@ -27,14 +26,14 @@ namespace CadObjectBatches
                 {
                     if (showMessage)
                     {
-                        SkyGIS.o.e.sel.OutMsg(string.Format(StringResources.C6LGP8m2Uy(30716), i + 1, list.Count, taskName));
+                        SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(30716), i + 1, list.Count, taskName));
                     }
                 }
                 handler?.Invoke(list[i]);
             }
             if (showMessage)
             {
-                SkyGIS.o.e.sel.OutMsg(string.Format(StringResources.C6LGP8m2Uy(30746), list.Count, list.Count, taskName));
+                SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(30746), list.Count, list.Count, taskName));
             }
         }
     }

@@ -35,7 +35,7 @@ namespace RalvoDor
         public void 多段线距离注记()
         {
             _ = SkyGIS.o.bt_;
-            var ceng = Localization.StringResources.C6LGP8m2Uy(28248);
+            var ceng = StringTable.StringTable.GetStringByToken(28248);
             var rets = SkyGIS.o.e.sel.SelectObjsPolAll_(ceng, null, false);
             if (rets.Count == 0)
             {
@@ -97,7 +97,7 @@ namespace RalvoDor
 
         static void ShowAutoCadMessage()
         {
-            CoreSYS.Steep.SteepShowhd((IntPtr)((Autodesk.AutoCAD.Interop.IAcadApplication)SkyGIS.o.appCom).HWND, Localization.StringResources.C6LGP8m2Uy(33956));
+            CoreSYS.Steep.SteepShowhd((IntPtr)((Autodesk.AutoCAD.Interop.IAcadApplication)SkyGIS.o.appCom).HWND, StringTable.StringTable.GetStringByToken(33956));
         }
 
         [功能(图标 = "资源\\功能.png",功能名称 = "单行注记", 排序 =1, 相关网址 = "https://video.example/tutorial/?p=31", 分隔符 = true, 默认命令 = "zj1")]
@@ -321,7 +321,7 @@ namespace RalvoDor
 
         void 批量注记(List<ObjDat> objss, ZJConf conf2)
         {
-            CadObjectBatches.BatchExtensions.ForEachWithProgress(objss, Localization.StringResources.C6LGP8m2Uy(28532), obj => 注记单个对象(obj, conf2), 1, true);
+            CadObjectBatches.BatchExtensions.ForEachWithProgress(objss, StringTable.StringTable.GetStringByToken(28532), obj => 注记单个对象(obj, conf2), 1, true);
         }
 
         void 注记单个对象(ObjDat obj, ZJConf conf)

@@ -78,7 +78,7 @@ namespace App.Grid
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ShowSelectionMessage()
 		{
-			string message = EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(58844);
+			string message = StringTable.StringTable.GetStringByToken(58844);
 			SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(message);
 		}
 
@@ -114,7 +114,7 @@ namespace App.Grid
 				}
 				ShowHiddenCheckBox.Visible = true;
 			}
-			if (ConfirmOnExit && CoreSYS.OSEnvironment.ShowBox(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(58936), EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(46422)))
+			if (ConfirmOnExit && CoreSYS.OSEnvironment.ShowBox(StringTable.StringTable.GetStringByToken(58936), StringTable.StringTable.GetStringByToken(46422)))
 			{
 				OnInitializeExport(null, null);
 			}
@@ -155,15 +155,15 @@ namespace App.Grid
 			state.grid.FixedRows = 1;
 			state.grid.FixedColumns = 1;
 			state.grid.SelectionMode = GridSelectionMode.Row;
-			state.grid.Font = new Font(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(1556), 9f);
+			state.grid.Font = new Font(StringTable.StringTable.GetStringByToken(1556), 9f);
 			state.grid.EnableSort = true;
-			RalvoDor.cad.sc(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(58950), new object[0]);
+			RalvoDor.cad.sc(StringTable.StringTable.GetStringByToken(58950), new object[0]);
 			cellTags = S6k1PPop31[0].Fields.Where(DelegateCache.Instance.IsNotHidden).ToList();
 			state.grid.Redim(0, 0);
 			state.grid.Redim(S6k1PPop31.Count + 1, S6k1PPop31[0].Fields.Where(DelegateCache.Instance.IsNotHiddenAttr).Count() + 1);
 			CustomEvents headerEvents = new CustomEvents();
 			headerEvents.MouseDown += state.OnGridMouseDown;
-			SourceGrid.Cells.ColumnHeader indexHeader = new SourceGrid.Cells.ColumnHeader(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(24282));
+			SourceGrid.Cells.ColumnHeader indexHeader = new SourceGrid.Cells.ColumnHeader(StringTable.StringTable.GetStringByToken(24282));
 			indexHeader.SortComparer = attributeComparer;
 			state.grid[0, 0] = indexHeader;
 			List<SourceGrid.Cells.Editors.ComboBox> editors = new List<SourceGrid.Cells.Editors.ComboBox>();
@@ -172,7 +172,7 @@ namespace App.Grid
 				string caption = cellTags[columnIndex].FieldDefinition.字段名;
 				if (cellTags[columnIndex].FieldDefinition.引用字段 != "" && cellTags[columnIndex].FieldDefinition.引用字段 != caption)
 				{
-					caption = string.Concat(caption, EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(4492), cellTags[columnIndex].FieldDefinition.引用字段, EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(4498));
+					caption = string.Concat(caption, StringTable.StringTable.GetStringByToken(4492), cellTags[columnIndex].FieldDefinition.引用字段, StringTable.StringTable.GetStringByToken(4498));
 				}
 				SourceGrid.Cells.ColumnHeader header = new SourceGrid.Cells.ColumnHeader(caption);
 				header.SortComparer = attributeComparer;
@@ -215,9 +215,9 @@ namespace App.Grid
 				tag.host = this;
 				if (rowIndex % 10 == 0)
 				{
-					RalvoDor.cad.sc(string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(58968), rowIndex + 1, S6k1PPop31.Count), new object[0]);
+					RalvoDor.cad.sc(string.Format(StringTable.StringTable.GetStringByToken(58968), rowIndex + 1, S6k1PPop31.Count), new object[0]);
 				}
-				string group = ((CoreSYS2.AreaReport3)GetObjectLab(tag.Dat)).RunScript(FilterText, "", true, EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(1858));
+				string group = ((CoreSYS2.AreaReport3)GetObjectLab(tag.Dat)).RunScript(FilterText, "", true, StringTable.StringTable.GetStringByToken(1858));
 				if (group != lastGroup)
 				{
 					shaded = !shaded;
@@ -270,12 +270,12 @@ namespace App.Grid
 					}
 				}
 			}
-			RalvoDor.cad.sc(string.Format(EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(59010), S6k1PPop31.Count, S6k1PPop31.Count), new object[0]);
+			RalvoDor.cad.sc(string.Format(StringTable.StringTable.GetStringByToken(59010), S6k1PPop31.Count, S6k1PPop31.Count), new object[0]);
 			DestroyWindow(state.grid.Handle);
 			state.grid.Refresh();
 			if (pending.Count != 0)
 			{
-				CoreSYS.ThreadTask<CellListHolder>.Run(true, pending, new CoreSYS.ThreadTask<CellListHolder>.RunObjectFun(state.OnSelectionChanged), new CoreSYS.ThreadTask<CellListHolder>.TaskOKEvent(DelegateCache.Instance.SendCommand), EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(59046));
+				CoreSYS.ThreadTask<CellListHolder>.Run(true, pending, new CoreSYS.ThreadTask<CellListHolder>.RunObjectFun(state.OnSelectionChanged), new CoreSYS.ThreadTask<CellListHolder>.TaskOKEvent(DelegateCache.Instance.SendCommand), StringTable.StringTable.GetStringByToken(59046));
 			}
 			else
 			{
@@ -298,7 +298,7 @@ namespace App.Grid
 			state.grid.Visible = true;
 			RightSplit.Visible = true;
 			RightSplit.Refresh();
-			if (state.grid.Rows.Count > 1 && fieldTable.名称 == EnOBgvYi6XZWuZhSO3H.StringTable.GetStringByToken(464))
+			if (state.grid.Rows.Count > 1 && fieldTable.名称 == StringTable.StringTable.GetStringByToken(464))
 			{
 				state.grid.Selection.SelectCell(new Position(1, 1), true);
 				ReloadObjects(false);

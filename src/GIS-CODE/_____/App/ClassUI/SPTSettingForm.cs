@@ -41,7 +41,7 @@ namespace App.Overlay
                     RalvoDor.app.jy.m1outPath = outputDirDialog.Text;
 
                     ((RalvoDor.序列化支持)RalvoDor.app.jy).保存();
-                    var outShp = RalvoDor.app.jy.m1outPath + Localization.StringResources.C6LGP8m2Uy(6594) + CoreSYS.OSEnvironment.GetDirName(RalvoDor.app.jy.m1CodeShp);
+                    var outShp = RalvoDor.app.jy.m1outPath + StringTable.StringTable.GetStringByToken(6594) + CoreSYS.OSEnvironment.GetDirName(RalvoDor.app.jy.m1CodeShp);
                     SkyGe.GisVerOp.CopyShp(RalvoDor.app.jy.m1CodeShp, outShp);
 
                     SkyGe.GisVerOp outOp = SkyGe.GisVerOp.OpenVerFile(outShp);
@@ -62,7 +62,7 @@ namespace App.Overlay
                             tmpv.tag = new SkyGIS.Engine.CadDatOp.SortBox(tmpv.Ge.vs.AllV3d);
                             refObjs.Add(tmpv);
                             ((System.Windows.Forms.ProgressBar)progressBar).Value = i;
-                            ((System.Windows.Forms.Control)progressBar).Text = string.Format(Localization.StringResources.C6LGP8m2Uy(29116), i + 1, refLay.Cout);
+                            ((System.Windows.Forms.Control)progressBar).Text = string.Format(StringTable.StringTable.GetStringByToken(29116), i + 1, refLay.Cout);
                         }
 
                         ((System.Windows.Forms.ProgressBar)progressBar).Minimum = 0;
@@ -107,7 +107,7 @@ namespace App.Overlay
                             }
 
                             ((System.Windows.Forms.ProgressBar)progressBar).Value = i;
-                            ((System.Windows.Forms.Control)progressBar).Text = string.Format(Localization.StringResources.C6LGP8m2Uy(29148), i + 1, outLay.Cout);
+                            ((System.Windows.Forms.Control)progressBar).Text = string.Format(StringTable.StringTable.GetStringByToken(29148), i + 1, outLay.Cout);
 
 
                         }
@@ -117,7 +117,7 @@ namespace App.Overlay
                         outOp.Close();
                         refOp.Close();
 
-                        System.Windows.Forms.MessageBox.Show(string.Format(Localization.StringResources.C6LGP8m2Uy(29180), outLay.Cout, replacedCount));
+                        System.Windows.Forms.MessageBox.Show(string.Format(StringTable.StringTable.GetStringByToken(29180), outLay.Cout, replacedCount));
                     }
 
                     Close();
@@ -164,7 +164,7 @@ namespace App.Overlay
             inputPanel.Controls.Add(refShpDialog);
             inputPanel.Controls.Add(codeShpDialog);
             inputPanel.Location = new System.Drawing.Point(22, 129);
-            inputPanel.Name = Localization.StringResources.C6LGP8m2Uy(1482);
+            inputPanel.Name = StringTable.StringTable.GetStringByToken(1482);
             inputPanel.Size = new System.Drawing.Size(683, 85);
             inputPanel.TabIndex = 18;
             // 
@@ -172,43 +172,43 @@ namespace App.Overlay
             // 
             refShpLabel.AutoSize = true;
             refShpLabel.Location = new System.Drawing.Point(11, 52);
-            refShpLabel.Name = Localization.StringResources.C6LGP8m2Uy(58);
+            refShpLabel.Name = StringTable.StringTable.GetStringByToken(58);
             refShpLabel.Size = new System.Drawing.Size(83, 12);
             refShpLabel.TabIndex = 20;
-            refShpLabel.Text = Localization.StringResources.C6LGP8m2Uy(29218);
+            refShpLabel.Text = StringTable.StringTable.GetStringByToken(29218);
             // 
             // codeShpLabel
             // 
             codeShpLabel.AutoSize = true;
             codeShpLabel.Location = new System.Drawing.Point(11, 16);
-            codeShpLabel.Name = Localization.StringResources.C6LGP8m2Uy(6);
+            codeShpLabel.Name = StringTable.StringTable.GetStringByToken(6);
             codeShpLabel.Size = new System.Drawing.Size(83, 12);
             codeShpLabel.TabIndex = 1;
-            codeShpLabel.Text = Localization.StringResources.C6LGP8m2Uy(29238);
+            codeShpLabel.Text = StringTable.StringTable.GetStringByToken(29238);
             // 
             // refShpDialog
             // 
             refShpDialog.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             refShpDialog.DefName = null;
-            refShpDialog.KZMALL = Localization.StringResources.C6LGP8m2Uy(29258);
+            refShpDialog.KZMALL = StringTable.StringTable.GetStringByToken(29258);
             refShpDialog.Location = new System.Drawing.Point(91, 43);
-            refShpDialog.Name = Localization.StringResources.C6LGP8m2Uy(29298);
+            refShpDialog.Name = StringTable.StringTable.GetStringByToken(29298);
             refShpDialog.otype = CoreUI.Cons.baseCon.OpenFileType.OpenFile;
             refShpDialog.Size = new System.Drawing.Size(580, 30);
             refShpDialog.TabIndex = 19;
-            refShpDialog.Title = Localization.StringResources.C6LGP8m2Uy(7220);
+            refShpDialog.Title = StringTable.StringTable.GetStringByToken(7220);
             // 
             // codeShpDialog
             // 
             codeShpDialog.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             codeShpDialog.DefName = null;
-            codeShpDialog.KZMALL = Localization.StringResources.C6LGP8m2Uy(29258);
+            codeShpDialog.KZMALL = StringTable.StringTable.GetStringByToken(29258);
             codeShpDialog.Location = new System.Drawing.Point(91, 7);
-            codeShpDialog.Name = Localization.StringResources.C6LGP8m2Uy(7188);
+            codeShpDialog.Name = StringTable.StringTable.GetStringByToken(7188);
             codeShpDialog.otype = CoreUI.Cons.baseCon.OpenFileType.OpenFile;
             codeShpDialog.Size = new System.Drawing.Size(580, 30);
             codeShpDialog.TabIndex = 0;
-            codeShpDialog.Title = Localization.StringResources.C6LGP8m2Uy(7220);
+            codeShpDialog.Title = StringTable.StringTable.GetStringByToken(7220);
             // 
             // outputPanel
             // 
@@ -217,7 +217,7 @@ namespace App.Overlay
             outputPanel.Controls.Add(outputLabel);
             outputPanel.Controls.Add(outputDirDialog);
             outputPanel.Location = new System.Drawing.Point(22, 230);
-            outputPanel.Name = Localization.StringResources.C6LGP8m2Uy(5782);
+            outputPanel.Name = StringTable.StringTable.GetStringByToken(5782);
             outputPanel.Size = new System.Drawing.Size(683, 44);
             outputPanel.TabIndex = 19;
             // 
@@ -225,10 +225,10 @@ namespace App.Overlay
             // 
             outputLabel.AutoSize = true;
             outputLabel.Location = new System.Drawing.Point(11, 16);
-            outputLabel.Name = Localization.StringResources.C6LGP8m2Uy(182);
+            outputLabel.Name = StringTable.StringTable.GetStringByToken(182);
             outputLabel.Size = new System.Drawing.Size(65, 12);
             outputLabel.TabIndex = 1;
-            outputLabel.Text = Localization.StringResources.C6LGP8m2Uy(7102);
+            outputLabel.Text = StringTable.StringTable.GetStringByToken(7102);
             // 
             // outputDirDialog
             // 
@@ -236,30 +236,30 @@ namespace App.Overlay
             outputDirDialog.DefName = null;
             outputDirDialog.KZMALL = null;
             outputDirDialog.Location = new System.Drawing.Point(91, 7);
-            outputDirDialog.Name = Localization.StringResources.C6LGP8m2Uy(29330);
+            outputDirDialog.Name = StringTable.StringTable.GetStringByToken(29330);
             outputDirDialog.otype = CoreUI.Cons.baseCon.OpenFileType.Folder;
             outputDirDialog.Size = new System.Drawing.Size(580, 30);
             outputDirDialog.TabIndex = 0;
-            outputDirDialog.Title = Localization.StringResources.C6LGP8m2Uy(7220);
+            outputDirDialog.Title = StringTable.StringTable.GetStringByToken(7220);
             // 
             // progressBar
             // 
             progressBar.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             progressBar.Location = new System.Drawing.Point(22, 289);
-            progressBar.Name = Localization.StringResources.C6LGP8m2Uy(7122);
+            progressBar.Name = StringTable.StringTable.GetStringByToken(7122);
             progressBar.Size = new System.Drawing.Size(621, 44);
             progressBar.TabIndex = 20;
             progressBar.TextColor = System.Drawing.Color.FromArgb(0, 0, 0);
-            progressBar.TextFont = new System.Drawing.Font(Localization.StringResources.C6LGP8m2Uy(7144), 9f);
+            progressBar.TextFont = new System.Drawing.Font(StringTable.StringTable.GetStringByToken(7144), 9f);
             // 
             // okButton
             // 
             okButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             okButton.Location = new System.Drawing.Point(650, 289);
-            okButton.Name = Localization.StringResources.C6LGP8m2Uy(812);
+            okButton.Name = StringTable.StringTable.GetStringByToken(812);
             okButton.Size = new System.Drawing.Size(55, 44);
             okButton.TabIndex = 21;
-            okButton.Text = Localization.StringResources.C6LGP8m2Uy(29362);
+            okButton.Text = StringTable.StringTable.GetStringByToken(29362);
             okButton.UseVisualStyleBackColor = true;
             okButton.Click += new System.EventHandler(okButton_Click);
             // 
@@ -270,7 +270,7 @@ namespace App.Overlay
             infoPanel.ColorBK = System.Drawing.Color.FromArgb(180, 180, 180);
             infoPanel.Controls.Add(infoTextBox);
             infoPanel.Location = new System.Drawing.Point(0, 55);
-            infoPanel.Name = Localization.StringResources.C6LGP8m2Uy(7540);
+            infoPanel.Name = StringTable.StringTable.GetStringByToken(7540);
             infoPanel.Size = new System.Drawing.Size(724, 49);
             infoPanel.TabIndex = 22;
             // 
@@ -281,12 +281,12 @@ namespace App.Overlay
             infoTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
             infoTextBox.ForeColor = System.Drawing.Color.Green;
             infoTextBox.Location = new System.Drawing.Point(12, 6);
-            infoTextBox.Name = Localization.StringResources.C6LGP8m2Uy(7234);
+            infoTextBox.Name = StringTable.StringTable.GetStringByToken(7234);
             infoTextBox.ReadOnly = true;
             infoTextBox.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
             infoTextBox.Size = new System.Drawing.Size(702, 36);
             infoTextBox.TabIndex = 27;
-            infoTextBox.Text = Localization.StringResources.C6LGP8m2Uy(29370);
+            infoTextBox.Text = StringTable.StringTable.GetStringByToken(29370);
             // 
             // OverlayForm
             // 
@@ -298,9 +298,9 @@ namespace App.Overlay
             Controls.Add(progressBar);
             Controls.Add(outputPanel);
             Controls.Add(inputPanel);
-            Name = Localization.StringResources.C6LGP8m2Uy(29540);
-            Text = Localization.StringResources.C6LGP8m2Uy(29574);
-            Title = Localization.StringResources.C6LGP8m2Uy(29574);
+            Name = StringTable.StringTable.GetStringByToken(29540);
+            Text = StringTable.StringTable.GetStringByToken(29574);
+            Title = StringTable.StringTable.GetStringByToken(29574);
             Controls.SetChildIndex(inputPanel, 0);
             Controls.SetChildIndex(outputPanel, 0);
             Controls.SetChildIndex(progressBar, 0);
