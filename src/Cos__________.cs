@@ -83,8 +83,8 @@ namespace CoreDialogs
 			}
 			AppHost.AppContext.fw不到位延长距离 = distance;
 			AppHost.AppContext.fw不到位交叉实体代码 = this.textBox_截断层.Text;
-			AppHost.记忆.layer_qs = this.laySelList_桩号图所有层.GetSelNamesText();
-			AppHost.记忆.layer_fw = this.laySelList_图层.GetSelNamesText();
+			AppHost.AppContext.layer_qs = this.laySelList_桩号图所有层.GetSelNamesText();
+			AppHost.AppContext.layer_fw = this.laySelList_图层.GetSelNamesText();
 			this.Confirmed = true;
 			base.Close();
 		}

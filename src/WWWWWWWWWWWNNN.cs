@@ -92,8 +92,8 @@ namespace CadAreaCheck
             jsqc.AddRange(Buildings);
             ObjListExtensions.MarkOverlappingBoxes(Zones, jsqc, StringTable.StringTable.GetStringByToken(28284), 100, 0.01, true);
 
-            DistanceAngleNode = CadCheckRules.CollectDistanceAngleErrors(Zones, RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差, ((RalvoDor.记忆)GetSettings()).tp拓扑.tprc拓扑容差);
-            LineTangentNode = CadCheckRules.CollectLineTangentErrors(Zones, RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差,
+            DistanceAngleNode = CadCheckRules.CollectDistanceAngleErrors(Zones, RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, ((RalvoDor.记忆)GetSettings()).tp拓扑.tprc拓扑容差);
+            LineTangentNode = CadCheckRules.CollectLineTangentErrors(Zones, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
                 ((RalvoDor.记忆)GetSettings()).tp拓扑.jjrc夹角容差, StringTable.StringTable.GetStringByToken(28264), StringTable.StringTable.GetStringByToken(28284), false);
             DistanceNode = CadCheckRules.CollectDistanceErrors(Zones, ((RalvoDor.记忆)GetSettings()).tp拓扑.tprc拓扑容差);
             WindingNode = CadCheckRules.CollectWindingErrors(Zones);
@@ -371,7 +371,7 @@ namespace CadAreaCheck
 
         internal static object GetSettings()
         {
-            return RalvoDor.AppHost.记忆;
+            return RalvoDor.AppHost.AppContext;
         }
 
         internal static object GetEntity(object obj)

@@ -38,7 +38,7 @@ namespace CadDataErrors
 
         public void RefreshErrors(bool 显示汇总 = true)
         {
-            List<string> _layer_fw = LayerCheckForm.ExpandWithVariants(AppHost.记忆.layer_fw.ToList(), false);
+            List<string> _layer_fw = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), false);
             if (显示汇总)
             {
                 LayerSelectForm layerForm = new LayerSelectForm();
@@ -47,7 +47,7 @@ namespace CadDataErrors
                 {
                     return;
                 }
-                _layer_fw = LayerCheckForm.ExpandWithVariants(AppHost.记忆.layer_fw.ToList(), false);
+                _layer_fw = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), false);
                 if (layerForm.gScimZAZE9)
                 {
                     CadEntityHelper.docGetFocus();
@@ -153,7 +153,7 @@ namespace CadDataErrors
             btnCheckAll.Text = StringTable.StringTable.GetStringByToken(17800);
             btnCheckAll.Click += new EventHandler(btn_全查_Click);
 
-            ViewCon.isShowMsg = !AppHost.记忆.fw1_不弹出汇总提示框;
+            ViewCon.isShowMsg = !AppHost.AppContext.fw1_不弹出汇总提示框;
             ViewCon.MsgText = string.Format(StringTable.StringTable.GetStringByToken(14974), _物体.Count);
             viewCon = ViewCon.Show(new LayerSelectForm().Text + StringTable.StringTable.GetStringByToken(15144), new Control[] { btnRefresh, btnFix });
             if (savedColors != null)

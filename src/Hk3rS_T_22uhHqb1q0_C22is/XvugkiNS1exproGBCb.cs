@@ -109,7 +109,7 @@ namespace XvugkiNS1exproGBCb
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetMemoryStore()
         {
-            return RalvoDor.AppHost.记忆;
+            return RalvoDor.AppHost.AppContext;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -28,8 +28,8 @@ namespace Obfuscated.Root
 
           public void BuildErrorTree(bool selectLayers = true) {
                   #region 准备数据
-                  var lays = AppHost.记忆.layer_qs.ToList();
-                  var fwlays = LayerCheckForm.ExpandWithVariants(AppHost.记忆.layer_fw.ToList(), true);
+                  var lays = AppHost.AppContext.layer_qs.ToList();
+                  var fwlays = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), true);
                   if(selectLayers)
                   {
                         var frm1 = new LayerSelectForm();
@@ -37,8 +37,8 @@ namespace Obfuscated.Root
                         if(frm1.isOK==false)
                             return;
 
-                        lays = AppHost.记忆.layer_qs.ToList();
-                        fwlays = LayerCheckForm.ExpandWithVariants(AppHost.记忆.layer_fw.ToList(), true);
+                        lays = AppHost.AppContext.layer_qs.ToList();
+                        fwlays = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), true);
                   }
 
                   var layerObjects = CadEntityHelper.GetAllObjs_(lays.ToArray());
@@ -219,7 +219,7 @@ namespace Obfuscated.Root
                                     frm.ShowDialog();
                                     if(!frm.ownershipChanged) return;
                                     AppHost.AppContext.jz建筑.qb全部.Add(jz2);
-                                    AppHost.记忆.保存();
+                                    AppHost.AppContext.保存();
                                 };
                             } else {
                                 item = new ToolStripMenuItem(Str.GetStringByToken(82208));
@@ -229,7 +229,7 @@ namespace Obfuscated.Root
                                     frm.ShowDialog();
                                     if(!frm.ownershipChanged) return;
                                     jz2.SetCopy(Building);
-                                    AppHost.记忆.保存();
+                                    AppHost.AppContext.保存();
                                 };
                             }
                             menu.Items.Add(item);

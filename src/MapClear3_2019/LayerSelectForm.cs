@@ -59,10 +59,10 @@ namespace LayerSelection4
                 CoreSYS.Steep.SteepShowhd(submitButton, txt);
                 return;
             }
-            RalvoDor.AppHost.记忆.layer_qs = src_图层名称;
-            RalvoDor.AppHost.记忆.layer_fw = src_fw;
-            RalvoDor.AppHost.记忆.fw1_不弹出汇总提示框 = !showSummaryCheckBox.Checked;
-            ((RalvoDor.序列化支持)(RalvoDor.AppHost.记忆)).保存();
+            RalvoDor.AppHost.AppContext.layer_qs = src_图层名称;
+            RalvoDor.AppHost.AppContext.layer_fw = src_fw;
+            RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框 = !showSummaryCheckBox.Checked;
+            ((RalvoDor.序列化支持)(RalvoDor.AppHost.AppContext)).保存();
             isOK = true;
             this.Close();
         }
@@ -224,10 +224,10 @@ namespace LayerSelection4
         private void LayerSelectForm_Load(object sender, System.EventArgs e)
         {
             layersView.namesText = RalvoDor.cad.图层.名称集;
-            layersView.SelCheck(true, RalvoDor.AppHost.记忆.layer_qs.ToArray());
+            layersView.SelCheck(true, RalvoDor.AppHost.AppContext.layer_qs.ToArray());
             rangeLayersView.namesText = RalvoDor.cad.图层.名称集;
-            rangeLayersView.SelCheck(true, RalvoDor.AppHost.记忆.layer_fw.ToArray());
-            showSummaryCheckBox.Checked = !RalvoDor.AppHost.记忆.fw1_不弹出汇总提示框;
+            rangeLayersView.SelCheck(true, RalvoDor.AppHost.AppContext.layer_fw.ToArray());
+            showSummaryCheckBox.Checked = !RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace TopologyCheck
 
         public void RunCheck(bool a = true)
         {
-            List<string> lsC图层 = LayerCheckForm.ExpandWithVariants(AppHost.记忆.layer_fw.ToList(), false);
+            List<string> lsC图层 = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), false);
 
             if (a)
             {
@@ -49,7 +49,7 @@ namespace TopologyCheck
                 dlg.ShowDialog();
                 if (dlg.isOK == false) return;
 
-                lsC图层 = LayerCheckForm.ExpandWithVariants(AppHost.记忆.layer_fw.ToList(), false);
+                lsC图层 = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), false);
                 if (dlg.Confirmed == true)
                 {
                     CadEntityHelper.docGetFocus();
@@ -104,7 +104,7 @@ namespace TopologyCheck
                     {
                         ddx闭合.Add(obj);
                         if (obj.zd.CASS码_完整 == "") return;
-                        var building = AppHost.记忆.jz建筑.Get取建筑物(obj.zd.CASS码_完整);
+                        var building = AppHost.AppContext.jz建筑.Get取建筑物(obj.zd.CASS码_完整);
                         if (building == null) return;
                         if (building.lx类型 == jzwType.房屋 || building.lx类型 == jzwType.房屋附属) jzw建筑物.Add(obj);
                         else zsw装饰物.Add(obj);
@@ -117,7 +117,7 @@ namespace TopologyCheck
                         smj未闭合.Add(obj);
                         return;
                     }
-                    var house = AppHost.记忆.jz建筑.Get取建筑物(obj.zd.CASS码_完整);
+                    var house = AppHost.AppContext.jz建筑.Get取建筑物(obj.zd.CASS码_完整);
                     if (house == null) return;
                     if (house.lx类型 != jzwType.房屋 && house.lx类型 != jzwType.房屋附属)
                     {
@@ -150,17 +150,17 @@ namespace TopologyCheck
             ObjListExtensions.MarkOverlappingBoxes(ddx闭合, ddx闭合, StringTable.StringTable.GetStringByToken(14816), 100, 0.01, true);
             List<ObjDat> polygons;
             NodeItem closedNode = CadCheckRules.CheckClosedPolylines(ddx闭合, out polygons, true);
-            NodeItem spacingNode = CadCheckRules.CheckPointSpacing(all多段线, AppHost.记忆.tp拓扑.zdjl最短距离, AppHost.记忆.tp拓扑.tprc拓扑容差);
+            NodeItem spacingNode = CadCheckRules.CheckPointSpacing(all多段线, AppHost.AppContext.tp拓扑.zdjl最短距离, AppHost.AppContext.tp拓扑.tprc拓扑容差);
             NodeItem closeNode1, closeNode2;
-            CadCheckRules.CheckTooCloseFeatures(all多段线, AppHost.记忆.tp拓扑.zdjl最短距离, AppHost.记忆.tp拓扑.tprc拓扑容差, out closeNode1, out closeNode2, new string[] { StringTable.StringTable.GetStringByToken(14816) });
+            CadCheckRules.CheckTooCloseFeatures(all多段线, AppHost.AppContext.tp拓扑.zdjl最短距离, AppHost.AppContext.tp拓扑.tprc拓扑容差, out closeNode1, out closeNode2, new string[] { StringTable.StringTable.GetStringByToken(14816) });
 
             NodeItem polyNode1 = null, overlapNode = null, polyNode3 = null, polyNode4 = null, polyNode5 = null, polyNode6 = null, polyNode7 = null;
-            if (!AppHost.记忆.fw1_禁用重叠检查)
+            if (!AppHost.AppContext.fw1_禁用重叠检查)
             {
                 List<ObjDat> outO3;
                 List<ObjDat> pols = PolsOp.ToPols_(polygons, out outO3, false);
                 ObjListExtensions.MarkOverlappingBoxes(pols, pols, StringTable.StringTable.GetStringByToken(14826), 100, 0.01, true);
-                CadCheckRules.CheckPolygonErrors(pols, true, outO3, AppHost.记忆.tp拓扑.tprc拓扑容差, out polyNode1, out overlapNode, out polyNode3, out polyNode4, out polyNode5, out polyNode6, out polyNode7, new string[] { StringTable.StringTable.GetStringByToken(14826) });
+                CadCheckRules.CheckPolygonErrors(pols, true, outO3, AppHost.AppContext.tp拓扑.tprc拓扑容差, out polyNode1, out overlapNode, out polyNode3, out polyNode4, out polyNode5, out polyNode6, out polyNode7, new string[] { StringTable.StringTable.GetStringByToken(14826) });
             }
 
             NodeItem houseOverlapNode = new NodeItem(StringTable.StringTable.GetStringByToken(14840), true, false, false);
@@ -191,12 +191,12 @@ namespace TopologyCheck
                 }
             }
 
-            NodeItem smallAreaNode = CadCheckRules.CollectSmallAreaErrors(polygons, AppHost.记忆.tp拓扑.zxmj最小面积);
-            NodeItem angleNode = CadCheckRules.CollectAngleErrors(polygons, AppHost.记忆.tp拓扑.zxrj最小锐角, AppHost.记忆.tp拓扑.zddj最大钝角, AppHost.记忆.tp拓扑.jjrc夹角容差);
-            NodeItem distanceAngleNode = CadCheckRules.CollectDistanceAngleErrors(all多段线, AppHost.记忆.tp拓扑.jjrc夹角容差, AppHost.记忆.tp拓扑.tprc拓扑容差);
-            NodeItem tangentNode = CadCheckRules.CollectLineTangentErrors(all多段线, AppHost.记忆.tp拓扑.tprc拓扑容差, AppHost.记忆.tp拓扑.jjrc夹角容差, StringTable.StringTable.GetStringByToken(14816), null, true);
+            NodeItem smallAreaNode = CadCheckRules.CollectSmallAreaErrors(polygons, AppHost.AppContext.tp拓扑.zxmj最小面积);
+            NodeItem angleNode = CadCheckRules.CollectAngleErrors(polygons, AppHost.AppContext.tp拓扑.zxrj最小锐角, AppHost.AppContext.tp拓扑.zddj最大钝角, AppHost.AppContext.tp拓扑.jjrc夹角容差);
+            NodeItem distanceAngleNode = CadCheckRules.CollectDistanceAngleErrors(all多段线, AppHost.AppContext.tp拓扑.jjrc夹角容差, AppHost.AppContext.tp拓扑.tprc拓扑容差);
+            NodeItem tangentNode = CadCheckRules.CollectLineTangentErrors(all多段线, AppHost.AppContext.tp拓扑.tprc拓扑容差, AppHost.AppContext.tp拓扑.jjrc夹角容差, StringTable.StringTable.GetStringByToken(14816), null, true);
             NodeItem windingNode = CadCheckRules.CollectWindingErrors(all多段线);
-            NodeItem distanceNode = CadCheckRules.CollectDistanceErrors(all多段线, AppHost.记忆.tp拓扑.tprc拓扑容差);
+            NodeItem distanceNode = CadCheckRules.CollectDistanceErrors(all多段线, AppHost.AppContext.tp拓扑.tprc拓扑容差);
             NodeItem cornerNode = CadCheckRules.CollectCornerErrors(all多段线);
 
             NodeItem autoConnectNode = new NodeItem(string.Format(StringTable.StringTable.GetStringByToken(14952), AppHost.AppContext.tp拓扑.tprc拓扑容差), false, true, true);
@@ -212,7 +212,7 @@ namespace TopologyCheck
                 , distanceAngleNode, tangentNode, windingNode, distanceNode, cornerNode, autoConnectNode };
             ViewCon.errorList.AddRange(nodes);
 
-            ViewCon.isShowMsg = !AppHost.记忆.fw1_不弹出汇总提示框;
+            ViewCon.isShowMsg = !AppHost.AppContext.fw1_不弹出汇总提示框;
             ViewCon.MsgText = string.Format(StringTable.StringTable.GetStringByToken(14974), objs.Count);
             RalvoDor.cad.图层.隐藏(RalvoDor.cad.图层.名称集.ToArray());
             RalvoDor.cad.图层.显示(lsC图层.ToArray());

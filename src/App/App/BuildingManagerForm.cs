@@ -36,7 +36,7 @@ namespace ParcelBuildingEditor
             InitializeFormBase(this);
             InitializeComponent();
 
-            jz = ((记忆)AppHost.记忆).jz建筑;
+            jz = ((记忆)AppHost.AppContext).jz建筑;
 
             this.combox_zjfw_font.Text = jz.zj_fw_fontName;
             ComboBox.ObjectCollection obj = this.combox_zjfw_font.Items;
@@ -93,7 +93,7 @@ namespace ParcelBuildingEditor
         private void 根据建筑物生成分类()
         {
             var key = txt_search.Text;
-            var list = AppHost.jy.jz建筑.qb全部.Where(t => 是否匹配检索(t, key)).ToList();
+            var list = AppHost.AppContext.jz建筑.qb全部.Where(t => 是否匹配检索(t, key)).ToList();
             List<List<jzw建筑物>> groups = DatServices.fz分组<jzw建筑物>(list, (x, y) => x.四至类别 == y.四至类别);
             CoreSYS.LinqExp.SortSky<List<jzw建筑物>>(groups, (x, y) => jzw建筑物.优先级(x[0]) > jzw建筑物.优先级(y[0]));
 
@@ -160,7 +160,7 @@ namespace ParcelBuildingEditor
                 }
             }
 
-            ((序列化支持)AppHost.jy).保存();
+            ((序列化支持)AppHost.AppContext).保存();
             根据建筑物生成分类();
          }
 
@@ -344,7 +344,7 @@ namespace ParcelBuildingEditor
             if (form.ownershipChanged)
             {
                 qbs.Add(jzw);
-                ((序列化支持)AppHost.记忆).保存();
+                ((序列化支持)AppHost.AppContext).保存();
                 this.RefreshTrees(true);
             }
         }
@@ -445,7 +445,7 @@ namespace ParcelBuildingEditor
                     }
                 }
 
-                ((序列化支持)AppHost.记忆).保存();
+                ((序列化支持)AppHost.AppContext).保存();
                 this.RefreshTrees(true);
                 return;
             }
@@ -458,7 +458,7 @@ namespace ParcelBuildingEditor
                 if (form.ownershipChanged)
                 {
                     t.SetCopy(lsjzw[0]);
-                    ((序列化支持)AppHost.记忆).保存();
+                    ((序列化支持)AppHost.AppContext).保存();
                     this.RefreshTrees(true);
                 }
             }
@@ -485,7 +485,7 @@ namespace ParcelBuildingEditor
                 jz.qb全部.Remove(t);
             }
 
-            ((序列化支持)AppHost.记忆).保存();
+            ((序列化支持)AppHost.AppContext).保存();
             this.RefreshTrees(false);
         }
 
@@ -500,7 +500,7 @@ namespace ParcelBuildingEditor
             {
                 jz.qb全部.Insert(0, lsjzw[i]);
             }
-            ((序列化支持)AppHost.记忆).保存();
+            ((序列化支持)AppHost.AppContext).保存();
             this.RefreshTrees(false);
         }
 
@@ -517,7 +517,7 @@ namespace ParcelBuildingEditor
                 jz.qb全部.Add(tt);
             }
 
-            ((序列化支持)AppHost.记忆).保存();
+            ((序列化支持)AppHost.AppContext).保存();
             this.RefreshTrees(false);
         }
 
@@ -581,7 +581,7 @@ namespace ParcelBuildingEditor
                     jz.qb全部[i] = jzw;
                 }
             }
-            ((序列化支持)AppHost.记忆).保存();
+            ((序列化支持)AppHost.AppContext).保存();
             this.RefreshTrees(false);
         }
 
@@ -641,7 +641,7 @@ namespace ParcelBuildingEditor
                     jz.qb全部[i] = jzw;
                 }
             }
-            ((序列化支持)AppHost.记忆).保存();
+            ((序列化支持)AppHost.AppContext).保存();
             this.RefreshTrees(false);
         }
 
@@ -671,7 +671,7 @@ namespace ParcelBuildingEditor
             {
                 return;
             }
-            if (FileHelper.dxdwj对象到文件<jz建筑>(AppHost.记忆.jz建筑, f))
+            if (FileHelper.dxdwj对象到文件<jz建筑>(AppHost.AppContext.jz建筑, f))
             {
                 FileHelper.llwjj浏览文件夹(f);
                 UiHelper.ysqpk延时气泡框(StringTable.StringTable.GetStringByToken(202), StringTable.StringTable.GetStringByToken(210));
@@ -705,7 +705,7 @@ namespace ParcelBuildingEditor
                 var data = FileHelper.wjddx文件到对象<jz建筑>(f);
                 if (UiHelper.sfk是否框("这可能会覆盖当前，进行操作吗? " + f))
                 {
-                    ((记忆)AppHost.记忆).jz建筑 = data;
+                    ((记忆)AppHost.AppContext).jz建筑 = data;
                     this.jz = data;
                     RefreshTrees(true);
                     UiHelper.qpk气泡框(ct, "缓存成功");
@@ -731,7 +731,7 @@ namespace ParcelBuildingEditor
             jz.zj_fw_fontName = this.combox_zjfw_font.Text;
             jz.zj_fw_fontSize = this.txtxt_search.Text;
             jz.initZD();
-            ((序列化支持)AppHost.记忆).保存();
+            ((序列化支持)AppHost.AppContext).保存();
         }
 
         #endregion

@@ -109,7 +109,7 @@ namespace ParcelLabeling
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetLabelText(ObjDat a)
         {
-            var b = (RalvoDor.AppHost.jz建筑 as RalvoDor.记忆).jz建筑.Get取建筑物(a.zd);
+            var b = (RalvoDor.AppHost.AppContext as RalvoDor.记忆).jz建筑.Get取建筑物(a.zd);
 
             if (b != null)
             {

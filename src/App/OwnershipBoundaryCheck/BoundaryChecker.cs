@@ -323,7 +323,7 @@ namespace OwnershipBoundaryCheck
                                                     }
                                                     if (item.par.GetObjRef(fw关联).Cout == 0)
                                                     {
-                                                        if (iz2.Area > RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差 && szA > 0)
+                                                        if (iz2.Area > RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差 && szA > 0)
                                                         {
                                                             item.tagDouble2 = szB - szA;
                                                             iz2.layer1 = obj.en.Layer;
@@ -359,7 +359,7 @@ namespace OwnershipBoundaryCheck
                                                                             {
                                                                                 foreach (var iz3 in ii2.vs)
                                                                                 {
-                                                                                    if (iz3.Area > RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差)
+                                                                                    if (iz3.Area > RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差)
                                                                                     {
                                                                                         if (gsxObj == null)
                                                                                         {
@@ -504,7 +504,7 @@ namespace OwnershipBoundaryCheck
             NodeItem xx3 = null;
             NodeItem xyz = null;
             NodeItem ddd = null;
-            XvugkiNS1exproGBCb.CadCheckRules.CheckPolygonErrors(objs, true, others, RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差,
+            XvugkiNS1exproGBCb.CadCheckRules.CheckPolygonErrors(objs, true, others, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
             out kkk, out lll, out mmm, out mmm1, out xx3, out xyz, out ddd, new string[] { b });
             NodeItem node = new NodeItem(c, true, false, false);
             List<NodeItem> nodes = new List<NodeItem>();

@@ -105,19 +105,19 @@ namespace RalvoDor
                             SkyGIS.o.e.sel.OutMsg("正在处理" + (i + 1).ToString() + "/" + objs.Count.ToString());
                         }
                         ObjDat item = objs[i];
-                        string widthText = item.Lab.RunScript(app.jy.yxgm_宽度字段, "", true, "0");
-                        double width = app.jy.yxgm_默认宽度;
+                        string widthText = item.Lab.RunScript(AppHost.AppContext.yxgm_宽度字段, "", true, "0");
+                        double width = AppHost.AppContext.yxgm_默认宽度;
                         double.TryParse(widthText, out width);
                         if (width <= 0)
                         {
-                            width = app.jy.yxgm_默认宽度;
+                            width = AppHost.AppContext.yxgm_默认宽度;
                         }
                         List<V3d> ps = LanriNex.Tool.FenDiForm.V_L_M(item.ver.ps, width);
                         ObjDat copy = new ObjDat((DBObject)SkyGIS.o.CopyEntity_(item.en), true, true);
                         copy.ver.ps = ps;
                         copy.ver.SaveVer_();
                     }
-                    if (app.jy.yxgm_删除原始)
+                    if (AppHost.AppContext.yxgm_删除原始)
                     {
                         for (int i = 0; i < objs.Count; i++)
                         {

@@ -52,17 +52,17 @@ namespace App.LayerSettings
             this.layerview1.namesText = RalvoDor.cad.图层.名称集 ;
 
             //选择图层
-            this.layerview1.SelCheck( true, ((List<string>)RalvoDor.AppHost.记忆.layer_fw).ToArray() );
+            this.layerview1.SelCheck( true, ((List<string>)RalvoDor.AppHost.AppContext.layer_fw).ToArray() );
 
             //附加选项
-            this.ckSummaryTip.Checked = !RalvoDor.AppHost.记忆.fw1_不弹出汇总提示框;
+            this.ckSummaryTip.Checked = !RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框;
 
-            this.tpConfigCtr1.LoadConfig(RalvoDor.AppHost.记忆.tp拓扑);
+            this.tpConfigCtr1.LoadConfig(RalvoDor.AppHost.AppContext.tp拓扑);
             this.checkBox1.Checked = RalvoDor.AppHost.AppContext.fw重构为顺时针 ;
 
             //记忆
             this.checkBox1.Checked = true;
-            this.ckOverlapCheck.Checked = !RalvoDor.AppHost.记忆.fw1_禁用重叠检查;
+            this.ckOverlapCheck.Checked = !RalvoDor.AppHost.AppContext.fw1_禁用重叠检查;
             this.ckOverlapCheck.Checked = true;
 
         }
@@ -94,19 +94,19 @@ namespace App.LayerSettings
                 return;
             }
 
-            if (!this.tpConfigCtr1.TryApplyConfig(RalvoDor.AppHost.记忆.tp拓扑))
+            if (!this.tpConfigCtr1.TryApplyConfig(RalvoDor.AppHost.AppContext.tp拓扑))
             {
                 return;
             }
 
-            RalvoDor.AppHost.记忆.layer_fw = this.layerview1.GetSelNamesText() ;
-            RalvoDor.AppHost.记忆.fw1_禁用重叠检查 = !ckOverlapCheck.Checked;
+            RalvoDor.AppHost.AppContext.layer_fw = this.layerview1.GetSelNamesText() ;
+            RalvoDor.AppHost.AppContext.fw1_禁用重叠检查 = !ckOverlapCheck.Checked;
 
-            RalvoDor.AppHost.记忆.fw1_不弹出汇总提示框 = ! this.ckSummaryTip.Checked;
+            RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框 = ! this.ckSummaryTip.Checked;
 
             RalvoDor.AppHost.AppContext.fw重构为顺时针 = this.checkBox1.Checked;
 
-            RalvoDor.AppHost.记忆.保存();
+            RalvoDor.AppHost.AppContext.保存();
 
             isOK = true ;
 

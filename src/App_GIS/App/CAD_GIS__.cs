@@ -27,7 +27,7 @@ namespace RalvoDor
     {
         public CAD与GIS互通()
         {
-            LanriNex.FireSteep.CassHelp.isOffSXView = app.jy.sx启用属性实时查看器;
+            LanriNex.FireSteep.CassHelp.isOffSXView = AppHost.AppContext.sx启用属性实时查看器;
         }
         #region 功能
         [功能(图标 = @"资源\功能.png", 功能名称 = "属性编辑器", 排序 = 0.9, 相关网址 = "https://www.bilibili.com/video/av28006108/?p=40", 默认命令 = "sx")]
@@ -276,10 +276,10 @@ namespace RalvoDor
         {
             void help(object o)
             {
-                app.jy.sx启用属性实时查看器 = !app.jy.sx启用属性实时查看器;
-                app.jy.保存();
-                LanriNex.FireSteep.CassHelp.isOffSXView = app.jy.sx启用属性实时查看器;
-                if (app.jy.sx启用属性实时查看器)
+                AppHost.AppContext.sx启用属性实时查看器 = !AppHost.AppContext.sx启用属性实时查看器;
+                AppHost.AppContext.保存();
+                LanriNex.FireSteep.CassHelp.isOffSXView = AppHost.AppContext.sx启用属性实时查看器;
+                if (AppHost.AppContext.sx启用属性实时查看器)
                 {
                     SkyGIS.o.e.sel.OutMsg("启用属性实时查看器！");
                 }

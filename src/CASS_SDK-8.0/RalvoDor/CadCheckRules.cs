@@ -253,7 +253,7 @@ internal static partial class CadCheckRules
             List<BoundaryPoint> addedPoints = new List<BoundaryPoint>();
 
             List<BoundaryPoint> line = InsertIntersectionPoints(lines[i], lines,
-                 AppHost.记忆.tp拓扑.tprc拓扑容差
+                 AppHost.AppContext.tp拓扑.tprc拓扑容差
                 , out addedPoints, null);
 
 
@@ -273,7 +273,7 @@ internal static partial class CadCheckRules
             List<BoundaryPoint> addedPoints = new List<BoundaryPoint>();
 
             List<BoundaryPoint> line = CollectSegmentIntersections(lines[i], lines,
-                    AppHost.记忆.tp拓扑.tprc拓扑容差,
+                    AppHost.AppContext.tp拓扑.tprc拓扑容差,
                  out addedPoints);
 
             result.Add(line);

@@ -77,7 +77,7 @@ namespace CadLayerCheck
 
 		public void ExecuteLayerCheck(bool interactive = true)
 		{
-			layerNames = ExpandWithVariants(RalvoDor.AppHost.记忆.layer_fw.ToList(), false);
+			layerNames = ExpandWithVariants(RalvoDor.AppHost.AppContext.layer_fw.ToList(), false);
 			layerNames = ExpandLayerNames(layerNames);
 			List<string> ownershipLayers = RalvoDor.AppHost.AppContext.layer_qs.ToList();
 			List<string> visibleLayers = new List<string>();
@@ -92,7 +92,7 @@ namespace CadLayerCheck
 				{
 					return;
 				}
-				layerNames = ExpandWithVariants(RalvoDor.AppHost.记忆.layer_fw.ToList(), false);
+				layerNames = ExpandWithVariants(RalvoDor.AppHost.AppContext.layer_fw.ToList(), false);
 				layerNames = ExpandLayerNames(layerNames);
 				ownershipLayers = RalvoDor.AppHost.AppContext.layer_qs.ToList();
 				visibleLayers = new List<string>();
@@ -232,7 +232,7 @@ namespace CadLayerCheck
 			runButton.BackColor = Color.DarkGreen;
 			runButton.ForeColor = Color.Gold;
 			runButton.Click += (sender, args) => SkyGIS.CadEntityHelper.RunCmdT(x => { }, "", true, true);
-			LanriNex.Engine.DatError.ViewCon.isShowMsg = !RalvoDor.AppHost.记忆.fw1_不弹出汇总提示框;
+			LanriNex.Engine.DatError.ViewCon.isShowMsg = !RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框;
 			LanriNex.Engine.DatError.ViewCon.MsgText = string.Format(StringTable.StringTable.GetStringByToken(14974), plainObjs.Count);
 			refreshButton = new Button();
 			refreshButton.Text = StringTable.StringTable.GetStringByToken(19606);

@@ -127,14 +127,14 @@ namespace CadTopologyTools
                 List<List<BoundaryPoint>> errorRings;
                 ver.ps = CadCheckRules.RemoveSelfIntersections(//夹角容差去角
                     ver.ps,
-                    RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差,
-                    RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差,out errorRings);
+                    RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
+                    RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差,out errorRings);
                 ver.ps = CadCheckRules.CleanPolyline(ver.ps,
                     RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,out removedPoints);//去重复点
                 ver.ps = CadCheckRules.RemoveSelfIntersections(//夹角容差去角
                     ver.ps,
-                    RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差,
-                    RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差,out errorRings);
+                    RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
+                    RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差,out errorRings);
             }
             t.Geometries = MergeTopology(t3);
             foreach (var ou1 in t.Geometries)
@@ -202,15 +202,15 @@ namespace CadTopologyTools
                 List<List<BoundaryPoint>> errorRings;
                 ver.ps = CadCheckRules.RemoveSelfIntersections(//夹角容差去角
                     ver.ps,
-                    RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差,
-                    RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差,out errorRings);
+                    RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
+                    RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差,out errorRings);
                 ver.ps = CadCheckRules.CleanPolyline(ver.ps,
                     RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
                     out removedPoints);//去重复点
                 ver.ps = CadCheckRules.RemoveSelfIntersections(//夹角容差去角
                     ver.ps,
-                    RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差,
-                    RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差,out errorRings);
+                    RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
+                    RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差,out errorRings);
             }
             var whdl = (objects[0].en).ObjectId;
             var mm = false;
@@ -258,15 +258,15 @@ namespace CadTopologyTools
                         out printDel);//去重复点
                     over.ps = CadCheckRules.RemoveSelfIntersections(//夹角容差去角
                                 over.ps,
-                                RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差,
-                                RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差, out showError);
+                                RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
+                                RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, out showError);
                     over.ps = CadCheckRules.CleanPolyline(over.ps,
                         RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
                         out printDel);//去重复点
                     over.ps = CadCheckRules.RemoveSelfIntersections(//夹角容差去角
                                 over.ps,
-                                RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差,
-                                RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差, out showError);
+                                RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
+                                RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, out showError);
                 }
                 var obj2 = new ObjDat(SkyGIS.CadEntityHelper.CopyEntity_(whdl), true, true);
                 obj2.ver.ps = over.ps;
@@ -362,12 +362,12 @@ namespace CadTopologyTools
                     RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, out removedPoints);//去重复点
                 List<List<BoundaryPoint>> errorRings;
                 over.ps = CadCheckRules.RemoveSelfIntersections(//夹角容差去角
-                    over.ps, RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差, RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差, out errorRings);
+                    over.ps, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, out errorRings);
                 over.ps = CadCheckRules.CleanPolyline(over.ps, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, out removedPoints);//去重复点
                 over.ps = CadCheckRules.RemoveSelfIntersections(//夹角容差去角
                     over.ps,
-                    RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差,
-                    RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差, out errorRings);
+                    RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
+                    RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, out errorRings);
 
                 SkyGIS.Engine.CadDatOp.ObjVer.SetPolyline(tt, over.ps, true);//设置图形
             }

@@ -160,7 +160,7 @@ namespace RalvoDor
             ViewCon.errorList.Add(error2);
             ViewCon.errorList.Add(error3);
 
-            ViewCon.isShowMsg = !AppHost.记忆.fw1_不弹出汇总提示框;
+            ViewCon.isShowMsg = !AppHost.AppContext.fw1_不弹出汇总提示框;
             ViewCon.MsgText = $"统计完成！共计{objs.Count}个";
             ViewCon.Show("提示", "句读");
 

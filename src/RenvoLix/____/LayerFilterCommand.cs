@@ -19,10 +19,10 @@ namespace CadLayerFilter
 		{
 			LayerFilterCommand.PolylineSorter sorter = new LayerFilterCommand.PolylineSorter();
 			sorter.owner = this;
-			List<string> list = RalvoDor.AppHost.记忆.layer_qs.ToList<string>();
+			List<string> list = RalvoDor.AppHost.AppContext.layer_qs.ToList<string>();
 			List<string> list2 = CadLayerCheck.LayerCheckForm.ExpandWithVariants(((RalvoDor.记忆)GetLayerMemory()).layer_fw.ToList<string>(), false);
-			List<string> list3 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.记忆.layer_fw, CadLayerCheck.LayerCheckForm.FirstLayerSuffix);
-			List<string> list4 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.记忆.layer_fw, CadLayerCheck.LayerCheckForm.MXaKdRBOpt);
+			List<string> list3 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.FirstLayerSuffix);
+			List<string> list4 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.MXaKdRBOpt);
 			list2.AddRange(list4);
 			list2.AddRange(list3);
 			if (a)
@@ -33,10 +33,10 @@ namespace CadLayerFilter
 				{
 					return;
 				}
-				list = RalvoDor.AppHost.记忆.layer_qs.ToList<string>();
-				list2 = CadLayerCheck.LayerCheckForm.ExpandWithVariants(RalvoDor.AppHost.记忆.layer_fw.ToList<string>(), false);
-				list3 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.记忆.layer_fw, CadLayerCheck.LayerCheckForm.FirstLayerSuffix);
-				list4 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.记忆.layer_fw, CadLayerCheck.LayerCheckForm.MXaKdRBOpt);
+				list = RalvoDor.AppHost.AppContext.layer_qs.ToList<string>();
+				list2 = CadLayerCheck.LayerCheckForm.ExpandWithVariants(RalvoDor.AppHost.AppContext.layer_fw.ToList<string>(), false);
+				list3 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.FirstLayerSuffix);
+				list4 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.MXaKdRBOpt);
 				list2.AddRange(list4);
 				list2.AddRange(list3);
 				if (settingsForm.IsConfirmed)
@@ -199,11 +199,11 @@ namespace CadLayerFilter
 			}
 			SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(text);
 			List<string> list = new List<string>();
-			list.AddRange(RalvoDor.AppHost.记忆.layer_qs);
+			list.AddRange(RalvoDor.AppHost.AppContext.layer_qs);
 			list.AddRange(((RalvoDor.记忆)GetLayerMemory()).layer_fw);
 			list.Add(((RalvoDor.记忆)GetDrawLayerSettings()).zrz绘制图层);
 			list.Add(string.Concat(RalvoDor.AppHost.AppContext.zrz绘制图层, "_z"));
-			list.AddRange(CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.记忆.layer_fw, CadLayerCheck.LayerCheckForm.FirstLayerSuffix));
+			list.AddRange(CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.FirstLayerSuffix));
 			list.AddRange(CadLayerCheck.LayerCheckForm.AppendSuffix(((RalvoDor.记忆)GetLayerMemory()).layer_fw, CadLayerCheck.LayerCheckForm.MXaKdRBOpt));
 			RalvoDor.cad.图层.隐藏(RalvoDor.cad.图层.名称集.ToArray<string>());
 			RalvoDor.cad.图层.显示(list.ToArray());
@@ -228,7 +228,7 @@ namespace CadLayerFilter
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetLayerMemory()
 		{
-			return RalvoDor.AppHost.记忆;
+			return RalvoDor.AppHost.AppContext;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -71,8 +71,8 @@ namespace PromptHelper
 		){
 			if (tMsg != "") suppressView = true;
 
-			List<string> qsLayers = RalvoDor.AppHost.记忆.layer_qs.ToList();
-			List<string> fwLayers = LayerCheckForm.ExpandWithVariants(RalvoDor.AppHost.记忆.layer_fw.ToList(), false);
+			List<string> qsLayers = RalvoDor.AppHost.AppContext.layer_qs.ToList();
+			List<string> fwLayers = LayerCheckForm.ExpandWithVariants(RalvoDor.AppHost.AppContext.layer_fw.ToList(), false);
 			List<string> zrzLayers = RalvoDor.AppHost.AppContext.zrzLayers.ToList();
 			zrzLayers.Add(RalvoDor.AppHost.AppContext.zrz绘制图层);
 			zrzLayers = RalvoDor.DatServices.sc删除重复<string>(zrzLayers, x=>x);
@@ -80,9 +80,9 @@ namespace PromptHelper
 			String tempMsg;
 			bool needShowMsg = !(
 				LayerSelectForm.CheckLayerConflicts(
-					RalvoDor.AppHost.记忆.layer_fw,
-					RalvoDor.AppHost.记忆.zrzLayers,
-					RalvoDor.AppHost.记忆.layer_qs,
+					RalvoDor.AppHost.AppContext.layer_fw,
+					RalvoDor.AppHost.AppContext.zrzLayers,
+					RalvoDor.AppHost.AppContext.layer_qs,
 					out tempMsg
 				)
 			);
@@ -101,8 +101,8 @@ namespace PromptHelper
 				i3f10.ShowDialog();
 				if (!i3f10.isOK) return false;
 
-				qsLayers = RalvoDor.AppHost.记忆.layer_qs.ToList();
-				fwLayers = LayerCheckForm.ExpandWithVariants(RalvoDor.AppHost.记忆.layer_fw.ToList(), false);
+				qsLayers = RalvoDor.AppHost.AppContext.layer_qs.ToList();
+				fwLayers = LayerCheckForm.ExpandWithVariants(RalvoDor.AppHost.AppContext.layer_fw.ToList(), false);
 				zrzLayers = ((RalvoDor.记忆)RalvoDor.AppHost.AppContext).zrzLayers.ToList();
 				zrzLayers.Add(RalvoDor.AppHost.AppContext.zrz绘制图层);
 				zrzLayers = RalvoDor.DatServices.sc删除重复<string>(zrzLayers, x=>x);

@@ -149,7 +149,7 @@ namespace CadBuildingGrouping
             bool found = false;
             foreach (ObjDat part in target.body.GetObjRef(Strings.GetStringByToken(20524)).objs)
             {
-                jzw建筑物 info = AppHost.记忆.jz建筑.Get取建筑物(part.zd.CASS码_前缀);
+                jzw建筑物 info = AppHost.AppContext.jz建筑.Get取建筑物(part.zd.CASS码_前缀);
                 if (info == null)
                 {
                     info = new jzw建筑物(true);
@@ -370,7 +370,7 @@ namespace CadBuildingGrouping
             RalvoDor.jzw建筑物 jz = null;
             foreach (ObjDat item in HouseObjects)
             {
-                jz = AppHost.记忆.jz建筑.Get取建筑物(item.zd.CASS码_前缀);
+                jz = AppHost.AppContext.jz建筑.Get取建筑物(item.zd.CASS码_前缀);
                 if (jz == null)
                 {
                     jz = new RalvoDor.jzw建筑物(true);
@@ -394,7 +394,7 @@ namespace CadBuildingGrouping
             ToolStripMenuItem showItem = null;
             foreach (ObjDat item in ConnectedObjects)
             {
-                if (AppHost.记忆.jz建筑.Get取建筑物(item.zd.CASS码_前缀) == null)
+                if (AppHost.AppContext.jz建筑.Get取建筑物(item.zd.CASS码_前缀) == null)
                 {
                     new jzw建筑物(true);
                 }
@@ -730,13 +730,13 @@ namespace CadBuildingGrouping
             }
             a.ReadZD_(false);
             a.ReadVer_(false);
-            jz建筑 jz = AppHost.记忆.jz建筑;
+            jz建筑 jz = AppHost.AppContext.jz建筑;
             string fg前 = a.zd.CASS码_前缀;
             string hz = a.zd.CASS码_后缀;
             if (a.type.typeCAD == CadObjType.DBText)//DBText类型
             {
                 DatServices.fg前字后数分割(a.DBText.TextString, out string tag, out _);
-                jzw建筑物 jw = AppHost.记忆.jz建筑.zjqdx注记取对象(tag);
+                jzw建筑物 jw = AppHost.AppContext.jz建筑.zjqdx注记取对象(tag);
                 if (jw == null)
                 {
                     return;

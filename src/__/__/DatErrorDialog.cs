@@ -28,8 +28,8 @@ namespace CadObjectErrorCheck
                     return;
             }
 
-            var lines_qsx_竖 = CadEntityHelper.GetAllObjs_(AppHost.记忆.layer_qs.ToList().ToArray());
-            var lines_jzx_竖 = CadEntityHelper.GetAllObjs_(AppHost.记忆.layer_fw.ToList().ToArray());
+            var lines_qsx_竖 = CadEntityHelper.GetAllObjs_(AppHost.AppContext.layer_qs.ToList().ToArray());
+            var lines_jzx_竖 = CadEntityHelper.GetAllObjs_(AppHost.AppContext.layer_fw.ToList().ToArray());
 
             var qsx = new List<ObjDat>();
             ObjListExtensions.ForEachWithProgress(lines_qsx_竖, StringTable.StringTable.GetStringByToken(23720), obj =>

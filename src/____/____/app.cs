@@ -53,11 +53,11 @@ namespace RalvoDor
             foreach (var item in rets)
                 zdnames.AddRange(item.zd.GetZDnames());
             zdnames = dat.sc删除重复<string>(zdnames, t => t);
-            var form = new rt1PUKHmTBJDH6bi4VT.ecEuIYHWT9XItL6GS1W(app.jy.jlzj, zdnames.ToArray());
+            var form = new rt1PUKHmTBJDH6bi4VT.ecEuIYHWT9XItL6GS1W(AppHost.AppContext.jlzj, zdnames.ToArray());
             form.ShowDialog();
             if (form.dRx4DjTQHs == false)
                 return;
-            app.jy.保存();
+            AppHost.AppContext.保存();
             int j = 0;
             foreach (var item in rets)
             {
@@ -83,7 +83,7 @@ namespace RalvoDor
                     SkyGIS.o.e.sel.OutMsg(string.Format("第{0}/{1}个", i, rets.Count));
                     CoreSYS.OS.DoEvents(0);
                 }
-                GZ0dnC1Sv3cRcOnHvoE.AY2oRc1eHCKWZlTfXxS.XNmrkCncZf(app.jy.jlzj, item, item, app.jy.jlzj.注记在外部);
+                GZ0dnC1Sv3cRcOnHvoE.AY2oRc1eHCKWZlTfXxS.XNmrkCncZf(AppHost.AppContext.jlzj, item, item, AppHost.AppContext.jlzj.注记在外部);
                 item.tagBool = true;
             }
 
@@ -307,14 +307,14 @@ namespace RalvoDor
             {
                 map.Add(item.en.Layer, item.Lab, false);
             }
-            var conf = app.jy.zjConf;
+            var conf = AppHost.AppContext.zjConf;
 
             var form = new SuperZJForm(map, conf, null, null);
             form.ShowDialog();
             if (form.okconf != null)
             {
-                app.jy.zjConf = form.okconf;
-                app.jy.保存();
+                AppHost.AppContext.zjConf = form.okconf;
+                AppHost.AppContext.保存();
                 批量注记(objs, form.okconf);
             }
         }

@@ -83,7 +83,7 @@ namespace Cad.Sky.Forms
 
         internal static object GetMemory()
         {
-            return AppHost.记忆;
+            return AppHost.AppContext;
         }
 
         internal static DialogResult ShowFormDialog(object a)
@@ -340,7 +340,7 @@ namespace Cad.Sky.Forms
 
             internal static object GetMemoryObject()
             {
-                return AppHost.记忆;
+                return AppHost.AppContext;
             }
 
             internal static object GetBuilding(object a, object b)

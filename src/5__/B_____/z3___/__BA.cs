@@ -122,7 +122,7 @@ namespace CadDataOps
 
         public static List<List<ObjDat>> GroupByName(this List<ObjDat> objs)
         {
-            return DatServices.fz分组(objs, (ObjDat a, ObjDat b) => AppHost.记忆.jz建筑.Get代码转名称(a.zd.CASS码_前缀) == AppHost.记忆.jz建筑.Get代码转名称(b.zd.CASS码_前缀));
+            return DatServices.fz分组(objs, (ObjDat a, ObjDat b) => AppHost.AppContext.jz建筑.Get代码转名称(a.zd.CASS码_前缀) == AppHost.AppContext.jz建筑.Get代码转名称(b.zd.CASS码_前缀));
         }
 
         public static void BuildGroupedNodeItems(this List<List<ObjDat>> groups, NodeItem parent, NodeKind kind, TitleFunc title1Fun = null, TitleFunc title2Fun = null)
@@ -133,13 +133,13 @@ namespace CadDataOps
                 {
                     return title1Fun(obj);
                 }
-                jzw建筑物 building = AppHost.记忆.jz建筑.Get取建筑物(obj.zd.CASS码_前缀);
+                jzw建筑物 building = AppHost.AppContext.jz建筑.Get取建筑物(obj.zd.CASS码_前缀);
                 if (building == null)
                 {
                     building = new jzw建筑物(true);
                 }
                 return string.Format(StringTable.StringTable.GetStringByToken(83744), building.mc名称, new MJdat(building.mjxs面积系数).GetText(), building.jc简称, building.zjwb注记文本);
-            }, (ObjDat obj) => title2Fun != null ? title2Fun(obj) : string.Format(StringTable.StringTable.GetStringByToken(83780), AppHost.记忆.jz建筑.Get代码转名称(obj.zd.CASS码_前缀), obj.type.typeCADcn));
+            }, (ObjDat obj) => title2Fun != null ? title2Fun(obj) : string.Format(StringTable.StringTable.GetStringByToken(83780), AppHost.AppContext.jz建筑.Get代码转名称(obj.zd.CASS码_前缀), obj.type.typeCADcn));
         }
     }
 }

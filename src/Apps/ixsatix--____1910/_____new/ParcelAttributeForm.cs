@@ -148,7 +148,7 @@ namespace ParcelAttributeEditor
         {
             if (codeTextBox.Text != UnsetMarker)
             {
-                var d = AppHost.记忆.jz建筑.qb全部.Where(p => AppHost.记忆.jz建筑.是否包含(codeTextBox.Text, p.dm代码))
+                var d = AppHost.AppContext.jz建筑.qb全部.Where(p => AppHost.AppContext.jz建筑.是否包含(codeTextBox.Text, p.dm代码))
                     .ToList();
                 if (IsCreateMode)
                 {
@@ -160,7 +160,7 @@ namespace ParcelAttributeEditor
                 }
                 else if (codeTextBox.Enabled && d.Count != 0)
                 {
-                    if (!AppHost.记忆.jz建筑.是否包含(d[0].dm代码, Building.dm代码))
+                    if (!AppHost.AppContext.jz建筑.是否包含(d[0].dm代码, Building.dm代码))
                     {
                         UiHelper.qpk气泡框(codeTextBox,
                             $"代码值已被 {d[0].mc名称} 占用");

@@ -20,10 +20,10 @@ namespace LayerSelectionForms
             InitializeForm(this);
 
             initUI();
-            showDoneCheckBox.Checked = !RalvoDor.AppHost.记忆.fw1_不弹出汇总提示框;
+            showDoneCheckBox.Checked = !RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框;
             layerSelsView.namesText = RalvoDor.cad.图层.名称集;
 
-            layerSelsView.SelCheck(true, RalvoDor.AppHost.记忆.layer_fw.ToArray());
+            layerSelsView.SelCheck(true, RalvoDor.AppHost.AppContext.layer_fw.ToArray());
         }
 
 
@@ -183,9 +183,9 @@ namespace LayerSelectionForms
                 return;
             }
 
-            RalvoDor.AppHost.记忆.fw1_不弹出汇总提示框 = !showDoneCheckBox.Checked;
-            RalvoDor.AppHost.记忆.layer_fw = layerSelsView.GetSelNamesText();
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.记忆).保存();
+            RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框 = !showDoneCheckBox.Checked;
+            RalvoDor.AppHost.AppContext.layer_fw = layerSelsView.GetSelNamesText();
+            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
 
             isOK = true;
             Close();

@@ -96,12 +96,12 @@ namespace App.Grid
                 SetText(obj2, Accessors.FloorText + FloorCode);
                 obj2.Position = ToCadPoint(GetCentroid(Item.Dat.ver));
                 obj2.Height = 1.5;
-                num = DatServices.toDouble(AppHost.记忆.jz建筑.zj_fw_fontSize);
+                num = DatServices.toDouble(AppHost.AppContext.jz建筑.zj_fw_fontSize);
                 if (num > 0.0)
                 {
                     obj2.Height = num;
                 }
-                fontCAD = CadEntityHelper.LayerRegistry.font.GetObj(AppHost.记忆.jz建筑.zj_fw_fontName);
+                fontCAD = CadEntityHelper.LayerRegistry.font.GetObj(AppHost.AppContext.jz建筑.zj_fw_fontName);
                 if (fontCAD == null)
                 {
                     if (CadEntityHelper.LayerRegistry.font.GetObj(StringTable.StringTable.GetStringByToken(1556)) != null)
@@ -115,7 +115,7 @@ namespace App.Grid
                 }
                 objectId3 = fontCAD.font.ObjectId;
                 SetTextStyle(obj2, objectId3);
-                obj2.Layer = AppHost.记忆.layer_fw[0];
+                obj2.Layer = AppHost.AppContext.layer_fw[0];
             }
         }
 
@@ -256,7 +256,7 @@ namespace App.Grid
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static void SetTextHeight(object a, double b) { ((DBText)a).Height = b; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object GetMemory() { return AppHost.记忆; }
+            internal static object GetMemory() { return AppHost.AppContext; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static ObjectId GetObjectId(object a) { return ((DBObject)a).ObjectId; }
 
@@ -273,7 +273,7 @@ namespace App.Grid
                 {
                     obj2.Height = num;
                 }
-                fontCAD = CadEntityHelper.LayerRegistry.font.GetObj(AppHost.记忆.jz建筑.zj_fw_fontName);
+                fontCAD = CadEntityHelper.LayerRegistry.font.GetObj(AppHost.AppContext.jz建筑.zj_fw_fontName);
                 if (fontCAD == null)
                 {
                     if (CadEntityHelper.LayerRegistry.font.GetObj(StringTable.StringTable.GetStringByToken(1556)) != null)
@@ -287,7 +287,7 @@ namespace App.Grid
                 }
                 objectId3 = GetObjectId(fontCAD.font);
                 obj2.TextStyle = objectId3;
-                obj2.Layer = AppHost.记忆.layer_fw[0];
+                obj2.Layer = AppHost.AppContext.layer_fw[0];
             }
         }
 

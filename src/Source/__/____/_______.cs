@@ -182,7 +182,7 @@ namespace XvugkiNS1exproGBCb {
 						var ov2 = GetGeometryArea(fw.ver.g);
 						if (Math.Abs(ov1 - ov2) < 0.0000001)
 							return 2;
-						if (aaa1.Area > AppHost.记忆.tp拓扑.tprc拓扑容差) {
+						if (aaa1.Area > AppHost.AppContext.tp拓扑.tprc拓扑容差) {
 							aaa1.layer1 = (string)GetEntityLayer(qsx.en); aaa1.layer2 = ((Entity)GetEntity(fw)).Layer;
 
 							try {
@@ -194,8 +194,8 @@ namespace XvugkiNS1exproGBCb {
 									if (outs3 != null) {
 										foreach (InterDat abc in outs3) {
 											foreach (var ac1 in abc.vs) {
-												if (ac1.Area > AppHost.记忆.tp拓扑.tprc拓扑容差) {
-													ac1.vs = SimplifyPolyline(ac1.vs, ((RalvoDor.记忆)GetMemoryStore()).tp拓扑.tprc拓扑容差, AppHost.记忆.tp拓扑.jjrc夹角容差, 3);
+												if (ac1.Area > AppHost.AppContext.tp拓扑.tprc拓扑容差) {
+													ac1.vs = SimplifyPolyline(ac1.vs, ((RalvoDor.记忆)GetMemoryStore()).tp拓扑.tprc拓扑容差, AppHost.AppContext.tp拓扑.jjrc夹角容差, 3);
 													ac1.tag_fw = fw;
 													ac1.tag_qsx = qsx;
 													ac1.tag_fw重叠区域_当前 = aaa1;

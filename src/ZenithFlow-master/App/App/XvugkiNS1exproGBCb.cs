@@ -36,7 +36,7 @@ namespace XvugkiNS1exproGBCb
                 {
                     ps.Add(new BoundaryPoint(g2.Coordinates[ix].X, g2.Coordinates[ix].Y));
                 }
-                ps = CadCheckRules.SimplifyPolyline(ps, RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差, RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差, 3);
+                ps = CadCheckRules.SimplifyPolyline(ps, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, 3);
                 var ens = (Entity)SkyGIS.CadEntityHelper.GetEn_(fwA.en.ObjectId, OpenMode.ForWrite);
                 if (ens == null)
                 {
@@ -135,13 +135,13 @@ namespace XvugkiNS1exproGBCb
             internal void SimplifyPoints(ObjDat obj)
             {
                 List<BoundaryPoint> removed;
-                obj.ver.ps = CadCheckRules.CleanPolyline(obj.ver.ps, RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差, out removed);
+                obj.ver.ps = CadCheckRules.CleanPolyline(obj.ver.ps, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, out removed);
             }
 
             internal void SplitByAngle(ObjDat obj)
             {
                 List<List<BoundaryPoint>> pssList;
-                obj.ver.ps = CadCheckRules.RemoveSelfIntersections(obj.ver.ps, RalvoDor.AppHost.记忆.tp拓扑.tprc拓扑容差, RalvoDor.AppHost.记忆.tp拓扑.jjrc夹角容差, out pssList);
+                obj.ver.ps = CadCheckRules.RemoveSelfIntersections(obj.ver.ps, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, out pssList);
             }
 
             internal bool HasSameCassCode(ObjDat a, ObjDat b)

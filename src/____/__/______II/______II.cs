@@ -31,7 +31,7 @@ internal static partial class CadCheckRules
                 BoundaryPoint start = d.ver.ps[i - 1];
                 BoundaryPoint end = d.ver.ps[i];
                 double distance = Cal.Distance(start, end);
-                if (distance <= AppHost.记忆.tp拓扑.zdjl最短距离 && distance > 距离容差)
+                if (distance <= AppHost.AppContext.tp拓扑.zdjl最短距离 && distance > 距离容差)
                 {
                     new NodeItem(new BoundaryPoint[]
                     {

@@ -45,11 +45,11 @@ namespace RalvoDor
 		{
 			默认编号图层 = "标注-编号";
 
-			string 结果= SkyGIS.o.e.sel.CinString(string.Format ("请输入首选（默认是 {0}）",app.jy.zdbh默认文本), new string[] { });
+			string 结果= SkyGIS.o.e.sel.CinString(string.Format ("请输入首选（默认是 {0}）",AppHost.AppContext.zdbh默认文本), new string[] { });
 			if (结果 == null) { return; }
 			if (结果 == "")
 			{
-				结果 = app.jy.zdbh默认文本;
+				结果 = AppHost.AppContext.zdbh默认文本;
 			}
 			CoreSYS.YZ.TextToTextOrNum(结果, out 分区文本, out 编号默认文本);
 			if (编号默认文本 == "")
@@ -300,7 +300,7 @@ namespace RalvoDor
 				SkyGIS.o.d.layer.CreateLayer_(new string[] { 默认编号图层 });
 				LanriNex.MatrixOp.MoveToPoint((Entity)ObjDat.CreateDBText(bh.WriteLabelText).en, bh.Position, false);
 				列数量++;
-				app.jy.zdbh默认文本 = 分区文本 + CoreSYS.Z.NumToText(列数量, 累加量, "r");
+				AppHost.AppContext.zdbh默认文本 = 分区文本 + CoreSYS.Z.NumToText(列数量, 累加量, "r");
 				延时单击绘制();
 			}
 		}

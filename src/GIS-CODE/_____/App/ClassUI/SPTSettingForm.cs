@@ -21,31 +21,31 @@ namespace App.Overlay
         {
             MCTEnvmqLT5ZMmQtWNt(this);
             InitializeComponent();
-            codeShpDialog.Text = RalvoDor.app.jy.m1CodeShp;
-            refShpDialog.Text = RalvoDor.app.jy.m1RefShp;
-            outputDirDialog.Text = RalvoDor.app.jy.m1outPath;
+            codeShpDialog.Text = RalvoDor.AppHost.AppContext.m1CodeShp;
+            refShpDialog.Text = RalvoDor.AppHost.AppContext.m1RefShp;
+            outputDirDialog.Text = RalvoDor.AppHost.AppContext.m1outPath;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void okButton_Click(object sender, System.EventArgs e)
         {
-            if (codeShpDialog.YZ(ref RalvoDor.app.jy.m1CodeShp))
+            if (codeShpDialog.YZ(ref RalvoDor.AppHost.AppContext.m1CodeShp))
             {
-                if (refShpDialog.YZ(ref RalvoDor.app.jy.m1RefShp))
+                if (refShpDialog.YZ(ref RalvoDor.AppHost.AppContext.m1RefShp))
                 {
                     if (!CoreSYS.OSEnvironment.CreateDirectory(outputDirDialog.Text))
                     {
                         CoreSYS.Steep.SteepShowhd(outputDirDialog, "请选择输出目录");
                         return;
                     }
-                    RalvoDor.app.jy.m1outPath = outputDirDialog.Text;
+                    RalvoDor.AppHost.AppContext.m1outPath = outputDirDialog.Text;
 
-                    ((RalvoDor.序列化支持)RalvoDor.app.jy).保存();
-                    var outShp = RalvoDor.app.jy.m1outPath + StringTable.StringTable.GetStringByToken(6594) + CoreSYS.OSEnvironment.GetDirName(RalvoDor.app.jy.m1CodeShp);
-                    SkyGe.GisVerOp.CopyShp(RalvoDor.app.jy.m1CodeShp, outShp);
+                    ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+                    var outShp = RalvoDor.AppHost.AppContext.m1outPath + StringTable.StringTable.GetStringByToken(6594) + CoreSYS.OSEnvironment.GetDirName(RalvoDor.AppHost.AppContext.m1CodeShp);
+                    SkyGe.GisVerOp.CopyShp(RalvoDor.AppHost.AppContext.m1CodeShp, outShp);
 
                     SkyGe.GisVerOp outOp = SkyGe.GisVerOp.OpenVerFile(outShp);
-                    SkyGe.GisVerOp refOp = SkyGe.GisVerOp.OpenVerFile(RalvoDor.app.jy.m1RefShp);
+                    SkyGe.GisVerOp refOp = SkyGe.GisVerOp.OpenVerFile(RalvoDor.AppHost.AppContext.m1RefShp);
 
                     {
                         var outLay = outOp.ls.lays[0];

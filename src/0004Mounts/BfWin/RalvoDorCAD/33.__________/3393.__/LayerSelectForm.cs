@@ -48,15 +48,15 @@ namespace LayerSelection
         private void 记忆必加载项目()
         {
             cw绘制图层SelLay.namesText = ((管理器<图层>)cad.图层).名称集;
-            cw绘制图层SelLay.SelCheck(true, AppHost.记忆.layer_qs.ToArray());
+            cw绘制图层SelLay.SelCheck(true, AppHost.AppContext.layer_qs.ToArray());
             zrzLayersSelLay.namesText = ((管理器<图层>)cad.图层).名称集;
             AppHost.AppContext.zrzLayers = DatServices.sc删除重复(AppHost.AppContext.zrzLayers, x => x);
             if (AppHost.AppContext.zrzLayers.Count == 0)
-                AppHost.记忆.zrzLayers.Add(AppHost.AppContext.zrz绘制图层);
-            zrzLayersSelLay.SelCheck(true, AppHost.记忆.zrzLayers.ToArray());
+                AppHost.AppContext.zrzLayers.Add(AppHost.AppContext.zrz绘制图层);
+            zrzLayersSelLay.SelCheck(true, AppHost.AppContext.zrzLayers.ToArray());
             标准图层SelLay.namesText = ((管理器<图层>)cad.图层).名称集;
-            标准图层SelLay.SelCheck(true, AppHost.记忆.layer_fw.ToArray());
-            stuCircuittopology1.LoadConfig(AppHost.记忆.tp拓扑);
+            标准图层SelLay.SelCheck(true, AppHost.AppContext.layer_fw.ToArray());
+            stuCircuittopology1.LoadConfig(AppHost.AppContext.tp拓扑);
             DisableAutoFieldCheck.Checked = AppHost.AppContext.sz禁用耗时字段属性自动生成;
             DisableMultithreadCheck.Checked = AppHost.AppContext.sz禁用多线程;
         }
@@ -126,24 +126,24 @@ namespace LayerSelection
             }
 
             string mag = "";
-            AppHost.记忆.layer_qs = cw绘制图层SelLay.GetSelNamesText();
-            AppHost.记忆.zrzLayers = zrzLayersSelLay.GetSelNamesText();
-            AppHost.记忆.layer_fw = 标准图层SelLay.GetSelNamesText();
-            if (CheckLayerConflicts(AppHost.记忆.layer_fw, AppHost.记忆.zrzLayers, AppHost.记忆.layer_qs, out mag) == false)
+            AppHost.AppContext.layer_qs = cw绘制图层SelLay.GetSelNamesText();
+            AppHost.AppContext.zrzLayers = zrzLayersSelLay.GetSelNamesText();
+            AppHost.AppContext.layer_fw = 标准图层SelLay.GetSelNamesText();
+            if (CheckLayerConflicts(AppHost.AppContext.layer_fw, AppHost.AppContext.zrzLayers, AppHost.AppContext.layer_qs, out mag) == false)
             {
                 UiHelper.qpk气泡框(OkButton, mag);
                 return;
             }
 
             //保存拓扑
-            if (stuCircuittopology1.TryApplyConfig(AppHost.记忆.tp拓扑) == false)
+            if (stuCircuittopology1.TryApplyConfig(AppHost.AppContext.tp拓扑) == false)
             {
                 return;
             }
             AppHost.AppContext.sz禁用耗时字段属性自动生成 = DisableAutoFieldCheck.Checked;
             AppHost.AppContext.sz禁用多线程 = DisableMultithreadCheck.Checked;
 
-            AppHost.记忆.保存();
+            AppHost.AppContext.保存();
             isOK = true;
             base.Close();
 		}

@@ -53,11 +53,11 @@ namespace LayerSelection.Dialogs
         {
             //查询每个图层 - 并设置图层名试图字符串
             lay仅房名解析.namesText = RalvoDor.cad.图层.名称集;
-            lay仅房名解析.SelCheck(true, RalvoDor.AppHost.记忆.layer_qs.ToArray());
+            lay仅房名解析.SelCheck(true, RalvoDor.AppHost.AppContext.layer_qs.ToArray());
             lay房屋重叠检查.namesText = RalvoDor.cad.图层.名称集;
-            lay房屋重叠检查.SelCheck(true, RalvoDor.AppHost.记忆.layer_fw.ToArray());
+            lay房屋重叠检查.SelCheck(true, RalvoDor.AppHost.AppContext.layer_fw.ToArray());
 
-            chk完成后弹出统计提示框.Checked = !RalvoDor.AppHost.记忆.fw1_不弹出汇总提示框;
+            chk完成后弹出统计提示框.Checked = !RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框;
 
             txt相切加点.Text = RalvoDor.AppHost.AppContext.qs1相切加点距离.ToString();
 
@@ -65,10 +65,10 @@ namespace LayerSelection.Dialogs
             相切加点多.Checked = RalvoDor.AppHost.AppContext.qs1房屋附属相切加点;
 
             //读取上次设置的拓扑结构配置
-            bay拓扑.LoadConfig(RalvoDor.AppHost.记忆.tp拓扑);
+            bay拓扑.LoadConfig(RalvoDor.AppHost.AppContext.tp拓扑);
             chk房屋附属重叠.Checked = (RalvoDor.AppHost.AppContext.fw重构为顺时针);
             chk房屋附属重叠.Checked = true;
-            chk房屋重叠检查.Checked = !RalvoDor.AppHost.记忆.fw1_禁用重叠检查;
+            chk房屋重叠检查.Checked = !RalvoDor.AppHost.AppContext.fw1_禁用重叠检查;
             chk房屋重叠检查.Checked = true;
         }
 
@@ -90,7 +90,7 @@ namespace LayerSelection.Dialogs
                 RalvoDor.UiHelper.qpk气泡框(lay房屋重叠检查, "分析图层不能空");
                 return;
             }
-            else if (!bay拓扑.TryApplyConfig(RalvoDor.AppHost.记忆.tp拓扑))
+            else if (!bay拓扑.TryApplyConfig(RalvoDor.AppHost.AppContext.tp拓扑))
             {
                 return;
             }
@@ -131,13 +131,13 @@ namespace LayerSelection.Dialogs
             }
             else
             {
-                RalvoDor.AppHost.记忆.layer_qs = list;
-                RalvoDor.AppHost.记忆.layer_fw = list2;
+                RalvoDor.AppHost.AppContext.layer_qs = list;
+                RalvoDor.AppHost.AppContext.layer_fw = list2;
             }
 
-            RalvoDor.AppHost.记忆.fw1_禁用重叠检查 = !chk房屋重叠检查.Checked;
-            RalvoDor.AppHost.记忆.fw1_不弹出汇总提示框 = !chk完成后弹出统计提示框.Checked;
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.记忆).保存();
+            RalvoDor.AppHost.AppContext.fw1_禁用重叠检查 = !chk房屋重叠检查.Checked;
+            RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框 = !chk完成后弹出统计提示框.Checked;
+            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
 
             isOK = true;
             Close();

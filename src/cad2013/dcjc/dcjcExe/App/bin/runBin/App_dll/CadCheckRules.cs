@@ -117,7 +117,7 @@ static partial class CadCheckRules
                             item.par.Add(StringTable.GetStringByToken(15522), obj);
                             OverlapCount++;
                         }
-                        else if (piece.Area > AppHost.记忆.tp拓扑.tprc拓扑容差)
+                        else if (piece.Area > AppHost.AppContext.tp拓扑.tprc拓扑容差)
                         {
                             piece.layer1 = obj.en.Layer;
                             piece.layer2 = item.en.Layer;
@@ -138,7 +138,7 @@ static partial class CadCheckRules
                                                 {
                                                     continue;
                                                 }
-                                                region.vs = CadCheckRules.SimplifyPolyline(region.vs, AppHost.记忆.tp拓扑.tprc拓扑容差, AppHost.记忆.tp拓扑.jjrc夹角容差, 3);
+                                                region.vs = CadCheckRules.SimplifyPolyline(region.vs, AppHost.AppContext.tp拓扑.tprc拓扑容差, AppHost.AppContext.tp拓扑.jjrc夹角容差, 3);
                                                 region.tag_fw = item;
                                                 region.tag_qsx = obj;
                                                 region.tag_fw重叠区域_当前 = piece;
