@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace CoreSYS
@@ -13,6 +15,25 @@ namespace CoreSYS
 		public static void SetCopyDat(string text)
 		{
 			Clipboard.SetText(text);
+		}
+
+		// 剪贴板中的文本
+		public static string GetCopyDat()
+		{
+			return Clipboard.GetText();
+		}
+
+		// 处理界面消息，再等待若干毫秒
+		public static void DoEvents(int 毫秒 = 0)
+		{
+			Application.DoEvents();
+			Thread.Sleep(毫秒);
+		}
+
+		// 让窗口得到焦点
+		public static void SetFocus(IntPtr hwnd)
+		{
+			Control.FromHandle(hwnd)?.Focus();
 		}
 	}
 }

@@ -1,7 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using Autodesk.AutoCAD.ApplicationServices;
+using System.Linq;
 using Autodesk.AutoCAD.EditorInput;
 
 namespace CoreSYS
@@ -95,6 +97,67 @@ namespace CoreSYS
 		public static string GetKZM(string path)
 		{
 			return Path.GetExtension(path).TrimStart('.');
+		}
+
+		// 文件名（带扩展名），也取文件夹的名称
+		public static string GetDirName(string path)
+		{
+			return Path.GetFileName(path);
+		}
+
+		// 文件名（不带扩展名）
+		public static string GetDirNameNoKZM(string path)
+		{
+			return Path.GetFileNameWithoutExtension(path);
+		}
+
+		// 所在的文件夹
+		public static string GetDir(string path)
+		{
+			return Path.GetDirectoryName(path);
+		}
+
+		// 程序（插件）所在的文件夹
+		public static string RunPath_Dir()
+		{
+			return Path.GetDirectoryName(typeof(OSEnvironment).Assembly.Location);
+		}
+
+		// 文件夹不存在或是空的
+		public static bool GetDirectIsVoid(string dir)
+		{
+			return !Directory.Exists(dir) || !Directory.EnumerateFileSystemEntries(dir).Any();
+		}
+
+		// 删除文件或文件夹（连同其中的全部内容）
+		public static void DeleteFileToTrash(string path)
+		{
+			if (Directory.Exists(path))
+			{
+				Directory.Delete(path, true);
+			}
+			else
+			{
+				File.Delete(path);
+			}
+		}
+
+		// 是/否框，选“是”时返回 true
+		public static bool ShowBox(string text, string caption)
+		{
+			return System.Windows.Forms.MessageBox.Show(text, caption, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes;
+		}
+
+		// 保存文件对话框（在 CAD 命令行输入路径），取消时返回 ""
+		public static string SaveFileDialog(string title, string filter, string fileName, string dir)
+		{
+			return RalvoDor.FileHelper.bcwj保存文件对话框(filter, "", title, fileName, dir);
+		}
+
+		// 窗体设计器中
+		public static bool IsInDesignMode()
+		{
+			return LicenseManager.UsageMode == LicenseUsageMode.Designtime;
 		}
 	}
 }

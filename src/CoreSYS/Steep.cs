@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -10,11 +11,43 @@ namespace CoreSYS
 	{
 		public static void SteepShow(string text)
 		{
-			var label = new Label { Text = text, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
-			var form = new Form { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false, TopMost = true, StartPosition = FormStartPosition.Manual, Size = new Size(360, 80), BackColor = Color.LightYellow };
-			form.Controls.Add(label);
 			Rectangle area = Screen.PrimaryScreen.WorkingArea;
-			form.Location = new Point(area.Right - form.Width, area.Bottom - form.Height);
+			Show(text, new Point(area.Right - Size.Width, area.Bottom - Size.Height));
+		}
+
+		// 在控件下方提示
+		public static void SteepShowhd(Control control, string text)
+		{
+			Show(text, control.PointToScreen(new Point(0, control.Height)));
+		}
+
+		// 在窗口（句柄）中央提示
+		public static void SteepShowhd(IntPtr hwnd, string text)
+		{
+			Control window = Control.FromHandle(hwnd);
+			if (window == null)
+			{
+				SteepShow(text);
+				return;
+			}
+			Rectangle r = window.RectangleToScreen(window.ClientRectangle);
+			Show(text, new Point(r.Left + (r.Width - Size.Width) / 2, r.Top + (r.Height - Size.Height) / 2));
+		}
+
+		// 在屏幕坐标处提示
+		public static void SteepShowXY(string text, int x, int y)
+		{
+			Show(text, new Point(x, y));
+		}
+
+		private static readonly Size Size = new Size(360, 80);
+
+		private static void Show(string text, Point location)
+		{
+			var label = new Label { Text = text, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
+			var form = new Form { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false, TopMost = true, StartPosition = FormStartPosition.Manual, Size = Size, BackColor = Color.LightYellow };
+			form.Controls.Add(label);
+			form.Location = location;
 			var timer = new Timer { Interval = 3000 };
 			timer.Tick += (s, e) => { timer.Dispose(); form.Close(); };
 			form.Show();
