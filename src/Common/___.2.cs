@@ -7,6 +7,23 @@ namespace RalvoDor
     /// </summary>
     public class 字段项
     {
+        public 字段项()
+        {
+        }
+
+        // 其余文本为 ""（可直接 Trim、比较）
+        public 字段项(string 组名, string 字段名, string 说明, string 字典, string 字段别名, autoType 类型, string 默认值)
+        {
+            this.组名 = 组名;
+            this.字段名 = 字段名;
+            this.说明 = 说明;
+            this.字典 = 字典;
+            this.字段别名 = 字段别名;
+            this.类型 = 类型;
+            this.默认值 = 默认值;
+            引用字段 = 字段值 = 检查规则 = "";
+        }
+
         /// <summary>
         /// 基础字段信息
         /// </summary>

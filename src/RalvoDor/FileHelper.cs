@@ -1,8 +1,10 @@
+using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.EditorInput;
+using CoreSYS;
 
 namespace RalvoDor
 {
@@ -45,6 +47,29 @@ namespace RalvoDor
 			{
 				return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
 			}
+		}
+
+		// 对象以 XML 保存到文件，失败时返回 false
+		public static bool dxdwj对象到文件<T>(T obj, string path)
+		{
+			try
+			{
+				using (var stream = File.Create(path))
+				{
+					new XmlSerializer(typeof(T)).Serialize(stream, obj);
+				}
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
+
+		// 在文件管理器中打开文件所在的文件夹
+		public static void llwjj浏览文件夹(string path)
+		{
+			OSEnvironment.OpenFileBrow(Directory.Exists(path) ? path : Path.GetDirectoryName(path));
 		}
 	}
 }
