@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Core.SYS2;
 using CSScriptLibrary;
-using SkyCADEngine;
 
 namespace RalvoDor {
   public class Code {

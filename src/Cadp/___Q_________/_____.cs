@@ -1,17 +1,8 @@
 using System.Collections.Generic;
-using skyline;
-using 排序功能;
-using Core;
-using DZYBTest.属性辅助类;
 using System.Data.Odbc;
-using ACadSharp;
-using SourceGrid2;
 using Entity = System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, string>>;
 using Microsoft.Win32;
 using System.Windows.Forms;
-using DifferenceCheck;
-using DevComponents.DotNetBar;
-using DotNetFix;
 
 namespace RalvoDor
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using System.ComponentModel;
-using Core.YkTreeView;
 using CoreSYS;
 
 namespace RalvoDor
