@@ -8,7 +8,7 @@ namespace CoreSYS
 		// 编号文本：对齐 "r" 时左边补零到位数，如 NumToText(12, 3, "r") 为 "012"
 		public static string NumToText(int num, int 位数, string 对齐)
 		{
-			return 对齐 == "r" ? num.ToString().PadLeft(位数, '0') : num.ToString().PadRight(位数);
+			return 对齐 == "r" ? ListHelper.AddZer(num, 位数) : num.ToString().PadRight(位数);
 		}
 
 		public static string ListToTextDelVoid<T>(IEnumerable<T> list, string 分隔符, string 包围符, params int[] 跳过序号)

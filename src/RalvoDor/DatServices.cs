@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace RalvoDor
 {
@@ -26,8 +25,7 @@ namespace RalvoDor
 		// 按键删除重复，保留每个键的第一项
 		public static List<T> sc删除重复<T>(IEnumerable<T> list, 一参数<T> 键)
 		{
-			var seen = new HashSet<object>();
-			return list.Where(t => seen.Add(键(t))).ToList();
+			return CoreSYS.LinqExp.Distinct(list, t => 键(t));
 		}
 
 		// 分组：与组内第一项相同的归为一组，组和组内的顺序不变
