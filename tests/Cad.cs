@@ -28,6 +28,11 @@ static class Cad
 		new AppHost().Initialize();
 	}
 
+	/// <summary>Starts the plug-in (the static constructor) if no command ran yet.</summary>
+	public static void Start()
+	{
+	}
+
 	static void CloseMessageBoxes(object sender, EventArgs e)
 	{
 		foreach (Form form in Application.OpenForms.Cast<Form>().ToList())

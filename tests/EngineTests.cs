@@ -94,4 +94,21 @@ public class EngineTests
 			Assert.Equal(new[] { "房屋" }, table.Cast<ObjectId>().Select(id => (LayerTableRecord)tr.GetObject(id, OpenMode.ForRead)).Where(l => !l.IsOff).Select(l => l.Name));
 		}
 	}
+
+	[Fact]
+	public void SettingsSurviveSaveAndReload()
+	{
+		Cad.Start();
+		AppHost.zd字典.dats.Add(new 字典 { 名称 = "土地用途", dats = new List<字典项> { new 字典项 { 编码 = "0701", 名称 = "城镇住宅用地" } } });
+		AppHost.zd字典.保存();
+		AppHost.读取字典();
+		Assert.Equal("城镇住宅用地", AppHost.zd字典.GetObj("土地用途").dats[0].名称);
+	}
+
+	[Fact]
+	public void TokensGiveTheirTextOrTheirNumber()
+	{
+		Assert.Equal("/数据/字典.LOG", StringTable.StringTable.GetStringByToken(31840));
+		Assert.Equal("31841", StringTable.StringTable.GetStringByToken(31841));
+	}
 }
