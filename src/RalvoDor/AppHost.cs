@@ -6,6 +6,7 @@ using Autodesk.AutoCAD.Internal;
 using Autodesk.AutoCAD.Runtime;
 
 [assembly: ExtensionApplication(typeof(RalvoDor.AppHost))]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
 
 namespace RalvoDor
 {

@@ -5,5 +5,23 @@ namespace RalvoDor
 	/// </summary>
 	public class 记忆 : 记忆支持
 	{
+		/// <summary>房屋（范围）图层</summary>
+		public System.Collections.Generic.List<string> layer_fw = new System.Collections.Generic.List<string>();
+
+		/// <summary>权属图层</summary>
+		public System.Collections.Generic.List<string> layer_qs = new System.Collections.Generic.List<string>();
+
+		/// <summary>自然幢图层</summary>
+		public System.Collections.Generic.List<string> zrzLayers = new System.Collections.Generic.List<string>();
+
+		/// <summary>自然幢绘制图层</summary>
+		public string zrz绘制图层 = "";
+
+		/// <summary>拓扑参数</summary>
+		public tpConfig tp拓扑 = new tpConfig();
+
+		public bool sz禁用耗时字段属性自动生成;
+
+		public bool sz禁用多线程;
 	}
 }

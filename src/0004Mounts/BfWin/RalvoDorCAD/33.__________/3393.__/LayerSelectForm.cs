@@ -31,7 +31,7 @@ namespace LayerSelection
 
 		public LayerSelectForm(string Title, string 简述, string okText)
 		{
-            初始化控件停靠();
+            InitializeForm(this);
             初始化界面();
             zrzLayersSelLay.Xnum = 9;
             cw绘制图层SelLay.Xnum = 9;
@@ -48,15 +48,15 @@ namespace LayerSelection
         private void 记忆必加载项目()
         {
             cw绘制图层SelLay.namesText = ((管理器<图层>)cad.图层).名称集;
-            cw绘制图层SelLay.SelCheck(true, AppHost.记忆.layer_qs.ToArray());
+            cw绘制图层SelLay.SelCheck(true, AppHost.AppContext.layer_qs.ToArray());
             zrzLayersSelLay.namesText = ((管理器<图层>)cad.图层).名称集;
             AppHost.AppContext.zrzLayers = DatServices.sc删除重复(AppHost.AppContext.zrzLayers, x => x);
             if (AppHost.AppContext.zrzLayers.Count == 0)
-                AppHost.记忆.zrzLayers.Add(AppHost.AppContext.zrz绘制图层);
-            zrzLayersSelLay.SelCheck(true, AppHost.记忆.zrzLayers.ToArray());
+                AppHost.AppContext.zrzLayers.Add(AppHost.AppContext.zrz绘制图层);
+            zrzLayersSelLay.SelCheck(true, AppHost.AppContext.zrzLayers.ToArray());
             标准图层SelLay.namesText = ((管理器<图层>)cad.图层).名称集;
-            标准图层SelLay.SelCheck(true, AppHost.记忆.layer_fw.ToArray());
-            stuCircuittopology1.LoadConfig(AppHost.记忆.tp拓扑);
+            标准图层SelLay.SelCheck(true, AppHost.AppContext.layer_fw.ToArray());
+            stuCircuittopology1.LoadConfig(AppHost.AppContext.tp拓扑);
             DisableAutoFieldCheck.Checked = AppHost.AppContext.sz禁用耗时字段属性自动生成;
             DisableMultithreadCheck.Checked = AppHost.AppContext.sz禁用多线程;
         }
@@ -126,24 +126,24 @@ namespace LayerSelection
             }
 
             string mag = "";
-            AppHost.记忆.layer_qs = cw绘制图层SelLay.GetSelNamesText();
-            AppHost.记忆.zrzLayers = zrzLayersSelLay.GetSelNamesText();
-            AppHost.记忆.layer_fw = 标准图层SelLay.GetSelNamesText();
-            if (CheckLayerConflicts(AppHost.记忆.layer_fw, AppHost.记忆.zrzLayers, AppHost.记忆.layer_qs, out mag) == false)
+            AppHost.AppContext.layer_qs = cw绘制图层SelLay.GetSelNamesText();
+            AppHost.AppContext.zrzLayers = zrzLayersSelLay.GetSelNamesText();
+            AppHost.AppContext.layer_fw = 标准图层SelLay.GetSelNamesText();
+            if (CheckLayerConflicts(AppHost.AppContext.layer_fw, AppHost.AppContext.zrzLayers, AppHost.AppContext.layer_qs, out mag) == false)
             {
                 UiHelper.qpk气泡框(OkButton, mag);
                 return;
             }
 
             //保存拓扑
-            if (stuCircuittopology1.TryApplyConfig(AppHost.记忆.tp拓扑) == false)
+            if (stuCircuittopology1.TryApplyConfig(AppHost.AppContext.tp拓扑) == false)
             {
                 return;
             }
             AppHost.AppContext.sz禁用耗时字段属性自动生成 = DisableAutoFieldCheck.Checked;
             AppHost.AppContext.sz禁用多线程 = DisableMultithreadCheck.Checked;
 
-            AppHost.记忆.保存();
+            AppHost.AppContext.保存();
             isOK = true;
             base.Close();
 		}
@@ -165,7 +165,6 @@ namespace LayerSelection
 
         private void 初始化界面()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(LayerSelectForm));
             this.OkButton = new Button();
             this.tableLayoutPanel1 = new TableLayoutPanel();
             this.zrzLayersSelLay = new LaySelsViewTitle();
@@ -216,8 +215,6 @@ namespace LayerSelection
             this.zrzLayersSelLay.Dock = DockStyle.Fill;
             this.zrzLayersSelLay.Location = new Point(3, 154);
             this.zrzLayersSelLay.Name = StringTable.StringTable.GetStringByToken(9880);
-            this.zrzLayersSelLay.names = (List<object>)resources.GetObject(StringTable.StringTable.GetStringByToken(9918));
-            this.zrzLayersSelLay.namesText = (List<string>)resources.GetObject(StringTable.StringTable.GetStringByToken(9968));
             this.zrzLayersSelLay.Size = new Size(725, 145);
             this.zrzLayersSelLay.TabIndex = 19;
             this.zrzLayersSelLay.Title = StringTable.StringTable.GetStringByToken(21806);
@@ -228,8 +225,6 @@ namespace LayerSelection
             this.标准图层SelLay.Dock = DockStyle.Fill;
             this.标准图层SelLay.Location = new Point(3, 3);
             this.标准图层SelLay.Name = StringTable.StringTable.GetStringByToken(21834);
-            this.标准图层SelLay.names = (List<object>)resources.GetObject(StringTable.StringTable.GetStringByToken(21872));
-            this.标准图层SelLay.namesText = (List<string>)resources.GetObject(StringTable.StringTable.GetStringByToken(21922));
             this.标准图层SelLay.Size = new Size(725, 145);
             this.标准图层SelLay.TabIndex = 21;
             this.标准图层SelLay.Title = StringTable.StringTable.GetStringByToken(9260);
@@ -240,8 +235,6 @@ namespace LayerSelection
             this.cw绘制图层SelLay.Dock = DockStyle.Fill;
             this.cw绘制图层SelLay.Location = new Point(3, 305);
             this.cw绘制图层SelLay.Name = StringTable.StringTable.GetStringByToken(9706);
-            this.cw绘制图层SelLay.names = (List<object>)resources.GetObject(StringTable.StringTable.GetStringByToken(9744));
-            this.cw绘制图层SelLay.namesText = (List<string>)resources.GetObject(StringTable.StringTable.GetStringByToken(9794));
             this.cw绘制图层SelLay.Size = new Size(725, 151);
             this.cw绘制图层SelLay.TabIndex = 20;
             this.cw绘制图层SelLay.Title = StringTable.StringTable.GetStringByToken(9852);

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using Core.SYS;
 
 namespace RalvoDor {
 //拓扑数据结构

@@ -1,0 +1,70 @@
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.DatabaseServices;
+using RalvoDor;
+using Xunit;
+using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
+
+/// <summary>
+/// The dialogs open on the test's display and are driven through their buttons, as their callers use them.
+/// </summary>
+public class DialogTests
+{
+	static T Field<T>(object form, string name) =>
+		(T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+
+	static T Shown<T>(T form) where T : Form
+	{
+		form.Show();
+		return form;
+	}
+
+	/// <summary>Puts the layers in the drawing and starts from fresh settings saved to a temporary file.</summary>
+	static void Drawing(string[] fw, string[] qs, string[] zrz)
+	{
+		Database db = AcadApp.DocumentManager.MdiActiveDocument.Database;
+		using (Transaction tr = db.TransactionManager.StartTransaction())
+		{
+			var table = (LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite);
+			foreach (string name in new[] { "房屋", "权属", "自然幢" })
+			{
+				if (!table.Has(name))
+				{
+					table.Add(new LayerTableRecord { Name = name });
+				}
+			}
+			tr.Commit();
+		}
+		AppHost.AppContext = new 记忆 { 保存路径 = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) };
+		AppHost.AppContext.layer_fw.AddRange(fw);
+		AppHost.AppContext.layer_qs.AddRange(qs);
+		AppHost.AppContext.zrzLayers.AddRange(zrz);
+	}
+
+	[Fact]
+	public void LayerDialogRefusesALayerThatIsBothHouseAndOwnership()
+	{
+		Drawing(new[] { "房屋" }, new[] { "房屋", "权属" }, new[] { "自然幢" });
+		using (var form = Shown(new LayerSelection.LayerSelectForm("统一图层配置", "", "确定")))
+		{
+			form.OkButton.PerformClick();
+			Assert.False(form.isOK);
+			Assert.True(form.Visible);
+			Assert.False(File.Exists(AppHost.AppContext.保存路径));
+		}
+	}
+
+	[Fact]
+	public void LayerDialogSavesTheLayersTickedInTheDrawing()
+	{
+		Drawing(new[] { "房屋" }, new[] { "权属", "不在图中" }, new[] { "自然幢" });
+		using (var form = Shown(new LayerSelection.LayerSelectForm("统一图层配置", "", "确定")))
+		{
+			form.OkButton.PerformClick();
+			Assert.True(form.isOK);
+			Assert.Equal(new[] { "权属" }, AppHost.AppContext.layer_qs);
+			Assert.Equal(new[] { "房屋" }, 序列化支持.读<记忆>(AppHost.AppContext.保存路径).layer_fw);
+		}
+	}
+}
