@@ -67,4 +67,49 @@ public class DialogTests
 			Assert.Equal(new[] { "房屋" }, 序列化支持.读<记忆>(AppHost.AppContext.保存路径).layer_fw);
 		}
 	}
+
+	[Fact]
+	public void ItemPickerRefusesAnEmptyChoiceAndReturnsTheTrimmedOne()
+	{
+		using (var form = Shown(new ItemPicker.ItemPickerForm(new System.Collections.Generic.List<string> { "甲", "乙" })))
+		{
+			var button = Field<Button>(form, "confirmButton");
+			button.PerformClick();
+			Assert.False(form.Confirmed);
+			Field<ComboBox>(form, "comboBox").Text = " 乙 ";
+			button.PerformClick();
+			Assert.True(form.Confirmed);
+			Assert.Equal("乙", form.SelectedValue);
+		}
+	}
+
+	[Fact]
+	public void SumInputSplitsTheFloorCodeAndRefusesZero()
+	{
+		using (var form = Shown(new SumInputDialogs.SumInputForm("0")))
+		{
+			var ok = Field<Button>(form, "okButton");
+			ok.PerformClick();
+			Assert.False(form.hasChanged);
+			Field<TextBox>(form, "valueTextBox").Text = "3.2";
+			ok.PerformClick();
+			Assert.True(form.hasChanged);
+			Assert.Equal("3.2", form.lastInput);
+			Assert.Equal(new[] { 3, 2, 5 }, new[] { form.firstOperand, form.secondOperand, form.sum });
+		}
+	}
+
+	[Fact]
+	public void TextWrapInsertsAtTheCaret()
+	{
+		using (var form = Shown(new TextWrapper.TextWrapForm("ab")))
+		{
+			var box = Field<TextBox>(form, "textBox");
+			box.SelectionStart = 1;
+			Field<Button>(form, "insertButton1").PerformClick();
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.True(form.DialogAccepted);
+			Assert.Equal("a" + StringTable.StringTable.GetStringByToken(24660) + "b", form.ResultText);
+		}
+	}
 }

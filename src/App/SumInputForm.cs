@@ -13,7 +13,7 @@ namespace SumInputDialogs
 		{
 			while(1==1)
 			{
-			PrepareForm(this);
+			InitializeForm(this);
 			this.InitializeComponent();
 			lastInput = "";
 			valueTextBox.TextChanged += new EventHandler(this.OnValueTextChanged);

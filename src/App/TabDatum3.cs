@@ -6,7 +6,7 @@ namespace DialogForms
     {
         public StartupForm()
         {
-            PrepareForm(this);
+            InitializeForm(this);
             this.InitializeComponent();
         }
 

@@ -37,7 +37,7 @@ namespace TextWrapper
 		public TextWrapForm(string text)
 		{
 			this.ResultText = "";
-			InitializeBase(this);
+			InitializeForm(this);
 			this.InitializeComponent();
 			this.textBox.Text = text;
 		}
@@ -93,7 +93,6 @@ namespace TextWrapper
 
 		private void InitializeComponent()
 		{
-			ComponentResourceManager resources = new ComponentResourceManager(typeof(TextWrapForm));
 			this.titlePanel = new SkyTitlePanel();
 			this.presetComboBox = new ComboBox();
 			this.presetLabel = new Label();
@@ -169,10 +168,8 @@ namespace TextWrapper
 			this.presetLabel.TabIndex = 17;
 			this.presetLabel.Text = StringTable.StringTable.GetStringByToken(41342);
 			((Control)this.helpButton).BackColor = Color.FromArgb(250, 250, 250);
-			((Control)this.helpButton).BackgroundImage = (Image)resources.GetObject(StringTable.StringTable.GetStringByToken(12484));
 			((Control)this.helpButton).Cursor = Cursors.Hand;
 			this.helpButton.HelpCon = this.textBox;
-			this.helpButton.HelpText = resources.GetString(StringTable.StringTable.GetStringByToken(41356));
 			((Control)this.helpButton).Location = new Point(3, 3);
 			((Control)this.helpButton).Name = StringTable.StringTable.GetStringByToken(7878);
 			((Control)this.helpButton).Size = new Size(24, 24);
