@@ -112,4 +112,20 @@ public class DialogTests
 			Assert.Equal("a" + StringTable.StringTable.GetStringByToken(24660) + "b", form.ResultText);
 		}
 	}
+
+	[Fact]
+	public void TextInputInsertsTheChosenTagAndRemembersTheText()
+	{
+		Drawing(new string[0], new string[0], new string[0]);
+		AppHost.AppContext.TongShe文本 = "ab";
+		using (var form = Shown(new App.TextInput.TextInputForm(new System.Collections.Generic.List<string> { "[层数]" })))
+		{
+			Field<TextBox>(form, "_txtText").SelectionStart = 1;
+			Field<ComboBox>(form, "_cboBeiZhu").SelectedIndex = 0;
+			Field<Button>(form, "_btnOK").PerformClick();
+			Assert.True(form.IsConfirmed);
+			Assert.Equal("a[层数]b", form.SavedText);
+			Assert.Equal("a[层数]b", 序列化支持.读<记忆>(AppHost.AppContext.保存路径).TongShe文本);
+		}
+	}
 }

@@ -14,5 +14,13 @@ namespace CoreSYS
 		{
 			Clipboard.SetText(text);
 		}
+
+		/// <summary>
+		/// 取剪贴板上的文本。
+		/// </summary>
+		public static string GetCopyDat()
+		{
+			return Clipboard.GetText();
+		}
 	}
 }

@@ -23,5 +23,11 @@ namespace RalvoDor
 		public bool sz禁用耗时字段属性自动生成;
 
 		public bool sz禁用多线程;
+
+		/// <summary>通设文本（手动输入的文字）</summary>
+		public string TongShe文本 = "";
+
+		/// <summary>通设执行标签</summary>
+		public bool TongShe执行标签;
 	}
 }

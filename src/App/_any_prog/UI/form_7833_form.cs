@@ -34,6 +34,11 @@ namespace OHcRDPp9LJspsMwmSL9
 
 		private Button btnOpenWeb;
 
+		public RelationEditForm()
+		{
+			InitializeComponent();
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && components != null)
