@@ -10,7 +10,6 @@ using Entity = System.Collections.Generic.Dictionary<string, System.Collections.
 using Microsoft.Win32;
 using System.Windows.Forms;
 using DifferenceCheck;
-using DevComponents.DotNetBar;
 using DotNetFix;
 
 namespace RalvoDor

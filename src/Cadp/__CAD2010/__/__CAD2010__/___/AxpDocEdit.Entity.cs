@@ -1,7 +1,6 @@
 using Excel = Core.Excel;
 using Microsoft.Win32;
 using skyline;
-using DevComponents.DotNetBar;
 using System.Windows.Forms;
 using System;
 using System.Linq;
