@@ -31,7 +31,7 @@ namespace LayerSelection
 
 		public LayerSelectForm(string Title, string 简述, string okText)
 		{
-            初始化控件停靠();
+            InitializeForm(this);
             初始化界面();
             zrzLayersSelLay.Xnum = 9;
             cw绘制图层SelLay.Xnum = 9;
@@ -165,7 +165,6 @@ namespace LayerSelection
 
         private void 初始化界面()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(LayerSelectForm));
             this.OkButton = new Button();
             this.tableLayoutPanel1 = new TableLayoutPanel();
             this.zrzLayersSelLay = new LaySelsViewTitle();
@@ -216,8 +215,6 @@ namespace LayerSelection
             this.zrzLayersSelLay.Dock = DockStyle.Fill;
             this.zrzLayersSelLay.Location = new Point(3, 154);
             this.zrzLayersSelLay.Name = StringTable.StringTable.GetStringByToken(9880);
-            this.zrzLayersSelLay.names = (List<object>)resources.GetObject(StringTable.StringTable.GetStringByToken(9918));
-            this.zrzLayersSelLay.namesText = (List<string>)resources.GetObject(StringTable.StringTable.GetStringByToken(9968));
             this.zrzLayersSelLay.Size = new Size(725, 145);
             this.zrzLayersSelLay.TabIndex = 19;
             this.zrzLayersSelLay.Title = StringTable.StringTable.GetStringByToken(21806);
@@ -228,8 +225,6 @@ namespace LayerSelection
             this.标准图层SelLay.Dock = DockStyle.Fill;
             this.标准图层SelLay.Location = new Point(3, 3);
             this.标准图层SelLay.Name = StringTable.StringTable.GetStringByToken(21834);
-            this.标准图层SelLay.names = (List<object>)resources.GetObject(StringTable.StringTable.GetStringByToken(21872));
-            this.标准图层SelLay.namesText = (List<string>)resources.GetObject(StringTable.StringTable.GetStringByToken(21922));
             this.标准图层SelLay.Size = new Size(725, 145);
             this.标准图层SelLay.TabIndex = 21;
             this.标准图层SelLay.Title = StringTable.StringTable.GetStringByToken(9260);
@@ -240,8 +235,6 @@ namespace LayerSelection
             this.cw绘制图层SelLay.Dock = DockStyle.Fill;
             this.cw绘制图层SelLay.Location = new Point(3, 305);
             this.cw绘制图层SelLay.Name = StringTable.StringTable.GetStringByToken(9706);
-            this.cw绘制图层SelLay.names = (List<object>)resources.GetObject(StringTable.StringTable.GetStringByToken(9744));
-            this.cw绘制图层SelLay.namesText = (List<string>)resources.GetObject(StringTable.StringTable.GetStringByToken(9794));
             this.cw绘制图层SelLay.Size = new Size(725, 151);
             this.cw绘制图层SelLay.TabIndex = 20;
             this.cw绘制图层SelLay.Title = StringTable.StringTable.GetStringByToken(9852);
