@@ -28,12 +28,12 @@ namespace OwnershipBoundaryCheck
 
             public ObjDat Neighbor;
 
-            public V3d StartPoint;
-            public V3d EndPoint;
-            public V3d CenterPoint;
+            public BoundaryPoint StartPoint;
+            public BoundaryPoint EndPoint;
+            public BoundaryPoint CenterPoint;
             public double Distance;
             public bool IsForward;
-            public Candidate(ObjDat a, ObjDat b, V3d c, V3d d)
+            public Candidate(ObjDat a, ObjDat b, BoundaryPoint c, BoundaryPoint d)
             {
                 Source = a;
                 Neighbor = b;
@@ -164,7 +164,7 @@ namespace OwnershipBoundaryCheck
             {
                 foreach (var line in gsxObj)
                 {///先获取相匹配的
-                    V3d ts = line.ver.ps[0], te = line.ver.ps[line.ver.ps.Count - 1];
+                    BoundaryPoint ts = line.ver.ps[0], te = line.ver.ps[line.ver.ps.Count - 1];
                     List<Candidate> candidates = new List<Candidate>();
 
                     foreach (var squ in ownerObjs)
@@ -395,15 +395,15 @@ namespace OwnershipBoundaryCheck
                                                                                                             SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer_(new string[] { ll });
 
                                                                                                             ObjDat objdat = n.tagObjs[1];
-                                                                                                            V3d ysa = n.tagObjs[0].ver.x内部最佳点;
-                                                                                                            V3d aaa = n.tagObjs[1].ver.x内部最佳点;
+                                                                                                            BoundaryPoint ysa = n.tagObjs[0].ver.x内部最佳点;
+                                                                                                            BoundaryPoint aaa = n.tagObjs[1].ver.x内部最佳点;
                                                                                                             if (objdat.ver.点是否在多边形内(ysa))
                                                                                                             {
                                                                                                                 aaa = Cal.Extend(aaa, ysa, -0.1);
                                                                                                             }
                                                                                                             else
                                                                                                             {
-                                                                                                                V3d vc = null;
+                                                                                                                BoundaryPoint vc = null;
                                                                                                                 SkyGIS.GisMath.LineMath.GetPointPolMinDis(objdat.ver.ps, ysa, ref vc);
                                                                                                                 vc = Cal.Extend(ysa, vc, 0.1);
                                                                                                                 if (objdat.ver.点是否在多边形内(vc))
@@ -411,7 +411,7 @@ namespace OwnershipBoundaryCheck
                                                                                                                     aaa = vc;
                                                                                                                 }
                                                                                                             }
-                                                                                                            ObjDat.CreatePolyline_(new List<V3d>() { ysa, aaa }, gsxColor, ll, false);
+                                                                                                            ObjDat.CreatePolyline_(new List<BoundaryPoint>() { ysa, aaa }, gsxColor, ll, false);
                                                                                                             n.treeNode.Text = "修复成功" + n.text;
                                                                                                             n.SetFontColor(Color.YellowGreen);
                                                                                                         }, true);

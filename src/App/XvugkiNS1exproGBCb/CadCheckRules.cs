@@ -55,21 +55,21 @@ namespace XvugkiNS1exproGBCb
 			NodeItem NodeItem = new NodeItem(title + StringTable.GetStringByToken(15404), true, false, false);
 			NodeItem.isError = true;
 			NodeItem.isOK = true;
-			context.Points = new List<V3d>();
+			context.Points = new List<BoundaryPoint>();
 			context.LineV3d.ForEachWithProgress(title + StringTable.GetStringByToken(15426), context.JoinWithCloseLines, 100, true);
 			context.LineV3d.ForEachWithProgress(title + StringTable.GetStringByToken(15442), context.JoinWithLines, 100, true);
-			context.Points = context.Points.Distinct((V3d p) => p).ToList<V3d>();
-			context.Points.SortSky((V3d p1, V3d p2) => p1.tagDis.CompareTo(p2.tagDis));
+			context.Points = context.Points.Distinct((BoundaryPoint p) => p).ToList<BoundaryPoint>();
+			context.Points.SortSky((BoundaryPoint p1, BoundaryPoint p2) => p1.tagDis.CompareTo(p2.tagDis));
 			using (var enumerator = context.Points.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					FixCommandHandler handler = new FixCommandHandler();
-					V3d point = enumerator.Current;
+					BoundaryPoint point = enumerator.Current;
 					IntersectionTag tag = point.tag as IntersectionTag;
 					string text = GetLayerCode(tag.SourceObj);
 					string text2 = GetLayerCode(tag.TargetObj);
-					List<V3d> v3ds = tag.BuildGuidePoints(point);
+					List<BoundaryPoint> v3ds = tag.BuildGuidePoints(point);
 					handler.node = new NodeItem(v3ds, NodeItem, string.Format(StringTable.GetStringByToken(15458), new object[]
 					{
 						point.tagDis,
@@ -122,7 +122,7 @@ namespace XvugkiNS1exproGBCb
 			objects.ForEachWithProgress(title + StringTable.GetStringByToken(15426), context.FindOverlapsForward, 100, true);
 			context.ToObjs.ForEachWithProgress(title + StringTable.GetStringByToken(15442), context.FindOverlapsBackward, 100, true);
 			context.OverlapPairs = ConnectionPairBuilder.RemoveDuplicatePairs(context.OverlapPairs);
-			List<V3d> list = new List<V3d>();
+			List<BoundaryPoint> list = new List<BoundaryPoint>();
 			using (List<ConnectionPairBuilder>.Enumerator enumerator = context.OverlapPairs.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
@@ -131,17 +131,17 @@ namespace XvugkiNS1exproGBCb
 					list.AddRange(pair.Points);
 				}
 			}
-			list.SortSky((V3d p1, V3d p2) => p1.tagDis.CompareTo(p2.tagDis));
+			list.SortSky((BoundaryPoint p1, BoundaryPoint p2) => p1.tagDis.CompareTo(p2.tagDis));
 			using (var enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					CrossNodeMenuContext menuContext = new CrossNodeMenuContext();
-					V3d point = enumerator.Current;
+					BoundaryPoint point = enumerator.Current;
 					NodeRefresher refresher = point.tag as NodeRefresher;
 					string text = GetLayerCode(refresher.Polyline);
 					string text2 = GetLayerCode(refresher.Source);
-					List<V3d> v3ds = refresher.SplitPolyline(point);
+					List<BoundaryPoint> v3ds = refresher.SplitPolyline(point);
 					menuContext.node = new NodeItem(v3ds, NodeItem, string.Format(StringTable.GetStringByToken(15532), new object[]
 					{
 						point.tagDis,
@@ -164,19 +164,19 @@ namespace XvugkiNS1exproGBCb
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static List<V3d> FindExtendedIntersections(List<V3d> points, List<V3d> targetPoints, ObjDat source, ObjDat target, double extendLength, double tolerance = 0.0001)
+		public static List<BoundaryPoint> FindExtendedIntersections(List<BoundaryPoint> points, List<BoundaryPoint> targetPoints, ObjDat source, ObjDat target, double extendLength, double tolerance = 0.0001)
 		{
-			V3d v3d = null;
+			BoundaryPoint v3d = null;
 			if (points.Count >= 2)
 			{
 				v3d = FindFirstIntersection(points[0], points[1].Extend(points[0], extendLength), targetPoints, source, target, true, tolerance);
 			}
-			V3d v3d2 = null;
+			BoundaryPoint v3d2 = null;
 			if (points.Count >= 4)
 			{
 				v3d2 = FindFirstIntersection(points[points.Count - 1], points[points.Count - 2].Extend(points[points.Count - 1], extendLength), targetPoints, source, target, false, tolerance);
 			}
-			List<V3d> list = new List<V3d>();
+			List<BoundaryPoint> list = new List<BoundaryPoint>();
 			if (v3d != null)
 			{
 				list.Add(v3d);
@@ -189,13 +189,13 @@ namespace XvugkiNS1exproGBCb
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static V3d FindFirstIntersection(V3d start, V3d end, List<V3d> targetPoints, ObjDat source, ObjDat target, bool atStart, double tolerance = 0.001)
+		public static BoundaryPoint FindFirstIntersection(BoundaryPoint start, BoundaryPoint end, List<BoundaryPoint> targetPoints, ObjDat source, ObjDat target, bool atStart, double tolerance = 0.001)
 		{
 			for (int i = 1; i < targetPoints.Count; i++)
 			{
-				V3d v3d = targetPoints[i - 1];
-				V3d v3d2 = targetPoints[i];
-				V3d v3d3 = LineMath1.GetLineIntersect(start, end, v3d, v3d2, tolerance);
+				BoundaryPoint v3d = targetPoints[i - 1];
+				BoundaryPoint v3d2 = targetPoints[i];
+				BoundaryPoint v3d3 = LineMath1.GetLineIntersect(start, end, v3d, v3d2, tolerance);
 				if (v3d3 != null)
 				{
 					double num = end.Distance2(v3d3);
@@ -217,22 +217,22 @@ namespace XvugkiNS1exproGBCb
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static List<V3d> FindPolylineIntersections(List<V3d> points, List<V3d> targetPoints, ObjDat a, ObjDat b, double tolerance = 0.001)
+		public static List<BoundaryPoint> FindPolylineIntersections(List<BoundaryPoint> points, List<BoundaryPoint> targetPoints, ObjDat a, ObjDat b, double tolerance = 0.001)
 		{
-			List<V3d> list = new List<V3d>();
+			List<BoundaryPoint> list = new List<BoundaryPoint>();
 			for (int i = 1; i < points.Count; i++)
 			{
-				V3d v3d = points[i - 1];
-				V3d v3d2 = points[i];
+				BoundaryPoint v3d = points[i - 1];
+				BoundaryPoint v3d2 = points[i];
 				for (int j = 1; j < targetPoints.Count; j++)
 				{
-					V3d v3d3 = targetPoints[j - 1];
-					V3d v3d4 = targetPoints[j];
-					V3d lineIntersect = LineMath1.GetLineIntersect(v3d, v3d2, v3d3, v3d4, 1E-08);
+					BoundaryPoint v3d3 = targetPoints[j - 1];
+					BoundaryPoint v3d4 = targetPoints[j];
+					BoundaryPoint lineIntersect = LineMath1.GetLineIntersect(v3d, v3d2, v3d3, v3d4, 1E-08);
 					if (lineIntersect != null)
 					{
 						bool flag = true;
-						List<V3d> list2 = new List<V3d>();
+						List<BoundaryPoint> list2 = new List<BoundaryPoint>();
 						list2.Add(v3d);
 						list2.Add(v3d2);
 						list2.Add(v3d3);
@@ -241,7 +241,7 @@ namespace XvugkiNS1exproGBCb
 						ObjDat objDat = null;
 						for (int k = 0; k < list2.Count; k++)
 						{
-							V3d v3d5 = list2[k];
+							BoundaryPoint v3d5 = list2[k];
 							double num2 = v3d5.Distance(lineIntersect);
 							if (num2 < tolerance)
 							{

@@ -112,7 +112,7 @@ namespace RalvoDor
                         {
                             width = app.jy.yxgm_默认宽度;
                         }
-                        List<V3d> ps = LanriNex.Tool.FenDiForm.V_L_M(item.ver.ps, width);
+                        List<BoundaryPoint> ps = LanriNex.Tool.FenDiForm.V_L_M(item.ver.ps, width);
                         ObjDat copy = new ObjDat((DBObject)SkyGIS.o.CopyEntity_(item.en), true, true);
                         copy.ver.ps = ps;
                         copy.ver.SaveVer_();
@@ -189,20 +189,20 @@ namespace RalvoDor
                     foreach (ObjDat pol in pols)
                     {
                         double areaOld = pol.ver.Arem;
-                        List<V3d> psOld = pol.ver.ps.ToList();
+                        List<BoundaryPoint> psOld = pol.ver.ps.ToList();
                         double area1 = 0;
                         double area2 = 0;
-                        List<V3d> part1 = PolygonCutter.SplitByLine(pol.ver.ps, line.ver.ps);
+                        List<BoundaryPoint> part1 = PolygonCutter.SplitByLine(pol.ver.ps, line.ver.ps);
                         if (part1 != null)
                         {
                             pol.ver.ps = part1;
                             pol.ver.SaveVer_();
                             pol.ver.Setg_((GeoAPI.Geometries.IGeometry)null);
                             area1 = pol.ver.Arem;
-                            List<V3d> rest = PolygonCutter.Difference(psOld, part1);
+                            List<BoundaryPoint> rest = PolygonCutter.Difference(psOld, part1);
                             if (rest != null)
                             {
-                                List<V3d> part2 = PolygonCutter.SplitByLine(rest, line.ver.ps);
+                                List<BoundaryPoint> part2 = PolygonCutter.SplitByLine(rest, line.ver.ps);
                                 if (part2 != null)
                                 {
                                     ObjDat dat2 = ObjDat.CreatePolyline_(part2, pol.en.ColorIndex, pol.en.Layer, true);
@@ -247,22 +247,22 @@ namespace RalvoDor
             相交或相并构面(true);
         }
 
-        private List<V3d> GetBoxTextPoints(DBText txt1)
+        private List<BoundaryPoint> GetBoxTextPoints(DBText txt1)
         {
             SortBox textbox2 = new SortBox(txt1);
             DBText txt2 = SkyGIS.o.CopyEntity_(txt1) as DBText;
             txt2.Rotation = 0;
             SortBox textbox1 = new SortBox(txt2);
-            V3d v3d1 = textbox1.CenV3d;
+            BoundaryPoint v3d1 = textbox1.CenV3d;
             SkyGIS.o.DelEn_(txt2);
-            List<V3d> rds = textbox1.GetPs();
-            List<V3d> rsl = new List<V3d>() ;
-            foreach (V3d item in rds)
+            List<BoundaryPoint> rds = textbox1.GetPs();
+            List<BoundaryPoint> rsl = new List<BoundaryPoint>() ;
+            foreach (BoundaryPoint item in rds)
             {
                var d5 = SkyGe.GisBase.Cal.Rotate(v3d1,new Angle(txt1.Rotation), item);
                 rsl.Add(d5);
             }
-            V3d item1 = SkyGIS.GisMath.LineMath1.GetLineIntersect(rsl[0], rsl[2], rsl[1], rsl[3], 1e-08);
+            BoundaryPoint item1 = SkyGIS.GisMath.LineMath1.GetLineIntersect(rsl[0], rsl[2], rsl[1], rsl[3], 1e-08);
             double dx = item1.x - textbox2.CenX;
             double dy = item1.y - textbox2.CenY;
             foreach (var item in rsl)
@@ -283,7 +283,7 @@ namespace RalvoDor
                 ObjDat dat = new ObjDat((DBObject)SkyGIS.o.GetEn_(id2, OpenMode.ForWrite), false, true);
                 dat.ReadVer_(false);
                 dat.ReadZD_(false);
-                List<V3d> rsl = new List<V3d>();
+                List<BoundaryPoint> rsl = new List<BoundaryPoint>();
                 if (dat.ver.isClosed)
                 {
                     rsl = dat.ver.GetMiniBoxForV3D();
@@ -301,7 +301,7 @@ namespace RalvoDor
                     Point3dCollection point3s2 = GetEntityPoints(SkyGIS.o.tr_, dat.en);
                     foreach (Point3d point3dx4 in point3s2)
                     {
-                        rsl.Add(new V3d(point3dx4.X, point3dx4.Y));
+                        rsl.Add(new BoundaryPoint(point3dx4.X, point3dx4.Y));
                     }
                 }
                 SkyGIS.o.d.layer.CreateLayer1_(dat.layerName + "_最小包围", "", System.Drawing.Color.Red);
@@ -320,7 +320,7 @@ namespace RalvoDor
                 ObjDat dat = new ObjDat((DBObject)SkyGIS.o.GetEn_(id2, OpenMode.ForWrite), false, true);
                 dat.ReadVer_(false);
                 dat.ReadZD_(false);
-                List<V3d> rsl = dat.ver.box.GetPs();
+                List<BoundaryPoint> rsl = dat.ver.box.GetPs();
                 SkyGIS.o.d.layer.CreateLayer1_(dat.layerName + "_最大包围", "", System.Drawing.Color.Red);
                 ObjDat dat3 = ObjDat.CreatePolyline_(rsl, LanriNex.CADColorIndex.随图层, dat.layerName + "_最大包围", true);
                 dat.zd.SaveObjZD_forDB(dat3.en);
@@ -332,7 +332,7 @@ namespace RalvoDor
         {
             List<ObjectId> ids = SkyGIS.o.e.sel.SelectObjs(@"请选择要素");
             string sfdge = "";
-            List<SkyGe.GisBase.V3d> pss = new List<V3d>();
+            List<SkyGe.GisBase.BoundaryPoint> pss = new List<BoundaryPoint>();
 
             List<ObjDat> objs = new List<ObjDat>();
             foreach (var item in ids)
@@ -389,7 +389,7 @@ namespace RalvoDor
                                         {
                                             foreach (vsObj vo in inter.vs)
                                             {
-                                                List<V3d> ps = 矢量处理.ChongGou(vo.vs);
+                                                List<BoundaryPoint> ps = 矢量处理.ChongGou(vo.vs);
                                                 ObjVer ver = new ObjVer(ps, null);
                                                 ObjDat dat = null;
                                                 foreach (ObjDat item in objs)
@@ -498,21 +498,21 @@ namespace RalvoDor
             ), true);
         }
 
-        public static List<V3d> ChongGou(List<V3d> vs)
+        public static List<BoundaryPoint> ChongGou(List<BoundaryPoint> vs)
         {
-            List<SkyGe.GisBase.V3d> errors = null;
+            List<SkyGe.GisBase.BoundaryPoint> errors = null;
             vs = 矢量处理.Get重叠点(vs, 0.001, out errors);
-            List<List<SkyGe.GisBase.V3d>> rs = null;
+            List<List<SkyGe.GisBase.BoundaryPoint>> rs = null;
             vs = 矢量处理.Get回头线(vs, 0.001, 0.001, out rs);
             vs = 矢量处理.Get重叠点(vs, 0.001, out errors);
             vs = 矢量处理.Get回头线(vs, 0.001, 0.001, out rs);
             return vs;
         }
 
-        public static List<V3d> Get重叠点(List<V3d> vs, double rc, out List<V3d> errors)
+        public static List<BoundaryPoint> Get重叠点(List<BoundaryPoint> vs, double rc, out List<BoundaryPoint> errors)
         {
-            List<V3d> rsl = new List<V3d>();
-            errors = new List<V3d>();
+            List<BoundaryPoint> rsl = new List<BoundaryPoint>();
+            errors = new List<BoundaryPoint>();
 
             if (vs.Count > 0)
             {
@@ -520,8 +520,8 @@ namespace RalvoDor
             }
             for (int i = 1; i < vs.Count; i++)
             {
-                V3d d1 = vs[i - 1];
-                V3d d2 = vs[i];
+                BoundaryPoint d1 = vs[i - 1];
+                BoundaryPoint d2 = vs[i];
                 if (Cal.Distance(d1, d2) < rc)
                 {
                     errors.Add(d2);
@@ -535,7 +535,7 @@ namespace RalvoDor
             return rsl;
         }
 
-        public static List<V3d> Get回头线(List<V3d> ddx, double rc, double angrc, out List<List<V3d>> errors)
+        public static List<BoundaryPoint> Get回头线(List<BoundaryPoint> ddx, double rc, double angrc, out List<List<BoundaryPoint>> errors)
         {
 
             for (var q = 0; q < ddx.Count; q++)
@@ -545,16 +545,16 @@ namespace RalvoDor
             var ddl = ddx.ToList();
 
             //增加交点
-            List<V3d> arrayj = new List<V3d>();
+            List<BoundaryPoint> arrayj = new List<BoundaryPoint>();
             arrayj.Add(ddl[0]);
-            V3d dfx = null;
+            BoundaryPoint dfx = null;
             for (var j1 = 1; j1 < ddl.Count; j1++)
             {
-                V3d lj10 = ddl[j1 - 1];
-                V3d lj11 = ddl[j1];
+                BoundaryPoint lj10 = ddl[j1 - 1];
+                BoundaryPoint lj11 = ddl[j1];
                 for (var j2 = 1; j2 < ddl.Count; j2++)
                 {//与线段(lj10,lj11)
-                    V3d lj21 = ddl[j2];
+                    BoundaryPoint lj21 = ddl[j2];
 
                     if (lj21 != lj10 && lj21 != lj11)
                     {
@@ -576,21 +576,21 @@ namespace RalvoDor
             ddl = arrayj.ToList();
 
 
-            errors = new List<List<V3d>>();
-            List<V3d> njdpfn = null;
-            List<V3d> niksjog88;
+            errors = new List<List<BoundaryPoint>>();
+            List<BoundaryPoint> njdpfn = null;
+            List<BoundaryPoint> niksjog88;
 
             do
             {
-                njdpfn = new List<V3d>();
-                niksjog88 = new List<V3d>();
+                njdpfn = new List<BoundaryPoint>();
+                niksjog88 = new List<BoundaryPoint>();
                 if (ddl.Count > 0)
                 {
                     njdpfn.Add(ddl[0]);
                 }
                 for (int i = 1; i < ddl.Count; i++)
                 {
-                    V3d v1, v2, v3;
+                    BoundaryPoint v1, v2, v3;
                     if (i < ddl.Count - 1)
                     {
                         v1 = ddl[i - 1];
@@ -623,7 +623,7 @@ namespace RalvoDor
                         }
                         v2.tagAngle = ang123;
                         //只纪录回头线
-                        errors.Add(new List<V3d>() { v1, v2, v3 });
+                        errors.Add(new List<BoundaryPoint>() { v1, v2, v3 });
                         if (i == ddl.Count - 1)
                         {
                             njdpfn[0] = njdpfn[njdpfn.Count - 1].Copy();
@@ -647,7 +647,7 @@ namespace RalvoDor
         /// <param name="vs"></param>
         /// <param name="rc"></param>
         /// <returns></returns>
-        public static bool isClose(List<V3d> vs, double rc)
+        public static bool isClose(List<BoundaryPoint> vs, double rc)
         {
             if (vs.Count < 4)
             {

@@ -38,9 +38,9 @@ namespace TDQQ.aTool.InImage
         {
             get
             {
-                V3d p0 = new V3d(左上角象素中心X坐标, 左上角象素中心Y坐标);
-                V3d p1 = new V3d(左上角象素中心X坐标 + X方向上的象素分辨素 * xSize, 左上角象素中心Y坐标 + Y方向上的象素分辨素 * ySize);
-                return new SortBox(new V3d[] { p0, p1 });
+                BoundaryPoint p0 = new BoundaryPoint(左上角象素中心X坐标, 左上角象素中心Y坐标);
+                BoundaryPoint p1 = new BoundaryPoint(左上角象素中心X坐标 + X方向上的象素分辨素 * xSize, 左上角象素中心Y坐标 + Y方向上的象素分辨素 * ySize);
+                return new SortBox(new BoundaryPoint[] { p0, p1 });
             }
         }
 

@@ -78,12 +78,12 @@ namespace RalvoDor
                 }
             }
 
-            V3d nearest = null;
+            BoundaryPoint nearest = null;
             foreach (var item in textObjs)
             {
                 ObjDat objDat = null;
                 double dis = double.MaxValue;
-                V3d v = null;
+                BoundaryPoint v = null;
 
                 foreach (var item1 in polygonObjs)
                 {
@@ -168,9 +168,9 @@ namespace RalvoDor
                 }
                 ObjDat objDat = texts[0];
 
-                new NodeItem(new List<V3d>
+                new NodeItem(new List<BoundaryPoint>
                 {
-                        (V3d) objDat.ver.box.CenV3d, objDat.tag as V3d
+                        (BoundaryPoint) objDat.ver.box.CenV3d, objDat.tag as BoundaryPoint
                 }, f, string.Format("查询宗地:{0},最近距离:{1}", objDat.zd.Text, objDat.tagDouble.ToString("0.0")), false, true)
                 {
                     flyObjs = new List<ObjDat> { objDat, objDat.body.GetObjRef("小区-宗地关系").oneObj }
@@ -278,7 +278,7 @@ namespace RalvoDor
 
                     if (layerNameForm.mKXar9jfLX)
                     {
-                        V3d v3D = new V3d();
+                        BoundaryPoint v3D = new BoundaryPoint();
                         LineMath.GetPointPolMinDis(item.ver.ps, item.tagObjDat.ver.box.CenV3d, ref v3D);
 
                         string zdag = "多类引线-" + zdma + "-X";

@@ -72,7 +72,7 @@ namespace RalvoDor
             });
         }
 
-        V3d FindAcuteVertex(V3dLine a,V3dLine b,double c)
+        BoundaryPoint FindAcuteVertex(V3dLine a,V3dLine b,double c)
         {
             if (Cal.Distance(a.p1, b.p1) < 0.001 && this.GetAngle(a.p1, a.p2, b.p2) < c)
                 return a.p1;
@@ -84,7 +84,7 @@ namespace RalvoDor
                 return a.p2;
             return null;
         }
-        double GetAngle(V3d a, V3d b, V3d c)
+        double GetAngle(BoundaryPoint a, BoundaryPoint b, BoundaryPoint c)
         {
             var ang = SkyGe.GisBase.Cal.angle(a, b, c);
             var res = ang.Degrees360;
@@ -94,7 +94,7 @@ namespace RalvoDor
             return res;
         }
 
-        void MarkAcuteAngle(V3dLine a, V3dLine b, V3d c)
+        void MarkAcuteAngle(V3dLine a, V3dLine b, BoundaryPoint c)
         {
             ObjDat.CreateCircle_(c,0.25, "锐角", LanriNex.CADColorIndex.白);
         }
@@ -102,7 +102,7 @@ namespace RalvoDor
         void DrawLine(V3dLine a)
         {
             if (a.par != null) return;
-            var points = new List<V3d>(){ a.p1, a.p2, };
+            var points = new List<BoundaryPoint>(){ a.p1, a.p2, };
             ObjDat.CreatePolyline_(points, LanriNex.CADColorIndex.黄, "锐角",false);
             a.par = '3';
         }

@@ -382,7 +382,7 @@ namespace RalvoDor
                 zjs.Add(z);
             }
 
-            V3d center = obj.ver.box.CenV3d;
+            BoundaryPoint center = obj.ver.box.CenV3d;
             boxPar box = null;
             foreach (var item in conf.拐点注记)
             {

@@ -38,7 +38,7 @@ namespace RalvoDor
          [功能(图标 = "资源\\功能.png", 功能名称 = "智能加点", 排序 = 2, 分隔符 = true, 相关网址 = "https://video.example/tutorial/?p=24", 默认命令 = "jd")]
          public void 智能加点()
          {
-             SkyGe.GisBase.V3d p;
+             SkyGe.GisBase.BoundaryPoint p;
              p = o.e.sel.PrickPoint("请选择单击确定点");
              if (p != null)
              {
@@ -61,7 +61,7 @@ namespace RalvoDor
                          {
                              var p1 = obj1.ver.ps[i];
                              var p2 = obj1.ver.ps[i + 1];
-                             SkyGe.GisBase.V3d v = null;
+                             SkyGe.GisBase.BoundaryPoint v = null;
                              if (!(SkyGIS.GisMath.LineMath.GetPointXJ(p1, p2, p, ref v) < 0.00001))
                                  continue;
                              if (Cal.Distance(p1, p) < 0.00001 || Cal.Distance(p2, p) < 0.00001)
@@ -105,7 +105,7 @@ namespace RalvoDor
              {
                  var p1 = obj2.ver.ps[i];
                  var p2 = obj2.ver.ps[i + 1];
-                 V3d resV = null;
+                 BoundaryPoint resV = null;
                  var tJuli = SkyGIS.GisMath.LineMath.GetPointXJ(p1, p2, p, ref resV);
                  if (tJuli < length)
                  {
@@ -138,7 +138,7 @@ namespace RalvoDor
         [功能(图标 = "资源\\功能.png", 功能名称 = "智能加点并偏移", 排序 = 3, 相关网址 = "https://video.example/tutorial/?p=24", 默认命令 = "jdpy")]
         public void 智能加点并偏移()
         {
-            SkyGe.GisBase.V3d p;
+            SkyGe.GisBase.BoundaryPoint p;
             p = o.e.sel.PrickPoint("请选择单击确定点");
             if (p != null)
             {
@@ -166,7 +166,7 @@ namespace RalvoDor
                             {
                                 var v1 = obj1.ver.ps[i];
                                 var v2 = obj1.ver.ps[i + 1];
-                                SkyGe.GisBase.V3d v = null;
+                                SkyGe.GisBase.BoundaryPoint v = null;
                                 if (!(SkyGIS.GisMath.LineMath.GetPointXJ(v1, v2, p, ref v) < 0.00001))
                                     continue;
                                 if (Cal.Distance(v1, p) < 0.00001)
@@ -200,7 +200,7 @@ namespace RalvoDor
         [功能(图标 = "资源\\功能.png", 功能名称 = "智能删点", 排序 = 4, 分隔符 = true, 相关网址 = "https://video.example/tutorial/?p=24", 默认命令 = "sd")]
          public void 智能删点()
          {
-            SkyGe.GisBase.V3d p;
+            SkyGe.GisBase.BoundaryPoint p;
             p = o.e.sel.PrickPoint("请选择单击确定点");
             if (p != null)
             {

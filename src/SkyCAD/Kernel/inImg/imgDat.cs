@@ -146,7 +146,7 @@ namespace TDQQ.aTool.InImage
             SortBox box = new SortBox(newImg);
 
             double a = width / box.Width;
-            LanriNex.MatrixOp.Zoom(newImg, new SkyGe.GisBase.V3d(minx, miny), a, false);
+            LanriNex.MatrixOp.Zoom(newImg, new SkyGe.GisBase.BoundaryPoint(minx, miny), a, false);
             return newImg;
         }
         public static RasterImageDef AddImageDef_(string imageFilespec)

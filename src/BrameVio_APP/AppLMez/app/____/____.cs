@@ -105,17 +105,17 @@ namespace RalvoDor
 
 			SortBox sb = new SortBox(objs);
 			sb.Zoom(1.2);
-			V3d v = sb.TopLeftV3D;
+			BoundaryPoint v = sb.TopLeftV3D;
 			double heigh = sb.Height / 行数量;
-			List<V3d> vs = new List<V3d>();
+			List<BoundaryPoint> vs = new List<BoundaryPoint>();
 			while (v.y>sb.BotLeftV3D.y)
 			{
 				if (vs.Count != 0)
 				{
 					vs.Add(vs[vs.Count - 2]);
 				}
-				V3d v1 = new V3d(sb.TopLeftV3D.x, v.y);
-				V3d v2 = new V3d(sb.TopRightV3D.x, v.y);
+				BoundaryPoint v1 = new BoundaryPoint(sb.TopLeftV3D.x, v.y);
+				BoundaryPoint v2 = new BoundaryPoint(sb.TopRightV3D.x, v.y);
 				vs.Add(v1);
 				vs.Add(v2);
 				v.y -= heigh;
@@ -260,7 +260,7 @@ namespace RalvoDor
 
 
 
-				ObjDat.CreatePolyline_(new List<V3d>() { bh.NearestLine.v1, bh.NearestLine.v2, bh.obj.ver.x内部最佳点 }, LanriNex.CADColorIndex.绿, "编号_引线", false);
+				ObjDat.CreatePolyline_(new List<BoundaryPoint>() { bh.NearestLine.v1, bh.NearestLine.v2, bh.obj.ver.x内部最佳点 }, LanriNex.CADColorIndex.绿, "编号_引线", false);
 
 
 
@@ -307,7 +307,7 @@ namespace RalvoDor
 
 		private sealed class LabelTextWriter
 		{
-			public V3d Position;
+			public BoundaryPoint Position;
 			public 自动编号 Owner;
 
 			internal void WriteLabelText(DBText obj)

@@ -550,7 +550,7 @@ namespace LandParcels2
                     List<DatLab> houseLabels = BuildGroupLabels(house, this, null);
                     outlineLabels.dats.InsertRange(0, houseLabels);
                     List<DatLab> prefixed = PrefixLabels(houseLabels, Strings.GetStringByToken(26060));
-                    List<V3d> points = new List<V3d>();
+                    List<BoundaryPoint> points = new List<BoundaryPoint>();
                     double ownTotal = 0d;
                     foreach (AreaItem item in house.Items)
                     {
@@ -597,7 +597,7 @@ namespace LandParcels2
                         List<ObjDat> mainObjects, annexObjects;
                         List<ObjDat> unitObjects = BuildUnitObjects(house.Items, ref created, out mainObjects, out annexObjects);
                         points.Add(points[0]);
-                        List<V3d> hull = new ObjVer(points, (ObjDat)null).GetConvexHull();
+                        List<BoundaryPoint> hull = new ObjVer(points, (ObjDat)null).GetConvexHull();
                         Autodesk.AutoCAD.DatabaseServices.Entity entity = SkyGIS.o.CopyEntity_(outline.en);
                         ObjDat shape = new ObjDat(entity, true, true);
                         shape.ver.ps = hull;
@@ -658,7 +658,7 @@ namespace LandParcels2
                         List<DatLab> houseLabels = BuildGroupLabels(house, this, summary);
                         outlineLabels.dats.InsertRange(0, houseLabels);
                         List<DatLab> prefixed = PrefixLabels(houseLabels, Strings.GetStringByToken(26060));
-                        List<V3d> points = new List<V3d>();
+                        List<BoundaryPoint> points = new List<BoundaryPoint>();
                         double ownTotal = 0d;
                         foreach (AreaItem item in house.Items)
                         {
@@ -707,7 +707,7 @@ namespace LandParcels2
                             List<ObjDat> mainObjects, annexObjects;
                             List<ObjDat> unitObjects = BuildUnitObjects(house.Items, ref created, out mainObjects, out annexObjects);
                             points.Add(points[0]);
-                            List<V3d> hull = new ObjVer(points, (ObjDat)null).GetConvexHull();
+                            List<BoundaryPoint> hull = new ObjVer(points, (ObjDat)null).GetConvexHull();
                             Autodesk.AutoCAD.DatabaseServices.Entity entity = SkyGIS.o.CopyEntity_(outline.en);
                             ObjDat shape = new ObjDat(entity, true, true);
                             shape.ver.ps = hull;
