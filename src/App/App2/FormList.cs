@@ -151,7 +151,7 @@ namespace ParcelLabeling
                     || f //越过类型。
                     )
                 {
-                    if (o.ver.box.Intersects2(l, 0.0001))
+                    if (o.ver.box.包围盒是否重叠(l, 0.0001))
                     {
                         //相交关系
                         foreach (var p in m)

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using Autodesk.AutoCAD.DatabaseServices;
+using SkyGe.GisBase;
+
+namespace SkyGIS.Engine.CadDatOp
+{
+	// 包围盒
+	public class SortBox
+	{
+		public double minX = double.MaxValue;
+		public double minY = double.MaxValue;
+		public double maxX = double.MinValue;
+		public double maxY = double.MinValue;
+
+		public SortBox(IEnumerable<BoundaryPoint> ps)
+		{
+			foreach (BoundaryPoint p in ps)
+			{
+				minX = Math.Min(minX, p.x);
+				minY = Math.Min(minY, p.y);
+				maxX = Math.Max(maxX, p.x);
+				maxY = Math.Max(maxY, p.y);
+			}
+		}
+
+		public SortBox(SortBox box)
+		{
+			minX = box.minX;
+			minY = box.minY;
+			maxX = box.maxX;
+			maxY = box.maxY;
+		}
+
+		public SortBox(Entity en)
+		{
+			Extents3d ext = en.GeometricExtents;
+			minX = ext.MinPoint.X;
+			minY = ext.MinPoint.Y;
+			maxX = ext.MaxPoint.X;
+			maxY = ext.MaxPoint.Y;
+		}
+
+		public double Width
+		{
+			get { return maxX - minX; }
+		}
+
+		public double Height
+		{
+			get { return maxY - minY; }
+		}
+
+		public double CenX
+		{
+			get { return (minX + maxX) / 2; }
+		}
+
+		public double CenY
+		{
+			get { return (minY + maxY) / 2; }
+		}
+
+		public BoundaryPoint CenV3d
+		{
+			get { return new BoundaryPoint(CenX, CenY); }
+		}
+
+		public BoundaryPoint TopLeftV3D
+		{
+			get { return new BoundaryPoint(minX, maxY); }
+		}
+
+		public BoundaryPoint TopRightV3D
+		{
+			get { return new BoundaryPoint(maxX, maxY); }
+		}
+
+		public BoundaryPoint BotLeftV3D
+		{
+			get { return new BoundaryPoint(minX, minY); }
+		}
+
+		// 四角，从左上起顺时针
+		public List<BoundaryPoint> GetPs()
+		{
+			return new List<BoundaryPoint>() { TopLeftV3D, TopRightV3D, new BoundaryPoint(maxX, minY), BotLeftV3D };
+		}
+
+		// 以中心缩放
+		public void Zoom(double scale)
+		{
+			double cx = CenX, cy = CenY, w = Width * scale / 2, h = Height * scale / 2;
+			minX = cx - w;
+			maxX = cx + w;
+			minY = cy - h;
+			maxY = cy + h;
+		}
+
+		public bool 是否包含(BoundaryPoint p)
+		{
+			return p.x >= minX && p.x <= maxX && p.y >= minY && p.y <= maxY;
+		}
+
+		// 两盒相距不超过 tolerance 即算重叠
+		public bool 包围盒是否重叠(SortBox box, double tolerance)
+		{
+			return box.minX <= maxX + tolerance && box.maxX >= minX - tolerance
+				&& box.minY <= maxY + tolerance && box.maxY >= minY - tolerance;
+		}
+	}
+}
