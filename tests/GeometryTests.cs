@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using GisMath;
+using RalvoDor;
 using SkyGIS.Engine.CadDatOp;
 using SkyGIS.GisMath;
 using SkyGe.GisBase;
@@ -95,5 +96,19 @@ public class GeometryTests
 		Assert.True(a.是否共线(new V3dLine(P(8, 0), P(15, 0)), 1e-4));
 		Assert.False(a.是否共线(new V3dLine(P(11, 0), P(15, 0)), 1e-4));
 		Assert.False(a.是否共线(new V3dLine(P(2, 0.1), P(5, 0.1)), 1e-4));
+	}
+
+	[Fact]
+	public void ClusteredPointsMoveOntoTheFirstPoint()
+	{
+		RangeClusterSet set = new RangeClusterSet();
+		BoundaryPoint a = P(0, 0), b = P(0.05, 0), c = P(5, 5);
+		set.Add(0.1, a);
+		set.Add(0.1, b);
+		set.Add(0.1, c);
+		set.runRC();
+		Assert.Equal(0, b.x);
+		Assert.Equal(5, c.x);
+		Assert.Equal(2, set.Clusters.Count);
 	}
 }

@@ -37,7 +37,7 @@ namespace RalvoDor
     }
     public class RangeClusterSet
     {
-        public List<rcDatBase> Clusters;
+        public List<rcDatBase> Clusters = new List<rcDatBase>();
         public void Add(double rc, BoundaryPoint v)
         {
             foreach (var item in Clusters)
