@@ -116,4 +116,17 @@ public class CadDataTests
 		Assert.False(ver.点是否在多边形内(ver.z质心点));
 		Assert.True(ver.点是否在多边形内(ver.z质心最佳点));
 	}
+
+	[Fact]
+	public void BringingToTopDrawsTheEntityLast()
+	{
+		Database db = AcadApp.DocumentManager.Add(null).Database;
+		ObjDat first = ObjDat.CreateCircle_(new BoundaryPoint(0, 0), 1, "0", 1);
+		ObjDat.CreateCircle_(new BoundaryPoint(5, 0), 1, "0", 2);
+		Level.ToTop_(first.id);
+		using (Transaction tr = db.TransactionManager.StartTransaction())
+		{
+			Assert.Equal(first.id, ((BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForRead)).Cast<ObjectId>().Last());
+		}
+	}
 }

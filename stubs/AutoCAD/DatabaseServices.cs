@@ -208,8 +208,29 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return e.ObjectId;
         }
 
+        DrawOrderTable drawOrder;
+        public ObjectId DrawOrderTableId
+        {
+            get
+            {
+                if (drawOrder == null) { drawOrder = new DrawOrderTable { block = this }; db.Add(drawOrder, 0); drawOrder.OwnerId = ObjectId; }
+                return drawOrder.ObjectId;
+            }
+        }
+
         public IEnumerator<ObjectId> GetEnumerator() => entities.Where(e => !e.IsErased).Select(e => e.ObjectId).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    // The draw order is the order of the block's entities (later is on top); the table only moves them.
+    public class DrawOrderTable : DBObject
+    {
+        internal BlockTableRecord block;
+        public void MoveToTop(ObjectIdCollection ids)
+        {
+            foreach (var id in ids)
+                if (id.obj is Entity e && block.entities.Remove(e)) block.entities.Add(e);
+        }
     }
 
     public abstract class SymbolTable : DBObject, IEnumerable<ObjectId>
