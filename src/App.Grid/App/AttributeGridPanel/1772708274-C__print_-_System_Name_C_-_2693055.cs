@@ -215,7 +215,7 @@ namespace App.Grid {
                         {
                             context.FloorCode = "";
                         }
-                        ObjDat objDat2 = ObjDat.CreateDBText_(new ObjDat.SetFun1(context.WriteLabel));
+                        ObjDat objDat2 = ObjDat.CreateDBText(new ObjDat.SetFun1(context.WriteLabel));
                         MoveEntityToPoint(GetEntity(objDat2), objDat2.ver.box.CenV3d, GetCentroid(context.Item.Dat.ver), false);
                         if (context.FloorCode != "")
                         {

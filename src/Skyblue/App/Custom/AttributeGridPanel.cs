@@ -212,7 +212,7 @@ namespace App.Grid
                             styler.Annotation = fjzw.zjwb注记文本;
                             if (styler.Annotation.Trim() != "")
                             {
-                                gwjItem = ObjDat.CreateDBText_(new ObjDat.SetFun1(styler.ApplyStyle));
+                                gwjItem = ObjDat.CreateDBText(new ObjDat.SetFun1(styler.ApplyStyle));
                                 MatrixOp.MoveToPoint((Entity)GetEntity(gwjItem), gwjItem.ver.box.CenV3d, styler.Item.Dat.ver.z质心最佳点, false);
                                 if (NameNotEquals(styler.FloorCode, ""))
                                 {

@@ -100,7 +100,7 @@ namespace App.CadTextLabel
 
                 SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer_(new string[] { layname });
 
-                ObjDat text = ObjDat.CreateDBText_((DBText t) =>
+                ObjDat text = ObjDat.CreateDBText((DBText t) =>
                 {
                     t.Layer = layname;
                     t.Position = new Point3d(a当前物体.ver.z质心最佳点.x, a当前物体.ver.z质心最佳点.y, 0d);
