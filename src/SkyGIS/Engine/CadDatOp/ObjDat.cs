@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
+using CoreSYS2;
 using SkyGe.GisBase;
 
 namespace SkyGIS.Engine.CadDatOp
@@ -31,6 +32,9 @@ namespace SkyGIS.Engine.CadDatOp
 		public double tagDouble2;
 		public bool tagBool;
 		public ObjDat tagObjDat;
+
+		// 标签集：读自字段（ReadDatLab），或由调用处给出
+		public AreaReport3 DatLab;
 
 		private bool verRead;
 		private bool zdRead;
@@ -105,6 +109,31 @@ namespace SkyGIS.Engine.CadDatOp
 			}
 			zd = new ObjZD(db_) { obj = this };
 			zdRead = true;
+		}
+
+		// 标签集，没有时从字段读出
+		public AreaReport3 Lab
+		{
+			get
+			{
+				ReadDatLab(false);
+				return DatLab;
+			}
+		}
+
+		// 字段（XData）各为一项，集名为图层名；again：已有也重读（子集、父集留着）
+		public void ReadDatLab(bool again)
+		{
+			if (DatLab != null && !again)
+			{
+				return;
+			}
+			ReadZD_(false);
+			if (DatLab == null)
+			{
+				DatLab = new AreaReport3 { name = layerName };
+			}
+			DatLab.dats = zd.xdat.Select(t => new DataLabel(t.name, t.value, false)).ToList();
 		}
 
 		public void Del()
