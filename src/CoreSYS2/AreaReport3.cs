@@ -121,24 +121,20 @@ namespace CoreSYS2
 		// 名为 fieldName 的值：本集 → 子集 → 父集；"集名.字段名" 在名称相符的集中找；都没有为 null
 		private string Find(string fieldName, string separator)
 		{
-			string value = Own(fieldName) ?? Down(fieldName, separator, new HashSet<AreaReport3> { this }) ?? Up(fieldName, new HashSet<AreaReport3> { this });
-			if (value != null)
+			string value = Below(fieldName, separator, new HashSet<AreaReport3> { this }) ?? Above(fieldName, new HashSet<AreaReport3> { this });
+			int dot = fieldName.IndexOf('.');
+			if (value != null || dot <= 0)
 			{
 				return value;
-			}
-			int dot = fieldName.IndexOf('.');
-			if (dot <= 0)
-			{
-				return null;
 			}
 			string setName = fieldName.Substring(0, dot);
 			string field = fieldName.Substring(dot + 1);
-			if (name == setName && (value = Own(field) ?? Down(field, separator, new HashSet<AreaReport3> { this })) != null)
+			if (name == setName && (value = Below(field, separator, new HashSet<AreaReport3> { this })) != null)
 			{
 				return value;
 			}
-			return Combine(Sets(this, t => t.bodys, setName).Select(t => t.Own(field) ?? t.Down(field, separator, new HashSet<AreaReport3> { t })), separator)
-				?? Sets(this, t => t.parbodys, setName).Select(t => t.Own(field) ?? t.Up(field, new HashSet<AreaReport3> { t })).FirstOrDefault(t => t != null);
+			return Combine(Sets(this, t => t.bodys, setName).Select(t => t.Below(field, separator, new HashSet<AreaReport3> { t })), separator)
+				?? Sets(this, t => t.parbodys, setName).Select(t => t.Above(field, new HashSet<AreaReport3> { t })).FirstOrDefault(t => t != null);
 		}
 
 		private string Own(string fieldName)
@@ -147,33 +143,16 @@ namespace CoreSYS2
 			return dat == null ? null : dat.value;
 		}
 
-		// 子集逐层往下：子集本身有此项就取，否则取其子集合起来的值
-		private string Down(string fieldName, string separator, HashSet<AreaReport3> seen)
+		// 本集有此项就取，否则子集逐层往下，合起来
+		private string Below(string fieldName, string separator, HashSet<AreaReport3> seen)
 		{
-			List<string> values = new List<string>();
-			foreach (AreaReport3 body in bodys.Where(t => t != null && seen.Add(t)))
-			{
-				string value = body.Own(fieldName) ?? body.Down(fieldName, separator, seen);
-				if (value != null)
-				{
-					values.Add(value);
-				}
-			}
-			return Combine(values, separator);
+			return Own(fieldName) ?? Combine(bodys.Where(t => t != null && seen.Add(t)).Select(t => t.Below(fieldName, separator, seen)), separator);
 		}
 
-		// 父集逐层往上，取最近的一个
-		private string Up(string fieldName, HashSet<AreaReport3> seen)
+		// 本集有此项就取，否则父集逐层往上，取最近的一个
+		private string Above(string fieldName, HashSet<AreaReport3> seen)
 		{
-			foreach (AreaReport3 par in parbodys.Where(t => t != null && seen.Add(t)))
-			{
-				string value = par.Own(fieldName) ?? par.Up(fieldName, seen);
-				if (value != null)
-				{
-					return value;
-				}
-			}
-			return null;
+			return Own(fieldName) ?? parbodys.Where(t => t != null && seen.Add(t)).Select(t => t.Above(fieldName, seen)).FirstOrDefault(t => t != null);
 		}
 
 		// 沿 next（子集或父集）逐层找名为 setName 的集
