@@ -2,9 +2,10 @@ using System.Collections.Generic;
 
 namespace SkyGIS.Engine.CadDatOp
 {
-	// 两图形相交的结果：各块图形、总面积，typeInt 为结果的维数类别（3 及以上为面）
+	// 两图形相交（或相减）结果的一块：图形 g、其折点、面积，typeInt 为 g 的 OGC 类别（3 面，6 多面）
 	public class InterDat
 	{
+		public GeoAPI.Geometries.IGeometry g;
 		public List<vsObj> vs = new List<vsObj>();
 		public double Arge;
 		public int typeInt;

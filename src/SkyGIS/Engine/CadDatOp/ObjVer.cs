@@ -9,12 +9,16 @@ using SkyGe.GisBase;
 namespace SkyGIS.Engine.CadDatOp
 {
 	// 对象的折点。闭合对象的 ps 末尾再放一次首点
-	public class ObjVer
+	public partial class ObjVer
 	{
 		public ObjDat obj;
 		public List<BoundaryPoint> ps = new List<BoundaryPoint>();
 		public bool isClosed;
 		public SortBox box;
+
+		public ObjVer(List<BoundaryPoint> ps) : this(ps, null)
+		{
+		}
 
 		public ObjVer(List<BoundaryPoint> ps, ObjDat obj)
 		{

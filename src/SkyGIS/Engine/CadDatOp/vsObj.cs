@@ -9,6 +9,14 @@ namespace SkyGIS.Engine.CadDatOp
 		public List<BoundaryPoint> vs;
 		public double Area;
 
+		// 重叠检查时挂上：两个对象、所在图层、所属的重叠块
+		public ObjDat tag_fw;
+		public ObjDat tag_qsx;
+		public string layer1 = "";
+		public string layer2 = "";
+		public vsObj tag_fw重叠区域_当前;
+		public List<InterDat> tag_fw重叠区域_全部;
+
 		public vsObj(List<BoundaryPoint> vs, double area)
 		{
 			this.vs = vs;
