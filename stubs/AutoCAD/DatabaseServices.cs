@@ -113,7 +113,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         static long serials = 0x7F000000;
         internal long serial, handle;
         internal Database db;
-        internal readonly List<KeyValuePair<string, List<TypedValue>>> xdata = new List<KeyValuePair<string, List<TypedValue>>>();
+        internal List<KeyValuePair<string, List<TypedValue>>> xdata = new List<KeyValuePair<string, List<TypedValue>>>();
         internal void Register(Database d, long h) { db = d; handle = h; serial = ++serials; }
         public ObjectId ObjectId => serial == 0 ? ObjectId.Null : new ObjectId(this);
         public ObjectId Id => ObjectId;
@@ -124,6 +124,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsWriteEnabled { get; internal set; } = true;
         public void Erase() => Erase(true);
         public void Erase(bool erasing) => IsErased = erasing;
+        // A copy outside any drawing (XData copied too), as AutoCAD's Clone gives.
+        public virtual object Clone()
+        {
+            var c = (DBObject)MemberwiseClone();
+            c.serial = 0; c.handle = 0; c.db = null; c.OwnerId = ObjectId.Null; c.IsErased = false;
+            c.xdata = xdata.Select(g => new KeyValuePair<string, List<TypedValue>>(g.Key, new List<TypedValue>(g.Value))).ToList();
+            return c;
+        }
         public void UpgradeOpen() => IsWriteEnabled = true;
         public void DowngradeOpen() => IsWriteEnabled = false;
         public override void Dispose() { }
@@ -256,6 +264,41 @@ namespace Autodesk.AutoCAD.DatabaseServices
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
+    // A named-object dictionary (here only the drawing's group dictionary); entries are kept in memory, not in the DXF.
+    public class DBDictionary : DBObject, IEnumerable<KeyValuePair<string, ObjectId>>
+    {
+        readonly Dictionary<string, DBObject> entries = new Dictionary<string, DBObject>(StringComparer.OrdinalIgnoreCase);
+        public int Count => entries.Count(e => !e.Value.IsErased);
+        public bool Contains(string name) => entries.TryGetValue(name, out var o) && !o.IsErased;
+        public ObjectId GetAt(string name) => Contains(name) ? entries[name].ObjectId : throw new Exception(ErrorStatus.KeyNotFound);
+        public ObjectId SetAt(string name, DBObject value)
+        {
+            if (value.db == null) db.Add(value, 0);
+            value.OwnerId = ObjectId;
+            entries[name] = value;
+            return value.ObjectId;
+        }
+        public void Remove(string name) => entries.Remove(name);
+        public IEnumerator<KeyValuePair<string, ObjectId>> GetEnumerator() =>
+            entries.Where(e => !e.Value.IsErased).Select(e => new KeyValuePair<string, ObjectId>(e.Key, e.Value.ObjectId)).ToList().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    // A plain group: a named list of entities.
+    public class Group : DBObject
+    {
+        readonly List<ObjectId> ids = new List<ObjectId>();
+        public Group() { }
+        public Group(string description, bool selectable) { Description = description; Selectable = selectable; }
+        public string Name => OwnerId.obj is DBDictionary d ? d.FirstOrDefault(e => e.Value == ObjectId).Key : null;
+        public string Description { get; set; } = "";
+        public bool Selectable { get; set; } = true;
+        public int NumEntities => GetAllEntityIds().Length;
+        public void Append(ObjectId id) { if (!ids.Contains(id)) ids.Add(id); }
+        public void Append(ObjectIdCollection ids) { foreach (var id in ids) Append(id); }
+        public ObjectId[] GetAllEntityIds() => ids.Where(i => !i.IsErased).ToArray();
+    }
+
     public class LayerTable : SymbolTable { }
     public class BlockTable : SymbolTable { }
     public class RegAppTable : SymbolTable { }
@@ -280,6 +323,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal BlockTable BlockTable;
         internal RegAppTable RegAppTable;
         internal BlockTableRecord ModelSpaceRecord;
+        internal DBDictionary GroupDictionary;
         public Database(bool buildDefaultDrawing, bool noDocument)
         {
             TransactionManager = new TransactionManager(this);
@@ -290,7 +334,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         // Reserved is set back to null (DxfIn reserves the handles found in the file).
         internal void Reset(HashSet<long> reservedHandles)
         {
-            byHandle.Clear(); seed = 1; reserved = reservedHandles;
+            byHandle.Clear(); seed = 1; reserved = reservedHandles; GroupDictionary = null;
             BlockTable = new BlockTable(); Add(BlockTable, 0);
             LayerTable = new LayerTable(); Add(LayerTable, 0);
             RegAppTable = new RegAppTable(); Add(RegAppTable, 0);
@@ -331,6 +375,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId LayerTableId => LayerTable.ObjectId;
         public ObjectId BlockTableId => BlockTable.ObjectId;
         public ObjectId RegAppTableId => RegAppTable.ObjectId;
+        // Made on first use, so that drawings without groups keep their handles.
+        public ObjectId GroupDictionaryId
+        {
+            get { if (GroupDictionary == null || GroupDictionary.IsErased) { GroupDictionary = new DBDictionary(); Add(GroupDictionary, 0); } return GroupDictionary.ObjectId; }
+        }
         public ObjectId CurrentSpaceId => ModelSpaceRecord.ObjectId;
         public ObjectId Clayer { get; set; }
         public bool TryGetObjectId(Handle handle, out ObjectId id)

@@ -78,10 +78,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Polyline : Curve
     {
         struct Vertex { public Point2d Pt; public double Bulge, StartWidth, EndWidth; }
-        readonly List<Vertex> verts = new List<Vertex>();
+        List<Vertex> verts = new List<Vertex>();
         bool closed;
         public Polyline() { }
         public Polyline(int vertices) { }
+        public override object Clone() { var c = (Polyline)base.Clone(); c.verts = new List<Vertex>(verts); return c; }
         public int NumberOfVertices => verts.Count;
         public double Elevation { get; set; }
         public new bool Closed { get => closed; set => closed = value; }
