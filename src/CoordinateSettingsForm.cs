@@ -123,7 +123,7 @@ namespace CoordinateTools
         private void UpdatePreview()
         {
             string str = null;
-            BoundaryPoint center = SkyGIS.CadEntityHelper.e.sv.屏幕中心点;
+            BoundaryPoint center = SkyGIS.o.e.sv.屏幕中心点;
             try
             {
                 if (this.ValidateInputs())

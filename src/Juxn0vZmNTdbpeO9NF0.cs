@@ -37,14 +37,14 @@ namespace App.CadDatErrors
                 string tagKey = StringTable.StringTable.GetStringByToken(27190);
                 if (!PolygonGroupService.RequestConfirmation(csEntitys, tagKey))
                 {
-                    RunCadCommand(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
+                    RunCadCommand(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
                     return;
                 }
 
                 List<ObjDat> work = PolygonGroupService.QueryObjDatsByIds(csEntitys, tagKey);
                 if (listObj.Count != GetEntityCount(csEntitys))
                 {
-                    ShowMessage(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19054)));
+                    ShowMessage(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19054)));
                     return;
                 }
 
@@ -61,7 +61,7 @@ namespace App.CadDatErrors
                 InvokeUpdate(body);
 
                 string title = StringTable.StringTable.GetStringByToken(84020);
-                body.Palette = SkyGIS.CadEntityHelper.e.ui.CreatePalette(title, title, body, Autodesk.AutoCAD.Windows.DockSides.Left, Autodesk.AutoCAD.Windows.PaletteSetStyles.Snappable);
+                body.Palette = SkyGIS.o.e.ui.CreatePalette(title, title, body, Autodesk.AutoCAD.Windows.DockSides.Left, Autodesk.AutoCAD.Windows.PaletteSetStyles.Snappable);
                 body.LayoutControls();
             }
 
@@ -133,12 +133,12 @@ namespace App.CadDatErrors
 
             internal void ayw()
             {
-                SkyGIS.CadEntityHelper.e.cmd.RunCmd(StringTable.StringTable.GetStringByToken(84032));
+                SkyGIS.o.e.cmd.RunCmd(StringTable.StringTable.GetStringByToken(84032));
             }
 
             internal void ayx()
             {
-                SkyGIS.CadEntityHelper.e.cmd.RunCmd(StringTable.StringTable.GetStringByToken(84032));
+                SkyGIS.o.e.cmd.RunCmd(StringTable.StringTable.GetStringByToken(84032));
             }
 
             internal object ayy(string t1)

@@ -160,7 +160,7 @@ namespace CadAreaCheck
             PendingObjects = PolygonGroupService.QueryObjDatsByIds(groups, StringTable.StringTable.GetStringByToken(3556));
             if (this.PendingObjects.Count != groupCount)
             {
-                MessageBox.Show(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19054)));
+                MessageBox.Show(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19054)));
                 return;
             }
 
@@ -391,7 +391,7 @@ namespace CadAreaCheck
 
         internal static object FormatOutputText(object text)
         {
-            return SkyGIS.CadEntityHelper.OutText((string)text);
+            return SkyGIS.o.OutText((string)text);
         }
 
         internal static void RunCadCommand(object command, object args)

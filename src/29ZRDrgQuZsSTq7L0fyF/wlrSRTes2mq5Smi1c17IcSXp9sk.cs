@@ -235,7 +235,7 @@ namespace s2poWlrSRTes2mq5Smi {
             this.codeBox.Text = memory.sz_qlr外推距离.ToString();
             this.detailBox.Text = memory.sz_qlr外推超出标签;
             this.defaultExtentCountBox.Text = memory.sz默认四至数量.ToString();
-            this.layerSelector.namesText = SkyGIS.CadEntityHelper.LayerRegistry.layer.layerNames;
+            this.layerSelector.namesText = SkyGIS.o.d.layer.layerNames;
 
             System.Collections.Generic.List<string> list = System.Linq.Enumerable.ToList<string>(memory.sz地物);
             foreach (string layerName in memory.layer_fw) {

@@ -60,7 +60,7 @@ namespace App.Grid
         }
         private sealed class LayerLoadState
         {
-            public SkyGIS.CadEntityHelper.LoadFun LoadFunction;
+            public SkyGIS.o.LoadFun LoadFunction;
             public AttributeGridPanel Owner;
             public AttributeGridPanel.ActionHandler endFunCtion;
             public bool 是否弹出图层选择界面;
@@ -70,9 +70,9 @@ namespace App.Grid
             {
                 if (this.LoadFunction == null)
                 {
-                    this.LoadFunction = new SkyGIS.CadEntityHelper.LoadFun(this.ApplyLayerUiState);
+                    this.LoadFunction = new SkyGIS.o.LoadFun(this.ApplyLayerUiState);
                 }
-				SkyGIS.CadEntityHelper.ForTime(this.LoadFunction, StringTable.StringTable.GetStringByToken(54816), StringTable.StringTable.GetStringByToken(84330));
+				SkyGIS.o.ForTime(this.LoadFunction, StringTable.StringTable.GetStringByToken(54816), StringTable.StringTable.GetStringByToken(84330));
                 if (PromptHelper.TopologyCheckForm.Instance != null && PromptHelper.TopologyCheckForm.Instance.Results != null)
                 {
                     ParcelLabeling.BoundaryBuilder builder = PromptHelper.TopologyCheckForm.Instance.Results.Builder;

@@ -21,7 +21,7 @@ namespace LayerPicker
         {
             InitializeComponent();
             
-            LayerSelector.namesText = CadEntityHelper.LayerRegistry.layer.layerNames;
+            LayerSelector.namesText = SkyGIS.o.d.layer.layerNames;
             LayerSelector.SelCheck(true, orgsnames.ToArray());
         }
 

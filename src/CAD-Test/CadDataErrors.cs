@@ -50,10 +50,10 @@ namespace CadDataErrors
                 _layer_fw = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), false);
                 if (layerForm.gScimZAZE9)
                 {
-                    CadEntityHelper.docGetFocus();
+                    SkyGIS.o.docGetFocus();
                     cad.图层.隐藏(cad.图层.名称集.ToArray());
                     cad.图层.显示(_layer_fw.ToArray());
-                    selectedIds = CadEntityHelper.e.ProgressMessenger.SelectObjs(StringTable.StringTable.GetStringByToken(14588));
+                    selectedIds = SkyGIS.o.e.sel.SelectObjs(StringTable.StringTable.GetStringByToken(14588));
                 }
             }
 
@@ -67,7 +67,7 @@ namespace CadDataErrors
                 }
                 foreach (ObjectId id in selectedIds)
                 {
-                    Entity en = (Entity)CadEntityHelper.GetEn_(id, OpenMode.ForWrite);
+                    Entity en = (Entity)SkyGIS.o.GetEn_(id, OpenMode.ForWrite);
                     if (en == null)
                     {
                         continue;
@@ -86,7 +86,7 @@ namespace CadDataErrors
             }
             else
             {
-                _物体 = CadEntityHelper.GetAllObjs_(_layer_fw.ToArray());
+                _物体 = SkyGIS.o.GetAllObjs_(_layer_fw.ToArray());
                 foreach (var item in _物体)
                 {
                     if (item.en.Visible == false)
@@ -179,7 +179,7 @@ namespace CadDataErrors
 
         private void btnRefresh_Click(object a, EventArgs b)
         {
-            CadEntityHelper.RunCmdT_One(new CmdFun(RefreshInDocument));
+            SkyGIS.o.RunCmdT_One(new CmdFun(RefreshInDocument));
         }
 
         private void btnFix_Click(object a, EventArgs b)
@@ -191,7 +191,7 @@ namespace CadDataErrors
             {
                 return;
             }
-            CadEntityHelper.RunCmdT_One(new CmdFun(x => TransactionHost.读写(new TransactionHost.ReadWriteFunction(t =>
+            SkyGIS.o.RunCmdT_One(new CmdFun(x => TransactionHost.读写(new TransactionHost.ReadWriteFunction(t =>
             {
                 foreach (NodeItem node in errorNodes)
                 {
@@ -212,14 +212,14 @@ namespace CadDataErrors
 
         void OnColorEvent()
         {
-            CadEntityHelper.RunCmdT_One(new CmdFun(RestoreColors));
+            SkyGIS.o.RunCmdT_One(new CmdFun(RestoreColors));
         }
 
         void RestoreColors(object a)
         {
             foreach (EntityBinding c in savedColors)
             {
-                Entity en = (Entity)CadEntityHelper.GetEn_(c.TargetId, OpenMode.ForWrite);
+                Entity en = (Entity)SkyGIS.o.GetEn_(c.TargetId, OpenMode.ForWrite);
                 if (en == null)
                 {
                     continue;

@@ -219,7 +219,7 @@ namespace App.Grid
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ExportGrid(bool useHostInfo)
         {
-            string path = CoreSYS.OSEnvironment.SaveFileDialog(StringTable.StringTable.GetStringByToken(59058), StringTable.StringTable.GetStringByToken(59076), string.Concat(new string[] { SkyGIS.CadEntityHelper.e.sv.FileNameNoKZM, StringTable.StringTable.GetStringByToken(3380), this.fieldTable.名称, StringTable.StringTable.GetStringByToken(3380), RalvoDor.DatServices.get年月日时分秒文件名(DateTime.Now) }), "");
+            string path = CoreSYS.OSEnvironment.SaveFileDialog(StringTable.StringTable.GetStringByToken(59058), StringTable.StringTable.GetStringByToken(59076), string.Concat(new string[] { SkyGIS.o.e.sv.FileNameNoKZM, StringTable.StringTable.GetStringByToken(3380), this.fieldTable.名称, StringTable.StringTable.GetStringByToken(3380), RalvoDor.DatServices.get年月日时分秒文件名(DateTime.Now) }), "");
             if (path == "") { return; }
 
             ExportButton.Enabled = false;
@@ -305,7 +305,7 @@ namespace App.Grid
             if (ResolveCadLayer() == null) { return; }
             ActiveSession = new PropertyLineCheck.AttachChecker();//避免进行频繁的修改导致数据混乱的情况发生，清空上一次的数据
             ActiveSession.CesfhNU3dY = ResolveCadLayer();
-            SkyGIS.CadEntityHelper.RunCmdT_One(new LanriNex.CmdFun(LockSelectedRows)); ActiveSession.NextAction = new RalvoDor._2权属线检查._1挂接.FunNext(EditConfiguration);
+            SkyGIS.o.RunCmdT_One(new LanriNex.CmdFun(LockSelectedRows)); ActiveSession.NextAction = new RalvoDor._2权属线检查._1挂接.FunNext(EditConfiguration);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -51,20 +51,20 @@ namespace App.CadDatErrors
             {
                 if (a.en is Polyline && !Catalog.PrimaryFilter.FirstKeptIds.ContainsKey(
                      ((DBObject)a.en).ObjectId.OldId))
-                    SkyGIS.CadEntityHelper.DelEn_(a.en);
+                    SkyGIS.o.DelEn_(a.en);
                 return;
             }
             if (Catalog.PrimaryFilter.SecondLayers.Contains(a.layerName))
             {
                 if (a.en is Polyline && !Catalog.PrimaryFilter.SecondKeptIds.ContainsKey(
                      GetObjectId(a.en).OldId))
-                    SkyGIS.CadEntityHelper.DelEn_((Entity)GetEntity(a));
+                    SkyGIS.o.DelEn_((Entity)GetEntity(a));
                 return;
             }
             if (!Catalog.PrimaryFilter.ThirdLayers.Contains((string)GetLayerName(a))) return;
             if (!(GetEntity(a) is Polyline)) return;
             if (Catalog.PrimaryFilter.ThirdKeptIds.ContainsKey(GetObjectId(a.en).OldId)) return;
-            SkyGIS.CadEntityHelper.DelEn_(a.en);
+            SkyGIS.o.DelEn_(a.en);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -306,7 +306,7 @@ namespace App.CadDatErrors
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool LockCadObject(object a, bool b, bool c)
         {
-            return SkyGIS.CadEntityHelper.LockCAD_t((SkyGIS.CadEntityHelper.ObjMangFunction)a, b, c);
+            return SkyGIS.o.LockCAD_t((SkyGIS.o.ObjMangFunction)a, b, c);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -345,7 +345,7 @@ namespace App.CadDatErrors
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetDatabase(ObjectId a, OpenMode b)
         {
-            return SkyGIS.CadEntityHelper.GetDB_(a, b);
+            return SkyGIS.o.GetDB_(a, b);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -387,7 +387,7 @@ namespace App.CadDatErrors
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void RunCommand(object a, object b, bool c, bool d)
         {
-            SkyGIS.CadEntityHelper.RunCmdT((LanriNex.CmdFun)a, (string)b, c, d);
+            SkyGIS.o.RunCmdT((LanriNex.CmdFun)a, (string)b, c, d);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -82,7 +82,7 @@ namespace App.Grid
                     return;
                 }
 
-                SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(ResetState2), 100);
+                SkyGIS.o.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(ResetState2), 100);
             }
             catch (Exception) { }
         }

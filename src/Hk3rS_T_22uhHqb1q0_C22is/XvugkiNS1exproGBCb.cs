@@ -121,7 +121,7 @@ namespace XvugkiNS1exproGBCb
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object CopyEntity(object entity)
         {
-            return SkyGIS.CadEntityHelper.CopyEntity_((Entity)entity);
+            return SkyGIS.o.CopyEntity_((Entity)entity);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -133,7 +133,7 @@ namespace XvugkiNS1exproGBCb
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool DeleteEntity(object entity)
         {
-            return SkyGIS.CadEntityHelper.DelEn_((Entity)entity);
+            return SkyGIS.o.DelEn_((Entity)entity);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -151,7 +151,7 @@ namespace XvugkiNS1exproGBCb
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool DeleteEntityById(ObjectId id)
         {
-            return SkyGIS.CadEntityHelper.DelEn_(id);
+            return SkyGIS.o.DelEn_(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -193,7 +193,7 @@ namespace XvugkiNS1exproGBCb
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetEntityById(ObjectId id, OpenMode mode)
         {
-            return SkyGIS.CadEntityHelper.GetEn_(id, mode);
+            return SkyGIS.o.GetEn_(id, mode);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -314,7 +314,7 @@ namespace XvugkiNS1exproGBCb
             [MethodImpl(MethodImplOptions.NoInlining)]
             public void ApplyVertexEdit(BoundaryPoint np)
             {
-                Entity en = SkyGIS.CadEntityHelper.GetEn_(SourceObj.en.ObjectId, OpenMode.ForWrite);
+                Entity en = SkyGIS.o.GetEn_(SourceObj.en.ObjectId, OpenMode.ForWrite);
                 if (en == null)
                 {
                     return;
@@ -333,7 +333,7 @@ namespace XvugkiNS1exproGBCb
 
                 foreach (var p in SourceObj.body.GetObjRef(@"拓扑引用").objs.ToList())
                 {
-                    var en9 = SkyGIS.CadEntityHelper.GetEn_(p.en.ObjectId, OpenMode.ForWrite);
+                    var en9 = SkyGIS.o.GetEn_(p.en.ObjectId, OpenMode.ForWrite);
                     if (en9 != null)
                     {
                         var d = new SkyGIS.Engine.CadDatOp.ObjDat(en9, true, true);

@@ -41,8 +41,8 @@ namespace Obfuscated.Root
                         fwlays = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), true);
                   }
 
-                  var layerObjects = CadEntityHelper.GetAllObjs_(lays.ToArray());
-                  var FrameworkObjects = CadEntityHelper.GetAllObjs_(fwlays.ToArray());
+                  var layerObjects = SkyGIS.o.GetAllObjs_(lays.ToArray());
+                  var FrameworkObjects = SkyGIS.o.GetAllObjs_(fwlays.ToArray());
                   var ContainerObjects = new List<ObjDat>();
                   #endregion
 
@@ -291,44 +291,44 @@ namespace Obfuscated.Root
                   RunButton.Width = 80;
                   RunButton.Text = Str.GetStringByToken(82384);
                   RunButton.Click += (ll, zz) => {
-                      CadEntityHelper.RunCmdT_One(cmd => {
+                      SkyGIS.o.RunCmdT_One(cmd => {
                           var moved = 0;
                           var all = new List<ObjDat>();
                           all.AddRange(FrameworkObjects);
                           foreach(var qx in all) {
                               if(qx.type.typeCAD == CadObjType.文本) continue;
                               if(qx.tagText == Str.GetStringByToken(82116)) {
-                                  var entity = CadEntityHelper.GetEn_(qx.en.Id, OpenMode.ForWrite);
+                                  var entity = SkyGIS.o.GetEn_(qx.en.Id, OpenMode.ForWrite);
                                   if(entity == null) continue;
                                   var l1 = entity.Layer.Replace(Str.GetStringByToken(19044), "") + Str.GetStringByToken(19044);
                                   var l0 = entity.Layer.Replace(Str.GetStringByToken(19044), "");
-                                  var cc2 = CadEntityHelper.LayerRegistry.layer.GetLayer(l0);
-                                  CadEntityHelper.LayerRegistry.layer.CreateLayer1_(l1, "", (short)CADColorIndex.白, false);
-                                  CadEntityHelper.LayerRegistry.layer.GetLayer(l1).Color = cc2.Color;
+                                  var cc2 = SkyGIS.o.d.layer.GetLayer(l0);
+                                  SkyGIS.o.d.layer.CreateLayer1_(l1, "", (short)CADColorIndex.白, false);
+                                  SkyGIS.o.d.layer.GetLayer(l1).Color = cc2.Color;
                                   entity.Layer = l1;
                                   foreach(var qz in qx.body.GetObjRef(Str.GetStringByToken(82468)).objs)
-                                      CadEntityHelper.GetEn_(qz.en.Id, OpenMode.ForWrite).Layer = l1;
+                                      SkyGIS.o.GetEn_(qz.en.Id, OpenMode.ForWrite).Layer = l1;
                                   moved++;
                               }
                               else {
-                                  var entity = CadEntityHelper.GetEn_(qx.en.Id, OpenMode.ForWrite);
+                                  var entity = SkyGIS.o.GetEn_(qx.en.Id, OpenMode.ForWrite);
                                   var l = entity.Layer.Replace(Str.GetStringByToken(19044), "");
-                                  CadEntityHelper.LayerRegistry.layer.CreateLayer1_(l, "", (short)CADColorIndex.白, false);
+                                  SkyGIS.o.d.layer.CreateLayer1_(l, "", (short)CADColorIndex.白, false);
                                   entity.Layer = l;
                                   foreach(var qz in qx.body.GetObjRef(Str.GetStringByToken(82468)).objs)
-                                      CadEntityHelper.GetEn_(qz.en.Id, OpenMode.ForWrite).Layer = l;
+                                      SkyGIS.o.GetEn_(qz.en.Id, OpenMode.ForWrite).Layer = l;
                               }
                           }
 
                           if(AppHost.AppContext.zl不属于房屋和房屋附属物) {
                               foreach(var txt in 次要文本) {
-                                  var ddd = CadEntityHelper.GetEn_(txt.en.Id, OpenMode.ForWrite);
+                                  var ddd = SkyGIS.o.GetEn_(txt.en.Id, OpenMode.ForWrite);
                                   if(ddd == null) continue;
                                   var str2 = ddd.Layer.Replace(Str.GetStringByToken(19044), "") + Str.GetStringByToken(19044);
-                                  CadEntityHelper.LayerRegistry.layer.CreateLayer1_(str2, "", (short)CADColorIndex.白, false);
+                                  SkyGIS.o.d.layer.CreateLayer1_(str2, "", (short)CADColorIndex.白, false);
                                   ddd.Layer = str2;
                                   foreach(var oo in txt.body.GetObjRef(Str.GetStringByToken(82468)).objs)
-                                      CadEntityHelper.GetEn_(oo.en.Id, OpenMode.ForWrite).Layer = str2;
+                                      SkyGIS.o.GetEn_(oo.en.Id, OpenMode.ForWrite).Layer = str2;
                                   moved++;
                               }
                           }
@@ -342,7 +342,7 @@ namespace Obfuscated.Root
                           var msg = string.Format(Str.GetStringByToken(84520), moved, CoreSYS.ListHelper.ListToText<string>(fwShown, Str.GetStringByToken(3448), ""));
                           RalvoDor.cad.图层.隐藏(RalvoDor.cad.图层.名称集.ToArray());
                           RalvoDor.cad.图层.显示(shown.ToArray());
-                          CadEntityHelper.e.ProgressMessenger.OutMsg(msg);
+                          SkyGIS.o.e.sel.OutMsg(msg);
                           MessageBox.Show(msg);
                       });
                   };
@@ -350,7 +350,7 @@ namespace Obfuscated.Root
                   var but = new Button();
                   but.Text = Str.GetStringByToken(19606);
                   but.Click += (ll, zz) => {
-                      CadEntityHelper.RunCmdT_One(cmd => {
+                      SkyGIS.o.RunCmdT_One(cmd => {
                           TransactionHost.读写(tr => {
                               viewControl.Winx.Close();
                               BuildErrorTree(false);

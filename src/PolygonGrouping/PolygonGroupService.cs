@@ -48,7 +48,7 @@ namespace PolygonGrouping
                 Application.DoEvents();
                 if (sw.ElapsedMilliseconds - tim > 1000)
                 {
-                    SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(CoreSYS.Language.en.传送数据等待 + ",{0}", aa));
+                    SkyGIS.o.e.sel.OutMsg(string.Format(CoreSYS.Language.en.传送数据等待 + ",{0}", aa));
                     aa++;
                     tim = sw.ElapsedMilliseconds;
                 }
@@ -173,7 +173,7 @@ namespace PolygonGrouping
 
                 ObjDat fm = fenzu[0];
 
-                var pd = SkyGIS.CadEntityHelper.LayerRegistry.gop.GetPols(fm.en.ObjectId);
+                var pd = SkyGIS.o.d.gop.GetPols(fm.en.ObjectId);
 
 
                 PolsDat pl = new PolsDat(pd, fenzu);
@@ -283,7 +283,7 @@ namespace PolygonGrouping
                 Application.DoEvents();
                 if (sw.ElapsedMilliseconds - tim > 1000)
                 {
-                    SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(CoreSYS.Language.en.传送数据等待 + ",{0}", aa));
+                    SkyGIS.o.e.sel.OutMsg(string.Format(CoreSYS.Language.en.传送数据等待 + ",{0}", aa));
                     aa++;
                     tim = sw.ElapsedMilliseconds;
                 }

@@ -51,14 +51,14 @@ namespace TemplateExport
 				this.templateDirDialog.Text = RalvoDor.AppHost.AppContext.out模板文件夹;
 			}
 
-			string str = SkyGIS.CadEntityHelper.e.sv.FileDir;
+			string str = SkyGIS.o.e.sv.FileDir;
 			if (Directory.Exists(str))
 			{
-				str = SkyGIS.CadEntityHelper.e.sv.FileDir + StringTable.StringTable.GetStringByToken(52374);
+				str = SkyGIS.o.e.sv.FileDir + StringTable.StringTable.GetStringByToken(52374);
 				int i = 1;
 				while (!CoreSYS.OSEnvironment.GetDirectIsVoid(str))
 				{
-					str = SkyGIS.CadEntityHelper.e.sv.FileDir + StringTable.StringTable.GetStringByToken(52374) + i;
+					str = SkyGIS.o.e.sv.FileDir + StringTable.StringTable.GetStringByToken(52374) + i;
 					i++;
 				}
 				this.outputDirDialog.Text = str;

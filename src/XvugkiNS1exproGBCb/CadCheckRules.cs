@@ -172,14 +172,14 @@ namespace XvugkiNS1exproGBCb
                     zObjList.Clear();//清空当前面域 因为成为幸存者了
                     for (int j = 1; j < listY.Count; j++)//删除重合的面域
                     {
-                        SkyGIS.CadEntityHelper.DelEn_(listY[j].en);
+                        SkyGIS.o.DelEn_(listY[j].en);
                     }
                 }
                 else
                 {
                     for (int j = 0; j < listY.Count; j++)
                     {
-                        SkyGIS.CadEntityHelper.DelEn_(listY[j].en);
+                        SkyGIS.o.DelEn_(listY[j].en);
                     }
                     zObjList.Clear();
                     if (listX.Count >= 2)//如果可见的只有一个不添加
@@ -389,14 +389,14 @@ namespace XvugkiNS1exproGBCb
                     zObjList.Clear();//清空当前面域 因为成为幸存者了
                     for (int j=1;j< listY.Count; j++)//删除重合的面域
                     {
-                        SkyGIS.CadEntityHelper.DelEn_(listY[j].en);
+                        SkyGIS.o.DelEn_(listY[j].en);
                     }
                 }
                 else
                 {
                     for (int j = 0; j < listY.Count; j++)
                     {
-                        SkyGIS.CadEntityHelper.DelEn_(listY[j].en);
+                        SkyGIS.o.DelEn_(listY[j].en);
                     }
                     zObjList.Clear();
                     if (listX.Count >= 2)//如果可见的只有一个不添加

@@ -156,7 +156,7 @@ namespace App.Grid
             position = Grid.Selection.ActivePosition;
             if (position.Row == -1)
             {
-                AddRunFunction(SkyGIS.CadEntityHelper.e.eve.sRun, new LanriNex.Engine.Exp.SleepRun.RunFun(deferred.RunAction), 100);
+                AddRunFunction(SkyGIS.o.e.eve.sRun, new LanriNex.Engine.Exp.SleepRun.RunFun(deferred.RunAction), 100);
                 return;
             }
 
@@ -177,7 +177,7 @@ namespace App.Grid
             CoreSYS.WinAPI.mouse_event(CoreSYS.MouseEventFlag.LeftDown, 0, 0, 0, UIntPtr.Zero);
             ProcessEvents(0);
             CoreSYS.WinAPI.mouse_event(CoreSYS.MouseEventFlag.LeftUp, 0, 0, 0, UIntPtr.Zero);
-            SkyGIS.CadEntityHelper.DoEvents(0);
+            SkyGIS.o.DoEvents(0);
             CoreSYS.WinAPI.SetMouseXY(oldPos);
         }
 
@@ -222,9 +222,9 @@ namespace App.Grid
 
         void LockDrawing(object sender, EventArgs e)
         {
-            SkyGIS.CadEntityHelper.ObjMangFunction dlg;
+            SkyGIS.o.ObjMangFunction dlg;
             dlg = SelectObjectsFromGrid;
-            SkyGIS.CadEntityHelper.LockCAD_t(dlg, true, true);
+            SkyGIS.o.LockCAD_t(dlg, true, true);
         }
 
         void SelectAllRows(object sender, EventArgs e)

@@ -52,10 +52,10 @@ namespace TopologyCheck
                 lsC图层 = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), false);
                 if (dlg.Confirmed == true)
                 {
-                    CadEntityHelper.docGetFocus();
+                    SkyGIS.o.docGetFocus();
                     RalvoDor.cad.图层.隐藏(RalvoDor.cad.图层.名称集.ToArray());
                     RalvoDor.cad.图层.显示(lsC图层.ToArray());
-                    selectedIds = CadEntityHelper.e.ProgressMessenger.SelectObjs(StringTable.StringTable.GetStringByToken(14588));
+                    selectedIds = SkyGIS.o.e.sel.SelectObjs(StringTable.StringTable.GetStringByToken(14588));
                 }
             }
 
@@ -66,7 +66,7 @@ namespace TopologyCheck
                 if (recordColors) colorBackups = new List<EntityBinding>();
                 foreach (ObjectId id in selectedIds)
                 {
-                    Entity en = CadEntityHelper.GetEn_(id, OpenMode.ForWrite);
+                    Entity en = SkyGIS.o.GetEn_(id, OpenMode.ForWrite);
                     if (en == null || lsC图层.Where(t => t == en.Layer).Count() == 0) continue;
 
                     var obj = new ObjDat(en, false, true);
@@ -80,7 +80,7 @@ namespace TopologyCheck
             }
             else
             {
-                objs = CadEntityHelper.GetAllObjs_(lsC图层.ToArray());
+                objs = SkyGIS.o.GetAllObjs_(lsC图层.ToArray());
             }
 
             List<ObjDat> ddx闭合 = new List<ObjDat>();
@@ -249,11 +249,11 @@ namespace TopologyCheck
             {
                 foreach (var v in colorBackups)
                 {
-                    Entity en = CadEntityHelper.GetEn_(v.TargetId, OpenMode.ForWrite);
+                    Entity en = SkyGIS.o.GetEn_(v.TargetId, OpenMode.ForWrite);
                     if (en != null) en.ColorIndex = v.Ordinal;
                 }
             };
-            CadEntityHelper.RunCmdT_One(fun1);
+            SkyGIS.o.RunCmdT_One(fun1);
         }
 
         public static void AttachButtonTip(Button a)
@@ -272,7 +272,7 @@ namespace TopologyCheck
 
         void RefreshButtonClick(object a, EventArgs b)
         {
-            CadEntityHelper.RunCmdT_One(RunRefresh);
+            SkyGIS.o.RunCmdT_One(RunRefresh);
         }
 
         void CheckButtonClick(object a, EventArgs b)
@@ -282,7 +282,7 @@ namespace TopologyCheck
             if (!dlg2.Accepted) return;
 
             checkButton.Enabled = false; checkButton.Text = StringTable.StringTable.GetStringByToken(15158);
-            CadEntityHelper.RunCmdT_One(RunFix);
+            SkyGIS.o.RunCmdT_One(RunFix);
         }
 
         void RunRefresh(object a)
@@ -315,7 +315,7 @@ namespace TopologyCheck
                 if (obj == null) continue;
                 ObjListExtensions.ForEachWithProgress(obj.tagObjs, StringTable.StringTable.GetStringByToken(15170), RestoreObject, 100, true);
             }
-            CadEntityHelper.e.ProgressMessenger.OutMsg(StringTable.StringTable.GetStringByToken(15188));
+            SkyGIS.o.e.sel.OutMsg(StringTable.StringTable.GetStringByToken(15188));
 
             checkButton.Click -= new EventHandler(CheckButtonClick);
             viewCon.Winx.Close();
@@ -326,7 +326,7 @@ namespace TopologyCheck
         {
             if (obj.ver == null) return;
 
-            Entity en = CadEntityHelper.GetEn_(obj.en.ObjectId, OpenMode.ForWrite);
+            Entity en = SkyGIS.o.GetEn_(obj.en.ObjectId, OpenMode.ForWrite);
             if (en == null) return;
 
             ObjDat target = new ObjDat(en, true, false);
@@ -337,7 +337,7 @@ namespace TopologyCheck
             }
             else if (obj.type.typeCAD == CadObjType.多段线)
             {
-                CadEntityHelper.DelEn_(target.en);
+                SkyGIS.o.DelEn_(target.en);
             }
             obj.ver = null;
         }

@@ -92,7 +92,7 @@ namespace App.Grid
 
 		private void ExportTable(object sender, EventArgs e)
 		{
-			string text = OSEnvironment.SaveFileDialog("求面积结果", "Excel文件(*.xls)|*.xls", (string)GetSysVarFileName(CadEntityHelper.e.sv) + "ZDAREA_" + DatServices.get年月日时分秒文件名(GetCurrentTime()), "");
+			string text = OSEnvironment.SaveFileDialog("求面积结果", "Excel文件(*.xls)|*.xls", (string)GetSysVarFileName(SkyGIS.o.e.sv) + "ZDAREA_" + DatServices.get年月日时分秒文件名(GetCurrentTime()), "");
 			if (text == "")
 			{
 				return;
@@ -190,7 +190,7 @@ namespace App.Grid
 			ActiveSession = new AttachChecker();
 			ActiveSession.CesfhNU3dY = ((记忆)GetAppInstance()).gj户信息.GetGJdat();
 			ActiveSession.CadDocument = AppHost.AppContext.gj户信息;
-			CadEntityHelper.RunCmdT_One(new CmdFun(UnlockSelectedRows));
+			SkyGIS.o.RunCmdT_One(new CmdFun(UnlockSelectedRows));
 			ActiveSession.NextAction = new _2权属线检查._1挂接.FunNext(EditObjectConfig);
 		}
 

@@ -93,7 +93,7 @@ namespace App.Export
             InvokeSave(GetAppData());
             CollectGarbage();
             input.saveDir = (string)GetDialogText(OutputDialog);
-            input.name = string.Concat(SkyGIS.CadEntityHelper.e.sv.FileNameNoKZM, StringTable.StringTable.GetStringByToken(3380));
+            input.name = string.Concat(SkyGIS.o.e.sv.FileNameNoKZM, StringTable.StringTable.GetStringByToken(3380));
             input.md5s = new List<string>();
 
             if (PageItems != null)
@@ -103,7 +103,7 @@ namespace App.Export
                 PackageProject(input.saveDir, input.name, PageItems, ((RalvoDor.记忆)GetAppData()).zbx_按村输出, RalvoDor.AppHost.AppContext.zbx_按宗输出, ref input.md5s);
                 base.Close();
                 OpenFileBrowser(input.saveDir);
-                SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(Callbacks.RunFirst ?? (Callbacks.RunFirst = new LanriNex.Engine.Exp.SleepRun.RunFun(Callbacks.Instance.ShowSteepOne)), 100);
+                SkyGIS.o.e.eve.sRun.AddFunOne(Callbacks.RunFirst ?? (Callbacks.RunFirst = new LanriNex.Engine.Exp.SleepRun.RunFun(Callbacks.Instance.ShowSteepOne)), 100);
                 return;
             }
 
@@ -182,12 +182,12 @@ namespace App.Export
                 }
             }
 
-            SkyGIS.CadEntityHelper.ForTime(new SkyGIS.CadEntityHelper.LoadFun(input.ExportObjects), StringTable.StringTable.GetStringByToken(54816), StringTable.StringTable.GetStringByToken(54838));
+            SkyGIS.o.ForTime(new SkyGIS.o.LoadFun(input.ExportObjects), StringTable.StringTable.GetStringByToken(54816), StringTable.StringTable.GetStringByToken(54838));
             ExportButton.Enabled = true;
             ExportButton.Text = StringTable.StringTable.GetStringByToken(53586);
             ((Control)statusLabel).Text = StringTable.StringTable.GetStringByToken(54856);
             OpenFileBrowser(input.saveDir);
-            SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(Callbacks.RunSecond ?? (Callbacks.RunSecond = new LanriNex.Engine.Exp.SleepRun.RunFun(Callbacks.Instance.ShowSteepTwo)), 100);
+            SkyGIS.o.e.eve.sRun.AddFunOne(Callbacks.RunSecond ?? (Callbacks.RunSecond = new LanriNex.Engine.Exp.SleepRun.RunFun(Callbacks.Instance.ShowSteepTwo)), 100);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace CadProximity
             objs = objects;
             for (int i = 0; i < objs.Count; i++)
             {
-                SkyGIS.CadEntityHelper.e.ProgressMessenger.outJD(i, objs.Count, "搜索包围盒 ", 100);
+                SkyGIS.o.e.sel.outJD(i, objs.Count, "搜索包围盒 ", 100);
                 for (int j = 0; j < objs.Count; j++)
                 {
                     if (objs[i].ver.box.包围盒是否重叠(objs[j].ver, radius))
@@ -79,7 +79,7 @@ namespace CadProximity
                     obj.ver.SaveVer_();
                 }, 100, true);
             }
-            SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format("包围盒交叉:{0}线路处理结束，相交线段已打断", radius));
+            SkyGIS.o.e.sel.OutMsg(string.Format("包围盒交叉:{0}线路处理结束，相交线段已打断", radius));
         }
 
         private static void AddBoxCrossingPoints(List<ObjDat> objs, double radius, RangeClusterSet clusters, string boxName = "包围盒交叉")

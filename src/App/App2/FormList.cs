@@ -266,7 +266,7 @@ namespace ParcelLabeling
             d = RalvoDor.DatServices.sc删除重复(d, new RalvoDor.DatServices.一参数<string>(DelegateCache.Instance.WrapTextSecond));
             if (a)
             {
-                SkyGIS.CadEntityHelper.LayerRegistry.layer.SetLayerVis(false, d.ToArray());
+                SkyGIS.o.d.layer.SetLayerVis(false, d.ToArray());
             }
             //取控制点
             d = RalvoDor.AppHost.AppContext.sz地物.ToList();
@@ -279,11 +279,11 @@ namespace ParcelLabeling
             List<ObjDat> e = null;
             try
             {
-                e = SkyGIS.CadEntityHelper.GetAllObjs_(c.ToArray());
+                e = SkyGIS.o.GetAllObjs_(c.ToArray());
             }
             catch (Exception g)
             {
-                e = SkyGIS.CadEntityHelper.GetAllObjs_(c.ToArray());
+                e = SkyGIS.o.GetAllObjs_(c.ToArray());
             }
 
             e.AddRange(ExtraSource.Buildings);

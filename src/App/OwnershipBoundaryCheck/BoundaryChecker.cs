@@ -86,7 +86,7 @@ namespace OwnershipBoundaryCheck
                 if (closedObjs.Count != groupCount)
                 {
                     HasErrors = true;
-                    MessageBox.Show(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19054)));
+                    MessageBox.Show(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19054)));
                     return;
                 }
                 HasErrors = false;
@@ -94,7 +94,7 @@ namespace OwnershipBoundaryCheck
             else
             {
                 HasErrors = true;
-                RalvoDor.cad.sc(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
+                RalvoDor.cad.sc(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
                 return;
             }
             boundaries = PolsOp.ToPols_(boundaries, out invalidPols, false);
@@ -385,14 +385,14 @@ namespace OwnershipBoundaryCheck
                                                                                                 });
                                                                                                 m.Click += new EventHandler(delegate (object a1, EventArgs b1)
                                                                                                 {
-                                                                                                    SkyGIS.CadEntityHelper.RunCmdT(delegate (object t)
+                                                                                                    SkyGIS.o.RunCmdT(delegate (object t)
                                                                                                     {
                                                                                                         ErrorStatic.xf修复选中项目(node, delegate (NodeItem n)
                                                                                                         {
                                                                                                             if (n.tagObjs.Count != 2) return;
 
                                                                                                             string ll = n.tagObjs[1].layerName + "_错误数据";
-                                                                                                            SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer_(new string[] { ll });
+                                                                                                            SkyGIS.o.d.layer.CreateLayer_(new string[] { ll });
 
                                                                                                             ObjDat objdat = n.tagObjs[1];
                                                                                                             BoundaryPoint ysa = n.tagObjs[0].ver.x内部最佳点;

@@ -138,7 +138,7 @@ namespace XvugkiNS1exproGBCb
                 if (PendingCommand == null)
                     PendingCommand = CommandFixSelected;
 
-                SkyGIS.CadEntityHelper.RunCmdT(PendingCommand, "", true, true);
+                SkyGIS.o.RunCmdT(PendingCommand, "", true, true);
             }
 
             internal void CommandFixSelected(object cf)

@@ -100,10 +100,10 @@ namespace CadLayerCheck
 				visibleLayers.AddRange(layerNames);
 				if (selectForm.IsConfirmed)
 				{
-					SkyGIS.CadEntityHelper.docGetFocus();
+					SkyGIS.o.docGetFocus();
 					RalvoDor.cad.图层.隐藏(((RalvoDor.管理器<RalvoDor.图层>)RalvoDor.cad.图层).名称集.ToArray());
 					RalvoDor.cad.图层.显示(visibleLayers.ToArray());
-					selectedIds = SkyGIS.CadEntityHelper.e.ProgressMessenger.SelectObjs(StringTable.StringTable.GetStringByToken(14588));
+					selectedIds = SkyGIS.o.e.sel.SelectObjs(StringTable.StringTable.GetStringByToken(14588));
 				}
 			}
 
@@ -113,7 +113,7 @@ namespace CadLayerCheck
 			bool trackColors = savedColors == null && selectedIds != null;
 			if (selectedIds == null)
 			{
-				objs = SkyGIS.CadEntityHelper.GetAllObjs_(visibleLayers.ToArray());
+				objs = SkyGIS.o.GetAllObjs_(visibleLayers.ToArray());
 			}
 			else
 			{
@@ -121,7 +121,7 @@ namespace CadLayerCheck
 				{
 					foreach (var item in classifier.ResultObjects)
 					{
-						if (SkyGIS.CadEntityHelper.GetEn_(item.en.ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite) == null)
+						if (SkyGIS.o.GetEn_(item.en.ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite) == null)
 						{
 							continue;
 						}
@@ -134,7 +134,7 @@ namespace CadLayerCheck
 				}
 				foreach (var id in selectedIds)
 				{
-					var entity = SkyGIS.CadEntityHelper.GetEn_(id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+					var entity = SkyGIS.o.GetEn_(id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
 					if (entity == null)
 					{
 						continue;
@@ -175,13 +175,13 @@ namespace CadLayerCheck
 			int groupCount = groups.Count;
 			if (!PolygonGrouping.PolygonGroupService.RequestConfirmation(groups, StringTable.StringTable.GetStringByToken(3556)))
 			{
-				RalvoDor.cad.sc(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
+				RalvoDor.cad.sc(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
 				return;
 			}
 			polygonObjs = PolygonGrouping.PolygonGroupService.QueryObjDatsByIds(groups, StringTable.StringTable.GetStringByToken(3556));
 			if (polygonObjs.Count != groupCount)
 			{
-				MessageBox.Show(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19054)));
+				MessageBox.Show(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19054)));
 				return;
 			}
 			classifier = new CadBuildingGrouping.ObjDatClassifier(plainObjs, polygonObjs, true);
@@ -231,7 +231,7 @@ namespace CadLayerCheck
 			runButton.Text = StringTable.StringTable.GetStringByToken(19580);
 			runButton.BackColor = Color.DarkGreen;
 			runButton.ForeColor = Color.Gold;
-			runButton.Click += (sender, args) => SkyGIS.CadEntityHelper.RunCmdT(x => { }, "", true, true);
+			runButton.Click += (sender, args) => SkyGIS.o.RunCmdT(x => { }, "", true, true);
 			LanriNex.Engine.DatError.ViewCon.isShowMsg = !RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框;
 			LanriNex.Engine.DatError.ViewCon.MsgText = string.Format(StringTable.StringTable.GetStringByToken(14974), plainObjs.Count);
 			refreshButton = new Button();
@@ -267,7 +267,7 @@ namespace CadLayerCheck
 
 		void OnRefreshClick(object sender, EventArgs args)
 		{
-			SkyGIS.CadEntityHelper.RunCmdT_One(RefreshInCommand);
+			SkyGIS.o.RunCmdT_One(RefreshInCommand);
 		}
 
 		static LayerCheckForm()
@@ -286,7 +286,7 @@ namespace CadLayerCheck
 		{
 			if (RalvoDor.UiHelper.sfk是否框(StringTable.StringTable.GetStringByToken(20128), title + StringTable.StringTable.GetStringByToken(20138)))
 			{
-				SkyGIS.CadEntityHelper.RunCmdT_One(BackupLayers);
+				SkyGIS.o.RunCmdT_One(BackupLayers);
 			}
 		}
 
@@ -294,32 +294,32 @@ namespace CadLayerCheck
 		{
 			foreach (var obj in classifier.GetAllCandidates())
 			{
-				var entity = SkyGIS.CadEntityHelper.GetEn_(obj.en.Id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+				var entity = SkyGIS.o.GetEn_(obj.en.Id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
 				string layer = entity.Layer.Replace(StringTable.StringTable.GetStringByToken(20188), "") + StringTable.StringTable.GetStringByToken(20188);
-				SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer1_(layer, StringTable.StringTable.GetStringByToken(20200), (short)LanriNex.CADColorIndex.白, true);
+				SkyGIS.o.d.layer.CreateLayer1_(layer, StringTable.StringTable.GetStringByToken(20200), (short)LanriNex.CADColorIndex.白, true);
 				entity.Layer = layer;
 			}
 			foreach (var obj in classifier.GetAreaObjects())
 			{
-				var entity = SkyGIS.CadEntityHelper.GetEn_(obj.en.Id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+				var entity = SkyGIS.o.GetEn_(obj.en.Id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
 				string layer = entity.Layer.Replace(StringTable.StringTable.GetStringByToken(20188), "");
-				SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer1_(layer, StringTable.StringTable.GetStringByToken(20222), (short)LanriNex.CADColorIndex.白, true);
+				SkyGIS.o.d.layer.CreateLayer1_(layer, StringTable.StringTable.GetStringByToken(20222), (short)LanriNex.CADColorIndex.白, true);
 				entity.Layer = layer;
 			}
 			backupButton.Enabled = false;
 			string msgText = StringTable.StringTable.GetStringByToken(20242);
-			SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(msgText);
+			SkyGIS.o.e.sel.OutMsg(msgText);
 			RalvoDor.UiHelper.qpk气泡框(backupButton, msgText);
 		}
 
 		void OnTrimClick(object sender, EventArgs args)
 		{
-			SkyGIS.CadEntityHelper.RunCmdT(TrimSelectedHouse, "", true, true);
+			SkyGIS.o.RunCmdT(TrimSelectedHouse, "", true, true);
 		}
 
 		void TrimSelectedHouse(object state)
 		{
-			Autodesk.AutoCAD.DatabaseServices.ObjectId id = SkyGIS.CadEntityHelper.e.ProgressMessenger.SelectObj(StringTable.StringTable.GetStringByToken(20274));
+			Autodesk.AutoCAD.DatabaseServices.ObjectId id = SkyGIS.o.e.sel.SelectObj(StringTable.StringTable.GetStringByToken(20274));
 			bool found = false;
 			List<SkyGIS.Engine.CadDatOp.ObjDat> relations = null;
 			SkyGIS.Engine.CadDatOp.ObjDat house = null;
@@ -346,20 +346,20 @@ namespace CadLayerCheck
 			}
 			else
 			{
-				SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(StringTable.StringTable.GetStringByToken(20356));
+				SkyGIS.o.e.sel.OutMsg(StringTable.StringTable.GetStringByToken(20356));
 			}
 		}
 
 		void OnColorEvent()
 		{
-			SkyGIS.CadEntityHelper.RunCmdT_One(RestoreColors);
+			SkyGIS.o.RunCmdT_One(RestoreColors);
 		}
 
 		void RestoreColors(object state)
 		{
 			foreach (var binding in savedColors)
 			{
-				var entity = SkyGIS.CadEntityHelper.GetEn_(binding.TargetId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+				var entity = SkyGIS.o.GetEn_(binding.TargetId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
 				if (entity == null)
 				{
 					continue;

@@ -77,19 +77,19 @@ namespace CadTopologyTools
         {
             int i = 0;
             string layer = RalvoDor.AppHost.AppContext.zrz绘制图层;
-            SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer_(layer);
-            SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer_(layer + "_面上轮廓");
+            SkyGIS.o.d.layer.CreateLayer_(layer);
+            SkyGIS.o.d.layer.CreateLayer_(layer + "_面上轮廓");
             if (RalvoDor.AppHost.AppContext.zrz绘制前清空)
             {
-                SkyGIS.CadEntityHelper.LayerRegistry.layer.GetLayer(layer).Clear_();
-                SkyGIS.CadEntityHelper.LayerRegistry.layer.GetLayer(layer + "_面上轮廓").Clear_();
+                SkyGIS.o.d.layer.GetLayer(layer).Clear_();
+                SkyGIS.o.d.layer.GetLayer(layer + "_面上轮廓").Clear_();
             }
             var r = new List<List<SkyGIS.Engine.CadDatOp.ObjDat>>();
             for (int hh = 0; hh < Groups.Count; hh++)
             {
                 if ((hh + 1) % 100 == 0)
                 {
-                    SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(
+                    SkyGIS.o.e.sel.OutMsg(
                         string.Format("绘制中,已完成{0}/共{1}栋...{2}", hh + 1, Groups.Count, (ToString())));
                 }
                 foreach (var om in Groups[hh].Groups)
@@ -161,9 +161,9 @@ namespace CadTopologyTools
             }
             if (fullCads.Count > 1 && RalvoDor.AppHost.AppContext.zrz绘制多面)
             {
-                SkyGIS.CadEntityHelper.LayerRegistry.gop.CreateGroup("地块", true, null).Add(fullCads);
+                SkyGIS.o.d.gop.CreateGroup("地块", true, null).Add(fullCads);
             }
-            SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer_(RalvoDor.AppHost.AppContext.zrz绘制图层 + "_面上轮廓");
+            SkyGIS.o.d.layer.CreateLayer_(RalvoDor.AppHost.AppContext.zrz绘制图层 + "_面上轮廓");
             foreach (var obj in noselects0)
             {
                 var t12 = new SegmentWriter();
@@ -227,7 +227,7 @@ namespace CadTopologyTools
             }
 
             if (!mm && TopologyCheckForm.Instance.Results.Model.ObjectsByName.TryGetValue(zdname, out ObjDat admx) &&
-                (SkyGIS.CadEntityHelper.GetEn_(admx.en.ObjectId, OpenMode.ForWrite) != null))
+                (SkyGIS.o.GetEn_(admx.en.ObjectId, OpenMode.ForWrite) != null))
             {
                 //先找匹配的模型线取
                 whdl = admx.en.ObjectId;
@@ -268,7 +268,7 @@ namespace CadTopologyTools
                                 RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
                                 RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, out showError);
                 }
-                var obj2 = new ObjDat(SkyGIS.CadEntityHelper.CopyEntity_(whdl), true, true);
+                var obj2 = new ObjDat(SkyGIS.o.CopyEntity_(whdl), true, true);
                 obj2.ver.ps = over.ps;
                 obj2.ver.SaveVer_();
                 r.Add(obj2);
@@ -276,7 +276,7 @@ namespace CadTopologyTools
             fullCads.AddRange(r.ToList());
             if (r.Count() > 1)//多面情况下，地块线另外组一组
             {
-                SkyGIS.CadEntityHelper.LayerRegistry.gop.CreateGroup("地块", true, null).Add(r);
+                SkyGIS.o.d.gop.CreateGroup("地块", true, null).Add(r);
             }
             for (int i = 1; i < r.Count(); i++)
             {
@@ -353,7 +353,7 @@ namespace CadTopologyTools
                 if (Owner.Geometries.Count > 1)
                 {
                     var layer = RalvoDor.AppHost.AppContext.zrz绘制图层;
-                    SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer_(layer);
+                    SkyGIS.o.d.layer.CreateLayer_(layer);
                     tt.ColorIndex = LanriNex.CADColorIndex.黄;
                     tt.Layer = layer;
                 }

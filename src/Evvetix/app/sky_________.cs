@@ -235,7 +235,7 @@ namespace App.Grid
         {
             ExportButton3.Enabled = false;
 
-            SkyGIS.CadEntityHelper.LockCAD_t(new SkyGIS.CadEntityHelper.ObjMangFunction(ApplyGridValues), true, true);
+            SkyGIS.o.LockCAD_t(new SkyGIS.o.ObjMangFunction(ApplyGridValues), true, true);
 
             ExportButton3.Enabled = true;
         }

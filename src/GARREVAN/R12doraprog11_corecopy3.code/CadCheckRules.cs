@@ -24,13 +24,13 @@ namespace XvugkiNS1exproGBCb
             text = textParts[0].DBTextString;
             if (numberParts.Count != 0) { text += numberParts[0].DBTextString; }
 
-            Autodesk.AutoCAD.DatabaseServices.Entity entity = SkyGIS.CadEntityHelper.GetEn_(GetObjectId(textParts[0].en), Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+            Autodesk.AutoCAD.DatabaseServices.Entity entity = SkyGIS.o.GetEn_(GetObjectId(textParts[0].en), Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
             if (!IsNotSameWrapper(entity, null)) { return; }
 
             SkyGIS.Engine.CadDatOp.ObjDat label;
             if (copyEntity)
             {
-                label = new SkyGIS.Engine.CadDatOp.ObjDat((Autodesk.AutoCAD.DatabaseServices.DBObject)SkyGIS.CadEntityHelper.CopyEntity_(entity), true, true);
+                label = new SkyGIS.Engine.CadDatOp.ObjDat((Autodesk.AutoCAD.DatabaseServices.DBObject)SkyGIS.o.CopyEntity_(entity), true, true);
                 ((Autodesk.AutoCAD.DatabaseServices.DBText)GetDbText(label)).TextString = text;
             }
             else

@@ -272,7 +272,7 @@ namespace App.CadDatErrors
             public CuttingPanel Owner;
             public bool isFenHu;
             public OFbemut1BDGdgQET6ti all;
-            public SkyGIS.CadEntityHelper.ObjMangFunctionObj objFunction;
+            public SkyGIS.o.ObjMangFunctionObj objFunction;
         }
     }
 }

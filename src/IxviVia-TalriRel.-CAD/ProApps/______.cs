@@ -49,7 +49,7 @@ namespace RalvoDor
         {
             string okmsg = null;
 
-            ObjectRecordList team = new ObjectRecordList(SkyGIS.CadEntityHelper.e.ProgressMessenger.SelectObjsPolAll_("矿权范围"));
+            ObjectRecordList team = new ObjectRecordList(SkyGIS.o.e.sel.SelectObjsPolAll_("矿权范围"));
 
             zmq身份 zmqUserShenfen = LanriNex.MainUI.MainUI.Buy.BuyView.Getzmq身份("");
             zmqUserShenfen.其他信息 = team.JoinRecords();
@@ -71,7 +71,7 @@ namespace RalvoDor
                 System.Windows.Forms.Application.DoEvents();
                 if (sw.ElapsedMilliseconds - lastTick > 1000)
                 {
-                    SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format("叠加{0}%：  矿权范围 - 众茂矿权", percent));
+                    SkyGIS.o.e.sel.OutMsg(string.Format("叠加{0}%：  矿权范围 - 众茂矿权", percent));
                     percent++;
                     lastTick = sw.ElapsedMilliseconds;
                 }
@@ -96,12 +96,12 @@ namespace RalvoDor
             {
                 string tname = "cfcf众茂_" + item[0].FirstValue.Replace("_3级", "").Replace("_2级", "");
                 errorlist.Add(tname);
-                SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer1_(tname, string.Format("共计{0}个;  注记", item.Count), CoreSYS.ListHelper.GetRandomColor(100));
-                SkyGIS.CadEntityHelper.LayerRegistry.layer.GetLayer(tname).Clear_();
+                SkyGIS.o.d.layer.CreateLayer1_(tname, string.Format("共计{0}个;  注记", item.Count), CoreSYS.ListHelper.GetRandomColor(100));
+                SkyGIS.o.d.layer.GetLayer(tname).Clear_();
             }
 
-            SkyGIS.CadEntityHelper.LayerRegistry.layer.SetAllLaysVis(true);
-            SkyGIS.CadEntityHelper.LayerRegistry.layer.SetLayerVis(false, errorlist);
+            SkyGIS.o.d.layer.SetAllLaysVis(true);
+            SkyGIS.o.d.layer.SetLayerVis(false, errorlist);
 
             int index = 1;
 
@@ -145,7 +145,7 @@ namespace RalvoDor
         [功能(图标 = "资源\\功能.png", 功能名称 = "cfcf", 排序 = 4, 默认命令 = "cftj")]
         public void cftj()
         {
-            List<ObjDat> objs = SkyGIS.CadEntityHelper.e.ProgressMessenger.SelectObjsPolAll_("cfcf");
+            List<ObjDat> objs = SkyGIS.o.e.sel.SelectObjsPolAll_("cfcf");
             ObjListExtensions.MarkOverlappingBoxes(objs, objs, "lantevio", 100, 0.01, true);
 
 

@@ -157,9 +157,9 @@ namespace RalvoDor
 		public object CreateObject () {
 			if ( this.Help == null || this.Force == true )
 			{
-				SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg ( StringTable.StringTable.GetStringByToken ( 34190 ) ) ;
+				SkyGIS.o.e.sel.OutMsg ( StringTable.StringTable.GetStringByToken ( 34190 ) ) ;
 				this.Compile() ;
-				SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg ( StringTable.StringTable.GetStringByToken ( 34216 ) ) ;
+				SkyGIS.o.e.sel.OutMsg ( StringTable.StringTable.GetStringByToken ( 34216 ) ) ;
 			}
 			Force = false ;
 			return Help.CreateObject ( StringTable.StringTable.GetStringByToken ( 34242 ) + this.名称 ) ;

@@ -41,12 +41,12 @@ namespace CadLayerFilter
 				list2.AddRange(list3);
 				if (settingsForm.IsConfirmed)
 				{
-					SkyGIS.CadEntityHelper.docGetFocus();
+					SkyGIS.o.docGetFocus();
 					HideLayers(RalvoDor.cad.图层, RalvoDor.cad.图层.名称集.ToArray<string>());
 					List<string> visibleLayers = list.ToList<string>();
 					visibleLayers.AddRange(list2);
 					ShowLayers(RalvoDor.cad.图层, visibleLayers.ToArray());
-					this.selectedIds = SkyGIS.CadEntityHelper.e.ProgressMessenger.SelectObjs("选择靠近文字的多义线");
+					this.selectedIds = SkyGIS.o.e.sel.SelectObjs("选择靠近文字的多义线");
 				}
 			}
 			List<ObjDat> list5 = new List<ObjDat>();
@@ -61,7 +61,7 @@ namespace CadLayerFilter
 				foreach (ObjectId id in this.selectedIds)
 				{
 					LayerFilterCommand.EntityLayerFilter filter = new LayerFilterCommand.EntityLayerFilter();
-					filter.targetEntity = SkyGIS.CadEntityHelper.GetEn_(id, OpenMode.ForWrite);
+					filter.targetEntity = SkyGIS.o.GetEn_(id, OpenMode.ForWrite);
 					if (filter.targetEntity == null)
 					{
 						continue;
@@ -90,8 +90,8 @@ namespace CadLayerFilter
 			}
 			else
 			{
-				list5 = SkyGIS.CadEntityHelper.GetAllObjs_((string[])ToStringArray(list));
-				list6 = SkyGIS.CadEntityHelper.GetAllObjs_((string[])ToStringArray(list2));
+				list5 = SkyGIS.o.GetAllObjs_((string[])ToStringArray(list));
+				list6 = SkyGIS.o.GetAllObjs_((string[])ToStringArray(list2));
 			}
 			sorter.qsx闭合 = new List<ObjDat>();
 			sorter.qsx未闭合 = new List<ObjDat>();
@@ -136,13 +136,13 @@ namespace CadLayerFilter
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnDrawButtonClick(object a, EventArgs b)
 		{
-			SkyGIS.CadEntityHelper.RunCmdT_One(new LanriNex.CmdFun(this.DrawCommand));
+			SkyGIS.o.RunCmdT_One(new LanriNex.CmdFun(this.DrawCommand));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnRefreshButtonClick(object a, EventArgs b)
 		{
-			SkyGIS.CadEntityHelper.RunCmdT_One(new LanriNex.CmdFun(this.RefreshCommand));
+			SkyGIS.o.RunCmdT_One(new LanriNex.CmdFun(this.RefreshCommand));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -197,7 +197,7 @@ namespace CadLayerFilter
 			{
 				text = string.Format("共计：{0}条多义线。", num);
 			}
-			SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(text);
+			SkyGIS.o.e.sel.OutMsg(text);
 			List<string> list = new List<string>();
 			list.AddRange(RalvoDor.AppHost.AppContext.layer_qs);
 			list.AddRange(((RalvoDor.记忆)GetLayerMemory()).layer_fw);
@@ -391,7 +391,7 @@ namespace CadLayerFilter
 			{
 				foreach (EntityBinding binding in this.owner.savedColors)
 				{
-					Autodesk.AutoCAD.DatabaseServices.Entity entity = SkyGIS.CadEntityHelper.GetEn_(binding.TargetId, OpenMode.ForWrite);
+					Autodesk.AutoCAD.DatabaseServices.Entity entity = SkyGIS.o.GetEn_(binding.TargetId, OpenMode.ForWrite);
 					if (entity == null)
 					{
 						continue;
@@ -415,7 +415,7 @@ namespace CadLayerFilter
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static void RunCommand(object a)
 			{
-				SkyGIS.CadEntityHelper.RunCmdT_One((LanriNex.CmdFun)a);
+				SkyGIS.o.RunCmdT_One((LanriNex.CmdFun)a);
 			}
 
 			public List<ObjDat> qsx闭合;

@@ -431,9 +431,9 @@ namespace CadLayerPanel
         }
         public void ScheduleCadUpdate()
         {
-            SkyGIS.CadEntityHelper.LockCAD_t(new SkyGIS.CadEntityHelper.ObjMangFunction(ShowTargetBodies), true, true);
-            SkyGIS.CadEntityHelper.Update();
-            SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(PickEntities), 100);
+            SkyGIS.o.LockCAD_t(new SkyGIS.o.ObjMangFunction(ShowTargetBodies), true, true);
+            SkyGIS.o.Update();
+            SkyGIS.o.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(PickEntities), 100);
         }
         public void FlushSelectedNode()
         {
@@ -447,7 +447,7 @@ namespace CadLayerPanel
             zr.AddRange(RalvoDor.AppHost.AppContext.zrzLayers);
             LandParcels.ParcelBuilding fi = CurrentTarget.Source as LandParcels.ParcelBuilding;
 
-            foreach (Autodesk.AutoCAD.DatabaseServices.Entity s in SkyGIS.CadEntityHelper.LayerRegistry.layer.GetLayerEndID(zr.ToArray()))
+            foreach (Autodesk.AutoCAD.DatabaseServices.Entity s in SkyGIS.o.d.layer.GetLayerEndID(zr.ToArray()))
             {
                 s.Visible = false;
             }
@@ -456,7 +456,7 @@ namespace CadLayerPanel
             {
                 tt.ObjData.ForBody(delegate (SkyGIS.Engine.CadDatOp.ObjDat body, SkyGIS.Engine.CadDatOp.ObjDat par)
                 {
-                    var en = (Autodesk.AutoCAD.DatabaseServices.Entity)SkyGIS.CadEntityHelper.GetEn_(body.en.ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+                    var en = (Autodesk.AutoCAD.DatabaseServices.Entity)SkyGIS.o.GetEn_(body.en.ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
                     if (en != null)
                     {
                         en.Visible = true;
@@ -468,7 +468,7 @@ namespace CadLayerPanel
         //选择实体
         private void PickEntities()
         {
-            SkyGIS.CadEntityHelper.LockCAD_t(new SkyGIS.CadEntityHelper.ObjMangFunction(AddPickedBuildings), true, true);
+            SkyGIS.o.LockCAD_t(new SkyGIS.o.ObjMangFunction(AddPickedBuildings), true, true);
         }
 
         //隐藏非本组的实体，并加入选中的构件
@@ -476,7 +476,7 @@ namespace CadLayerPanel
         {
             List<String> zr = new List<string>();
 
-            foreach (LanriNex.Engine.Exp.Layer cs in SkyGIS.CadEntityHelper.LayerRegistry.layer.layers)
+            foreach (LanriNex.Engine.Exp.Layer cs in SkyGIS.o.d.layer.layers)
             {
                 if (cs.IsOff == true)
                 {
@@ -487,13 +487,13 @@ namespace CadLayerPanel
 
             List<String> zr2 = new List<string>();
             zr2.AddRange(RalvoDor.AppHost.AppContext.zrzLayers);
-            SkyGIS.CadEntityHelper.LayerRegistry.layer.SetLayerVis(false, zr2, "", "", "", "");
+            SkyGIS.o.d.layer.SetLayerVis(false, zr2, "", "", "", "");
             HostPanel.Enabled = false;
 
-            List<Autodesk.AutoCAD.DatabaseServices.ObjectId> objs = SkyGIS.CadEntityHelper.e.ProgressMessenger.SelectObjs("");
+            List<Autodesk.AutoCAD.DatabaseServices.ObjectId> objs = SkyGIS.o.e.sel.SelectObjs("");
 
             HostPanel.Enabled = true;
-            SkyGIS.CadEntityHelper.LayerRegistry.layer.SetLayerVis(false, zr, "", "", "", "");
+            SkyGIS.o.d.layer.SetLayerVis(false, zr, "", "", "", "");
 
             if (objs.Count == 0)
             {
@@ -517,12 +517,12 @@ namespace CadLayerPanel
             }
             if (model.Count() == 0)
             {
-                SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg("未找到相应构件!");
+                SkyGIS.o.e.sel.OutMsg("未找到相应构件!");
                 return;
             }
             SelectedNode.Store.AddMissingEntities(model);
 
-            foreach (Autodesk.AutoCAD.DatabaseServices.Entity s in SkyGIS.CadEntityHelper.LayerRegistry.layer.GetLayerEndID(zr2.ToArray()))
+            foreach (Autodesk.AutoCAD.DatabaseServices.Entity s in SkyGIS.o.d.layer.GetLayerEndID(zr2.ToArray()))
             {
                 s.Visible = true;
             }

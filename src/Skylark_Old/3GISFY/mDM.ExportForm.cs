@@ -41,13 +41,13 @@ namespace App.Export {
                 }
 
                 if (!PolygonGrouping.PolygonGroupService.RequestConfirmation(entities, StringTable.StringTable.GetStringByToken(27190))) {
-                    RalvoDor.cad.sc(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
+                    RalvoDor.cad.sc(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
                     return;
                 }
 
                 List<SkyGIS.Engine.CadDatOp.ObjDat> cadDatQuary = PolygonGrouping.PolygonGroupService.QueryObjDatsByIds(entities, StringTable.StringTable.GetStringByToken(27190));
                 if (cadDatQuary.Count != entities.Count) {
-                    MessageBox.Show(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19054)));
+                    MessageBox.Show(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19054)));
                     return;
                 }
                 a.Clear();
@@ -89,15 +89,15 @@ namespace App.Export {
             }
 
             internal void WriteSelectMessage(string t) {
-                SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(t);
+                SkyGIS.o.e.sel.OutMsg(t);
             }
 
             internal void WriteLogMessage(string t) {
-                SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(t);
+                SkyGIS.o.e.sel.OutMsg(t);
             }
 
             internal void WriteTextMessage(string t) {
-                SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(t);
+                SkyGIS.o.e.sel.OutMsg(t);
             }
 
             internal object ReturnText(string t) {

@@ -27,7 +27,7 @@ namespace PropertyLineCheck
             if (layers != null)
             {
                 //读取权属地块信息
-                this.Objects = SkyGIS.CadEntityHelper.GetAllObjs_(layers.ToArray()).Where(t => t.type.typeCAD == CadObjType.POLYLINE).ToList();
+                this.Objects = SkyGIS.o.GetAllObjs_(layers.ToArray()).Where(t => t.type.typeCAD == CadObjType.POLYLINE).ToList();
                 List<ObjDat> rest;
                 this.Objects = LanriNex.Engine.CadDatOp.PolsOp.ToPols_(this.Objects, out rest, false);
 
@@ -54,7 +54,7 @@ namespace PropertyLineCheck
             {
                 string layerName = AttachConfig.gj挂接图层;
 
-                var layerOBJs = SkyGIS.CadEntityHelper.GetAllObjs_(new string[] { layerName }).Where(t => t.type.typeCAD == CadObjType.POLYLINE2D).ToList();
+                var layerOBJs = SkyGIS.o.GetAllObjs_(new string[] { layerName }).Where(t => t.type.typeCAD == CadObjType.POLYLINE2D).ToList();
 
                 foreach (var ll in layerOBJs)
                 {
@@ -138,7 +138,7 @@ namespace PropertyLineCheck
             {
                 string layerName = AttachConfig.gj挂接图层;
 
-                var layerOBJs = SkyGIS.CadEntityHelper.GetAllObjs_(new string[] { layerName }).Where(t => t.type.typeCAD == CadObjType.POLYLINE2D).ToList();
+                var layerOBJs = SkyGIS.o.GetAllObjs_(new string[] { layerName }).Where(t => t.type.typeCAD == CadObjType.POLYLINE2D).ToList();
 
                 foreach (var ll in layerOBJs)
                 {
@@ -237,7 +237,7 @@ namespace PropertyLineCheck
                 ErrorView.Close();
                 ErrorView = null;
             }
-            PaletteHost.palette = (Autodesk.AutoCAD.Windows.PaletteSet)SkyGIS.CadEntityHelper.e.ui.CreatePalette("挂接修一修", "挂接修一修", (System.Windows.Forms.UserControl)PaletteHost, Autodesk.AutoCAD.Windows.DockSides.Left, Autodesk.AutoCAD.Windows.PaletteSetStyles.Snappable);
+            PaletteHost.palette = (Autodesk.AutoCAD.Windows.PaletteSet)SkyGIS.o.e.ui.CreatePalette("挂接修一修", "挂接修一修", (System.Windows.Forms.UserControl)PaletteHost, Autodesk.AutoCAD.Windows.DockSides.Left, Autodesk.AutoCAD.Windows.PaletteSetStyles.Snappable);
         }
 
         public ViewCon ErrorView;
@@ -249,7 +249,7 @@ namespace PropertyLineCheck
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OnLocateClick(object sender, EventArgs e)
         {
-            SkyGIS.CadEntityHelper.RunCmdT_One(RunLocate);
+            SkyGIS.o.RunCmdT_One(RunLocate);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

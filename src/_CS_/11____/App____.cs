@@ -21,8 +21,8 @@ using CadLayerCheck;
 using DatErrorSelection;
 using LayerSelection;
 
-using ww = SkyGIS.CadEntityHelper;
-using sel = SkyGIS.CadEntityHelper.e.ProgressMessenger;
+using ww = SkyGIS.o;
+using sel = SkyGIS.o.e.sel;
 
 namespace PromptHelper
 {

@@ -110,7 +110,7 @@ namespace ConfigPanels
 		private void UpdatePreview()
 		{
             string sheetNumber = default;
-            SkyGe.GisBase.BoundaryPoint center = (SkyGe.GisBase.BoundaryPoint)GetScreenCenter(SkyGIS.CadEntityHelper.e.sv);
+            SkyGe.GisBase.BoundaryPoint center = (SkyGe.GisBase.BoundaryPoint)GetScreenCenter(SkyGIS.o.e.sv);
             try
             {
                 if (ValidateInputs())

@@ -264,7 +264,7 @@ namespace CadBuildingGrouping
         }
         public static ObjDat CreateSegment(BoundaryPoint p1, BoundaryPoint p2, string layer)
         {
-            CadEntityHelper.LayerRegistry.layer.CreateLayer_(new string[] { layer });
+            SkyGIS.o.d.layer.CreateLayer_(new string[] { layer });
             return ObjDat.CreatePolyline_(new List<BoundaryPoint>() { p1, p2 }, LanriNex.CADColorIndex.绿, layer, false);
         }
         public List<ObjDat> FindByObjectIds(params ObjectId[] id)
@@ -453,7 +453,7 @@ namespace CadBuildingGrouping
                             itemMenu = new ContextMenuStrip();
                             showItem = new ToolStripMenuItem(Strings.GetStringByToken(20942));
                             itemMenu.Items.Add(showItem);
-                            showItem.Click += (object a, EventArgs b) => { CadEntityHelper.LockCAD_t(t => LanriNex.Engine.DatError.ErrorStatic.xf修复选中项目(tem, DeleteNodeEntities, false), true, true); };
+                            showItem.Click += (object a, EventArgs b) => { SkyGIS.o.LockCAD_t(t => LanriNex.Engine.DatError.ErrorStatic.xf修复选中项目(tem, DeleteNodeEntities, false), true, true); };
                         }
                         tem.menu = itemMenu;
                     }
@@ -466,9 +466,9 @@ namespace CadBuildingGrouping
                         mn.Items.Add(opt1);
                         mn.Items.Add(opt3);
                         mn.Items.Add(opt2);
-                        opt3.Click += (object a, EventArgs b) => { CadEntityHelper.LockCAD_t(t => LanriNex.Engine.DatError.ErrorStatic.xf修复选中项目(body, RestoreNodeTree, true), true, true); };
+                        opt3.Click += (object a, EventArgs b) => { SkyGIS.o.LockCAD_t(t => LanriNex.Engine.DatError.ErrorStatic.xf修复选中项目(body, RestoreNodeTree, true), true, true); };
                         opt2.Click += (object a, EventArgs b) => { LanriNex.Engine.DatError.ErrorStatic.xf修复选中项目(body, FlyToNode, false); };
-                        opt1.Click += (object a, EventArgs b) => { CadEntityHelper.RunCmdT(t => LanriNex.Engine.DatError.ErrorStatic.xf修复选中项目(body, SelectNodeObjects, true), "", true, true); };
+                        opt1.Click += (object a, EventArgs b) => { SkyGIS.o.RunCmdT(t => LanriNex.Engine.DatError.ErrorStatic.xf修复选中项目(body, SelectNodeObjects, true), "", true, true); };
                     }
                     body.menu = mn;
                 }
@@ -479,7 +479,7 @@ namespace CadBuildingGrouping
         {
             foreach (var item1 in node.tag2 as List<ObjDat>)
             {
-                CadEntityHelper.DelEn_(item1.en.ObjectId);
+                SkyGIS.o.DelEn_(item1.en.ObjectId);
             }
             if (!node.treeNode.Text.Contains(Strings.GetStringByToken(83532)))
             {
@@ -491,7 +491,7 @@ namespace CadBuildingGrouping
             LanriNex.Engine.DatError.NodeItem first = par.treeNode.Nodes[0].Tag as LanriNex.Engine.DatError.NodeItem;
             foreach (var item1 in first.tag2 as List<ObjDat>)
             {
-                CadEntityHelper.DelEn_(item1.en.ObjectId);
+                SkyGIS.o.DelEn_(item1.en.ObjectId);
             }
             if (!first.treeNode.Text.Contains(Strings.GetStringByToken(83532)))
             {
@@ -618,19 +618,19 @@ namespace CadBuildingGrouping
         }
         public static bool TrimOverlapping(List<ObjDat> removed, ObjDat target, List<ObjDat> cutters)
         {
-            Entity entity = CadEntityHelper.GetEn_(target.en.ObjectId, OpenMode.ForWrite);
+            Entity entity = SkyGIS.o.GetEn_(target.en.ObjectId, OpenMode.ForWrite);
             if (entity == null)
             {
-                CadEntityHelper.e.ProgressMessenger.OutMsg(Strings.GetStringByToken(21006));
+                SkyGIS.o.e.sel.OutMsg(Strings.GetStringByToken(21006));
                 return false;
             }
             target = new ObjDat(entity, true, false);
             foreach (ObjDat gs in removed)
             {
-                Entity en = CadEntityHelper.GetEn_(gs.en.ObjectId, OpenMode.ForWrite);
+                Entity en = SkyGIS.o.GetEn_(gs.en.ObjectId, OpenMode.ForWrite);
                 if (en != null)
                 {
-                    CadEntityHelper.DelEn_(en);
+                    SkyGIS.o.DelEn_(en);
                 }
             }
             List<ObjDat> lines = new List<ObjDat>();
@@ -690,12 +690,12 @@ namespace CadBuildingGrouping
                 //--------------求交得面
                 if (item.ver.g.Intersection(target.ver.g).Area > 0.1)
                 {
-                    var en2 = CadEntityHelper.CopyEntity_(target.en);
+                    var en2 = SkyGIS.o.CopyEntity_(target.en);
                     ObjDat objEn1 = new ObjDat(en2, true, true) { ver = { ps = item.ver.ps } };
                     objEn1.ver.SaveVer_();
                     zjjb++;
                 }
-                CadEntityHelper.DelEn_(item.en);
+                SkyGIS.o.DelEn_(item.en);
             }
             if (zjjb == 1)
             {
@@ -704,7 +704,7 @@ namespace CadBuildingGrouping
                 CoreSYS.Steep.SteepShow(c);
                 return false;
             }
-            CadEntityHelper.DelEn_(target.en);
+            SkyGIS.o.DelEn_(target.en);
             return true;
         }
         private void ClassifyObject(ObjDat a)

@@ -28,8 +28,8 @@ namespace CadObjectErrorCheck
                     return;
             }
 
-            var lines_qsx_竖 = CadEntityHelper.GetAllObjs_(AppHost.AppContext.layer_qs.ToList().ToArray());
-            var lines_jzx_竖 = CadEntityHelper.GetAllObjs_(AppHost.AppContext.layer_fw.ToList().ToArray());
+            var lines_qsx_竖 = SkyGIS.o.GetAllObjs_(AppHost.AppContext.layer_qs.ToList().ToArray());
+            var lines_jzx_竖 = SkyGIS.o.GetAllObjs_(AppHost.AppContext.layer_fw.ToList().ToArray());
 
             var qsx = new List<ObjDat>();
             ObjListExtensions.ForEachWithProgress(lines_qsx_竖, StringTable.StringTable.GetStringByToken(23720), obj =>
@@ -102,7 +102,7 @@ namespace CadObjectErrorCheck
 
         private void btn检查_Click(object sender, EventArgs e)
         {
-            CadEntityHelper.RunCmdT_One(new CmdFun(cmd_检查));
+            SkyGIS.o.RunCmdT_One(new CmdFun(cmd_检查));
         }
 
         public DatErrorDialog()

@@ -75,7 +75,7 @@ namespace Cad.Sky.Forms
             {
                 ObjListExtensions.ForEachWithProgress(qq.tagObjs, StringTable.StringTable.GetStringByToken(15170), GisGeometryHelper.SecondaryGisHelper ?? (GisGeometryHelper.SecondaryGisHelper = new ObjListExtensions.ObjAction(GisGeometryHelper.Instance.MergeObject)), 100, true);
             }
-            OutMessage(SkyGIS.CadEntityHelper.e.ProgressMessenger, StringTable.StringTable.GetStringByToken(15188));
+            OutMessage(SkyGIS.o.e.sel, StringTable.StringTable.GetStringByToken(15188));
             runButton.Click -= OnRunClick;
             CloseWindow(viewCon.Winx);
             Lfi31B837l(false);
@@ -98,7 +98,7 @@ namespace Cad.Sky.Forms
 
         internal static object GetEntity(ObjectId a, OpenMode b)
         {
-            return SkyGIS.CadEntityHelper.GetEn_(a, b);
+            return SkyGIS.o.GetEn_(a, b);
         }
 
         internal static ObjectId GetObjectId(object a)
@@ -138,7 +138,7 @@ namespace Cad.Sky.Forms
 
         internal static object OutText(object a)
         {
-            return SkyGIS.CadEntityHelper.OutText((string)a);
+            return SkyGIS.o.OutText((string)a);
         }
 
         internal static void SendCommand(object a, object b)
@@ -213,7 +213,7 @@ namespace Cad.Sky.Forms
 
         internal static void RunCommand(object a)
         {
-            SkyGIS.CadEntityHelper.RunCmdT_One((LanriNex.CmdFun)a);
+            SkyGIS.o.RunCmdT_One((LanriNex.CmdFun)a);
         }
 
         internal static void SetEnabled(object a, bool b)
@@ -310,7 +310,7 @@ namespace Cad.Sky.Forms
                     fw文本.Add(obj);
                 }
             }
-            internal void RunEntityCommand() { SkyGIS.CadEntityHelper.RunCmdT_One(CommandCache ?? (CommandCache = new LanriNex.CmdFun(ColorEntities))); }
+            internal void RunEntityCommand() { SkyGIS.o.RunCmdT_One(CommandCache ?? (CommandCache = new LanriNex.CmdFun(ColorEntities))); }
             internal void ColorEntities(object z){
                 Entity a0;
                 foreach (var v in Owner.bindings)
@@ -360,7 +360,7 @@ namespace Cad.Sky.Forms
 
             internal static object GetEntityById(ObjectId a, OpenMode b)
             {
-                return SkyGIS.CadEntityHelper.GetEn_(a, b);
+                return SkyGIS.o.GetEn_(a, b);
             }
 
             internal static void SetColor(object a, int b)

@@ -66,10 +66,10 @@ namespace Cadastre.Parcel
 			
 			//2.宗地权属线过滤
 			if (权属线s==null)权属线s = TopologyCheckForm.Instance.Results.E3ecI6g7BY.B2mNnP1Ui9;
-			if (TopologyCheckForm.DrawingPath != CadEntityHelper.e.sv.File) return null;
+			if (TopologyCheckForm.DrawingPath != SkyGIS.o.e.sv.File) return null;
 
 			objs = new List<CadLabeling.CadLabelTag>();
-			CadEntityHelper.ForTime(() =>
+			SkyGIS.o.ForTime(() =>
 				{
 					if (是否重读数据 && TopologyCheckForm.Instance.Results.E3ecI6g7BY.RUJNhi2Hor(false, true) == null)
 					{
@@ -223,7 +223,7 @@ namespace Cadastre.Parcel
 						fundat.Style = objo;
 					}, t =>
 					{
-						CadEntityHelper.e.ProgressMessenger.OutMsg(t);
+						SkyGIS.o.e.sel.OutMsg(t);
 					}, "创建权属要素中");
 			
 			
@@ -265,7 +265,7 @@ namespace Cadastre.Parcel
 				MainUI.TabOpBottom.TabCloseEvent += OnTabClose;
 				MainUI.TabOpBottom.tabView.tabConX1.SelectTabEvent += OnSelectTab;
 			}
-			CadEntityHelper.e.eve.sRun.AddFunOne(() =>
+			SkyGIS.o.e.eve.sRun.AddFunOne(() =>
 			   {
 				   con.ResizeSplitter(); 
 				   con.ScheduleAction(null); 

@@ -65,8 +65,8 @@ namespace PropertyAreas
             Guid probe = NewGuidValue();
             if (GetBuilderLength(text) == probe.ToString().Length)
             {
-                string cacheRoot = CoreSYS.OSEnvironment.GetDir(SkyGIS.CadEntityHelper.e.sv.FileCache);
-                string cacheName = (string)GetCacheDirectory(SkyGIS.CadEntityHelper.e.sv.FileCache);
+                string cacheRoot = CoreSYS.OSEnvironment.GetDir(SkyGIS.o.e.sv.FileCache);
+                string cacheName = (string)GetCacheDirectory(SkyGIS.o.e.sv.FileCache);
                 string cachedFile = (string)ConcatParts(new string[]
                 {
                     cacheRoot,

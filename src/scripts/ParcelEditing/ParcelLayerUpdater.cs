@@ -69,8 +69,8 @@ namespace ParcelEditing
 		{
 			if (AppHost.AppContext.sz绘制预览文本)
 			{
-				SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer_(new string[] { StringTable.StringTable.GetStringByToken(31752) });
-				SkyGIS.CadEntityHelper.LayerRegistry.layer.GetLayer(StringTable.StringTable.GetStringByToken(31752)).Clear_();
+				SkyGIS.o.d.layer.CreateLayer_(new string[] { StringTable.StringTable.GetStringByToken(31752) });
+				SkyGIS.o.d.layer.GetLayer(StringTable.StringTable.GetStringByToken(31752)).Clear_();
 			}
 
 			areaChecker.ObjectCollector.xuRcnosiyo();
@@ -80,7 +80,7 @@ namespace ParcelEditing
 				LandParcels.ParcelBuilding parcel = areaChecker.ObjectCollector.B2mNnP1Ui9[i];
 				if (count % 10 == 0)
 				{
-					SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(31764), count, areaChecker.ObjectCollector.B2mNnP1Ui9.Count));
+					SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(31764), count, areaChecker.ObjectCollector.B2mNnP1Ui9.Count));
 					CoreSYS.OS.DoEvents(0);
 				}
 				count++;
@@ -113,7 +113,7 @@ namespace ParcelEditing
 			layerNames.AddRange(AppHost.AppContext.sz地物);
 
 			layerNames = RalvoDor.DatServices.sc删除重复(layerNames, (string t) => t);
-			SkyGIS.CadEntityHelper.LayerRegistry.layer.SetLayerVis(false, layerNames, "", "", "", "");
+			SkyGIS.o.d.layer.SetLayerVis(false, layerNames, "", "", "", "");
 		}
 	}
 }

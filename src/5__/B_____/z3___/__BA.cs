@@ -18,7 +18,7 @@ namespace CadDataOps
             {
                 if ((i + 1) % 10 == 0)
                 {
-                    CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(21258), i + 1, objs.Count, StringTable.StringTable.GetStringByToken(23632)));
+                    SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(21258), i + 1, objs.Count, StringTable.StringTable.GetStringByToken(23632)));
                 }
                 bool flag = true;
                 if (kind != NodeKind.国标)
@@ -55,7 +55,7 @@ namespace CadDataOps
             {
                 if ((i + 1) % 10 == 0)
                 {
-                    CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(21258), i + 1, groups.Count, StringTable.StringTable.GetStringByToken(23632)));
+                    SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(21258), i + 1, groups.Count, StringTable.StringTable.GetStringByToken(23632)));
                 }
                 List<ObjDat> objDats = groups[i];
                 if (objDats.Count != 0)
@@ -77,7 +77,7 @@ namespace CadDataOps
             {
                 if ((i + 1) % step == 0 && showMsg)
                 {
-                    CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(21258), i + 1, objs.Count, taskName));
+                    SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(21258), i + 1, objs.Count, taskName));
                 }
                 if (action != null)
                 {
@@ -86,7 +86,7 @@ namespace CadDataOps
             }
             if (showMsg)
             {
-                CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(23666), objs.Count, objs.Count, taskName));
+                SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(23666), objs.Count, objs.Count, taskName));
             }
         }
 
@@ -104,7 +104,7 @@ namespace CadDataOps
             {
                 if ((i + 1) % step == 0 && showMsg)
                 {
-                    CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(21258), i + 1, objs.Count, StringTable.StringTable.GetStringByToken(23700)));
+                    SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(21258), i + 1, objs.Count, StringTable.StringTable.GetStringByToken(23700)));
                 }
                 foreach (ObjDat item in others)
                 {
@@ -116,7 +116,7 @@ namespace CadDataOps
             }
             if (showMsg)
             {
-                CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(21258), objs.Count, objs.Count, StringTable.StringTable.GetStringByToken(23700)));
+                SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(21258), objs.Count, objs.Count, StringTable.StringTable.GetStringByToken(23700)));
             }
         }
 

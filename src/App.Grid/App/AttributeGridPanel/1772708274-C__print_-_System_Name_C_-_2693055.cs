@@ -187,7 +187,7 @@ namespace App.Grid {
                         {
                             this.Owner.RefreshCellOnUi(dataFieldItem.DefaultObject as SourceGrid.Cells.Cell, true);
                         }
-                        DBObject en_ = SkyGIS.CadEntityHelper.GetEn_(GetObjectId(context.Item.Dat.zd.db), OpenMode.ForWrite);
+                        DBObject en_ = SkyGIS.o.GetEn_(GetObjectId(context.Item.Dat.zd.db), OpenMode.ForWrite);
                         if (IsNotSameWrapper(en_, null))
                         {
                             ObjZD objZD = new ObjZD(en_);

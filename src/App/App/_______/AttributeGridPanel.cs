@@ -79,7 +79,7 @@ namespace App.Grid
 		public void ShowSelectionMessage()
 		{
 			string message = StringTable.StringTable.GetStringByToken(58844);
-			SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(message);
+			SkyGIS.o.e.sel.OutMsg(message);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

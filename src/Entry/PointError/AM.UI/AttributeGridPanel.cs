@@ -168,12 +168,12 @@ namespace App.Grid
 
         private void ScheduleFirstRun(object sender, System.EventArgs e)
         {
-            SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(ReportDatErrors), 100);
+            SkyGIS.o.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(ReportDatErrors), 100);
         }
 
         private void ScheduleSecondRun(object sender, System.EventArgs e)
         {
-            SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(ReportMatchingErrors), 100);
+            SkyGIS.o.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(ReportMatchingErrors), 100);
         }
 
         private void OnScheduleRun(object sender, System.EventArgs e)

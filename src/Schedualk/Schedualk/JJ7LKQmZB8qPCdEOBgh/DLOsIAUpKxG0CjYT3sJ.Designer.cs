@@ -33,7 +33,7 @@ namespace App.CadDatErrors
 			private void OnMapSelectionClick(object sender, EventArgs e)
 			{
 				LoadMode = 2;
-				List<ObjectId> list = SkyGIS.CadEntityHelper.e.ProgressMessenger.SelectObjs(global::StringTable.StringTable.GetStringByToken(48822));
+				List<ObjectId> list = SkyGIS.o.e.sel.SelectObjs(global::StringTable.StringTable.GetStringByToken(48822));
 				idMap = new Dictionary<int, int>();
 				foreach (ObjectId current in list)
 				{

@@ -241,9 +241,9 @@ namespace CadLayerGrid
 
             visLays.AddRange(layerTmp);
 
-            SkyGIS.CadEntityHelper.ObjMangFunction showFloors = delegate(object t)
+            SkyGIS.o.ObjMangFunction showFloors = delegate(object t)
             {
-                foreach (Autodesk.AutoCAD.DatabaseServices.Entity item in SkyGIS.CadEntityHelper.LayerRegistry.layer.GetLayerEndID(visLays.ToArray()))
+                foreach (Autodesk.AutoCAD.DatabaseServices.Entity item in SkyGIS.o.d.layer.GetLayerEndID(visLays.ToArray()))
                 {
                     item.Visible = false;
                 }
@@ -270,7 +270,7 @@ namespace CadLayerGrid
 
                         k.MainBuilding.BuildingObject.ForBody((body, par) =>
                         {
-                            var en = SkyGIS.CadEntityHelper.GetEn_(body.en.ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+                            var en = SkyGIS.o.GetEn_(body.en.ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
 
                             if (en != null)
                             {
@@ -301,7 +301,7 @@ namespace CadLayerGrid
 
                             item.SourceObj.ForBody((body, par) =>
                             {
-                                var en = SkyGIS.CadEntityHelper.GetEn_(body.en.ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+                                var en = SkyGIS.o.GetEn_(body.en.ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
 
                                 if (en != null)
                                 {
@@ -313,33 +313,33 @@ namespace CadLayerGrid
                 }
             };
 
-            SkyGIS.CadEntityHelper.ObjMangFunction collect = delegate(object t)
+            SkyGIS.o.ObjMangFunction collect = delegate(object t)
             {
                 List<string> returnl = new List<string>();
 
-                foreach (LanriNex.Engine.Exp.Layer x in SkyGIS.CadEntityHelper.LayerRegistry.layer.layers)
+                foreach (LanriNex.Engine.Exp.Layer x in SkyGIS.o.d.layer.layers)
                 {
                     if (x.IsOff)
                         continue;
                     returnl.Add(x.Name);
                 }
 
-                SkyGIS.CadEntityHelper.LayerRegistry.layer.SetLayerVis(false, visLays, "", "", "", "");
+                SkyGIS.o.d.layer.SetLayerVis(false, visLays, "", "", "", "");
 
                 Form.HostPanel.Enabled = false;
 
-                var dmas = SkyGIS.CadEntityHelper.e.ProgressMessenger.SelectObjs("转入Layer");
+                var dmas = SkyGIS.o.e.sel.SelectObjs("转入Layer");
 
                 Form.HostPanel.Enabled = true;
 
-                SkyGIS.CadEntityHelper.LayerRegistry.layer.SetLayerVis(false, returnl, "", "", "", "");
+                SkyGIS.o.d.layer.SetLayerVis(false, returnl, "", "", "", "");
 
                 if (dmas.Count == 0)
                 {
-                    SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg("当前无有效栏图范围");
+                    SkyGIS.o.e.sel.OutMsg("当前无有效栏图范围");
                 }
 
-                foreach (Autodesk.AutoCAD.DatabaseServices.Entity item in SkyGIS.CadEntityHelper.LayerRegistry.layer.GetLayerEndID(visLays.ToArray()))
+                foreach (Autodesk.AutoCAD.DatabaseServices.Entity item in SkyGIS.o.d.layer.GetLayerEndID(visLays.ToArray()))
                 {
                     item.Visible = true;
                 }
@@ -395,11 +395,11 @@ namespace CadLayerGrid
                 RebuildGrid(corobj);
             };
 
-            SkyGIS.CadEntityHelper.LockCAD_t(showFloors, true, true);
+            SkyGIS.o.LockCAD_t(showFloors, true, true);
 
-            SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(() =>
+            SkyGIS.o.e.eve.sRun.AddFunOne(() =>
             {
-                SkyGIS.CadEntityHelper.LockCAD_t(collect, true, true);
+                SkyGIS.o.LockCAD_t(collect, true, true);
             }, 100);
         }
 

@@ -83,7 +83,7 @@ namespace App.Grid
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static object GetCentroid(object a) { return ((ObjVer)a).z质心最佳点; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static Point3d ToCadPoint(object a) { return CadEntityHelper.ToPoint3d_cad((BoundaryPoint)a); }
+            internal static Point3d ToCadPoint(object a) { return SkyGIS.o.ToPoint3d_cad((BoundaryPoint)a); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static void SetTextStyle(object a, ObjectId b) { ((DBText)a).TextStyle = b; }
 
@@ -101,16 +101,16 @@ namespace App.Grid
                 {
                     obj2.Height = num;
                 }
-                fontCAD = CadEntityHelper.LayerRegistry.font.GetObj(AppHost.AppContext.jz建筑.zj_fw_fontName);
+                fontCAD = SkyGIS.o.d.font.GetObj(AppHost.AppContext.jz建筑.zj_fw_fontName);
                 if (fontCAD == null)
                 {
-                    if (CadEntityHelper.LayerRegistry.font.GetObj(StringTable.StringTable.GetStringByToken(1556)) != null)
+                    if (SkyGIS.o.d.font.GetObj(StringTable.StringTable.GetStringByToken(1556)) != null)
                     {
-                        fontCAD = CadEntityHelper.LayerRegistry.font.GetObj(StringTable.StringTable.GetStringByToken(1556));
+                        fontCAD = SkyGIS.o.d.font.GetObj(StringTable.StringTable.GetStringByToken(1556));
                     }
                     else
                     {
-                        fontCAD = CadEntityHelper.LayerRegistry.font.objs[0];
+                        fontCAD = SkyGIS.o.d.font.objs[0];
                     }
                 }
                 objectId3 = fontCAD.font.ObjectId;
@@ -188,7 +188,7 @@ namespace App.Grid
                             Panel.RefreshCellOnUi(rt.DefaultObject as Cell, true);
                         }
                         ObjDat dat = gwj建筑物.MainBuilding.pbXrhsjJWg;
-                        Entity en_ = CadEntityHelper.GetEn_(dat.zd.db.ObjectId, OpenMode.ForWrite);
+                        Entity en_ = SkyGIS.o.GetEn_(dat.zd.db.ObjectId, OpenMode.ForWrite);
                         if (en_ != null)
                         {
                             ObjZD objzd = new ObjZD(en_);
@@ -252,7 +252,7 @@ namespace App.Grid
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static void WriteText(object a, object b) { ((DBText)a).TextString = (string)b; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static Point3d ToCadPoint(object a) { return CadEntityHelper.ToPoint3d_cad((BoundaryPoint)a); }
+            internal static Point3d ToCadPoint(object a) { return SkyGIS.o.ToPoint3d_cad((BoundaryPoint)a); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static void SetTextHeight(object a, double b) { ((DBText)a).Height = b; }
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -273,16 +273,16 @@ namespace App.Grid
                 {
                     obj2.Height = num;
                 }
-                fontCAD = CadEntityHelper.LayerRegistry.font.GetObj(AppHost.AppContext.jz建筑.zj_fw_fontName);
+                fontCAD = SkyGIS.o.d.font.GetObj(AppHost.AppContext.jz建筑.zj_fw_fontName);
                 if (fontCAD == null)
                 {
-                    if (CadEntityHelper.LayerRegistry.font.GetObj(StringTable.StringTable.GetStringByToken(1556)) != null)
+                    if (SkyGIS.o.d.font.GetObj(StringTable.StringTable.GetStringByToken(1556)) != null)
                     {
-                        fontCAD = CadEntityHelper.LayerRegistry.font.GetObj(StringTable.StringTable.GetStringByToken(1556));
+                        fontCAD = SkyGIS.o.d.font.GetObj(StringTable.StringTable.GetStringByToken(1556));
                     }
                     else
                     {
-                        fontCAD = CadEntityHelper.LayerRegistry.font.objs[0];
+                        fontCAD = SkyGIS.o.d.font.objs[0];
                     }
                 }
                 objectId3 = GetObjectId(fontCAD.font);

@@ -241,17 +241,17 @@ namespace XvugkiNS1exproGBCb {
 			if (选择图形 == null) {
 				选择图形 = (node.tag as vsObj).tag_fw;
 			}
-			Entity entity = SkyGIS.CadEntityHelper.GetEn_(((DBObject)选择图形.en).ObjectId, OpenMode.ForWrite);
+			Entity entity = SkyGIS.o.GetEn_(((DBObject)选择图形.en).ObjectId, OpenMode.ForWrite);
 			if (entity == null) {
-				SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(Strings.GetStringByToken(16706)));
+				SkyGIS.o.e.sel.OutMsg(string.Format(Strings.GetStringByToken(16706)));
 				return;
 			}
 			var sourceObj = new ObjDat(entity, true, true);
 			List<ObjDat> ranges = 选择图形.par.GetObjRef(Strings.GetStringByToken(16434)).objs;
 			List<ObjDat> a1 = new List<ObjDat>();
-			a1.Add(SkyGIS.CadEntityHelper.CopyObjDat_(sourceObj));
+			a1.Add(SkyGIS.o.CopyObjDat_(sourceObj));
 			foreach (var range in ranges) {
-				a1.Add(SkyGIS.CadEntityHelper.CopyObjDat_(range));
+				a1.Add(SkyGIS.o.CopyObjDat_(range));
 			}
 			a1 = a1.Where(new Func<ObjDat, bool>(DelegateCache.Instance.HasObject)).ToList();
 			var dsfs = SkyGIS.AutoPolForm.TopToPol_20180728作废(a1, true, 0.01, sourceObj.en.Layer, false);
@@ -265,7 +265,7 @@ namespace XvugkiNS1exproGBCb {
 				}
 			}
 			foreach (var d in dsfs)
-				SkyGIS.CadEntityHelper.DelEn_(d.en);
+				SkyGIS.o.DelEn_(d.en);
 			if (a3 == 0) {
 				L1 = Strings.GetStringByToken(16654);
 				RalvoDor.cad.sc(L1);
@@ -285,7 +285,7 @@ namespace XvugkiNS1exproGBCb {
 				DeleteEntityById(((DBObject)GetEntity(re[0])).ObjectId);
 			}
 			if (GetObjectCount(re1d) != 0) {
-				SkyGIS.CadEntityHelper.DelEn_(GetObjectId(re1d[0].en));
+				SkyGIS.o.DelEn_(GetObjectId(re1d[0].en));
 			}
 
 			if (((string)GetNodeText(node.treeNode)).Contains(Strings.GetStringByToken(16692))) {

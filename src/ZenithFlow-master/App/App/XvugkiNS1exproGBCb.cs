@@ -37,7 +37,7 @@ namespace XvugkiNS1exproGBCb
                     ps.Add(new BoundaryPoint(g2.Coordinates[ix].X, g2.Coordinates[ix].Y));
                 }
                 ps = CadCheckRules.SimplifyPolyline(ps, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, 3);
-                var ens = (Entity)SkyGIS.CadEntityHelper.GetEn_(fwA.en.ObjectId, OpenMode.ForWrite);
+                var ens = (Entity)SkyGIS.o.GetEn_(fwA.en.ObjectId, OpenMode.ForWrite);
                 if (ens == null)
                 {
                     return;
@@ -253,7 +253,7 @@ namespace XvugkiNS1exproGBCb
                 {
                     Command = new LanriNex.CmdFun(ApplyFix);
                 }
-                SkyGIS.CadEntityHelper.RunCmdT(Command, "", true, true);
+                SkyGIS.o.RunCmdT(Command, "", true, true);
             }
         }
     }

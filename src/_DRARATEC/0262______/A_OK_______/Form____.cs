@@ -75,7 +75,7 @@ namespace Cad.Sky.Forms
 
             internal static object GetEntityOf(ObjectId a, OpenMode b)
             {
-                return SkyGIS.CadEntityHelper.GetEn_(a, b);
+                return SkyGIS.o.GetEn_(a, b);
             }
 
             internal static int GetPointCount(object a)
@@ -85,7 +85,7 @@ namespace Cad.Sky.Forms
 
             internal static bool DeleteEntity(object a)
             {
-                return SkyGIS.CadEntityHelper.DelEn_((Entity)a);
+                return SkyGIS.o.DelEn_((Entity)a);
             }
         }
     }

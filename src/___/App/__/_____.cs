@@ -47,10 +47,10 @@ namespace App.CadTextLabel
                     List<ObjDat> objs = fw.body.GetObjRef(StringTable.StringTable.GetStringByToken(20556)).objs;
                     if (objs.Count == 0) continue;
 
-                    Entity strSE = SkyGIS.CadEntityHelper.GetEn_(objs[0].en.Id, OpenMode.ForWrite);
+                    Entity strSE = SkyGIS.o.GetEn_(objs[0].en.Id, OpenMode.ForWrite);
                     if (null != strSE)
                     {
-                        SkyGIS.CadEntityHelper.DelEn_(strSE as DBText);
+                        SkyGIS.o.DelEn_(strSE as DBText);
                     }
                 }
 
@@ -81,7 +81,7 @@ namespace App.CadTextLabel
                     List<ObjDat> oldObjs = a当前物体.body.GetObjRef(StringTable.StringTable.GetStringByToken(20556)).objs;
                     if (oldObjs.Count != 0)
                     {
-                        SkyGIS.CadEntityHelper.DelEn_(SkyGIS.CadEntityHelper.GetEn_(oldObjs[0].en.Id, OpenMode.ForWrite));
+                        SkyGIS.o.DelEn_(SkyGIS.o.GetEn_(oldObjs[0].en.Id, OpenMode.ForWrite));
                     }
                     deleted++;
                     continue;
@@ -90,7 +90,7 @@ namespace App.CadTextLabel
                 List<ObjDat> dbobjs = a当前物体.body.GetObjRef(StringTable.StringTable.GetStringByToken(20556)).objs;
                 if (dbobjs.Count != 0)
                 {
-                    Entity en = SkyGIS.CadEntityHelper.GetEn_(dbobjs[0].en.Id, OpenMode.ForWrite);
+                    Entity en = SkyGIS.o.GetEn_(dbobjs[0].en.Id, OpenMode.ForWrite);
                     if (en != null)
                     {
                         (en as DBText).TextString = gs;
@@ -98,7 +98,7 @@ namespace App.CadTextLabel
                     continue;
                 }
 
-                SkyGIS.CadEntityHelper.LayerRegistry.layer.CreateLayer_(new string[] { layname });
+                SkyGIS.o.d.layer.CreateLayer_(new string[] { layname });
 
                 ObjDat text = ObjDat.CreateDBText((DBText t) =>
                 {
@@ -112,11 +112,11 @@ namespace App.CadTextLabel
                 a当前物体.body.Add(StringTable.StringTable.GetStringByToken(20556), text);
             }
 
-            SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(80288), EnsSel.Count));
+            SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(80288), EnsSel.Count));
 
             if (deleted != 0)
             {
-                SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(80328), deleted));
+                SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(80328), deleted));
             }
 
             ResultText = gs;

@@ -47,7 +47,7 @@ namespace App.Grid
                 bj实例化数据.fwids.Add(dat.en.ObjectId);
             }
 
-            SkyGIS.CadEntityHelper.LockCAD_t(new SkyGIS.CadEntityHelper.ObjMangFunction(bj实例化数据.WriteValues), true, true);
+            SkyGIS.o.LockCAD_t(new SkyGIS.o.ObjMangFunction(bj实例化数据.WriteValues), true, true);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ShowLabelDialog(object a, EventArgs b)
@@ -95,7 +95,7 @@ namespace App.Grid
             bj实例化数据.name = f.SelectedBuilding.mc名称;
             bj实例化数据.FloorText = f.SelectedBuilding.zjwb注记文本;
 
-            SkyGIS.CadEntityHelper.LockCAD_t(new SkyGIS.CadEntityHelper.ObjMangFunction(bj实例化数据.CreateLabels), true, true);
+            SkyGIS.o.LockCAD_t(new SkyGIS.o.ObjMangFunction(bj实例化数据.CreateLabels), true, true);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ShowFloorDialog(object a, EventArgs b)
@@ -139,7 +139,7 @@ namespace App.Grid
             bj实例化数据.地下层数 = f.secondOperand;
             bj实例化数据.总层数 = f.cudg9ju0E1;
 
-            SkyGIS.CadEntityHelper.LockCAD_t(new SkyGIS.CadEntityHelper.ObjMangFunction(bj实例化数据.UpdateFloors), true, true);
+            SkyGIS.o.LockCAD_t(new SkyGIS.o.ObjMangFunction(bj实例化数据.UpdateFloors), true, true);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void LockSelectedRows(object a)
@@ -364,7 +364,7 @@ namespace App.Grid
         {
             this.Enabled = false;
 
-            List<ADB.ObjectId> selectedIds = SkyGIS.CadEntityHelper.e.ProgressMessenger.SelectObjs("请选择实例化数据ID");
+            List<ADB.ObjectId> selectedIds = SkyGIS.o.e.sel.SelectObjs("请选择实例化数据ID");
 
             SetEnabled(this, true);
             if (selectedIds.Count == 0)

@@ -93,7 +93,7 @@ namespace App.CadDatErrors
 
                 bool splitPages = !RalvoDor.AppHost.AppContext.fct_一幢一图 && !RalvoDor.AppHost.AppContext.fct_按宗成图;
 
-                SkyGIS.CadEntityHelper.tFor_(Context.objFunction ?? (Context.objFunction = new SkyGIS.CadEntityHelper.ObjMangFunctionObj(Context.ProcessEntity)), OpenMode.ForWrite);
+                SkyGIS.o.tFor_(Context.objFunction ?? (Context.objFunction = new SkyGIS.o.ObjMangFunctionObj(Context.ProcessEntity)), OpenMode.ForWrite);
                 nextFun = Context.Owner.RunCutting(Context.Owner.objectIds, Context.Owner.selectedObject, Context.Owner.currentObject, Context.Owner.middleObjs, Context.Owner.pickPoint, name, floors, null, Context.Owner.Catalog.IRc8FNwBfj, Context.Owner.CurrentItems.Count, true, splitPages, true);
             }
         }

@@ -198,7 +198,7 @@ namespace ParcelLabeling {
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void LogSelectedMessage(string t) {
-                this.SelectOutMessage(SkyGIS.CadEntityHelper.e.ProgressMessenger, t);
+                this.SelectOutMessage(SkyGIS.o.e.sel, t);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -305,27 +305,27 @@ namespace ParcelLabeling {
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void ShowMessage(string t) {
-                SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(t);
+                SkyGIS.o.e.sel.OutMsg(t);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void ShowMessageAlt(string t) {
-                SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(t);
+                SkyGIS.o.e.sel.OutMsg(t);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void LogTextMessage(string t) {
-                this.SelectOutMessage(SkyGIS.CadEntityHelper.e.ProgressMessenger, t);
+                this.SelectOutMessage(SkyGIS.o.e.sel, t);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void ShowTextMessage(string t) {
-                SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(t);
+                SkyGIS.o.e.sel.OutMsg(t);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void ShowTextMessageAlt(string t) {
-                SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(t);
+                SkyGIS.o.e.sel.OutMsg(t);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -101,7 +101,7 @@ namespace App.CadDatErrors
             k.LayerConverter.Add(StringTable.StringTable.GetStringByToken(47378), AppHost.AppContext.zrzLayers);
             k.LayerConverter.Add(StringTable.StringTable.GetStringByToken(47392), AppHost.AppContext.layer_fw);
             k.addIds = new Dictionary<int, ObjDat>();
-            CadEntityHelper.tFor_(new CadEntityHelper.ObjMangFunctionObj(k.DispatchObject), OpenMode.ForWrite);
+            SkyGIS.o.tFor_(new SkyGIS.o.ObjMangFunctionObj(k.DispatchObject), OpenMode.ForWrite);
             k.AnchorLayer = new LanriNex.CADBase.Tool.ZJDraw.CuttingConf.AnchorLayerOp();
             k.AnchorLayer.Add(StringTable.StringTable.GetStringByToken(47282), AppHost.AppContext.layer_qs.ToList());
             k.AnchorLayer.Add(StringTable.StringTable.GetStringByToken(47378), AppHost.AppContext.zrzLayers.ToList());
@@ -267,7 +267,7 @@ namespace App.CadDatErrors
                         {
                             foreach (Entity en in group[i].objs)
                             {
-                                CadEntityHelper.DelEn_(en);
+                                SkyGIS.o.DelEn_(en);
                             }
                             group[i].isDelOK = true;
                         }

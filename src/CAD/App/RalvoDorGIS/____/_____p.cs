@@ -135,7 +135,7 @@ namespace ParcelLabeling
         }
         internal static object OutputText(object a)
         {
-            return SkyGIS.CadEntityHelper.OutText((string)a);
+            return SkyGIS.o.OutText((string)a);
         }
         internal static void SendCommand(object a, object b)
         {

@@ -27,7 +27,7 @@ namespace App.CadDatErrors
                 state.obj = hh.node.Tag as LandParcels.ParcelBuilding;
                 if (hh.node.ImageIndex != 5)
                 {
-                    SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(state.FlyObject, 100);
+                    SkyGIS.o.e.eve.sRun.AddFunOne(state.FlyObject, 100);
                 }
             }
             if (hh.node.Tag is Households.Household)
@@ -36,19 +36,19 @@ namespace App.CadDatErrors
                 context.owner = hh.node.Tag as Households.Household;
                 context.obj = hh.node.Parent.Tag as LandParcels.ParcelBuilding;
                 if (context.obj == null) { return; }
-                SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(context.ProcessGroups, 100);
+                SkyGIS.o.e.eve.sRun.AddFunOne(context.ProcessGroups, 100);
             }
             if (hh.node.Tag is BuildingFloors.BuildingModel2)
             {
-                SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(hh.FlyEntityNode, 100);
+                SkyGIS.o.e.eve.sRun.AddFunOne(hh.FlyEntityNode, 100);
             }
             if (hh.node.Tag is BuildingModel.BuildingGroup)
             {
-                SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(hh.FlyNodeObject, 100);
+                SkyGIS.o.e.eve.sRun.AddFunOne(hh.FlyNodeObject, 100);
             }
             if (hh.node.Tag is BuildingAreaReports.FloorAreaReport)
             {
-                SkyGIS.CadEntityHelper.e.eve.sRun.AddFunOne(hh.FlyHostNode, 100);
+                SkyGIS.o.e.eve.sRun.AddFunOne(hh.FlyHostNode, 100);
             }
         }
 

@@ -172,7 +172,7 @@ internal static object GetGridRow(object a, int b) { return ((SourceGrid.GridRow
 internal static int GetRowHeight(object a) { return ((SourceGrid.RowInfo)a).Height;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void ShowAtPoint(System.Drawing.Point a) {ClickAtScreenPoint(a);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void AddRunFunction(object a, object b, int c) {((LanriNex.Engine.Exp.SleepRun)a).AddFunOne((LanriNex.Engine.Exp.SleepRun.RunFun)b, c);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-internal static void ProcessEvents(int a) {SkyGIS.CadEntityHelper.DoEvents(a);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+internal static void ProcessEvents(int a) {SkyGIS.o.DoEvents(a);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static System.UIntPtr ToUIntPtr(ulong a) { return (System.UIntPtr)a;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static bool IsDatSelected(object a, object b) { return ((SkyScript.FilterOp)a).isSel((CoreSYS2.AreaReport3)b);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static bool IsRowVisible(object a) { return ((SourceGrid.RowInfo)a).Visible;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -54,7 +54,7 @@ namespace XvugkiNS1exproGBCb
 				SaveVertices(objDat.ver);
 				foreach (ObjDat item in Polyline.body.GetObjRef(StringTable.StringTable.GetStringByToken(83046)).objs.ToList())
 				{
-					Autodesk.AutoCAD.DatabaseServices.Entity en = SkyGIS.CadEntityHelper.GetEn_(((Autodesk.AutoCAD.DatabaseServices.DBObject)GetEntity(item)).ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+					Autodesk.AutoCAD.DatabaseServices.Entity en = SkyGIS.o.GetEn_(((Autodesk.AutoCAD.DatabaseServices.DBObject)GetEntity(item)).ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
 					if (!AreDifferentWrappers(en, null))
 					{
 						continue;
@@ -92,7 +92,7 @@ namespace XvugkiNS1exproGBCb
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object OpenEntity(Autodesk.AutoCAD.DatabaseServices.ObjectId a, Autodesk.AutoCAD.DatabaseServices.OpenMode b)
 			{
-				return SkyGIS.CadEntityHelper.GetEn_(a, b);
+				return SkyGIS.o.GetEn_(a, b);
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

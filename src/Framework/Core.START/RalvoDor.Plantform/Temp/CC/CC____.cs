@@ -44,7 +44,7 @@ namespace ParcelLabeling
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         List<string> AddParcelLabels()
         {
-            SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(StringTable.StringTable.GetStringByToken(29222));
+            SkyGIS.o.e.sel.OutMsg(StringTable.StringTable.GetStringByToken(29222));
             List<ObjDat> landObjs = new List<ObjDat>();
 
             foreach (ParcelBuilding rc in Parcels)
@@ -73,7 +73,7 @@ namespace ParcelLabeling
                     dispatcher = new BodyLineDispatcher();
                     if (done % 100 == 0)
                     {
-                        SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(29266)
+                        SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(29266)
                             , done, total));
                     }
                     done++;
@@ -108,7 +108,7 @@ namespace ParcelLabeling
             }
 
 
-            SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(29266)
+            SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(29266)
                 , total, total));
             return new List<string>() { 
                 StringTable.StringTable.GetStringByToken(29416), StringTable.StringTable.GetStringByToken(29436), 
@@ -239,7 +239,7 @@ namespace ParcelLabeling
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public BoundaryBuilder ProcessParcels(bool outputObjectText = false, bool useFileCache = true)
         {
-            SkyGIS.CadEntityHelper.e.sv.FileCache = SkyGIS.CadEntityHelper.e.sv.File;
+            SkyGIS.o.e.sv.FileCache = SkyGIS.o.e.sv.File;
             string ownerField = RalvoDor.AppHost.AppContext.sz权利人;
             foreach (RalvoDor.字段项 item in RalvoDor.AppHost.zd字段.宗地.dats)
             {
@@ -271,7 +271,7 @@ namespace ParcelLabeling
             List<ObjDat> selected = PolygonGroupService.QueryObjDatsByIds(entities, StringTable.StringTable.GetStringByToken(3550));
             if (Parcels.Count != entities.Count)
             {
-                ShowMessage(SkyGIS.CadEntityHelper.OutText(StringTable.StringTable.GetStringByToken(19054))); return null;
+                ShowMessage(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19054))); return null;
             }
 
             Parcels.Clear();

@@ -107,7 +107,7 @@ namespace App.CadDatErrors
                 return;
             }
             state.nextFun = null;
-            LockCadObject(new SkyGIS.CadEntityHelper.ObjMangFunction(state.ResolveFunction), true, true);
+            LockCadObject(new SkyGIS.o.ObjMangFunction(state.ResolveFunction), true, true);
             if (state.nextFun == null)
             {
                 return;
@@ -123,7 +123,7 @@ namespace App.CadDatErrors
                 MessageBox.Show(Strings.GetStringByToken(47786) + ex.ToString());
             }
             RunCadCommand(FormatText2(Strings.GetStringByToken(47932), state.name), new object[0]);
-            SkyGIS.CadEntityHelper.Env.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(DelegateCache.Instance.OnCommandDone), 100);
+            SkyGIS.o.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(DelegateCache.Instance.OnCommandDone), 100);
         }
 
         private void ShowSelectionForm(string name, bool isFenHu)
@@ -148,7 +148,7 @@ namespace App.CadDatErrors
             EditState edit = new EditState();
             edit.Context = processor;
             edit.nextFun = null;
-            LockCadObject(new SkyGIS.CadEntityHelper.ObjMangFunction(edit.RunExport), true, true);
+            LockCadObject(new SkyGIS.o.ObjMangFunction(edit.RunExport), true, true);
 
             if (edit.nextFun != null)
             {
@@ -156,18 +156,18 @@ namespace App.CadDatErrors
                 {
                     RalvoDor.cad.sc(string.Format(Strings.GetStringByToken(47762), edit.Context.name), new object[0]);
                     edit.nextFun.Invoke();
-                    SkyGIS.CadEntityHelper.LockCAD_t(new SkyGIS.CadEntityHelper.ObjMangFunction(edit.Context.ReportResult), true, true);
+                    SkyGIS.o.LockCAD_t(new SkyGIS.o.ObjMangFunction(edit.Context.ReportResult), true, true);
                     RalvoDor.cad.sc(string.Format(Strings.GetStringByToken(47932), edit.Context.name), new object[0]);
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show((string)ConcatPaths(Strings.GetStringByToken(47786), ex.ToString()));
-                    SkyGIS.CadEntityHelper.LockCAD_t(new SkyGIS.CadEntityHelper.ObjMangFunction(edit.Context.ReportProgress), true, true);
+                    SkyGIS.o.LockCAD_t(new SkyGIS.o.ObjMangFunction(edit.Context.ReportProgress), true, true);
                 }
                 return;
             }
 
-            SkyGIS.CadEntityHelper.LockCAD_t(new SkyGIS.CadEntityHelper.ObjMangFunction(edit.Context.ReportError), true, true);
+            SkyGIS.o.LockCAD_t(new SkyGIS.o.ObjMangFunction(edit.Context.ReportError), true, true);
         }
         #endregion
 
@@ -197,8 +197,8 @@ namespace App.CadDatErrors
 
         private void ScheduleDelayedRun()
         {
-            SkyGIS.CadEntityHelper.tFor_(new SkyGIS.CadEntityHelper.ObjMangFunctionObj(RemoveEntityFromCache), OpenMode.ForWrite);
-            SkyGIS.CadEntityHelper.Env.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(DelegateCache.Instance.OnScheduledRun), 100);
+            SkyGIS.o.tFor_(new SkyGIS.o.ObjMangFunctionObj(RemoveEntityFromCache), OpenMode.ForWrite);
+            SkyGIS.o.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(DelegateCache.Instance.OnScheduledRun), 100);
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace App.CadDatErrors
             end = null;
             point = null;
 
-            ids = SkyGIS.CadEntityHelper.Env.ProgressMessenger.SelectObjs(Strings.GetStringByToken(47990));
+            ids = SkyGIS.o.e.sel.SelectObjs(Strings.GetStringByToken(47990));
             if (GetObjectIdCount(ids) == 0)
             {
                 return false;
@@ -228,7 +228,7 @@ namespace App.CadDatErrors
 
             foreach (ObjectId id in ids)
             {
-                ObjDat dat = new ObjDat(SkyGIS.CadEntityHelper.GetEn_(id, OpenMode.ForWrite), true, true);
+                ObjDat dat = new ObjDat(SkyGIS.o.GetEn_(id, OpenMode.ForWrite), true, true);
                 if (dat.zd.GetZDvalue(Strings.GetStringByToken(48012), "", CADCode.ExtendedDataAsciiString) == Strings.GetStringByToken(48020))
                 {
                     start = dat;
@@ -245,38 +245,38 @@ namespace App.CadDatErrors
 
             if (start == null)
             {
-                SkyGIS.CadEntityHelper.Env.ProgressMessenger.OutMsg(Strings.GetStringByToken(48050));
+                SkyGIS.o.e.sel.OutMsg(Strings.GetStringByToken(48050));
             }
             if (end == null)
             {
-                SkyGIS.CadEntityHelper.Env.ProgressMessenger.OutMsg(Strings.GetStringByToken(48198));
+                SkyGIS.o.e.sel.OutMsg(Strings.GetStringByToken(48198));
             }
             if (withMiddle && middle.Count == 0)
             {
-                GetOutMessage(SkyGIS.CadEntityHelper.Env.ProgressMessenger, Strings.GetStringByToken(48346));
+                GetOutMessage(SkyGIS.o.e.sel, Strings.GetStringByToken(48346));
             }
 
             if (start == null || end == null)
             {
-                if (!SkyGIS.CadEntityHelper.Env.ProgressMessenger.SelectObj(out pair.FirstId, Strings.GetStringByToken(48494)))
+                if (!SkyGIS.o.e.sel.SelectObj(out pair.FirstId, Strings.GetStringByToken(48494)))
                 {
                     return false;
                 }
                 if (ids.Where(pair.MatchesFirst).Count() == 0)
                 {
-                    SkyGIS.CadEntityHelper.Env.ProgressMessenger.OutMsg(Strings.GetStringByToken(48530));
+                    SkyGIS.o.e.sel.OutMsg(Strings.GetStringByToken(48530));
                     return false;
                 }
-                if (!SkyGIS.CadEntityHelper.Env.ProgressMessenger.SelectObj(out pair.SecondId, Strings.GetStringByToken(48562)))
+                if (!SkyGIS.o.e.sel.SelectObj(out pair.SecondId, Strings.GetStringByToken(48562)))
                 {
                     return false;
                 }
                 if (ids.Where(pair.MatchesSecond).Count() == 0)
                 {
-                    SkyGIS.CadEntityHelper.Env.ProgressMessenger.OutMsg(Strings.GetStringByToken(48598));
+                    SkyGIS.o.e.sel.OutMsg(Strings.GetStringByToken(48598));
                     return false;
                 }
-                start = new ObjDat(SkyGIS.CadEntityHelper.GetDB_(pair.FirstId, OpenMode.ForWrite), true, true);
+                start = new ObjDat(SkyGIS.o.GetDB_(pair.FirstId, OpenMode.ForWrite), true, true);
                 end = new ObjDat((DBObject)GetDatabase(pair.SecondId, OpenMode.ForWrite), true, true);
             }
 
@@ -284,7 +284,7 @@ namespace App.CadDatErrors
             {
                 SetColorIndex(start.en, LanriNex.CADColorIndex.红);
                 end.en.ColorIndex = LanriNex.CADColorIndex.绿;
-                SkyGIS.CadEntityHelper.Env.ProgressMessenger.OutMsg(Strings.GetStringByToken(48630));
+                SkyGIS.o.e.sel.OutMsg(Strings.GetStringByToken(48630));
                 return false;
             }
 
@@ -293,7 +293,7 @@ namespace App.CadDatErrors
 
             if (withMiddle && GetObjDatCount(middle) == 0)
             {
-                List<ObjectId> picked = SkyGIS.CadEntityHelper.Env.ProgressMessenger.SelectObjs(Strings.GetStringByToken(48692));
+                List<ObjectId> picked = SkyGIS.o.e.sel.SelectObjs(Strings.GetStringByToken(48692));
                 if (picked.Count == 0)
                 {
                     return false;
@@ -301,7 +301,7 @@ namespace App.CadDatErrors
                 picked = picked.Where(pair.IsOtherThanPair).ToList();
                 if (picked.Count == 0)
                 {
-                    SkyGIS.CadEntityHelper.Env.ProgressMessenger.OutMsg(Strings.GetStringByToken(48712));
+                    SkyGIS.o.e.sel.OutMsg(Strings.GetStringByToken(48712));
                     return false;
                 }
                 foreach (ObjectId pickedId in picked)
@@ -310,14 +310,14 @@ namespace App.CadDatErrors
                     holder.TargetId = pickedId;
                     if (ids.Where(holder.MatchesTarget).Count() == 0)
                     {
-                        SkyGIS.CadEntityHelper.Env.ProgressMessenger.OutMsg(Strings.GetStringByToken(48742));
+                        SkyGIS.o.e.sel.OutMsg(Strings.GetStringByToken(48742));
                         return false;
                     }
                     middle.Add(new ObjDat((DBObject)GetDatabase(holder.TargetId, OpenMode.ForWrite), true, true));
                 }
             }
 
-            point = SkyGIS.CadEntityHelper.Env.ProgressMessenger.PrickPoint(Strings.GetStringByToken(48770));
+            point = SkyGIS.o.e.sel.PrickPoint(Strings.GetStringByToken(48770));
             return !ReferenceEquals(point, null);
         }
         #endregion

@@ -314,7 +314,7 @@ namespace XvugkiNS1exproGBCb
             {
                 for (int i = 1; i < WbJam2QC1J0coBY6vSlm(node.body); i++)
                 {
-                    CadEntityHelper.DelEn_(CadEntityHelper.GetEn_(((ObjDat)huZ698QC8A6rCe6Qj901(node.body[i])).en.ObjectId, OpenMode.ForWrite));
+                    SkyGIS.o.DelEn_(SkyGIS.o.GetEn_(((ObjDat)huZ698QC8A6rCe6Qj901(node.body[i])).en.ObjectId, OpenMode.ForWrite));
                 }
                 if (!node.treeNode.Text.Contains(StringTable.StringTable.GetStringByToken(83118)))
                 {
@@ -349,7 +349,7 @@ namespace XvugkiNS1exproGBCb
                 {
                     return;
                 }
-                DbEntity en = CadEntityHelper.GetEn_(t.tag_fw.en.ObjectId, OpenMode.ForWrite);
+                DbEntity en = SkyGIS.o.GetEn_(t.tag_fw.en.ObjectId, OpenMode.ForWrite);
                 if (en == null)
                 {
                     return;
@@ -399,7 +399,7 @@ namespace XvugkiNS1exproGBCb
                 {
                     this.FixCommand = (cmdFun = new CmdFun(this.ApplyFix));
                 }
-                CadEntityHelper.RunCmdT(cmdFun, "", true, true);
+                SkyGIS.o.RunCmdT(cmdFun, "", true, true);
             }
 
             internal void ApplyFix(object t)

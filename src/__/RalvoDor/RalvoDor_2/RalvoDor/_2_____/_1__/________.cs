@@ -123,7 +123,7 @@ namespace AttachmentCheck
         //读取表格
         private void LoadTable()
         {
-            SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(StringTable.StringTable.GetStringByToken(1796));
+            SkyGIS.o.e.sel.OutMsg(StringTable.StringTable.GetStringByToken(1796));
             dt = ep.GetTable(gj.gjWork);
             tb1.init(dt);
         }
@@ -131,7 +131,7 @@ namespace AttachmentCheck
         //检查表格并挂接
         private void CheckAll()
         {
-            SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(StringTable.StringTable.GetStringByToken(1830));
+            SkyGIS.o.e.sel.OutMsg(StringTable.StringTable.GetStringByToken(1830));
             CheckUniqueRows();
             AttachObjects();
         }
@@ -164,7 +164,7 @@ namespace AttachmentCheck
             if (hx != null)
                 return AttachObjectsByGroup();
 
-            SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg("正在检查属性...");
+            SkyGIS.o.e.sel.OutMsg("正在检查属性...");
 
             //创建
             List<NodeItem> lni = new List<NodeItem>();
@@ -183,7 +183,7 @@ namespace AttachmentCheck
             {
                 i++;
                 if (i % 100 == 0)
-                    SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format("已检查{0}/{1}", i, objs.Count));
+                    SkyGIS.o.e.sel.OutMsg(string.Format("已检查{0}/{1}", i, objs.Count));
 
                 //挂接操作
                 int index;
@@ -244,7 +244,7 @@ namespace AttachmentCheck
         //按挂接配置分组的挂接检查
         private int AttachObjectsByGroup()
         {
-            SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg("正在检查属性...");
+            SkyGIS.o.e.sel.OutMsg("正在检查属性...");
 
             List<NodeItem> lni = new List<NodeItem>();
             NodeItem co = new NodeItem("无属性值", true, false, false);
@@ -259,7 +259,7 @@ namespace AttachmentCheck
             {
                 i++;
                 if (i % 100 == 0)
-                    SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format("已检查{0}/{1}", i, objs.Count));
+                    SkyGIS.o.e.sel.OutMsg(string.Format("已检查{0}/{1}", i, objs.Count));
 
                 List<RowBundle> arrG = item.tag3 as List<RowBundle>;
                 if (arrG != null && arrG.Count != 0)
@@ -353,7 +353,7 @@ namespace AttachmentCheck
             {
                 count++;
                 if (count % 100 == 0)
-                    SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(2244), count, objs.Count));
+                    SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(2244), count, objs.Count));
 
                 string text = obj.tagText;
                 List<int> rows = tb1.FindRow(text, "", rowKeys, true);
@@ -394,7 +394,7 @@ namespace AttachmentCheck
             for (int y = 1; y <= rowKeys.Count; y++)
             {
                 if (y % 100 == 0)
-                    SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(2368), y, rowKeys.Count));
+                    SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(2368), y, rowKeys.Count));
 
                 string key = rowKeys[y - 1];
                 List<ObjDat> matched = new List<ObjDat>();
@@ -412,7 +412,7 @@ namespace AttachmentCheck
                 panelRows.TitleText += StringTable.StringTable.GetStringByToken(2422) + (repeatCount + voidCount).ToString() + StringTable.StringTable.GetStringByToken(2434);
 
             tb1.EventHeadClick += TableBrow_HeadClick;
-            SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(2442), new object[0]));
+            SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(2442), new object[0]));
             tb1.UpView();
             return repeatCount + voidCount;
         }
@@ -453,7 +453,7 @@ namespace AttachmentCheck
             {
                 count++;
                 if (count % 100 == 0)
-                    SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(2244), count, objs.Count));
+                    SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(2244), count, objs.Count));
 
                 string text = obj.tagText;
                 List<RowBundle> arrG = new List<RowBundle>();
@@ -501,7 +501,7 @@ namespace AttachmentCheck
                 panelRows.TitleText += StringTable.StringTable.GetStringByToken(2422) + (orphanCount + freeCount).ToString() + StringTable.StringTable.GetStringByToken(2434);
 
             tb1.EventHeadClick += TableBrow_HeadClick;
-            SkyGIS.CadEntityHelper.e.ProgressMessenger.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(2442), new object[0]));
+            SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(2442), new object[0]));
             tb1.UpView();
             return orphanCount + freeCount;
         }
@@ -572,7 +572,7 @@ namespace AttachmentCheck
 
             HidePalette();
 
-            h.palette = (Autodesk.AutoCAD.Windows.PaletteSet)SkyGIS.CadEntityHelper.e.ui.CreatePalette("属性下一步", "属性下一步", h, DockSides.Left, PaletteSetStyles.NameEditable);
+            h.palette = (Autodesk.AutoCAD.Windows.PaletteSet)SkyGIS.o.e.ui.CreatePalette("属性下一步", "属性下一步", h, DockSides.Left, PaletteSetStyles.NameEditable);
         }
 
         //确认挂接结果

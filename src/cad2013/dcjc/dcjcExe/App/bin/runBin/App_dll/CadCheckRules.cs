@@ -201,7 +201,7 @@ static partial class CadCheckRules
         internal void OnShowClick(object sender, EventArgs e)
         {
             CmdFun command = ShowCommand ?? (ShowCommand = new CmdFun(FixWithNz));
-            CadEntityHelper.RunCmdT(command, "", true, true);
+            SkyGIS.o.RunCmdT(command, "", true, true);
         }
 
         internal void FixWithNz(object state)
@@ -212,7 +212,7 @@ static partial class CadCheckRules
         internal void OnRepairClick(object sender, EventArgs e)
         {
             CmdFun command = RepairCommand ?? (RepairCommand = new CmdFun(FixWithOa));
-            CadEntityHelper.RunCmdT(command, "", true, true);
+            SkyGIS.o.RunCmdT(command, "", true, true);
         }
 
         internal void FixWithOa(object state)
@@ -223,7 +223,7 @@ static partial class CadCheckRules
         internal void OnSelectClick(object sender, EventArgs e)
         {
             CmdFun command = SelectCommand ?? (SelectCommand = new CmdFun(FixWithOc));
-            CadEntityHelper.RunCmdT(command, "", true, true);
+            SkyGIS.o.RunCmdT(command, "", true, true);
         }
 
         internal void FixWithOc(object state)
@@ -245,7 +245,7 @@ static partial class CadCheckRules
         internal void OnSelectRunClick(object sender, EventArgs e)
         {
             CmdFun command = LastCommand ?? (LastCommand = new CmdFun(FixWithOf));
-            CadEntityHelper.RunCmdT(command, "", true, true);
+            SkyGIS.o.RunCmdT(command, "", true, true);
         }
 
         internal void FixWithOf(object state)
