@@ -185,6 +185,28 @@ namespace SkyGIS
 			DelEn_(GetEn_(id, OpenMode.ForWrite));
 		}
 
+		/// <summary>复制 ObjDat 的图元（连同字段），副本读好折点和字段</summary>
+		public static ObjDat CopyObjDat_(ObjDat obj)
+		{
+			return new ObjDat(CopyEntity_(obj.en), true, true);
+		}
+
+		public static Autodesk.AutoCAD.Geometry.Point3d ToPoint3d_cad(SkyGe.GisBase.BoundaryPoint p)
+		{
+			return new Autodesk.AutoCAD.Geometry.Point3d(p.x, p.y, 0);
+		}
+
+		/// <summary>焦点回到图纸窗口（替身里没有窗口，什么也不做）</summary>
+		public static void docGetFocus()
+		{
+		}
+
+		/// <summary>刷新屏幕</summary>
+		public static void Update()
+		{
+			doc.Editor.Regen();
+		}
+
 		/// <summary>处理窗口消息，让界面在长操作中刷新</summary>
 		public static void DoEvents(int a)
 		{

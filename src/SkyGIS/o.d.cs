@@ -74,6 +74,23 @@ namespace SkyGIS
 					}
 				}
 
+				/// <summary>给出图层上的图元（在当前事务里打开，没有事务时自开一个）</summary>
+				public static List<Entity> GetLayerEndID(params string[] names)
+				{
+					var on = new HashSet<string>(names, StringComparer.OrdinalIgnoreCase);
+					List<Entity> list = null;
+					ObjMangFunction get = x => list = btr_.Cast<ObjectId>().Select(id => GetEn_(id, OpenMode.ForRead)).Where(en => en != null && on.Contains(en.Layer)).ToList();
+					if (tr_ == null)
+					{
+						t(get);
+					}
+					else
+					{
+						get(tr_);
+					}
+					return list;
+				}
+
 				public static List<Layer> GetAllLayer()
 				{
 					return layerNames.Select(n => new Layer(db, n)).ToList();
