@@ -370,7 +370,14 @@ namespace Autodesk.AutoCAD.EditorInput
         public PromptSelectionResult SelectAll(SelectionFilter filter) =>
             Result(Document.Database.ModelSpaceRecord.entities.Where(e => !e.IsErased), filter, false);
 
-        public PromptSelectionResult SelectImplied() => Make<PromptSelectionResult>(PromptStatus.Error);
+        // The pickfirst set: what SetImpliedSelection last chose (the stand-in draws nothing).
+        ObjectId[] implied = new ObjectId[0];
+        public void SetImpliedSelection(ObjectId[] selectedObjects) => implied = (ObjectId[])(selectedObjects ?? new ObjectId[0]).Clone();
+        public PromptSelectionResult SelectImplied()
+        {
+            var ids = implied.Where(i => i.IsValid && !i.IsErased).ToArray();
+            return ids.Length == 0 ? Make<PromptSelectionResult>(PromptStatus.Error) : new PromptSelectionResult { Status = PromptStatus.OK, Value = new SelectionSet(ids) };
+        }
 
         static PromptSelectionResult Result(IEnumerable<Entity> found, SelectionFilter filter, bool single)
         {

@@ -1,0 +1,8 @@
+// Stand-in for AutoCAD's Autodesk.AutoCAD.Windows (the host can't be had here): a window of the host is a
+// plain Windows Forms form.
+namespace Autodesk.AutoCAD.Windows
+{
+    public class Window : System.Windows.Forms.Form
+    {
+    }
+}
