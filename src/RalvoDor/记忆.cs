@@ -29,5 +29,11 @@ namespace RalvoDor
 
 		/// <summary>通设执行标签</summary>
 		public bool TongShe执行标签;
+
+		/// <summary>授权服务器的 ZeroMQ 地址（SkyZmq.zmq.msg 发往此处）；默认本机</summary>
+		public string zmq服务器 = "tcp://127.0.0.1:5570";
+
+		/// <summary>等待授权服务器回复的毫秒数，过时即止</summary>
+		public int zmq等待毫秒 = 15000;
 	}
 }
