@@ -5,7 +5,6 @@ using SkyNet;
 using SkyGIS.Engine.CadDatOp;
 using SkyGIS.UCS.Pub;
 using SkyGIS.UCS;
-using SkyGIS.UCS.Net.NSkyZmq;
 using System.Diagnostics;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -43,7 +42,7 @@ namespace PolygonGrouping
             sw.Start();
             long tim = 0;
             int aa = 1;
-            while (okmsg == null)
+            while (okmsg == null && sw.ElapsedMilliseconds < SkyCADEngine.SkyZmq.zmq.msg.等待毫秒)
             {
                 Application.DoEvents();
                 if (sw.ElapsedMilliseconds - tim > 1000)
@@ -59,7 +58,7 @@ namespace PolygonGrouping
 
 
             sw.Stop();
-
+            if (okmsg == null) return false;
 
 
             rs = new DrawingExports.DrawingExport(okmsg);
@@ -278,7 +277,7 @@ namespace PolygonGrouping
             sw.Start();
             long tim = 0;
             int aa = 1;
-            while (okmsg == null)
+            while (okmsg == null && sw.ElapsedMilliseconds < SkyCADEngine.SkyZmq.zmq.msg.等待毫秒)
             {
                 Application.DoEvents();
                 if (sw.ElapsedMilliseconds - tim > 1000)
@@ -294,7 +293,7 @@ namespace PolygonGrouping
 
 
             sw.Stop();
-
+            if (okmsg == null) return new List<SkyGIS.Engine.CadDatOp.ObjDat>();
 
 
             TextJoining.StringJoiner rt = new TextJoining.StringJoiner(okmsg);

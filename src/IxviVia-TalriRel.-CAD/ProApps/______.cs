@@ -66,7 +66,7 @@ namespace RalvoDor
             long lastTick = 0;
             int percent = 1;
 
-            while (okmsg == null)
+            while (okmsg == null && sw.ElapsedMilliseconds < SkyCADEngine.SkyZmq.zmq.msg.等待毫秒)
             {
                 System.Windows.Forms.Application.DoEvents();
                 if (sw.ElapsedMilliseconds - lastTick > 1000)
@@ -79,7 +79,7 @@ namespace RalvoDor
             }
             sw.Stop();
 
-            if (okmsg.Split('&').Length < 2)
+            if (okmsg == null || okmsg.Split('&').Length < 2)
             {
                 return;
             }

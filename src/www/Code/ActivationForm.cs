@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using CoreUI;
 using CoreSYS;
-using SkyCADEngine.SkyZmq.SkyClient;
 using RalvoDor;
 using SkySvr2;
 using SkyCADEngine;
