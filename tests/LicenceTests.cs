@@ -1,0 +1,96 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using LanriNex.MainUI.MainUI.Buy;
+using LicenceServer;
+using RalvoDor;
+using SkyCADEngine.SkyZmq;
+using SkyNet;
+using Xunit;
+
+/// <summary>
+/// The licence gate: requests go to the refusing stand-in (or to no server) through the setting 记忆.zmq服务器,
+/// and come back refused or not at all; the wait ends by the setting 记忆.zmq等待毫秒.
+/// </summary>
+public class LicenceTests
+{
+	static string FreeAddress()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return "tcp://127.0.0.1:" + port;
+	}
+
+	/// <summary>Sends as PolygonGroupService.RequestConfirmation does and waits as its loop does.</summary>
+	static string Ask(object request, RequestType type, string address, int wait)
+	{
+		string keepAddress = AppHost.AppContext.zmq服务器;
+		int keepWait = AppHost.AppContext.zmq等待毫秒;
+		AppHost.AppContext.zmq服务器 = address;
+		AppHost.AppContext.zmq等待毫秒 = wait;
+		try
+		{
+			string okmsg = null;
+			zmq.msg.SendObject(request, type, msg => okmsg = msg.dat);
+			Stopwatch sw = Stopwatch.StartNew();
+			while (okmsg == null && sw.ElapsedMilliseconds < zmq.msg.等待毫秒)
+			{
+				Thread.Sleep(10);
+			}
+			return okmsg;
+		}
+		finally
+		{
+			AppHost.AppContext.zmq服务器 = keepAddress;
+			AppHost.AppContext.zmq等待毫秒 = keepWait;
+		}
+	}
+
+	static zmq身份 Identity(string m1, string m2)
+	{
+		zmq身份 b = BuyView.Getzmq身份("");
+		b.其他信息 = "1$2$3&4$5$6";
+		b.m1 = m1;
+		b.m2 = m2;
+		return b;
+	}
+
+	[Fact]
+	public void TheSettingPointsAtThisMachine()
+	{
+		Assert.StartsWith("tcp://127.0.0.1:", new 记忆().zmq服务器);
+		Assert.Equal("http://127.0.0.1/", zmq.msg.url);
+	}
+
+	[Fact]
+	public void TheStandInRefusesEveryRequestAndNothingPasses()
+	{
+		string address = FreeAddress();
+		using (var server = new RefusingLicenceServer(address))
+		{
+			// RequestConfirmation / QueryObjDatsByIds, the activation (ActivationForm), cfcf, the upload (TemplateExportForm).
+			string check = Ask(Identity("key", "3556"), RequestType.选择检查, address, 5000);
+			string activate = Ask(Identity("key", "3550"), (RequestType)15, address, 5000);
+			string cfcf = Ask(Identity("获取指定坐标系统", "xmsjcfcf"), (RequestType)15, address, 5000);
+			string upload = Ask("md5,groups", RequestType.FileUpload, address, 5000);
+
+			Assert.All(new[] { check, activate, cfcf, upload }, reply => Assert.Equal(RefusingLicenceServer.Refusal, reply));
+			Assert.Equal(4, server.Requests);
+			Assert.NotEqual("OK", activate);                 // ActivationForm: Activated only on "OK"
+			Assert.True(cfcf.Split('&').Length < 2);          // cfcf: returns without drawing anything
+			Assert.Single(check.Split('&'));                  // RequestConfirmation: no title, so refused; no ids come back
+		}
+	}
+
+	[Fact]
+	public void WithNoServerTheWaitEnds()
+	{
+		Stopwatch sw = Stopwatch.StartNew();
+		string reply = Ask(Identity("key", "3556"), RequestType.选择检查, FreeAddress(), 300);
+		Assert.Null(reply);
+		Assert.InRange(sw.ElapsedMilliseconds, 250, 5000);
+	}
+}
