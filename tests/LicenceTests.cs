@@ -81,8 +81,19 @@ public class LicenceTests
 			Assert.Equal(4, server.Requests);
 			Assert.NotEqual("OK", activate);                 // ActivationForm: Activated only on "OK"
 			Assert.True(cfcf.Split('&').Length < 2);          // cfcf: returns without drawing anything
-			Assert.Single(check.Split('&'));                  // RequestConfirmation: no title, so refused; no ids come back
+			Assert.Equal("", new DrawingExports.DrawingExport(check).Title);   // RequestConfirmation: no title, so refused
+			Assert.Equal(new[] { check }, new TextJoining.StringJoiner(check).Items); // QueryObjDatsByIds: no id comes back
 		}
+	}
+
+	[Fact]
+	public void TheServerTextsReadBack()
+	{
+		var export = new DrawingExports.DrawingExport("a^b^1.000$c^d^2.000&title&note&3.000&15.000");
+		Assert.Equal(new[] { "title", "note" }, new[] { export.Title, export.Footnote });
+		Assert.Equal(15, export.Height);
+		Assert.Equal(2, export.Lines.Count);
+		Assert.Equal(new[] { "1", "2" }, new TextJoining.StringJoiner("1&2").Items);
 	}
 
 	[Fact]

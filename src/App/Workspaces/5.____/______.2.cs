@@ -10,6 +10,17 @@ namespace TextJoining
 
         public List<string> Items;
 
+        public StringJoiner()
+        {
+            Items = new List<string>();
+        }
+
+        /// <summary>读回 Join 的文本（服务器的回复）。</summary>
+        public StringJoiner(string text)
+        {
+            Items = text.Split(Separator).ToList();
+        }
+
         public string Join()
         {
             StringBuilder sb = new StringBuilder();

@@ -21,6 +21,19 @@ namespace DrawingExports
             Footnote = "";
         }
 
+        /// <summary>读回 BuildText 的文本（服务器的回复）；不足五段时标题与脚注为空。</summary>
+        public DrawingExport(string text) : this()
+        {
+            string[] s = text.Split(SectionSeparator);
+            if (s.Length != 5)
+                return;
+            Lines = s[0].Split(FieldSeparator).Where(t => t != "").Select(t => new LineRecords.LineRecord(t)).ToList();
+            Title = s[1];
+            Footnote = s[2];
+            double.TryParse(s[3], out Width);
+            double.TryParse(s[4], out Height);
+        }
+
         public string BuildText()
         {
             StringBuilder sb = new StringBuilder();
