@@ -183,7 +183,7 @@ namespace App.Export
 			OS.DoEvents(0);
 			GisVerOp.DelShp(filePath);
 			GisVerOp gisVerOp = GisVerOp.CreateVerFile(filePath, StringTable.StringTable.GetStringByToken(55638));
-			GisVer.Lay lay = gisVerOp.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(filePath), GisVer.GisType.MultiPoint, spatialReference);
+			GisVer.Lay lay = gisVerOp.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(filePath), GisVer.GisType.vecPolygon, spatialReference);
 			List<string> pD = new List<string>
 			{
 				StringTable.StringTable.GetStringByToken(34766),

@@ -255,7 +255,7 @@ namespace App.Export
 			SkyGe.GisVerOp.DelShp(folderpath);
             SkyGe.GisVerOp verop = SkyGe.GisVerOp.CreateVerFile(folderpath, StringTable.StringTable.GetStringByToken(55638));
 				
-            SkyGe.GisVer.Lay Lay = verop.ls.CreateLayer(CoreSYS.OSEnvironment.GetDirNameNoKZM(folderpath), SkyGe.GisVer.GisType.Polygon, desRef);
+            SkyGe.GisVer.Lay Lay = verop.ls.CreateLayer(CoreSYS.OSEnvironment.GetDirNameNoKZM(folderpath), SkyGe.GisVer.GisType.vecPolygon, desRef);
 			EnsureLayerFields(a.字段名s, Lay);
 
             List<CadLabeling.CadLabelTag> Items = Cadastre.Parcel.ParcelDataLoader.Instance.LoadParcelObjects(a, vadsgothiebaoList, false, true);

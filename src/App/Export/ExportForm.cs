@@ -33,7 +33,7 @@ namespace App.Export
             OS.DoEvents(0);
             GisVerOp.DelShp(lsX);
             GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.StringTable.GetStringByToken(55638));
-            GisVer.Lay lay = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), (GisVer.GisType) 1, layName);
+            GisVer.Lay lay = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), GisVer.GisType.矢量点, layName);
             List<string> fieldName = RalvoDor.AppHost.zd字段.界址点.字段名s.ToList<string>();
             fieldName.Add(StringTable.StringTable.GetStringByToken(55770));
             this.EnsureLayerFields(fieldName, lay);
@@ -73,7 +73,7 @@ namespace App.Export
             OS.DoEvents(0);
             GisVerOp.DelShp(lsX);
             GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.StringTable.GetStringByToken(55638));
-            igObj.Layer = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), (GisVer.GisType) 2, layName);
+            igObj.Layer = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), GisVer.GisType.Line, layName);
             List<string> lres = new List<string>();
             lres.AddRange(new string[] { 
                 StringTable.StringTable.GetStringByToken(34766), StringTable.StringTable.GetStringByToken(24700), StringTable.StringTable.GetStringByToken(55778), StringTable.StringTable.GetStringByToken(55792), StringTable.StringTable.GetStringByToken(55802), StringTable.StringTable.GetStringByToken(55812), StringTable.StringTable.GetStringByToken(55822), StringTable.StringTable.GetStringByToken(55832), StringTable.StringTable.GetStringByToken(55842), StringTable.StringTable.GetStringByToken(55852), 
@@ -115,7 +115,7 @@ namespace App.Export
             OS.DoEvents(0);
             GisVerOp.DelShp(lsX);
             GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.StringTable.GetStringByToken(55638));
-            clObj.Layer = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), (GisVer.GisType) 2, layName);
+            clObj.Layer = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), GisVer.GisType.Line, layName);
             List<string> fieldName = RalvoDor.AppHost.zd字段.界址线.字段名s;
             fieldName.Add(StringTable.StringTable.GetStringByToken(55860));
             fieldName.Add(StringTable.StringTable.GetStringByToken(55872));
@@ -145,7 +145,7 @@ namespace App.Export
             OS.DoEvents(0);
             GisVerOp.DelShp(lsX);
             GisVerOp op = GisVerOp.CreateVerFile(lsX, StringTable.StringTable.GetStringByToken(55638));
-            GisVer.Lay lay = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), (GisVer.GisType) 1, layName);
+            GisVer.Lay lay = op.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(lsX), GisVer.GisType.矢量点, layName);
             List<string> fieldName = RalvoDor.AppHost.zd字段.户信息.字段名s;
             fieldName.Insert(0, StringTable.StringTable.GetStringByToken(55886));
             fieldName.Insert(0, StringTable.StringTable.GetStringByToken(34766));
