@@ -29,5 +29,21 @@ namespace RalvoDor
 
 		/// <summary>通设执行标签</summary>
 		public bool TongShe执行标签;
+
+		// 建筑物类型库和它的界面读的设置
+		/// <summary>建筑物类型库（CASS 码对应的建筑物类型），默认由码表初始化</summary>
+		public jz建筑 jz建筑 = jz建筑.默认();
+
+		/// <summary>归属逻辑幢时优先级低的房屋代码</summary>
+		public System.Collections.Generic.List<string> gs归属低优先级 = new System.Collections.Generic.List<string>();
+
+		/// <summary>房屋不到位检查：线的延长距离</summary>
+		public double fw不到位延长距离 = 1;
+
+		/// <summary>房屋不到位检查：参与的线的 CASS 码，逗号隔开，空为全部</summary>
+		public string fw不到位交叉实体代码 = "";
+
+		/// <summary>汇总完成后不弹出提示框</summary>
+		public bool fw1_不弹出汇总提示框;
 	}
 }

@@ -1,12 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Core.UI2;
-using Plugin.WorkDemo;
-using SuperExcel2;
 
 namespace RalvoDor
 {
@@ -15,7 +11,7 @@ namespace RalvoDor
     {
         public string zj_fw_fontName;
         public string zj_fw_fontSize;
-        public List<jzw建筑物> qb全部;
+        public List<jzw建筑物> qb全部 = new List<jzw建筑物>();
         Dictionary<string, jzw建筑物> dic2 = new Dictionary<string, jzw建筑物>();
         public static List<Code> code = new List<Code>(); //初始化代码表
         #region  自定义【必须】 
@@ -74,6 +70,10 @@ namespace RalvoDor
         }
         public jzw建筑物 Get取建筑物(string code)
         {
+            if (dic2.Count == 0 && qb全部.Count > 0)
+            {
+                initZD(); // 读回的库还没有建索引
+            }
             jzw建筑物 temp = null;
             dic2.TryGetValue(code, out temp);
             return temp;
@@ -348,7 +348,7 @@ namespace RalvoDor
         }
         public  void ReadCode()
         {
-            string[] list = File.ReadAllText(AppHost.PluginPaths.插件目录 + @"My\code.txt", Encoding.UTF8)
+            string[] list = File.ReadAllText(Path.Combine(AppHost.PluginPaths.插件目录, "My", "code.txt"), Encoding.UTF8)
                   .Replace("\r", "")
                   .Split('\n');
             code = new List<Code>();
@@ -360,6 +360,24 @@ namespace RalvoDor
                     code.Add(tp);
                 }
             }
+        }
+        /// <summary>
+        /// 默认的库：有插件目录下的 My\code.txt（CASS 码表）时读它，再由码表初始化，建好索引。
+        /// </summary>
+        public static jz建筑 默认()
+        {
+            var jz = new jz建筑();
+            if (File.Exists(Path.Combine(AppHost.PluginPaths.插件目录, "My", "code.txt")))
+            {
+                jz.ReadCode();
+            }
+            else
+            {
+                code = new List<Code>();
+            }
+            jz.初始化();
+            jz.initZD();
+            return jz;
         }
         public  void 导入默认()
         {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using SkyGIS.Engine.CadDatOp;
 using System.Xml.Serialization;
-using SkyGIS.UCL.XmlOp;
 
 namespace RalvoDor
 {
@@ -99,14 +98,14 @@ namespace RalvoDor
         /// <returns></returns>
         public double q占地面积(ObjDat obj)
         {
-            return obj.ver.g.Area;
+            return obj.ver.Arem;
         }
         public double q建筑面积(ObjDat obj, int lc)
         {
             double v = 0;
           
 
-            v = obj.ver.g.Area * DatServices.toDouble(mjxs面积系数);
+            v = obj.ver.Arem * DatServices.toDouble(mjxs面积系数);
             if (kllc考虑楼层 == "是") v *= lc;
 
             return v;
