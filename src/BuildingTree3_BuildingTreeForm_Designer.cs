@@ -32,7 +32,6 @@ namespace BuildingTree3
 		void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BuildingTreeForm));
 			this.titlePanel = new CoreUI.SkyTitlePanel();
 			this.buildingTree = new CoreUI.SkyTree();
 			this.imageList = new System.Windows.Forms.ImageList(this.components);
@@ -77,11 +76,7 @@ namespace BuildingTree3
 			// 
 			// imageList
 			// 
-			this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imgList1.ImageStream")));
 			this.imageList.TransparentColor = System.Drawing.Color.Transparent;
-			this.imageList.Images.SetKeyName(0, "bottle1_open.png");
-			this.imageList.Images.SetKeyName(1, "bottle1_closed.png");
-			this.imageList.Images.SetKeyName(2, "guanMulu.bmp");
 			// 
 			// BuildingTreeForm
 			// 

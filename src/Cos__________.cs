@@ -104,7 +104,6 @@ namespace CoreDialogs
 		#region 初始化组件
 		private void InitializeComponent()
 		{
-			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(ValueInputForm));
 			this.skyPanel1 = new SkyPanel();
 			this.skyPanel2 = new SkyPanel();
 			this.helpButtion2 = new CoreUI.Cons.baseCon.HelpButtion();
@@ -152,7 +151,6 @@ namespace CoreDialogs
 			this.helpButtion2.Location = new Point(530, 8);
 			this.helpButtion2.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			this.helpButtion2.BackColor = Color.FromArgb(250, 250, 250);
-			this.helpButtion2.BackgroundImage = (Image)componentResourceManager.GetObject("btn_help");
 			this.helpButtion2.Cursor = Cursors.Hand;
 			this.helpButtion2.Name = "helpButtion2";
 			this.helpButtion2.TabIndex = 18;
@@ -240,8 +238,6 @@ namespace CoreDialogs
 			this.laySelList_图层.Name = "laySelList_图层";
 			this.laySelList_图层.Size = new Size(562, 111);
 			this.laySelList_图层.TabIndex = 20;
-			this.laySelList_图层.names = ((List<object>)(componentResourceManager.GetObject("laySelList_图层.Names")));
-			this.laySelList_图层.namesText = ((List<string>)(componentResourceManager.GetObject("laySelList_图层.NamesText")));
 			this.laySelList_图层.Title = "A 图层";
 			this.laySelList_图层.Xnum = 5;
 
@@ -251,8 +247,6 @@ namespace CoreDialogs
 			this.laySelList_桩号图所有层.Name = "laySelList_桩号图所有层";
 			this.laySelList_桩号图所有层.Size = new Size(562, 112);
 			this.laySelList_桩号图所有层.TabIndex = 19;
-			this.laySelList_桩号图所有层.names = ((List<object>)(componentResourceManager.GetObject("laySelList_桩号图所有层.Names1")));
-			this.laySelList_桩号图所有层.namesText = ((List<string>)(componentResourceManager.GetObject("laySelList_桩号图所有层.NamesText")));
 			this.laySelList_桩号图所有层.Title = "L 桩号图所有层";
 			this.laySelList_桩号图所有层.Xnum = 5;
 

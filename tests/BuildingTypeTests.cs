@@ -51,4 +51,75 @@ public class BuildingTypeTests
 		Assert.Equal(jz.qb全部.Select(j => j.ToString() + j.lx类型 + j.四至类别), back.qb全部.Select(j => j.ToString() + j.lx类型 + j.四至类别));
 		Assert.Equal("一般房屋", back.Get代码转名称("141101"));
 	}
+
+	[Fact]
+	public void CodePickerTicksTheGivenCodesAndReturnsTheTicked()
+	{
+		// the codes are listed under their 四至类别 when it is one of the keys
+		Library().qb全部.ForEach(j => j.四至类别 = jzwOp.jzwMode.M_四至_中心线);
+		using (var form = new BuildingTree.BuildingTreeForm("270100"))
+		{
+			form.Show();
+			Field<Button>(form, "btnOK").PerformClick();
+			Assert.True(form.Accepted);
+			Assert.Equal("270100", form.SelectedCodes);
+		}
+	}
+
+	[Fact]
+	public void LowPriorityPickerSavesTheTickedHouses()
+	{
+		Library();
+		using (var form = new BuildingTree2.BuildingTreeForm())
+		{
+			form.Show();
+			Field<CoreUI.SkyTree>(form, "TreeBuilding").Nodes[0].Checked = true;
+			Field<Button>(form, "Button_Cancel").PerformClick();
+			Assert.Equal(new[] { "141101" }, 序列化支持.读<记忆>(AppHost.AppContext.保存路径).gs归属低优先级);
+		}
+	}
+
+	[Fact]
+	public void PartPickerReturnsTheTickedHouseAndAnnexCodes()
+	{
+		Library();
+		using (var form = new TreeSelection.TreeCheckForm())
+		{
+			form.Show();
+			form.SetCheckedKeys(new List<string> { "270100" });
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.True(form.DialogAccepted);
+			Assert.Equal(new[] { "270100" }, form.SelectedKeys);
+		}
+	}
+
+	[Fact]
+	public void ValueInputRefusesANegativeDistance()
+	{
+		Library();
+		using (var form = new CoreDialogs.ValueInputForm())
+		{
+			form.Show();
+			Field<TextBox>(form, "textBox_延长").Text = "-1";
+			Field<Button>(form, "button2").PerformClick();
+			Assert.False(form.Confirmed);
+			Field<TextBox>(form, "textBox_延长").Text = "2.5";
+			Field<Button>(form, "button2").PerformClick();
+			Assert.True(form.Confirmed);
+			Assert.Equal(2.5, AppHost.AppContext.fw不到位延长距离);
+		}
+	}
+
+	[Fact]
+	public void InputDialogConfirmsTheTrimmedText()
+	{
+		using (var form = new InputDialogs.InputDialog())
+		{
+			form.Show();
+			form.TextBox.Text = " 墙壁中线 ";
+			form.OkButton.PerformClick();
+			Assert.True(form.Confirmed);
+			Assert.Equal("墙壁中线", form.EnteredText);
+		}
+	}
 }

@@ -10,6 +10,7 @@ namespace CoreUI
 		Right,
 		Top,
 		Bottom,
-		Fill
+		Fill,
+		FullTop
 	}
 }

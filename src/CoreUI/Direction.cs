@@ -12,6 +12,8 @@ namespace CoreUI
 		Center,
 		East,
 		UpToDown,
-		UPDown
+		UPDown,
+		Vertical,
+		事件
 	}
 }

@@ -29,7 +29,7 @@ namespace RalvoDor
 		}
 
 		// 分组：与组内第一项相同的归为一组，组和组内的顺序不变
-		public static List<List<T>> fz分组<T>(IEnumerable<T> list, 二参数<T> 相同)
+		public static List<List<T>> fz分组<T>(this IEnumerable<T> list, 二参数<T> 相同)
 		{
 			return CoreSYS.LinqExp.FenZu(list, (a, b) => 相同(a, b));
 		}

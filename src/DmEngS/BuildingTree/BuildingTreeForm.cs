@@ -12,6 +12,24 @@ namespace BuildingTree
 {
 	internal class BuildingTreeForm : CenForm
 	{
+		/// <param name="codes">已选的代码（":" 或 "," 隔开），打开时勾上</param>
+		public BuildingTreeForm(string codes)
+		{
+			this.InitializeComponent();
+			this.InitTree();
+			var selected = codes.Split(new[] { ':', ',' }, StringSplitOptions.RemoveEmptyEntries);
+			foreach (TreeNode top in ((TreeView)this.tv).Nodes)
+			{
+				foreach (TreeNode child in top.Nodes)
+				{
+					if (child.Tag is jzw建筑物 building && selected.Contains(building.dm代码))
+					{
+						child.Checked = true;
+					}
+				}
+			}
+		}
+
 		private void InitTree()
 		{
 			List<List<jzw建筑物>> list = DatServices.fz分组<jzw建筑物>((from t in AppHost.AppContext.jz建筑.qb全部
@@ -126,7 +144,6 @@ namespace BuildingTree
 		private void InitializeComponent()
 		{
 			this.components = new Container();
-			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(BuildingTreeForm));
 			this.btnOK = new Button();
 			this.tv = new SkyTree();
 			this.imageList1 = new ImageList(this.components);
@@ -149,11 +166,7 @@ namespace BuildingTree
 			this.tv.Size = new Size(277, 357);
 			this.tv.TabIndex = 1;
 			((TreeView)this.tv).AfterCheck += new TreeViewEventHandler(this.tv_AfterCheck);
-			this.imageList1.ImageStream = (ImageListStreamer)componentResourceManager.GetObject("imageList1.ImageStream");
 			this.imageList1.TransparentColor = Color.Transparent;
-			this.imageList1.Images.SetKeyName(0, "Blank.ico");
-			this.imageList1.Images.SetKeyName(1, "𲴘.ico");
-			this.imageList1.Images.SetKeyName(2, "𥘇.bmp");
 			base.AutoScaleDimensions = new SizeF(6f, 12f);
 			base.AutoScaleMode = AutoScaleMode.Font;
 			base.ClientSize = new Size(301, 422);

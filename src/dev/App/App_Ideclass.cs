@@ -32,7 +32,6 @@ namespace ParcelBrowser
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ParcelBrowserForm));
             this.skyPanel1 = new CoreUI.SkyPanel();
             this.richTextBox1 = new RichTextBox();
             this.titlePanel2 = new CoreUI.SkyTitlePanel();
@@ -103,11 +102,7 @@ namespace ParcelBrowser
             this.skyTree1.Size = new Size(673, 333);
             this.skyTree1.TabIndex = 1;
 
-            this.imageList1.ImageStream = (ImageListStreamer)resources.GetObject(StringTable.StringTable.GetStringByToken(2854));
             this.imageList1.TransparentColor = Color.Transparent;
-            this.imageList1.Images.SetKeyName(0, StringTable.StringTable.GetStringByToken(4956));
-            this.imageList1.Images.SetKeyName(1, StringTable.StringTable.GetStringByToken(4980));
-            this.imageList1.Images.SetKeyName(2, StringTable.StringTable.GetStringByToken(5004));
 
             this.buttonEx1.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.buttonEx1.Location = new Point(615, 491);

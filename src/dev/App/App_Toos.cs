@@ -6,7 +6,7 @@ namespace ParcelBrowser
     {
         public ParcelBrowserForm()
         {
-            InitializeBase(this);
+            InitializeForm(this);
             this.InitializeComponent();
             this.skyTree1.isSels = true;
             FromlistToTree();

@@ -84,7 +84,6 @@ namespace TreeSelection {
             System.Windows.Forms.TreeNode treeNode2 = new System.Windows.Forms.TreeNode("QX");
             System.Windows.Forms.TreeNode treeNode3 = new System.Windows.Forms.TreeNode("SX");
             System.Windows.Forms.TreeNode treeNode4 = new System.Windows.Forms.TreeNode("节点4");
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TreeCheckForm));
             this.partTree = new CoreUI.SkyTree();
             this.imageList = new System.Windows.Forms.ImageList(this.components);
             this.okButton = new System.Windows.Forms.Button();
@@ -123,11 +122,7 @@ namespace TreeSelection {
             // 
             // imageList1
             // 
-            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
-            this.imageList.Images.SetKeyName(0, "06.png");
-            this.imageList.Images.SetKeyName(1, "房-1.png");
-            this.imageList.Images.SetKeyName(2, "房-2.png");
             // 
             // button1
             // 

@@ -10,6 +10,11 @@ namespace BuildingTree2
 {
 	internal class BuildingTreeForm : CoreUI.CenForm
 	{
+		public BuildingTreeForm()
+		{
+			this.InitializeComponent(); // 它挂上 Load：打开时列出房屋类型
+		}
+
 		private void LoadBuildings()
 		{
 			List<jzw建筑物> list = AppHost.AppContext.jz建筑.fw房屋();
@@ -96,7 +101,6 @@ namespace BuildingTree2
 		private void InitializeComponent()
 		{
 			this.components = new Container();
-			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(BuildingTreeForm));
 			this.panel_Gis1 = new SkyPanel();
 			this.richTextBox_Gis1 = new RichTextBox();
 			this.Button_Cancel = new Button();
@@ -146,11 +150,7 @@ namespace BuildingTree2
 			this.TreeBuilding.SelectedImageIndex = 0;
 			this.TreeBuilding.Size = new Size(359, 271);
 			this.TreeBuilding.TabIndex = 20;
-			this.imageList1.ImageStream = (ImageListStreamer)componentResourceManager.GetObject("imageList1.ImageStream");
 			this.imageList1.TransparentColor = Color.Transparent;
-			this.imageList1.Images.SetKeyName(0, "cndstore.ico");
-			this.imageList1.Images.SetKeyName(1, "67.ico");
-			this.imageList1.Images.SetKeyName(2, "66.ico");
 			this.grawicPanel1.aliType = AliType.FullTop;
 			this.grawicPanel1.AllCon = null;
 			this.grawicPanel1.Anchor = (AnchorStyles.Left | AnchorStyles.Right | (AnchorStyles.Top | AnchorStyles.Bottom));
