@@ -98,14 +98,14 @@ namespace RalvoDor
         /// <returns></returns>
         public double q占地面积(ObjDat obj)
         {
-            return obj.ver.Arem;
+            return obj.ver.g.Area;
         }
         public double q建筑面积(ObjDat obj, int lc)
         {
             double v = 0;
           
 
-            v = obj.ver.Arem * DatServices.toDouble(mjxs面积系数);
+            v = obj.ver.g.Area * DatServices.toDouble(mjxs面积系数);
             if (kllc考虑楼层 == "是") v *= lc;
 
             return v;
