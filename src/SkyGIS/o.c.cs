@@ -15,6 +15,8 @@ namespace SkyGIS
 			public string zjLayer2 = "";
 			public string zjLayer3 = "";
 			public string zjLayer4 = "";
+			/// <summary>按属性批量分图层所选的图层</summary>
+			public System.Collections.Generic.List<string> tool_lay分组图层 = new System.Collections.Generic.List<string>();
 
 			public static 设置 读取()
 			{

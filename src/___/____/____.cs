@@ -54,7 +54,7 @@ namespace RalvoDor
             selectedIds = o.e.sel.SelectObjs("选择图元：");
             if (selectedIds.Count != 0)
             {
-                Go();
+                o.t(z => Go());
             }
         }
 
@@ -144,7 +144,7 @@ namespace RalvoDor
                     zds.Add(ss.zd.Text);
                 }
 
-                NodeItem a2 = new NodeItem(item, c, string.Format("小区宗地列表：[{0}] 数量:{1}", zds.ListToText(), zds.Count), true);
+                NodeItem a2 = new NodeItem(item, c, string.Format("小区宗地列表：[{0}] 数量:{1}", ListHelper.ListToText(zds, ",", ""), zds.Count), true);
                 List<ObjDat> objDats = xqs.ToList();
                 objDats.Add(item);
                 a2.flyObjs = objDats;
@@ -284,8 +284,8 @@ namespace RalvoDor
                         string zdag = "多类引线-" + zdma + "-X";
                         string zdag2 = "多类引线-" + zdma + "-Y";
 
-                        objZD.SetZDvalue(zdag, v3D.X.ToString(), true, false, CADCode.小区宗地);
-                        objZD.SetZDvalue(zdag2, v3D.Y.ToString(), true, false, CADCode.小区宗地);
+                        objZD.SetZDvalue(zdag, v3D.x.ToString(), true, false, CADCode.小区宗地);
+                        objZD.SetZDvalue(zdag2, v3D.y.ToString(), true, false, CADCode.小区宗地);
                     }
                 }
 
@@ -296,7 +296,7 @@ namespace RalvoDor
                 objZD.SaveObjZD_();
             }
 
-            MessageBox.Show("属性赋值时出现错误。修改中断！");
+            MessageBox.Show("属性赋值完成。");
             ViewCon.Clsoe(view1.Winx);
         }
 
@@ -333,7 +333,7 @@ namespace RalvoDor
         {
             o.t(new o.ObjMangFunction((Z) =>
             {
-                List<string> layers = SelLayerForm.SelLayers("选择分组图层", EngineContext.d.tool_lay分组图层);
+                List<string> layers = LayerPicker.LayerPickerForm.PickLayers("选择分组图层", EngineContext.d.tool_lay分组图层);
                 if (layers == null)
                 {
                     return;
@@ -354,6 +354,8 @@ namespace RalvoDor
                 return;
 
             }
+            o.t(z =>
+            {
             List<ObjDat> objDats = new List<ObjDat>();
             foreach (var item in ids)
             {
@@ -362,6 +364,7 @@ namespace RalvoDor
                 objDats.Add(new ObjDat(en_, true,true));
             }
             new BatchAttributeForm(objDats).ShowDialog();
+            });
 
         }
     }

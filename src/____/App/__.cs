@@ -90,7 +90,7 @@ namespace RalvoDor
             var res = ang.Degrees360;
 
             if (res > 180)
-                res = 180;
+                res = 360 - res;
             return res;
         }
 

@@ -12,6 +12,7 @@ namespace LanriNex.Engine.CadDatOp
 	{
 		public List<ObjDat> dats;
 		public List<PolItem> pol = new List<PolItem>();
+		public ObjDat gop; // 组的对象：组的字段存在它上面
 		private readonly HashSet<ObjDat> holes = new HashSet<ObjDat>();
 
 		public PolsDat(List<ObjDat> objs)

@@ -33,6 +33,11 @@ namespace SkyGIS.Engine.CadDatOp
 		public bool tagBool;
 		public ObjDat tagObjDat;
 
+		// 与其他对象的关系：body 下级，par 上级；PolDat 所在的环岛组
+		public ObjRefs body = new ObjRefs();
+		public ObjRefs par = new ObjRefs();
+		public LanriNex.Engine.CadDatOp.PolsDat PolDat;
+
 		// 标签集：读自字段（ReadDatLab），或由调用处给出
 		public AreaReport3 DatLab;
 

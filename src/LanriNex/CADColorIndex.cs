@@ -1,0 +1,9 @@
+namespace LanriNex
+{
+	// AutoCAD 颜色号
+	public static class CADColorIndex
+	{
+		public const int 黄 = 2;
+		public const int 白 = 7;
+	}
+}
