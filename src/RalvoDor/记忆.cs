@@ -50,5 +50,14 @@ namespace RalvoDor
 
 		/// <summary>汇总完成后不弹出提示框</summary>
 		public bool fw1_不弹出汇总提示框;
+
+		/// <summary>沿线构面：宽度取自的字段（标签脚本），空则用默认宽度</summary>
+		public string yxgm_宽度字段 = "";
+
+		/// <summary>沿线构面：默认宽度</summary>
+		public double yxgm_默认宽度 = 1;
+
+		/// <summary>沿线构面：构面后删除原线</summary>
+		public bool yxgm_删除原始;
 	}
 }

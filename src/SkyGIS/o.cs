@@ -21,6 +21,9 @@ namespace SkyGIS
 			get { return Application.DocumentManager.MdiActiveDocument; }
 		}
 
+		/// <summary>宿主程序（COM 接口）</summary>
+		public static Autodesk.AutoCAD.Interop.IAcadApplication appCom { get; } = new Autodesk.AutoCAD.Interop.AcadApplication();
+
 		public static Database db
 		{
 			get { return doc.Database; }

@@ -32,6 +32,8 @@ namespace SkyGIS.Engine.CadDatOp
 		public double tagDouble2;
 		public bool tagBool;
 		public ObjDat tagObjDat;
+		/// <summary>关联的下级对象（按名称）</summary>
+		public ObjRefs body = new ObjRefs();
 
 		// 标签集：读自字段（ReadDatLab），或由调用处给出
 		public AreaReport3 DatLab;
