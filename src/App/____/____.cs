@@ -11,20 +11,12 @@ using SkyGe.GisBase;
 using SkyGe.GisVer;
 using CoreSYS;
 using SkyGIS.Engine.CadDatOp;
-using SkyGIS.Engine.Select;
-using SkyGIS.Engine.App;
-using LanriNex.CADBase;
 using SkyGIS.GisMath;
 
 using LanriNex;
 using LanriNex.Tool;
 using App;
 using SkyGIS;
-using SkyGIS.Engine.App.FAST;
-using SkyGIS.Engine.App.FAST.Fun;
-using SkyGIS.Engine.App.FAST.Menu;
-using Core.UI2;
-using Core.SYS2;
 
 namespace RalvoDor
 {
@@ -115,6 +107,7 @@ namespace RalvoDor
                         List<BoundaryPoint> ps = LanriNex.Tool.FenDiForm.V_L_M(item.ver.ps, width);
                         ObjDat copy = new ObjDat((DBObject)SkyGIS.o.CopyEntity_(item.en), true, true);
                         copy.ver.ps = ps;
+                        copy.ver.isClosed = true;
                         copy.ver.SaveVer_();
                     }
                     if (AppHost.AppContext.yxgm_删除原始)
@@ -276,6 +269,7 @@ namespace RalvoDor
         [功能(图标 = @"资源\功能.png", 功能名称 = "最小包围构面", 排序 = 11.1, 默认命令 = "zxbw", 分隔符 = true)]
         public void 最小包围构面()
         {
+            SkyGIS.o.t(delegate (object tr) {
             List<ObjectId> ObjectIds = SkyGIS.o.e.sel.SelectObjs(@"请选择要素");
 
             foreach (ObjectId id2 in ObjectIds)
@@ -308,11 +302,13 @@ namespace RalvoDor
                 ObjDat fdg = ObjDat.CreatePolyline_(rsl, LanriNex.CADColorIndex.随图层, dat.layerName + "_最小包围", true);
                 dat.zd.SaveObjZD_forDB(fdg.en);
             }
+            });
         }
 
         [功能(图标 = @"资源\功能.png", 功能名称 = "最大包围构面", 排序 = 11.2, 默认命令 = "zdbw")]
         public void 最大包围构面()
         {
+            SkyGIS.o.t(delegate (object tr) {
             List<ObjectId> ObjectIds = SkyGIS.o.e.sel.SelectObjs(@"请选择要素");
 
             foreach (ObjectId id2 in ObjectIds)
@@ -325,11 +321,13 @@ namespace RalvoDor
                 ObjDat dat3 = ObjDat.CreatePolyline_(rsl, LanriNex.CADColorIndex.随图层, dat.layerName + "_最大包围", true);
                 dat.zd.SaveObjZD_forDB(dat3.en);
             }
+            });
         }
 
         [功能(图标 = @"资源\功能.png", 功能名称 = "凸包构面", 排序 = 11.3, 默认命令 = "tbgm")]
         public void 凸包构面()
         {
+            SkyGIS.o.t(delegate (object tr) {
             List<ObjectId> ids = SkyGIS.o.e.sel.SelectObjs(@"请选择要素");
             string sfdge = "";
             List<SkyGe.GisBase.BoundaryPoint> pss = new List<BoundaryPoint>();
@@ -343,7 +341,7 @@ namespace RalvoDor
                 sfdge = dat.layerName;
                 pss.AddRange(dat.ver.ps);
             }
-            sfdge = sfdge + "_分幅";
+            sfdge = sfdge + "_凸包";
             SkyGIS.o.d.layer.CreateLayer1_(sfdge, "", System.Drawing.Color.Red);
             if (pss.Count < 3)
             {
@@ -353,6 +351,7 @@ namespace RalvoDor
             var objdat314 = ObjDat.CreatePolyline_(new ObjVer(pss, null).GetConvexHull(), LanriNex.CADColorIndex.随图层, sfdge, true);
             objs[0].ReadZD_(false);
             objs[0].zd.SaveObjZD_forDB(objdat314.en);
+            });
         }
 
         [功能(图标 = @"资源\功能.png", 功能名称 = "等高线标高批处理", 排序 = 12, 相关网址 = "", 默认命令 = "dgxz", 分隔符 = true)]
@@ -378,7 +377,7 @@ namespace RalvoDor
                         }
                         for (int j = i + 1; j < objs.Count; j++)
                         {
-                            if (objs[i].ver.box.包围盒是否重叠(objs[j].ver, 0.0001))
+                            if (objs[i].ver.box.包围盒是否重叠(objs[j].ver.box, 0.0001))
                             {
                                 List<InterDat> inters = objs[i].ver.qjj交集检查(objs[j].ver);
                                 if (inters != null)
@@ -413,6 +412,7 @@ namespace RalvoDor
                                                 dat.ver.ps = 矢量处理.ChongGou(ps);
                                                 dat.ver.SaveVer_();
                                                 count++;
+                                                objs[i].tagBool = objs[j].tagBool = true;
                                             }
                                         }
                                     }
@@ -424,7 +424,7 @@ namespace RalvoDor
                     {
                         if (isDel)
                         {
-                            foreach (ObjDat item in objs)
+                            foreach (ObjDat item in objs.Where(t => t.tagBool))
                             {
                                 SkyGIS.o.DelEn_(item.en);
                             }
@@ -615,7 +615,7 @@ namespace RalvoDor
 
 
                     double ang123 = Cal.angle(v2, v1, v3).Degrees360;
-                    if (Math.Abs(ang123 - 360) < angrc || ang123 < rc)
+                    if (Math.Abs(ang123 - 360) < angrc || ang123 < angrc)
                     {
                         if (ang123 > 270)
                         {
@@ -624,6 +624,7 @@ namespace RalvoDor
                         v2.tagAngle = ang123;
                         //只纪录回头线
                         errors.Add(new List<BoundaryPoint>() { v1, v2, v3 });
+                        niksjog88.Add(v2);
                         if (i == ddl.Count - 1)
                         {
                             njdpfn[0] = njdpfn[njdpfn.Count - 1].Copy();
@@ -675,7 +676,6 @@ namespace RalvoDor
                     itemcx3456.ReadVer_(false);
                     if (itemcx3456.type.typeCAD == CadObjType.面状)
                     {
-                        ObjDat.CreatePolyline_(new ObjDat.SetFun3(delegate (Autodesk.AutoCAD.DatabaseServices.Polyline pl) { }));
                         if (itemcx3456.ver.isClosed)
                         {
                             objs1.Add(itemcx3456);
@@ -697,7 +697,7 @@ namespace RalvoDor
                 {
                     foreach (var itemt in objsTXT)
                     {
-                        if (itemmmm.ver.点是否在多边形内(itemt))
+                        if (itemmmm.ver.点是否在多边形内(itemt.ver.ps[0]))
                         {
                             itemmmm.body.Add("待分摊输入文字", itemt);
                             if (itemmmm.tagText == null)
