@@ -5,5 +5,6 @@ namespace LanriNex
 	{
 		public const int 黄 = 2;
 		public const int 白 = 7;
+		public const int 随图层 = 256;
 	}
 }

@@ -32,6 +32,8 @@ namespace SkyGIS.Engine.CadDatOp
 		public double tagDouble2;
 		public bool tagBool;
 		public ObjDat tagObjDat;
+		/// <summary>关联的下级对象（按名称）</summary>
+		public ObjRefs body = new ObjRefs();
 
 		// 与其他对象的关系：body 下级，par 上级；PolDat 所在的环岛组
 		public ObjRefs body = new ObjRefs();
