@@ -50,5 +50,8 @@ namespace RalvoDor
 
 		/// <summary>汇总完成后不弹出提示框</summary>
 		public bool fw1_不弹出汇总提示框;
+
+		/// <summary>单击绘制编号的首个编号（分区文本加数字），每绘一个即记下下一个</summary>
+		public string zdbh默认文本 = "1";
 	}
 }

@@ -25,6 +25,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         };
 
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+        public static object AcadApplication { get; } = new Autodesk.AutoCAD.Interop.AcadApplication();
         public static void ShowAlertDialog(string message) => Output.WriteLine(message);
         public static DialogResult ShowModalDialog(Form formToShow) => formToShow.ShowDialog();
         public static DialogResult ShowModalDialog(IWin32Window owner, Form formToShow) => formToShow.ShowDialog(owner);

@@ -24,6 +24,11 @@ namespace SkyGIS.Engine.CadDatOp
 			}
 		}
 
+		// 各对象折点合起来的包围盒
+		public SortBox(IEnumerable<ObjDat> objs) : this(System.Linq.Enumerable.SelectMany(objs, t => t.ver.ps))
+		{
+		}
+
 		public SortBox(SortBox box)
 		{
 			minX = box.minX;

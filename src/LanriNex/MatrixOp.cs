@@ -1,0 +1,23 @@
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using SkyGe.GisBase;
+
+namespace LanriNex
+{
+	/// <summary>图元的平移变换</summary>
+	public static class MatrixOp
+	{
+		/// <summary>平移图元，使其包围盒中心落在 to；copy 为 true 时平移的是它的副本（加到当前空间）</summary>
+		public static Entity MoveToPoint(Entity en, BoundaryPoint to, bool copy)
+		{
+			if (copy)
+			{
+				en = SkyGIS.o.CopyEntity_(en);
+			}
+			Extents3d box = en.GeometricExtents;
+			double x = (box.MinPoint.X + box.MaxPoint.X) / 2, y = (box.MinPoint.Y + box.MaxPoint.Y) / 2;
+			en.TransformBy(Matrix3d.Displacement(new Vector3d(to.x - x, to.y - y, 0)));
+			return en;
+		}
+	}
+}
