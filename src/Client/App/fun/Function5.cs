@@ -2,16 +2,12 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.DatabaseServices;
-using SkyCade.Edit;
 using LanriNex.Engine;
-using LanriNex.Engine.Exp.fun;
 using LanriNex.Tool;
 using LanriNex.Tool.ZBEdit;
 using SkyGe.GisBase;
 using SkyGIS;
 using SkyGIS.Engine.CadDatOp;
-using SkyGIS.GisMath.MyGeo;
-using SkyGIS.Kernel;
 
 namespace RalvoDor
 {

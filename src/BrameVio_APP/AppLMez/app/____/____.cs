@@ -2,31 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
-using LanriNex.Engine.IPC;
-using SkyGIS.Engine.Elementary;
-using 临设平台_爬虫.class1;
-using LanriNex.Engine.MatEx;
-using SkyGIS.Engine.Select;
 using CoreSYS;
-using CoreSYS.Control;
 using LanriNex;
-using SkyGe.Render;
-using SkyGe.GisMap.MapElementRender;
-using SkyGe.GisMap;
-using Core.Algorithm;
 using SkyGe.GisBase;
-using SkyGe.GisMap.Service;
-using SkyGIS.o.tem;
 using SkyGIS.GisMath;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using SkyGIS.Engine.CadDatOp;
 using Autodesk.AutoCAD.EditorInput;
-using Projection;
-using OSGeo.OSR;
 using Autodesk.AutoCAD.Colors;
-using LanriNex.Engine.SQLiteEx;
-using LanriNex.Engine.XMLops;
 
 namespace RalvoDor
 {
