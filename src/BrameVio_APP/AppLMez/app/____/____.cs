@@ -171,7 +171,7 @@ namespace RalvoDor
 
 
 
-			int 是否写属性= SkyGIS.o.e.sel.CinInt("是否写属性（默认为写属性）", 0);
+			int 是否写属性= SkyGIS.o.e.sel.CinInt("是否写属性（默认为写属性）", 1);
 			if(是否写属性!=1)
 			{
 				是否写属性 = 0;
