@@ -59,5 +59,7 @@ namespace RalvoDor
 
 		/// <summary>沿线构面：构面后删除原线</summary>
 		public bool yxgm_删除原始;
+		/// <summary>单击绘制编号的首个编号（分区文本加数字），每绘一个即记下下一个</summary>
+		public string zdbh默认文本 = "1";
 	}
 }

@@ -2,31 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
-using LanriNex.Engine.IPC;
-using SkyGIS.Engine.Elementary;
-using 临设平台_爬虫.class1;
-using LanriNex.Engine.MatEx;
-using SkyGIS.Engine.Select;
 using CoreSYS;
-using CoreSYS.Control;
 using LanriNex;
-using SkyGe.Render;
-using SkyGe.GisMap.MapElementRender;
-using SkyGe.GisMap;
-using Core.Algorithm;
 using SkyGe.GisBase;
-using SkyGe.GisMap.Service;
-using SkyGIS.o.tem;
 using SkyGIS.GisMath;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using SkyGIS.Engine.CadDatOp;
 using Autodesk.AutoCAD.EditorInput;
-using Projection;
-using OSGeo.OSR;
 using Autodesk.AutoCAD.Colors;
-using LanriNex.Engine.SQLiteEx;
-using LanriNex.Engine.XMLops;
 
 namespace RalvoDor
 {
@@ -187,7 +171,7 @@ namespace RalvoDor
 
 
 
-			int 是否写属性= SkyGIS.o.e.sel.CinInt("是否写属性（默认为写属性）", 0);
+			int 是否写属性= SkyGIS.o.e.sel.CinInt("是否写属性（默认为写属性）", 1);
 			if(是否写属性!=1)
 			{
 				是否写属性 = 0;
