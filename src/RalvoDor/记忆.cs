@@ -24,6 +24,14 @@ namespace RalvoDor
 
 		public bool sz禁用多线程;
 
+		/// <summary>属性实时查看器开着（sxtc 开关）</summary>
+		public bool sx启用属性实时查看器;
+
+		/// <summary>按重叠范围替换SHP图形（m1）：待替换的SHP、参考SHP、输出目录</summary>
+		public string m1CodeShp = "";
+		public string m1RefShp = "";
+		public string m1outPath = "";
+
 		/// <summary>通设文本（手动输入的文字）</summary>
 		public string TongShe文本 = "";
 

@@ -39,7 +39,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool IsErased => obj != null && obj.IsErased;
         public Handle Handle => obj == null ? default(Handle) : obj.Handle;
         public Database Database => obj?.db;
-        public long OldId => obj == null ? 0 : obj.serial;
+        public int OldId => obj == null ? 0 : (int)obj.serial;
         public DBObject GetObject(OpenMode mode) => GetObject(mode, false);
         public DBObject GetObject(OpenMode mode, bool openErased)
         {

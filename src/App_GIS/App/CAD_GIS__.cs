@@ -8,7 +8,6 @@ using CoreSYS;
 using Autodesk.AutoCAD.EditorInput;
 using SkyGIS.Engine;
 using SkyGIS.MainUI;
-using LanriNex.MainUI.InDat;
 using LanriNex.Tool.Pols;
 using TDQQ.outShp;
 using System.Linq;
@@ -16,9 +15,7 @@ using Autodesk.AutoCAD.DatabaseServices;
 using LanriNex.Engine.Exp;
 using LanriNex.Engine;
 using LanriNex.Engine.CadDatOp;
-using LanriNex.Engine.Exp.SysTab;
 using LanriNex.SystemPlugin.LayerMangager;
-using SuperExcel.ExcelCore;
 
 namespace RalvoDor
 {
@@ -41,7 +38,7 @@ namespace RalvoDor
             SkyGIS.o.t(t =>
             {
                 PolEditView.ShowGeParForm_(ids.ToArray());
-                CoreSYS.OS.SetFocus(SkyGIS.o.doc.Editor.Document.Window.Handle);
+                SkyGIS.o.docGetFocus();
             });
         }
         [功能(图标 = @"资源\功能.png", 功能名称 = "按重叠范围批量替换SHP图形", 排序 = 3.1, 相关网址 = "", 默认命令 = "m1")]
@@ -162,20 +159,22 @@ namespace RalvoDor
                             copys.Add(item.en.ObjectId);
                         }
                     }
-                    return;
                 }
-                g = SkyGIS.o.d.gop.CreateGroup("创建的环岛组", true, "环岛");
-                g.Add(list2);
-                if (创建地块)
+                else
                 {
-                    PolsDat pd = PolsOp.GetPolsDat(g);
-                    foreach (var item in list2)
+                    g = SkyGIS.o.d.gop.CreateGroup("创建的环岛组", true, "环岛");
+                    g.Add(list2);
+                    if (创建地块)
                     {
-                        if (!pd.IsBody(item))
+                        PolsDat pd = PolsOp.GetPolsDat(g);
+                        foreach (var item in list2)
                         {
-                            continue;
+                            if (!pd.IsBody(item))
+                            {
+                                continue;
+                            }
+                            copys.Add(item.en.ObjectId);
                         }
-                        copys.Add(item.en.ObjectId);
                     }
                 }
                 listobj = ObjDat.ListToObjectId(list);
@@ -198,6 +197,7 @@ namespace RalvoDor
             new HDForm().ShowDialog();
         }
         #endregion
+#if ATTRIBUTE_GRID // sxb 字段属性表 opens ExcelEditView (SuperExcel.ExcelCore), the layer attribute grid, in TabOpRight: that panel comes later
         [功能(图标 = @"资源\功能.png", 功能名称 = "字段属性表", 排序 = 0.7, 相关网址 = "https://www.bilibili.com/video/av28006108/?p=39", 默认命令 = "sxb")]
         public void 字段属性表()
         {
@@ -269,6 +269,7 @@ namespace RalvoDor
             }
             help(null);
         }
+#endif
         #endregion
         #region GIS 属性探查器
         [功能(图标 = @"资源\功能.png", 功能名称 = "属性探查器", 排序 = 0.8, 相关网址 = "", 开关项 = true, 默认命令 = "sxtc")]

@@ -42,10 +42,10 @@ namespace LanriNex.Engine.CadDatOp
 			}
 		}
 
-		// 是内环（洞）
+		// 是内环（洞）；图中的对象按图元认
 		public bool IsBody(ObjDat o)
 		{
-			return holes.Contains(o);
+			return holes.Contains(o) || !o.id.IsNull && holes.Any(h => h.id == o.id);
 		}
 
 		// 每个外环一个对象（外环的图元），图形为外环减去其内环；大的在前

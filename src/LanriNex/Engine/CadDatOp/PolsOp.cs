@@ -11,8 +11,8 @@ namespace LanriNex.Engine.CadDatOp
 	// 面的整理：对象集转成面（环岛组合成一个多面），面的并集
 	public static class PolsOp
 	{
-		// 对象所在的环岛组（图中的组），不在组里为 null。组由前端（o.d.gop）建，这里只认组的标识
-		public static Func<ObjDat, object> GroupOf = o => null;
+		// 对象所在的环岛组（图中的组）的标识，不在组里为 null
+		public static Func<ObjDat, object> GroupOf = o => o.PolsGroup?.id;
 
 		public static List<ObjDat> ToPols_(List<ObjDat> objs, bool again)
 		{
@@ -64,6 +64,20 @@ namespace LanriNex.Engine.CadDatOp
 
 		public static PolsDat GetPolsDat(List<ObjDat> objs)
 		{
+			return new PolsDat(objs);
+		}
+
+		// 环岛组的成员（读好折点）
+		public static PolsDat GetPolsDat(GroupDat g)
+		{
+			List<ObjDat> objs = new List<ObjDat>();
+			using (Autodesk.AutoCAD.DatabaseServices.Transaction tr = g.id.Database.TransactionManager.StartTransaction())
+			{
+				foreach (Autodesk.AutoCAD.DatabaseServices.ObjectId id in g.ids)
+				{
+					objs.Add(new ObjDat(tr.GetObject(id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead), true, false));
+				}
+			}
 			return new PolsDat(objs);
 		}
 

@@ -29,6 +29,41 @@ namespace SkyGIS.Engine.CadDatOp
 			get { return Use(g => g.GetAllEntityIds().ToList()); }
 		}
 
+		// 组的说明（建组时的类别，如“环岛”）
+		public string Description
+		{
+			get { return Use(g => g.Description); }
+		}
+
+		public Group group
+		{
+			get { return Use(g => g); }
+		}
+
+		// 删去组（组里的图元留着）；已删的不再删
+		public void Del()
+		{
+			Use(g =>
+			{
+				if (!g.IsErased)
+				{
+					g.Erase();
+				}
+				return 0;
+			});
+		}
+
+		// 同一个组
+		public override bool Equals(object obj)
+		{
+			return obj is GroupDat g && g.id == id;
+		}
+
+		public override int GetHashCode()
+		{
+			return id.GetHashCode();
+		}
+
 		public void Add(List<ObjDat> objs)
 		{
 			Use(g =>

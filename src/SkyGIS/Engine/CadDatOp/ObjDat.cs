@@ -141,6 +141,42 @@ namespace SkyGIS.Engine.CadDatOp
 			en.Erase();
 		}
 
+		// 图元所在的组（ReadGroup 读出）
+		public List<GroupDat> Groups = new List<GroupDat>();
+		private bool groupRead;
+
+		// again：已读过也重读
+		public void ReadGroup(bool again)
+		{
+			if (groupRead && !again || db_ == null)
+			{
+				return;
+			}
+			Groups = new List<GroupDat>();
+			using (Transaction tr = db_.Database.TransactionManager.StartTransaction())
+			{
+				DBDictionary dict = (DBDictionary)tr.GetObject(db_.Database.GroupDictionaryId, OpenMode.ForRead);
+				foreach (KeyValuePair<string, ObjectId> e in dict)
+				{
+					if (((Group)tr.GetObject(e.Value, OpenMode.ForRead)).GetAllEntityIds().Contains(id))
+					{
+						Groups.Add(new GroupDat(e.Value));
+					}
+				}
+			}
+			groupRead = true;
+		}
+
+		// 所在的环岛组，不在环岛里为 null
+		public GroupDat PolsGroup
+		{
+			get
+			{
+				ReadGroup(false);
+				return Groups.FirstOrDefault(g => g.Description == "环岛");
+			}
+		}
+
 		public static List<ObjectId> ListToObjectId(List<ObjDat> objs)
 		{
 			return objs.Select(t => t.id).ToList();

@@ -41,7 +41,7 @@ namespace App.Overlay
                     RalvoDor.AppHost.AppContext.m1outPath = outputDirDialog.Text;
 
                     ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
-                    var outShp = RalvoDor.AppHost.AppContext.m1outPath + StringTable.StringTable.GetStringByToken(6594) + CoreSYS.OSEnvironment.GetDirName(RalvoDor.AppHost.AppContext.m1CodeShp);
+                    var outShp = System.IO.Path.Combine(RalvoDor.AppHost.AppContext.m1outPath, CoreSYS.OSEnvironment.GetDirName(RalvoDor.AppHost.AppContext.m1CodeShp));
                     SkyGe.GisVerOp.CopyShp(RalvoDor.AppHost.AppContext.m1CodeShp, outShp);
 
                     SkyGe.GisVerOp outOp = SkyGe.GisVerOp.OpenVerFile(outShp);
@@ -125,6 +125,12 @@ namespace App.Overlay
                     CoreSYS.OSEnvironment.OpenFileBrow(outShp);
                 }
             }
+        }
+
+        // 混淆器的起始调用：载入字符串表
+        private static void MCTEnvmqLT5ZMmQtWNt(object form)
+        {
+            Bootstrap3.StaticInitializer.Initialize();
         }
 
         protected override void Dispose(bool disposing)
