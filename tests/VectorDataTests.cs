@@ -92,6 +92,7 @@ public class VectorDataTests
 	{
 		ObjDat outer = Square(0, 0, 10), hole = Square(2, 2, 2), island = Square(2.5, 2.5, 1), single = Square(20, 0, 5);
 		ObjDat line = new ObjDat(Ps(0, 0, 5, 5));
+		var groupOf = PolsOp.GroupOf;
 		try
 		{
 			PolsOp.GroupOf = o => o == outer || o == hole || o == island ? "环岛" : null;
@@ -103,7 +104,7 @@ public class VectorDataTests
 		}
 		finally
 		{
-			PolsOp.GroupOf = o => null;
+			PolsOp.GroupOf = groupOf;
 		}
 	}
 }
