@@ -56,7 +56,6 @@ namespace LayerPicker
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LayerPickerForm));
             this.run = new System.Windows.Forms.Button();
             this.LayerSelector = new LaySelsViewTitle();
             this.SuspendLayout();
@@ -64,8 +63,6 @@ namespace LayerPicker
             // layselsView
             // 
             this.LayerSelector.Name = "layselsView";
-            this.LayerSelector.names = ((System.Collections.Generic.List<object>)(resources.GetObject("layselsView.names")));
-            this.LayerSelector.namesText = ((System.Collections.Generic.List<string>)(resources.GetObject("layselsView.namesText")));
             this.LayerSelector.Size = new System.Drawing.Size(471, 217);
             this.LayerSelector.TabIndex = 24;
             this.LayerSelector.Title = null;

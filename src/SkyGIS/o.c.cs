@@ -8,7 +8,7 @@ namespace SkyGIS
 		/// <summary>引擎设置，存于 数据\SkyGIS.LOG</summary>
 		public static 设置 c = 设置.读取();
 
-		public class 设置 : 序列化支持
+		public partial class 设置 : 序列化支持
 		{
 			/// <summary>各注记命令按图层注记时所选的图层</summary>
 			public string zjLayer1 = "";
