@@ -50,5 +50,11 @@ namespace RalvoDor
 
 		/// <summary>汇总完成后不弹出提示框</summary>
 		public bool fw1_不弹出汇总提示框;
+
+		/// <summary>多段线距离批量注记（jlzj）的设置</summary>
+		public jlConf jlzj = new jlConf();
+
+		/// <summary>自定义注记（cjzj）的配置</summary>
+		public SkyEngin.ZJConf zjConf = new SkyEngin.ZJConf();
 	}
 }

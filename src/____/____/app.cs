@@ -2,29 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CoreSYS;
-using SkyGIS.Engine;
-using SkyGIS.Engine.Draw;
 using SkyGIS.Engine.CadDatOp;
-using ZJLib;
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Geometry;
-using LanriNex.Engine.Exp.LabConf;
 using System.Windows.Forms;
 using RalvoDor._3输出.导航.MapForm;
 using RalvoDor.SuperZJ;
 using SkyGe.GisBase;
-using RalvoDor.str;
 using App.Config.ZDTConfig;
-using LanriNex.Engin.ZJInput;
 using LanriNex;
-using RalvoDor.拓扑;
 using SkyEngin;
 using SkyEngin.ZJEngin;
-using SkyEngin.ZJEngin.Engin;
-using SkyGIS.Engine.CadDraw;
-using SkyGe.GIS.Topo;
-using SkyGIS.Engine.CadExOp;
-using LanriNex.Engine.Exp;
 
 namespace RalvoDor
 {
@@ -34,7 +21,6 @@ namespace RalvoDor
         [功能(图标 = "资源\\功能.png", 功能名称 = "多段线距离批量注记", 排序 = 0.8, 分隔符 = false, 默认命令 = "jlzj", 相关网址 = "https://video.example/tutorial/?p=34")]
         public void 多段线距离注记()
         {
-            _ = SkyGIS.o.bt_;
             var ceng = StringTable.StringTable.GetStringByToken(28248);
             var rets = SkyGIS.o.e.sel.SelectObjsPolAll_(ceng, null, false);
             if (rets.Count == 0)
@@ -52,7 +38,7 @@ namespace RalvoDor
             zdnames.Add("编码");
             foreach (var item in rets)
                 zdnames.AddRange(item.zd.GetZDnames());
-            zdnames = dat.sc删除重复<string>(zdnames, t => t);
+            zdnames = DatServices.sc删除重复<string>(zdnames, t => t);
             var form = new rt1PUKHmTBJDH6bi4VT.ecEuIYHWT9XItL6GS1W(AppHost.AppContext.jlzj, zdnames.ToArray());
             form.ShowDialog();
             if (form.dRx4DjTQHs == false)
@@ -161,7 +147,7 @@ namespace RalvoDor
         }
         void ss3(object state)
         {
-            if (SkyGIS.o.ShowSelLayer("单行注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer1) == false)
+            if (SkyGIS.o.ShowSelLayer("多行注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer1) == false)
                 return;
             SkyGIS.o.c.Save();
 
@@ -199,7 +185,7 @@ namespace RalvoDor
         }
         void ss5(object state)
         {
-            if (SkyGIS.o.ShowSelLayer("单行注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer2) == false)
+            if (SkyGIS.o.ShowSelLayer("分子分母注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer2) == false)
                 return;
             SkyGIS.o.c.Save();
             var ids = SkyGIS.o.d.layer.GetLayer(SkyGIS.o.c.zjLayer2).ids;
@@ -238,7 +224,7 @@ namespace RalvoDor
         }
         void xz(object state)
         {
-            if (SkyGIS.o.ShowSelLayer("单行注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer3) == false)
+            if (SkyGIS.o.ShowSelLayer("分子分母面积注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer3) == false)
                 return;
             SkyGIS.o.c.Save();
             var ids = SkyGIS.o.d.layer.GetLayer(SkyGIS.o.c.zjLayer3).ids;
@@ -267,13 +253,13 @@ namespace RalvoDor
             var ids = SkyGIS.o.e.sel.SelectObjs("选择注记对象");
             if (ids.Count == 0)
                 return;
-            自定义注记执行(ids);
+            SkyGIS.o.t(x => 自定义注记执行(ids));
         }
 
         [功能(图标 = "资源\\功能.png", 功能名称 = "自定义注记(按图层)", 排序 = 9, 分隔符 = false, 相关网址 = "", 默认命令 = "cjzj1")]
         public void 按图层自定义注记()
         {
-            if (SkyGIS.o.ShowSelLayer("单行注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer4) == false)
+            if (SkyGIS.o.ShowSelLayer("自定义注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer4) == false)
                 return;
             SkyGIS.o.c.Save();
             var ids = SkyGIS.o.d.layer.GetLayer(SkyGIS.o.c.zjLayer4).ids;
@@ -282,7 +268,7 @@ namespace RalvoDor
                 CoreSYS.Steep.SteepShow("图层的对象数为0");
                 return;
             }
-            自定义注记执行(ids);
+            SkyGIS.o.t(x => 自定义注记执行(ids));
         }
 
         void 自定义注记执行(List<ObjectId> ids)
@@ -409,7 +395,7 @@ namespace RalvoDor
             if (!hasCollinear)
                 return;
 
-            var groups = dat.fz分组<CurDrawDat>(lines, AreCollinear).Where(g => g.Count >= 2).ToList();
+            var groups = DatServices.fz分组<CurDrawDat>(lines, AreCollinear).Where(g => g.Count >= 2).ToList();
             foreach (var group in groups)
             {
                 CoreSYS.LinqExp.SortSky<CurDrawDat>(group, (x, y) => x.焦点对象.ver.Arem < y.焦点对象.ver.Arem);

@@ -8,7 +8,7 @@ using SkyGe.GisBase;
 namespace SkyGIS.Engine.CadDatOp
 {
 	// 一个图元及其折点（ver）、字段（zd）
-	public class ObjDat
+	public partial class ObjDat
 	{
 		public delegate void SetFun1(DBText t);
 		public delegate void SetFun3(Polyline pl);

@@ -1,0 +1,4 @@
+namespace CadObjectBatches
+{
+	public delegate void ObjDatHandler(SkyGIS.Engine.CadDatOp.ObjDat obj);
+}
