@@ -69,5 +69,10 @@ namespace RalvoDor
 		public bool yxgm_删除原始;
 		/// <summary>单击绘制编号的首个编号（分区文本加数字），每绘一个即记下下一个</summary>
 		public string zdbh默认文本 = "1";
+		/// <summary>多段线距离批量注记（jlzj）的设置</summary>
+		public jlConf jlzj = new jlConf();
+
+		/// <summary>自定义注记（cjzj）的配置</summary>
+		public SkyEngin.ZJConf zjConf = new SkyEngin.ZJConf();
 	}
 }

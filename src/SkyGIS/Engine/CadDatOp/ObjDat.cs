@@ -8,7 +8,7 @@ using SkyGe.GisBase;
 namespace SkyGIS.Engine.CadDatOp
 {
 	// 一个图元及其折点（ver）、字段（zd）
-	public class ObjDat
+	public partial class ObjDat
 	{
 		public delegate void SetFun1(DBText t);
 		public delegate void SetFun3(Polyline pl);
@@ -34,8 +34,8 @@ namespace SkyGIS.Engine.CadDatOp
 		public ObjDat tagObjDat;
 
 		// 与其他对象的关系：body 下级，par 上级；PolDat 所在的环岛组
-		public ObjRefs body = new ObjRefs();
-		public ObjRefs par = new ObjRefs();
+		public ObjRefOp<ObjDat> body = new ObjRefOp<ObjDat>();
+		public ObjRefOp<ObjDat> par = new ObjRefOp<ObjDat>();
 		public LanriNex.Engine.CadDatOp.PolsDat PolDat;
 
 		// 标签集：读自字段（ReadDatLab），或由调用处给出
