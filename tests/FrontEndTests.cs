@@ -40,6 +40,8 @@ public class FrontEndTests
 		Assert.Equal(2, dats.Count);
 		Assert.All(dats, x => Assert.Equal("地块", x.layerName));
 		Assert.Equal(100, dats[0].ver.Arem, 9);
+		Answer("W -1,-1 35,11");
+		Assert.Equal(new[] { "地块", "地块" }, o.e.sel.SelectObjsPolAll_("选择", "", false).Select(x => x.layerName));
 	}
 
 	[Fact]

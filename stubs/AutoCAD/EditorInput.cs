@@ -350,7 +350,8 @@ namespace Autodesk.AutoCAD.EditorInput
             return new PromptEntityResult { Status = PromptStatus.OK, ObjectId = e.ObjectId, PickedPoint = e.PickPoint };
         });
 
-        // "ALL" takes every entity of model space; otherwise the line lists entity handles (hex) split by spaces or commas.
+        // "ALL" takes every entity of model space; "W x1,y1 x2,y2" those lying wholly inside that window; otherwise
+        // the line lists entity handles (hex) split by spaces or commas.
         public PromptSelectionResult GetSelection() => GetSelection(new PromptSelectionOptions(), null);
         public PromptSelectionResult GetSelection(SelectionFilter filter) => GetSelection(new PromptSelectionOptions(), filter);
         public PromptSelectionResult GetSelection(PromptSelectionOptions options) => GetSelection(options, null);
@@ -359,12 +360,18 @@ namespace Autodesk.AutoCAD.EditorInput
             var line = Ask(PromptOptions.Compose(options.MessageForAdding ?? "选择对象", options.Keywords, true, null));
             if (line == null) return Make<PromptSelectionResult>(PromptStatus.Cancel);
             var s = line.Trim();
+            var corners = s.Split(' ');
             IEnumerable<Entity> found = s.Equals("ALL", StringComparison.OrdinalIgnoreCase)
                 ? Document.Database.ModelSpaceRecord.entities.Where(e => !e.IsErased)
+                : corners.Length == 3 && corners[0].Equals("W", StringComparison.OrdinalIgnoreCase) && TryPoint(corners[1], null, out var a) && TryPoint(corners[2], null, out var b)
+                ? Document.Database.ModelSpaceRecord.entities.Where(e => !e.IsErased && Inside(e.GeometricExtents, a, b))
                 : s.Split(new[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries).Select(Find).Where(e => e != null).Distinct();
             if (options.RejectObjectsOnLockedLayers) found = found.Where(e => !OnLockedLayer(e));
             return Result(found, filter, options.SingleOnly);
         }
+
+        static bool Inside(Extents3d box, Point3d a, Point3d b) =>
+            box.MinPoint.X >= Math.Min(a.X, b.X) && box.MaxPoint.X <= Math.Max(a.X, b.X) && box.MinPoint.Y >= Math.Min(a.Y, b.Y) && box.MaxPoint.Y <= Math.Max(a.Y, b.Y);
 
         public PromptSelectionResult SelectAll() => SelectAll(null);
         public PromptSelectionResult SelectAll(SelectionFilter filter) =>
