@@ -26,7 +26,7 @@ namespace ParcelLabeling
                     BuildingModel.BuildingGroup group = unit.Entries[o];
                     BuildingFloors2.BuildingFloorModel main = group.MainBuilding;
                     int t = 1;
-                    CNoN8RSIP2(main, main.BuildingObject, o, t);
+                    CollectFloorLabels(main, main.BuildingObject, o, t);
                     for (int v = 0; v < CountShapeItems(group.Annexes); v++)
                     {
                         t++;
@@ -99,7 +99,7 @@ namespace ParcelLabeling
                 household.DataLabel.bodys.Add((CoreSYS2.AreaReport3)GetHouseholdArea(report));
             }
 
-            CoreSYS.LinqExp.SortSky<BuildingFloors.BuildingModel2>(parcel.Buildings, DelegateCache.ara ?? (DelegateCache.ara = new CoreSYS.LinqExp.CachedSortComparison<BuildingFloors.BuildingModel2>(DelegateCache.Instance.CompareBoxValues)));
+            CoreSYS.LinqExp.SortSky<BuildingFloors.BuildingModel2>(parcel.Buildings, DelegateCache.BoxValueComparison ?? (DelegateCache.BoxValueComparison = new CoreSYS.LinqExp.CachedSortComparison<BuildingFloors.BuildingModel2>(DelegateCache.Instance.CompareBoxValues)));
             for (int hj = 0; hj < CountSpatialRecords(parcel.Buildings); hj++)
             {
                 BuildingFloors.BuildingModel2 unit = parcel.Buildings[hj];
@@ -137,9 +137,9 @@ namespace ParcelLabeling
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ProcessGroups()
         {
-            foreach (List<LandParcels.ParcelBuilding> group in RalvoDor.DatServices.fz分组<LandParcels.ParcelBuilding>(Parcels, DelegateCache.arb ?? (DelegateCache.arb = new RalvoDor.DatServices.二参数<LandParcels.ParcelBuilding>(DelegateCache.Instance.CompareLabelScripts))))
+            foreach (List<LandParcels.ParcelBuilding> group in RalvoDor.DatServices.fz分组<LandParcels.ParcelBuilding>(Parcels, DelegateCache.LabelScriptComparer ?? (DelegateCache.LabelScriptComparer = new RalvoDor.DatServices.二参数<LandParcels.ParcelBuilding>(DelegateCache.Instance.CompareLabelScripts))))
             {
-                CoreSYS.LinqExp.SortSky<LandParcels.ParcelBuilding>(group, DelegateCache.arc ?? (DelegateCache.arc = new CoreSYS.LinqExp.CachedSortComparison<LandParcels.ParcelBuilding>(DelegateCache.Instance.CompareLabelScriptsNumeric)));
+                CoreSYS.LinqExp.SortSky<LandParcels.ParcelBuilding>(group, DelegateCache.LabelScriptNumericComparison ?? (DelegateCache.LabelScriptNumericComparison = new CoreSYS.LinqExp.CachedSortComparison<LandParcels.ParcelBuilding>(DelegateCache.Instance.CompareLabelScriptsNumeric)));
                 List<SkyGIS.Engine.CadDatOp.ObjDat> objects = new List<SkyGIS.Engine.CadDatOp.ObjDat>();
                 foreach (LandParcels.ParcelBuilding item in group)
                 {

@@ -119,41 +119,32 @@ namespace ParcelLabeling
             }
         }
 
-        public int GroupCount
+        public int GroupCount()
         {
-            get { return this.Parcels.Count; }
+            return this.Parcels.Count;
         }
 
-        public int TotalObjectCount
+        public int TotalObjectCount()
         {
-            get
-            {
-                return this.Parcels.Sum(p => p.cuoUnit);
-            }
+            return this.Parcels.Sum(p => p.cuoUnit);
         }
 
-        public int TotalEntryCount
+        public int TotalEntryCount()
         {
-            get
-            {
-                return this.Parcels.Sum(p => p.checkunusual);
-            }
+            return this.Parcels.Sum(p => p.checkunusual);
         }
 
-        public List<ObjDat> CollectObjects
+        public List<ObjDat> CollectObjects()
         {
-            get
+            List<ObjDat> datLst = new List<ObjDat>();
+
+            foreach (var item in this.Parcels)
             {
-                List<ObjDat> datLst = new List<ObjDat>();
-
-                foreach (var item in this.Parcels)
-                {
-                    item.ParcelObject.tag = item;
-                    datLst.Add(item.ParcelObject);
-                }
-
-                return datLst;
+                item.ParcelObject.tag = item;
+                datLst.Add(item.ParcelObject);
             }
+
+            return datLst;
         }
 
         public BuildingFloorModel FindEntryByObject(ObjDat obj)
@@ -240,7 +231,7 @@ namespace ParcelLabeling
             List<ObjDat> dats = null;
             double dbValue = 0;
 
-            dats = CollectObjects;
+            dats = CollectObjects();
 
             dbValue = dats.Sum(p => p.Area) / dats.Count;
 
@@ -268,9 +259,9 @@ namespace ParcelLabeling
 
             NodeItem node = new NodeItem(string.Concat("哪核YB写煌", ctAllstr), false, true, false);
             node.is是否显示统计信息 = false;
-            node.body.Insert(0, new NodeItem(string.Format(StringTable.StringTable.GetStringByToken(28772), this.TotalEntryCount), true, false, false));
-            node.body.Insert(0, new NodeItem(string.Format(StringTable.StringTable.GetStringByToken(28792), this.TotalObjectCount), true, false, false));
-            node.body.Insert(0, new NodeItem(string.Format(StringTable.StringTable.GetStringByToken(28812), this.GroupCount), true, false, false));
+            node.body.Insert(0, new NodeItem(string.Format(StringTable.StringTable.GetStringByToken(28772), this.TotalEntryCount()), true, false, false));
+            node.body.Insert(0, new NodeItem(string.Format(StringTable.StringTable.GetStringByToken(28792), this.TotalObjectCount()), true, false, false));
+            node.body.Insert(0, new NodeItem(string.Format(StringTable.StringTable.GetStringByToken(28812), this.GroupCount()), true, false, false));
             {
                 NodeItem value = new NodeItem("贡垢外魄区吩惹", node, null, true);
 

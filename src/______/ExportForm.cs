@@ -29,6 +29,11 @@ namespace App.Export
         private System.Windows.Forms.TextBox GroupTextBox;
         private System.Windows.Forms.Button CancelButton;
 
+        public ExportForm()
+        {
+            BuildLayout();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnVillageCheckChanged(object a, System.EventArgs b)
         {

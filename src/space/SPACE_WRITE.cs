@@ -65,8 +65,8 @@ namespace ParcelLabeling
 
             internal bool CompareLineOrder(List<V3dLine> a, List<V3dLine> b)
             {
-                double d = Owner.a1ENFSINVN(a, 是否上下);
-                double c = Owner.a1ENFSINVN(b, 是否上下);
+                double d = Owner.GetLineSpan(a, 是否上下);
+                double c = Owner.GetLineSpan(b, 是否上下);
                 return d < c;
             }
         }

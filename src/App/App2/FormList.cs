@@ -35,7 +35,7 @@ namespace ParcelLabeling
             lines = lines.ToList();
             var d = RalvoDor.DatServices.fz分组(lines, new RalvoDor.DatServices.二参数<V3dLine>(DelegateCache.Instance.CompareLineTags));
             d.SortSky(new CoreSYS.LinqExp.CachedSortComparison<List<V3dLine>>(ctx.CompareLineOrder));
-            var g = a1ENFSINVN(lines, ctx.是否上下);
+            var g = GetLineSpan(lines, ctx.是否上下);
             List<BoundaryBuilder.LineTag> i = new List<BoundaryBuilder.LineTag>();
             List<BoundaryBuilder.LineTag> j = new List<BoundaryBuilder.LineTag>();
             List<BoundaryBuilder.LineTag> k = new List<BoundaryBuilder.LineTag>();
@@ -45,7 +45,7 @@ namespace ParcelLabeling
                 var n = (x[0].tagObj as LineTag);
                 if (n.TargetObject != null)
                 {
-                    if (a1ENFSINVN(x, ctx.是否上下) > g * 0.05)
+                    if (GetLineSpan(x, ctx.是否上下) > g * 0.05)
                     {
                         i.Add(n);
                     }
@@ -395,7 +395,7 @@ namespace ParcelLabeling
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DetachFromItems(ObjDat a)
         {
-            ForEachBody(a, new ObjDat.bodyFunction(aCfN2psiv1));
+            ForEachBody(a, new ObjDat.bodyFunction(AddDataFrom地块));
         }
     }
 }

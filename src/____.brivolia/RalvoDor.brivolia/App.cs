@@ -36,7 +36,7 @@ namespace ParcelLabeling
                 SkyGe.GisBase.V3dLine line = parcel.ParcelObject.ver.四至.lines[n];
                 SkyGIS.Engine.CadDatOp.ObjDat lineObject = new SkyGIS.Engine.CadDatOp.ObjDat();
                 ParcelBuilding.CreateLineLabelData(parcel, lineObject, line, index);
-                lineObject.zd = CreateBoundaryPointData(parcel.ParcelObject, line, previous.p1, next.p2);
+                lineObject.zd = CheckIntersectionObj(parcel.ParcelObject, line, previous.p1, next.p2);
 
                 foreach (SkyGIS.Engine.CadDatOp.ZDdat point in lineObject.zd.xdat)
                 {
@@ -175,11 +175,11 @@ namespace ParcelLabeling
 
         private void GroupAndSortParcels()
         {
-            List<List<ParcelBuilding>> groups = RalvoDor.DatServices.fz分组<ParcelBuilding>(Parcels, DelegateCache.SameGroupHandler ?? (DelegateCache.SameGroupHandler = new RalvoDor.DatServices.二参数<ParcelBuilding>(DelegateCache.Instance.CompareScriptResultsEqual)));
+            List<List<ParcelBuilding>> groups = RalvoDor.DatServices.fz分组<ParcelBuilding>(Parcels, DelegateCache.LabelScriptComparerAlt ?? (DelegateCache.LabelScriptComparerAlt = new RalvoDor.DatServices.二参数<ParcelBuilding>(DelegateCache.Instance.CompareScriptResultsEqual)));
 
             foreach (List<ParcelBuilding> group in groups)
             {
-                CoreSYS.LinqExp.SortSky<ParcelBuilding>(group, DelegateCache.SortOrderHandler ?? (DelegateCache.SortOrderHandler = new CoreSYS.LinqExp.CachedSortComparison<ParcelBuilding>(DelegateCache.Instance.CompareScriptValueGreater)));
+                CoreSYS.LinqExp.SortSky<ParcelBuilding>(group, DelegateCache.LabelScriptNumericComparisonAlt ?? (DelegateCache.LabelScriptNumericComparisonAlt = new CoreSYS.LinqExp.CachedSortComparison<ParcelBuilding>(DelegateCache.Instance.CompareScriptValueGreater)));
             }
 
             Parcels = new List<ParcelBuilding>();

@@ -234,9 +234,9 @@ namespace ParcelLabeling
                                 for (int i = 0; i < CountConnectorRecords(lst); i++)
                                 {
                                     var cs = lst[i];
-                                    if (ben.Length > cs.Distance)
+                                    if (ben.Length > cs.Value)
                                     {
-                                        szMatchWzq = cs.Text;
+                                        szMatchWzq = cs.Name;
                                         Zd = null;
                                         break;
                                     }

@@ -27,6 +27,7 @@ namespace ParcelLabeling {
         private class ConnectorRecord {
             public double Value;
             public string Name;
+            public ConnectorRecord(double value, string name) { Value = value; Name = name; }
         }
 
 

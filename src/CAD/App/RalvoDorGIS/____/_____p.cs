@@ -207,7 +207,7 @@ namespace ParcelLabeling
         }
         internal static object ConvertDouble(double a)
         {
-            return RoundToText(a);
+            return FormatNumber(a);
         }
         internal static bool StringEquals(object a, object b)
         {
@@ -269,7 +269,7 @@ namespace ParcelLabeling
         {
             public string LayerName;
             public string BlockName;
-            public double AreaDifference;
+            public double Distance;
             public string SourceCode;
             public string TargetCode;
             public SkyGIS.Engine.CadDatOp.ObjDat SourceObject;

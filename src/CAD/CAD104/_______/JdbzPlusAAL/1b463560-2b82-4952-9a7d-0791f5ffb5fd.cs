@@ -242,7 +242,7 @@ namespace LandParcels
                 }
                 r.dats.Add(new CoreSYS2.DataLabel("墙体说明", f1.LayerName));
 
-                r.dats.Add(new CoreSYS2.DataLabel("墙体宽", f1.Kese3Xuwy3.ToString("0.0")));
+                r.dats.Add(new CoreSYS2.DataLabel("墙体宽", f1.Distance.ToString("0.0")));
 
                 r.dats.Add(new CoreSYS2.DataLabel("位置关系", f1.BlockName));
 
