@@ -23,7 +23,7 @@ namespace RalvoDor
 		}
 
 		// 按键删除重复，保留每个键的第一项
-		public static List<T> sc删除重复<T>(IEnumerable<T> list, 一参数<T> 键)
+		public static List<T> sc删除重复<T>(this IEnumerable<T> list, 一参数<T> 键)
 		{
 			return CoreSYS.LinqExp.Distinct(list, t => 键(t));
 		}

@@ -1,4 +1,5 @@
 using System;
+using RalvoDor;
 
 using System.Collections.Generic;
 
@@ -9,6 +10,7 @@ using System.Runtime.CompilerServices;
 
 using SkyGe.GisBase;
 
+namespace XvugkiNS1exproGBCb;
 internal static partial class CadCheckRules
 {
 [MethodImpl(MethodImplOptions.NoInlining)]

@@ -9,5 +9,8 @@ namespace SkyGIS.Engine.CadDatOp
 		public List<vsObj> vs = new List<vsObj>();
 		public double Arge;
 		public int typeInt;
+		public InterType type; // 面块与两个对象的关系
 	}
+
+	public enum InterType { 其他, 面重合, 面被包含 }
 }

@@ -176,6 +176,8 @@ namespace SkyGIS.Engine.CadDatOp
 					continue;
 				}
 				InterDat d = new InterDat { g = part, typeInt = (int)t.OgcGeometryType, Arge = t.Area };
+				bool sameA = t is Polygon && Math.Abs(t.Area - a.g.Area) < 1e-6, sameB = t is Polygon && Math.Abs(t.Area - b.g.Area) < 1e-6;
+				d.type = sameA && sameB ? InterType.面重合 : sameA || sameB ? InterType.面被包含 : InterType.其他;
 				Coordinate[] cs = t is Polygon ? ((Polygon)t).Shell.Coordinates : t.Coordinates;
 				d.vs.Add(new vsObj(ToPs(cs), t.Area));
 				outs.Add(d);

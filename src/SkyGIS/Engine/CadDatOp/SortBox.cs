@@ -107,6 +107,11 @@ namespace SkyGIS.Engine.CadDatOp
 			return p.x >= minX && p.x <= maxX && p.y >= minY && p.y <= maxY;
 		}
 
+		public bool 包围盒是否重叠(ObjVer o, double tolerance)
+		{
+			return o.box != null && 包围盒是否重叠(o.box, tolerance);
+		}
+
 		// 两盒相距不超过 tolerance 即算重叠
 		public bool 包围盒是否重叠(SortBox box, double tolerance)
 		{

@@ -16,6 +16,8 @@ namespace SkyGIS.Engine.CadDatOp
 		public string layer2 = "";
 		public vsObj tag_fw重叠区域_当前;
 		public List<InterDat> tag_fw重叠区域_全部;
+		public ObjDat 重叠判断对象1;
+		public ObjDat 重叠判断对象2;
 
 		public vsObj(List<BoundaryPoint> vs, double area)
 		{

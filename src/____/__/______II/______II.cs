@@ -6,9 +6,13 @@ using SkyGe.GisVer;
 using SkyGIS.Engine.CadDatOp;
 using SkyGIS.GisMath;
 using System;
+using RalvoDor;
+using SkyGIS;
 using System.Collections.Generic;
 using System.Linq;
 
+namespace XvugkiNS1exproGBCb;
+using StringTable = global::StringTable.StringTable;
 internal static partial class CadCheckRules
 {
     private sealed partial class CrossNodeMenuContext

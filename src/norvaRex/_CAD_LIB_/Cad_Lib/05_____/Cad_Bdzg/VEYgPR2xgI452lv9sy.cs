@@ -8,9 +8,9 @@ using SkyGIS.Engine.CadDatOp;
 using LanriNex;
 using LanriNex.Engine.DatError;
 using CoreSYS;
-using CoreSYS.LinqExp;
+using static CoreSYS.LinqExp;
 using GeoAPI.Geometries;
-using RalvoDor.DatServices;
+using static RalvoDor.DatServices;
 using BuildingFloors2;
 using DbEntity = Autodesk.AutoCAD.DatabaseServices.Entity;
 

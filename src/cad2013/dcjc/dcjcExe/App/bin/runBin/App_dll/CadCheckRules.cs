@@ -1,11 +1,16 @@
 using System;
+using RalvoDor;
+using SkyGIS;
 using System.Collections.Generic;
 using System.Linq;
 using GeoAPI.Geometries;
 using LanriNex;
 using LanriNex.Engine.DatError;
 using SkyGIS.Engine.CadDatOp;
+using SkyGe.GisBase;
 
+namespace XvugkiNS1exproGBCb;
+using StringTable = global::StringTable.StringTable;
 static partial class CadCheckRules
 {
     private sealed partial class BoundaryState
