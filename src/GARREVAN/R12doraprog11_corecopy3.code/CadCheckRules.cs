@@ -41,7 +41,7 @@ namespace XvugkiNS1exproGBCb
                 { DeleteEntity(GetEntityById(GetObjectId(numberParts[0].en), Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite)); }
             }
             target.ver.box = new SkyGIS.Engine.CadDatOp.SortBox(label.ver.ps);
-            LanriNex.MatrixOp.MoveToPoint(label.en, (SkyGe.GisBase.BoundaryPoint)GetBoxAnchorPoint(label.ver.box), target.ver.z质心最佳点, false);
+            LanriNex.MatrixOp.MoveToPoint(label.en, (SkyGe.GisBase.BoundaryPoint)GetBoxCenter(label.ver.box), target.ver.z质心最佳点, false);
             CadNoteValidation.BuildingNoteChecker.SplitCompositeText(label);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public static LanriNex.Engine.DatError.NodeItem CollectSmallAreaErrors(this System.Collections.Generic.List<SkyGIS.Engine.CadDatOp.ObjDat> objs, double minArea)

@@ -13,6 +13,12 @@ namespace SkyGIS.Engine.CadDatOp
 			GetObjRef(name).objs.Add(obj);
 		}
 
+		// 这些名称下的对象，合在一起
+		public List<T> GetObjRefObjDats(params string[] names)
+		{
+			return names.SelectMany(n => GetObjRef(n).objs).ToList();
+		}
+
 		// 名称下的一组；没有时建一个空的
 		public ObjRef<T> GetObjRef(string name)
 		{

@@ -211,7 +211,7 @@ namespace SkyGIS.Engine.CadDatOp
 		}
 
 		// 把 ps 写回多段线。ps 末点与首点重合的按闭合写，不再重复首点
-		public void SaveVer_()
+		public bool SaveVer_()
 		{
 			Polyline pl = (Polyline)obj.en;
 			List<BoundaryPoint> vs = ps;
@@ -231,6 +231,7 @@ namespace SkyGIS.Engine.CadDatOp
 			pl.Closed = closed;
 			isClosed = closed;
 			box = new SortBox(ps);
+			return true;
 		}
 	}
 }
