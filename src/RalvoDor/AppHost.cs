@@ -13,7 +13,7 @@ namespace RalvoDor
 	/// <summary>
 	/// 插件宿主：CAD 加载 App.dll 时调用 Initialize，读取配置并注册每个 [功能] 的默认命令。
 	/// </summary>
-	public class AppHost : IExtensionApplication
+	public partial class AppHost : IExtensionApplication
 	{
 		/// <summary>插件环境（插件目录等）</summary>
 		public static 环境 PluginPaths = new 环境();

@@ -101,7 +101,7 @@ namespace RalvoDor
             逻辑幢 = new 字段表();
             层信息 = new 字段表();
             家庭成员 = new 字段表();
-            InitializeDefaults(this);
+            initName();
         }
     }
 }

@@ -30,6 +30,18 @@ namespace FieldData
         public bool IsRuleChecked;
         private string 引用值;
         public string OriginalValue;
+        public DataFieldItem()
+        {
+        }
+        /// <summary >
+        /// 由字段脚本类的一个属性生成字段项
+        /// </summary >
+        public DataFieldItem(PropertyInfo property)
+        {
+            ValueProperty = property;
+            displayName = property.GetCustomAttribute<DisplayNameAttribute>();
+            ExtendedAttribute = property.GetCustomAttribute<扩展Attribute>();
+        }
         public override string ToString()
         {
             return GetCachedValue();

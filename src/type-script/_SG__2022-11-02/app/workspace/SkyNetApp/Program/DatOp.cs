@@ -4,7 +4,6 @@ using System.Linq;
 using SkyGIS.Engine.CadDatOp;
 using CoreSYS2;
 using System.Windows.Forms;
-using Core.SYS2;
 using SkyGe;
 using SkyGe.GisBase;
 using RalvoDor;
@@ -18,7 +17,7 @@ namespace CadLabeling
         class CadLabelTag
         {
                 public object Context;
-                public List<DataFieldItem> Fields;
+                public List<DataFieldItem> Fields = new List<DataFieldItem>();
                 public object Source;
                 public ObjDat Dat;
                 AreaReport3 _labOp;
@@ -209,7 +208,8 @@ namespace CadLabeling
                                         return refTooltip();
                                 if (TagPoint != null)
                                         return refTooltipK();
-                                return Dat.zd.SaveObjZD_();
+                                Dat.zd.SaveObjZD_();
+                                return true;
                         }
 
 
