@@ -3,7 +3,7 @@ namespace RalvoDor
 	/// <summary>
 	/// 记忆：插件的用户配置，保存在 数据\记忆.LOG。
 	/// </summary>
-	public class 记忆 : 记忆支持
+	public partial class 记忆 : 记忆支持
 	{
 		/// <summary>房屋（范围）图层</summary>
 		public System.Collections.Generic.List<string> layer_fw = new System.Collections.Generic.List<string>();
