@@ -1,5 +1,5 @@
 namespace s2poWlrSRTes2mq5Smi {
-    internal partial class FourBoundarySettingsForm : CoreUI.TitleCenForm {
+    internal partial class rZiVeorLiJhpLm2Oggn : CoreUI.TitleCenForm {
         private CadAreaCheck.ParcelAreaChecker parcelSource;
         private System.Collections.Generic.List<string> labelNames;
         private System.Collections.Generic.List<string> zrzNames;
@@ -143,7 +143,7 @@ namespace s2poWlrSRTes2mq5Smi {
         private System.Windows.Forms.Label radioTitleLabel;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public FourBoundarySettingsForm(string title) {
+        public rZiVeorLiJhpLm2Oggn(string title) {
             this.labelNames = new System.Collections.Generic.List<string>();
             this.zrzNames = new System.Collections.Generic.List<string>();
             this.thirdSetNames = new System.Collections.Generic.List<string>();
@@ -228,7 +228,7 @@ namespace s2poWlrSRTes2mq5Smi {
             this.extentDistanceBox.Text = memory.sz外推距离.ToString();
             this.defaultExtentCombo.Items.AddRange(this.labelNames.ToArray());
             this.defaultExtentCombo.Text = memory.sz默认四至;
-            this.extraBox.Text = memory.sz四至描述;
+            this.descriptionBox.Text = memory.sz四至描述;
             this.groupBasisBox.Text = memory.sz分组依据;
             this.fourSidesBox.Text = memory.sz_qlr四至;
             this.enableCheck.Checked = memory.sz_qlr开启外推;
@@ -244,7 +244,7 @@ namespace s2poWlrSRTes2mq5Smi {
             }
             list.AddRange(memory.layer_qs);
             list = RalvoDor.DatServices.sc删除重复<string>(list, new RalvoDor.DatServices.一参数<string>(x => x));
-            this.ApplySelection(this.layerSelector, true, list.ToArray());
+            ApplySelection(this.layerSelector, true, list.ToArray());
 
             this.boundaryOffsetBox.Text = memory.sz界址线内外推.ToString();
             this.boundaryToleranceBox.Text = memory.sz界址线容差.ToString();

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace s2poWlrSRTes2mq5Smi
 {
-		partial class LabelSettingsForm : CoreUI.TitleCenForm
+		partial class rZiVeorLiJhpLm2Oggn : CoreUI.TitleCenForm
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			void OnPlaceholderClick(object sender, EventArgs e)
@@ -53,7 +53,7 @@ namespace s2poWlrSRTes2mq5Smi
 				TreeNode selectedNode = (TreeNode)GetSelectedNode(layerTree);
 				App.Grid.AttributeGridPanel.SuspendRedraw(GetHandle(this));
 
-				if (!IsContextValid(RalvoDor.AppHost.AppContext))
+				if (!TryApplySettings(RalvoDor.AppHost.AppContext))
 				{
 					DeleteNativeHandle(this.Handle);
 					this.Refresh();
@@ -91,10 +91,10 @@ namespace s2poWlrSRTes2mq5Smi
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			void OnTabRefresh(object sender, EventArgs e)
 			{
-				int tabIndex = GetTabIndex(emplxHaeLk);
+				int tabIndex = GetTabIndex(settingsTabs);
 				App.Grid.AttributeGridPanel.SuspendRedraw(this.Handle);
 
-				if (!IsContextValid(RalvoDor.AppHost.AppContext))
+				if (!TryApplySettings(RalvoDor.AppHost.AppContext))
 				{
 					DeleteNativeHandle(GetHandle(this));
 					RefreshControl(this);
@@ -102,7 +102,7 @@ namespace s2poWlrSRTes2mq5Smi
 				}
 
 				DeleteNativeHandle(this.Handle);
-				SetSelectedTab(emplxHaeLk, tabIndex);
+				SetSelectedTab(settingsTabs, tabIndex);
 				this.Refresh();
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -13,9 +13,9 @@ using SuperExcel;
 
 namespace s2poWlrSRTes2mq5Smi
 {
-    internal partial class NewSysConfig : TitleCenForm
+    internal partial class rZiVeorLiJhpLm2Oggn : TitleCenForm
     {
-        static NewSysConfig()
+        static rZiVeorLiJhpLm2Oggn()
         {
             DefaultLabels = new List<string>()
             {
@@ -67,9 +67,9 @@ namespace s2poWlrSRTes2mq5Smi
             SetControlText(fourSidesBox, StringTable.StringTable.GetStringByToken(26920));
             SetControlText(extentDistanceBox, StringTable.StringTable.GetStringByToken(78442));
             SetControlText(defaultExtentCombo, StringTable.StringTable.GetStringByToken(26912));
-            SetControlText(p7Pofpap2C, StringTable.StringTable.GetStringByToken(3556));
+            SetControlText(defaultExtentCountBox, StringTable.StringTable.GetStringByToken(3556));
             extraBox.Text = StringTable.StringTable.GetStringByToken(78448);
-            IoNEMD9GoU.Text = StringTable.StringTable.GetStringByToken(26894);
+            descriptionBox.Text = StringTable.StringTable.GetStringByToken(26894);
             enableCheck.Checked = true;
             SetControlText(codeBox, StringTable.StringTable.GetStringByToken(6902));
             detailBox.Text = StringTable.StringTable.GetStringByToken(4504);
@@ -79,7 +79,7 @@ namespace s2poWlrSRTes2mq5Smi
         {
             boundaryOffsetBox.Text = StringTable.StringTable.GetStringByToken(70486);
             boundaryToleranceBox.Text = StringTable.StringTable.GetStringByToken(22598);
-            SetControlText(UxOons4Wwm, StringTable.StringTable.GetStringByToken(3556));
+            SetControlText(pointNumberBox, StringTable.StringTable.GetStringByToken(3556));
         }
 
         private void OnSelectDefaultRadio(object sender, EventArgs e)
@@ -204,7 +204,7 @@ namespace s2poWlrSRTes2mq5Smi
 
         internal static bool SaveState(object state)
         {
-            return ((序列化支持)state).保存();
+            ((序列化支持)state).保存(); return true;
         }
 
         internal static void SetVisible(object control, bool value)
@@ -244,7 +244,7 @@ namespace s2poWlrSRTes2mq5Smi
 
         internal static bool SaveWithName(object state, object name)
         {
-            return ((序列化支持)state).保存((string)name);
+            ((序列化支持)state).保存((string)name); return true;
         }
 
         internal static void ShowDelayedBubble(object title, object text)
@@ -304,7 +304,7 @@ namespace s2poWlrSRTes2mq5Smi
 
         internal static void DisposeForm(object form, bool disposing)
         {
-            ((TitleCenForm)form).Dispose(disposing);
+            ((rZiVeorLiJhpLm2Oggn)form).Dispose(disposing);
         }
 
         internal static void SuspendControlLayout(object control)

@@ -4,6 +4,7 @@ namespace s2poWlrSRTes2mq5Smi
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
+    using StringTable;
 
     internal partial class rZiVeorLiJhpLm2Oggn : CoreUI.TitleCenForm
     {
@@ -166,14 +167,14 @@ namespace s2poWlrSRTes2mq5Smi
             double startDistance = 0d;
             double.TryParse(extraBox.Text, out startDistance);
             int sideCount = 0;
-            if (!int.TryParse(sideCountBox.Text, out sideCount))
+            if (!int.TryParse(defaultExtentCountBox.Text, out sideCount))
             {
-                CoreSYS.Steep.SteepShowhd(sideCountBox, StringTable.GetStringByToken(73278));
+                CoreSYS.Steep.SteepShowhd(defaultExtentCountBox, StringTable.GetStringByToken(73278));
                 return false;
             }
             if (sideCount <= 0)
             {
-                ShowHint(sideCountBox, StringTable.GetStringByToken(73278));
+                ShowHint(defaultExtentCountBox, StringTable.GetStringByToken(73278));
                 return false;
             }
             settings.sz默认四至数量 = sideCount;
@@ -194,8 +195,8 @@ namespace s2poWlrSRTes2mq5Smi
             settings.sz_qlr外推超出标签 = detailBox.Text;
             settings.sz外推距离 = extentDistance;
             settings.sz外推起始距离 = startDistance;
-            settings.sz四至描述 = extraBox.Text;
-            settings.sz分组依据 = (string)GetControlText(groupByCombo);
+            settings.sz四至描述 = descriptionBox.Text;
+            settings.sz分组依据 = (string)GetControlText(groupBasisBox);
             settings.sz默认四至 = defaultExtentCombo.Text.Trim();
             settings.sz地物 = RalvoDor.DatServices.sc删除重复<string>(layerSelector.GetSelNamesText(), DistinctNames.ValueFour ?? (DistinctNames.ValueFour = new RalvoDor.DatServices.一参数<string>(DistinctNames.Instance.EchoFourth)));
             layerTree.SelectedNode = ((TreeNodeCollection)GetTreeNodes(layerTree))[3];
@@ -212,14 +213,14 @@ namespace s2poWlrSRTes2mq5Smi
                 return false;
             }
             int pointNumberStart = 1;
-            if (!int.TryParse(pointNumberStartBox.Text, out pointNumberStart))
+            if (!int.TryParse(pointNumberBox.Text, out pointNumberStart))
             {
-                CoreSYS.Steep.SteepShowhd(pointNumberStartBox, StringTable.GetStringByToken(73278));
+                CoreSYS.Steep.SteepShowhd(pointNumberBox, StringTable.GetStringByToken(73278));
                 return false;
             }
             if (pointNumberStart <= 0)
             {
-                ShowHint(pointNumberStartBox, StringTable.GetStringByToken(73278));
+                ShowHint(pointNumberBox, StringTable.GetStringByToken(73278));
                 return false;
             }
             settings.sz统编界址点号 = pointNumberStart;

@@ -3,17 +3,15 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using RalvoDor;
-using System.MathEx;
 using CoreUI;
 using System.Drawing;
 using System.Data;
-using SuperExcel2;
 using SkyNet;
 using CoreSYS2;
 
 namespace s2poWlrSRTes2mq5Smi
 {
-    partial class 战略总图 : TitleCenForm
+    partial class rZiVeorLiJhpLm2Oggn : TitleCenForm
     {
         internal static void SetTitleHeight(object panel, int height)
         {
@@ -267,7 +265,7 @@ namespace s2poWlrSRTes2mq5Smi
 
         private sealed class BrowserState
         {
-            public 战略总图 Owner;
+            public rZiVeorLiJhpLm2Oggn Owner;
             public AreaReport3 LabToLoad;
             public EventHandler closedHandler;
 
