@@ -15,7 +15,7 @@ namespace TreeSearchForms
     {
         private string lastQuery;
         public bool FilterActive;
-        private Ve1ulhrW7rDvggmiDUN.OJudSArcg3rb4utxibc searchResult;
+        private AreaFormulas.AreaCalculator searchResult;
         private IContainer components;
         private SkyTitlePanel titlePanel;
         private Button okButton;
@@ -40,7 +40,7 @@ namespace TreeSearchForms
 
         public void ApplyFilter(string query)
         {
-            query = new Ve1ulhrW7rDvggmiDUN.OJudSArcg3rb4utxibc(query).vxcuLjrDEY;
+            query = new AreaFormulas.AreaCalculator(query).Text;
             this.lastQuery = query;
             this.queryTextBox.TextChanged -= this.QueryTextBox_TextChanged;
             this.LoadTree();
@@ -79,20 +79,20 @@ namespace TreeSearchForms
                 this.resultTree.Nodes.Add(new TreeNode(Strings.GetStringByToken(4642)));
                 return;
             }
-            this.searchResult = new Ve1ulhrW7rDvggmiDUN.OJudSArcg3rb4utxibc(this.lastQuery);
-            if (this.searchResult.z5fu3oEZyu.Count == 1)
+            this.searchResult = new AreaFormulas.AreaCalculator(this.lastQuery);
+            if (this.searchResult.Formulas.Count == 1)
             {
-                TreeNode singleNode = this.searchResult.z5fu3oEZyu[0].GetNode(0, this.searchResult.z5fu3oEZyu.Count, this.treeContextMenu);
-                singleNode.Tag = this.searchResult.z5fu3oEZyu[0];
+                TreeNode singleNode = this.searchResult.Formulas[0].GetNode(0, this.searchResult.Formulas.Count, this.treeContextMenu);
+                singleNode.Tag = this.searchResult.Formulas[0];
                 this.resultTree.Nodes.Add(singleNode);
             }
             else
             {
                 int index = 0;
-                while (index < this.searchResult.z5fu3oEZyu.Count)
+                while (index < this.searchResult.Formulas.Count)
                 {
-                    MJdat item = this.searchResult.z5fu3oEZyu[index];
-                    TreeNode node = item.GetNode(index, this.searchResult.z5fu3oEZyu.Count, this.treeContextMenu);
+                    MJdat item = this.searchResult.Formulas[index];
+                    TreeNode node = item.GetNode(index, this.searchResult.Formulas.Count, this.treeContextMenu);
                     node.Tag = item;
                     this.resultTree.Nodes.Add(node);
                     index++;
@@ -121,8 +121,8 @@ namespace TreeSearchForms
             MJdat item = this.resultTree.SelectedNode.Tag as MJdat;
             if (item != null)
             {
-                this.searchResult.z5fu3oEZyu.Remove(item);
-                string query = this.searchResult.JyeuqktFb2();
+                this.searchResult.Formulas.Remove(item);
+                string query = this.searchResult.ToText();
                 this.ApplyFilter(query);
             }
         }
@@ -152,7 +152,7 @@ namespace TreeSearchForms
             item.EndFloor = editor.Result.EndFloor;
             item.StartFloor = editor.Result.StartFloor;
             item.TotalArea = editor.Result.TotalArea;
-            this.ApplyFilter(this.searchResult.JyeuqktFb2());
+            this.ApplyFilter(this.searchResult.ToText());
         }
 
         protected override void Dispose(bool disposing)

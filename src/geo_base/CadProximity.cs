@@ -5,12 +5,7 @@ using System.Resources;
 
 
 using SkyGe.GisBase;
-using SkyGe.GisShp;
 using SkyGIS.GisMath;
-using SkyGe.GisGeo;
-using SkyGIS.Global;
-using SkyGIS.Geo.Topology;
-using SkyGIS.Lib.Net;
 using SkyGIS.Engine.CadDatOp;
 using CadDataOps;
 using RalvoDor;

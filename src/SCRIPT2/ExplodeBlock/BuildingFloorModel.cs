@@ -14,7 +14,7 @@ namespace BuildingFloors2
 	using RalvoDor.标准;
 	using LanriNex.Engine.DatError;
 	using SkyGIS.Engine.CadDatOp;
-	using OJudSArcg3rb4utxibc = Ve1ulhrW7rDvggmiDUN.OJudSArcg3rb4utxibc;
+	using AreaFormulas;
 
 	internal class BuildingFloorModel
 	{
@@ -23,17 +23,17 @@ namespace BuildingFloors2
 		
 		public BuildingGroup Selection; //外部使用
 
-		private OJudSArcg3rb4utxibc floorSet;
+		private AreaCalculator floorSet;
 		
 		public double GetFloorArea(int floor, bool includeTop)
 		{
-			if (includeTop && GetOrCreateFloorSet().aQEu7YCJQZ[GetOrCreateFloorSet().aQEu7YCJQZ.Count - 1].公式.是否顶面层)
+			if (includeTop && GetOrCreateFloorSet().Floors[GetOrCreateFloorSet().Floors.Count - 1].公式.是否顶面层)
 			{
-				return GetOrCreateFloorSet().aQEu7YCJQZ[GetFloorEntryCount(GetOrCreateFloorSet().aQEu7YCJQZ) - 1].建筑面积;
+				return GetOrCreateFloorSet().Floors[GetFloorEntryCount(GetOrCreateFloorSet().Floors) - 1].建筑面积;
 			}
-			foreach (FloorInfo entry in GetOrCreateFloorSet().aQEu7YCJQZ)
+			foreach (FloorInfo entry in GetOrCreateFloorSet().Floors)
 			{
-				if (object.ReferenceEquals(entry, GetOrCreateFloorSet().aQEu7YCJQZ[GetOrCreateFloorSet().aQEu7YCJQZ.Count - 1]) && entry.公式.是否顶面层)
+				if (object.ReferenceEquals(entry, GetOrCreateFloorSet().Floors[GetOrCreateFloorSet().Floors.Count - 1]) && entry.公式.是否顶面层)
 				{
 					continue;
 				}
@@ -54,7 +54,7 @@ namespace BuildingFloors2
 		public FloorInfo FindFloorEntry(int floor)
 		{
 			FloorInfo found = null;
-			foreach (FloorInfo entry in GetOrCreateFloorSet().aQEu7YCJQZ)
+			foreach (FloorInfo entry in GetOrCreateFloorSet().Floors)
 			{
 				if (entry.楼层 == floor)
 				{
@@ -64,7 +64,7 @@ namespace BuildingFloors2
 			}
 			if (found == null)
 			{
-				foreach (FloorInfo entry in GetOrCreateFloorSet().aQEu7YCJQZ)
+				foreach (FloorInfo entry in GetOrCreateFloorSet().Floors)
 				{
 					if (IsAnyFloorEntry(entry.公式))
 					{
@@ -124,7 +124,7 @@ namespace BuildingFloors2
 
 		public string GetFloorCode(int floor)
 		{
-			foreach (FloorInfo entry in GetOrCreateFloorSet().aQEu7YCJQZ)
+			foreach (FloorInfo entry in GetOrCreateFloorSet().Floors)
 			{
 				if (entry.楼层 == floor)
 				{
@@ -136,7 +136,7 @@ namespace BuildingFloors2
 
 		public string GetFloorName(int floor)
 		{
-			foreach (FloorInfo entry in GetOrCreateFloorSet().aQEu7YCJQZ)
+			foreach (FloorInfo entry in GetOrCreateFloorSet().Floors)
 			{
 				if (entry.楼层 == floor)
 				{
@@ -155,7 +155,7 @@ namespace BuildingFloors2
 				{
 					continue;
 				}
-				MJdat formula = floorSet.t7uylr8uIO(floor);
+				MJdat formula = floorSet.GetFormula(floor);
 				Bootstrap2 part = new Bootstrap2();
 				part.Index = floor;
 				part.Title = formula.name;
@@ -197,7 +197,7 @@ namespace BuildingFloors2
 		public string JoinPartNames()
 		{
 			List<String> names = new List<String>();
-			foreach (MJdat formula in floorSet.z5fu3oEZyu)
+			foreach (MJdat formula in floorSet.Formulas)
 			{
 				names.Add((string)GetPartNameOf(formula, 部件名称));
 			}
@@ -208,7 +208,7 @@ namespace BuildingFloors2
 
 		public List<String> GetDistinctPartNames()
 		{
-			List<String> names = floorSet.z5fu3oEZyu.ConvertAll<String>((MJdat t) =>
+			List<String> names = floorSet.Formulas.ConvertAll<String>((MJdat t) =>
 			{
 				return t.取部件名称(部件名称);
 			});
@@ -293,7 +293,7 @@ namespace BuildingFloors2
 
 		public int CountBasementLevels()
 		{
-			return floorSet.GuHujfgiha(false);
+			return floorSet.GetFloorLimit(false);
 		}
 
 		public int CountAboveGroundLevels()
@@ -377,12 +377,12 @@ namespace BuildingFloors2
 			return str;
 		}
 
-		public OJudSArcg3rb4utxibc GetOrCreateFloorSet()
+		public AreaCalculator GetOrCreateFloorSet()
 		{
 			if (floorSet == null)
 			{
-				floorSet = new OJudSArcg3rb4utxibc(面积系数);
-				floorSet.smguMdFSNT(楼层, BuildingObject.ver.g.Area);
+				floorSet = new AreaCalculator(面积系数);
+				floorSet.Load(楼层, BuildingObject.ver.g.Area);
 			}
 			return floorSet;
 		}
@@ -462,7 +462,7 @@ namespace BuildingFloors2
 
 		internal static int CountFloorSetItems(object set)
 		{
-			return ((OJudSArcg3rb4utxibc)set).BkyuHCL9FI();
+			return ((AreaCalculator)set).GetItemCount();
 		}
 
 		internal static bool IsNotEqualText(object left, object right)
@@ -507,12 +507,12 @@ namespace BuildingFloors2
 
 		internal static int CountFloors(object set, bool aboveGround)
 		{
-			return ((OJudSArcg3rb4utxibc)set).MB2uivNB2T(aboveGround);
+			return ((AreaCalculator)set).GetFloorCount(aboveGround);
 		}
 
 		internal static int CountFloorsFrom(object set, bool aboveGround)
 		{
-			return ((OJudSArcg3rb4utxibc)set).GuHujfgiha(aboveGround);
+			return ((AreaCalculator)set).GetFloorLimit(aboveGround);
 		}
 
 		internal static object FormatText(object format, object first, object second)
@@ -542,7 +542,7 @@ namespace BuildingFloors2
 
 		internal static double GetFloorSetArea(object set)
 		{
-			return ((OJudSArcg3rb4utxibc)set).OqUuKeup1D();
+			return ((AreaCalculator)set).GetFootprintArea();
 		}
 
 		internal static double GetGeometryArea(object geometry)

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Drawing;
 
 using SkyGIS.Engine.CadDatOp;
-using Ve1ulhrW7rDvggmiDUN;
+using AreaFormulas;
 using RalvoDor;
 using ParcelLabeling;
 using NodeItem = LanriNex.Engine.DatError.NodeItem;
@@ -14,7 +14,7 @@ namespace BuildingArea
     class BuildingNode
     {
         public BuildingNode Parent;
-        OJudSArcg3rb4utxibc _MJ计算;
+        AreaCalculator _MJ计算;
         public string Caption = StringTable.StringTable.GetStringByToken(3680);
         public List<BuildingNode> Members = new List<BuildingNode>();
         public List<BuildingNode> Children = new List<BuildingNode>();
@@ -70,17 +70,17 @@ namespace BuildingArea
 
         public bool IsHollow()
         {
-            var MJ = GetAreaInfo().t7uylr8uIO(1);
+            var MJ = GetAreaInfo().GetFormula(1);
             if (MJ != null && MJ.是否镂空) return true;
             return false;
         }
 
-        public OJudSArcg3rb4utxibc GetAreaInfo()
+        public AreaCalculator GetAreaInfo()
         {
             if (_MJ计算 == null) 
             {
-                _MJ计算 = new OJudSArcg3rb4utxibc(面积系数);
-                _MJ计算.smguMdFSNT(this.楼层, this.CadObject.ver.g.Area);
+                _MJ计算 = new AreaCalculator(面积系数);
+                _MJ计算.Load(this.楼层, this.CadObject.ver.g.Area);
             }
             
             return _MJ计算;
@@ -121,10 +121,10 @@ namespace BuildingArea
             {
                 double ret = 0;
 
-                ret = this.GetAreaInfo().PbuuWAQwJg;
+                ret = this.GetAreaInfo().占地面积;
                 foreach (BuildingNode tSG in Children)
                 {
-                    ret += tSG.GetAreaInfo().PbuuWAQwJg;
+                    ret += tSG.GetAreaInfo().占地面积;
                 }
                 return ret;
             }
@@ -188,7 +188,7 @@ namespace BuildingArea
                 str = "忽略不算面积";
             }
 
-            NodeItem nind = new NodeItem(selx, no, "楼栋:" + str + StringTable.StringTable.GetStringByToken(21588) + aa + ";建筑面积" + BoundaryBuilder.FormatNumber(this.GetBuildingArea()) + "平方米" + ";" + this.GetAreaInfo().vxcuLjrDEY, true);
+            NodeItem nind = new NodeItem(selx, no, "楼栋:" + str + StringTable.StringTable.GetStringByToken(21588) + aa + ";建筑面积" + BoundaryBuilder.FormatNumber(this.GetBuildingArea()) + "平方米" + ";" + this.GetAreaInfo().Text, true);
 
             if (str != "")
             {
@@ -218,7 +218,7 @@ namespace BuildingArea
                         str2 = "忽略不算面积";
                     }
 
-                    NodeItem noo = new NodeItem(fc, no, StringTable.StringTable.GetStringByToken(21622) + str2 + StringTable.StringTable.GetStringByToken(21588) + aa2 + ";建筑面积" + BoundaryBuilder.FormatNumber(zx.GetBuildingArea()) + "平方米" + ";" + zx.GetAreaInfo().vxcuLjrDEY, true);
+                    NodeItem noo = new NodeItem(fc, no, StringTable.StringTable.GetStringByToken(21622) + str2 + StringTable.StringTable.GetStringByToken(21588) + aa2 + ";建筑面积" + BoundaryBuilder.FormatNumber(zx.GetBuildingArea()) + "平方米" + ";" + zx.GetAreaInfo().Text, true);
 
                     if (str2 != "")
                     {

@@ -251,7 +251,7 @@ namespace CadLayerGrid
                 foreach (BuildingGroup k in zObj.Entries)
                 {
                     if (k.MainBuilding.pU3942NIEN(Session.ParseCount())
-                        && !k.MainBuilding.GetOrCreateFloorSet().t7uylr8uIO(Session.ParseCount()).是否镂空)
+                        && !k.MainBuilding.GetOrCreateFloorSet().GetFormula(Session.ParseCount()).是否镂空)
                     {
                         foreach (ObjDat entity in k.MainBuilding.BuildingObject.body.GetObjRef("图层").objs)
                         {
@@ -282,7 +282,7 @@ namespace CadLayerGrid
                     foreach (FloorAreaReport item in k.Annexes)
                     {
                         if (item.IsFloorWithinBounds(Session.ParseCount())
-                            && !item.GetAreaCalculator().t7uylr8uIO(Session.ParseCount()).是否镂空)
+                            && !item.GetAreaCalculator().GetFormula(Session.ParseCount()).是否镂空)
                         {
                             foreach (ObjDat entity in item.SourceObj.body.GetObjRef("图层").objs)
                             {

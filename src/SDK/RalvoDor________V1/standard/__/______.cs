@@ -22,7 +22,7 @@ namespace RalvoDor.标准
     /// <summary>
     /// 面积计算数据
     /// </summary>
-    public class MJdat
+    public partial class MJdat
     {
         public string code;
         public string name;
