@@ -128,4 +128,21 @@ public class DialogTests
 			Assert.Equal("a[层数]b", 序列化支持.读<记忆>(AppHost.AppContext.保存路径).TongShe文本);
 		}
 	}
+
+	[Fact]
+	public void FieldReferenceTakesOnlyAFieldOfTheListOrNone()
+	{
+		var field = new 字段项("", "宗地代码", "", "", "", default(autoType), "");
+		using (var form = Shown(new FieldEditing.FieldReferenceForm(field, new System.Collections.Generic.List<string> { "权利人", "坐落" })))
+		{
+			var box = Field<ComboBox>(form, "referenceComboBox");
+			box.Text = "不在表中";
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.False(form.isOK);
+			box.Text = "坐落";
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.True(form.isOK);
+			Assert.Equal("坐落", form.SelectedReference);
+		}
+	}
 }

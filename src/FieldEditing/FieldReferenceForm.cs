@@ -16,7 +16,7 @@ namespace FieldEditing
         public FieldReferenceForm()
         {
             SelectedReference = "";
-            eHHmY1oCECSURAf6HgM(this);
+            InitializeForm(this);
             InitializeComponent();
         }
 
