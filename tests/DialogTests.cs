@@ -145,4 +145,22 @@ public class DialogTests
 			Assert.Equal("坐落", form.SelectedReference);
 		}
 	}
+
+	[Fact]
+	public void LabInputReturnsTheTextAndParseFlagAndRemembersThem()
+	{
+		Drawing(new string[0], new string[0], new string[0]);
+		using (var form = Shown(new LabInput.LabInputForm()))
+		{
+			form.LoadLab(new CoreSYS2.AreaReport3(new System.Collections.Generic.List<CoreSYS2.DataLabel> { new CoreSYS2.DataLabel("层数", "3") }));
+			form.MapView.textBox1.Text = "[层数]层";
+			Field<CheckBox>(form, "executeLabelCheckBox").Checked = true;
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.True(form.Confirmed && form.ParseRequested);
+			Assert.Equal("[层数]层", form.InputText);
+			var saved = 序列化支持.读<记忆>(AppHost.AppContext.保存路径);
+			Assert.Equal("[层数]层", saved.TongShe文本);
+			Assert.True(saved.TongShe解析 && saved.TongShe执行标签);
+		}
+	}
 }

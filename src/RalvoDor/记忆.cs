@@ -38,6 +38,9 @@ namespace RalvoDor
 		/// <summary>通设执行标签</summary>
 		public bool TongShe执行标签;
 
+		/// <summary>通设文本按标签解析（LabInputForm 记下）</summary>
+		public bool TongShe解析;
+
 		/// <summary>授权服务器的 ZeroMQ 地址（SkyZmq.zmq.msg 发往此处）；默认本机</summary>
 		public string zmq服务器 = "tcp://127.0.0.1:5570";
 

@@ -17,6 +17,11 @@ namespace LabInput
         private System.Windows.Forms.CheckBox executeLabelCheckBox;
         private System.Windows.Forms.Button okButton;
 
+        public LabInputForm()
+        {
+            InitializeComponent();
+        }
+
         public void LoadLab(CoreSYS2.AreaReport3 lab)
         {
             this.MapView.LoadLab(lab);

@@ -302,7 +302,7 @@ namespace App.Grid
             {
 
                 d = new LabInput.LabInputForm();
-                d.zLaamApaJ(field);
+                d.LoadLab(field);
                 d.ShowDialog(this);
 
                 if (d.Confirmed)
