@@ -11,7 +11,7 @@ namespace SkyGIS
 	public static partial class o
 	{
 		/// <summary>图纸：图层（layer）、组（gop）</summary>
-		public static class d
+		public static partial class d
 		{
 			public static class layer
 			{

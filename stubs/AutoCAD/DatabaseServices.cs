@@ -201,6 +201,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     public class RegAppTableRecord : SymbolTableRecord { }
+    public class TextStyleTableRecord : SymbolTableRecord { }
 
     public class BlockTableRecord : SymbolTableRecord, IEnumerable<ObjectId>
     {
@@ -302,6 +303,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class LayerTable : SymbolTable { }
     public class BlockTable : SymbolTable { }
     public class RegAppTable : SymbolTable { }
+    public class TextStyleTable : SymbolTable { }
 
     public static class HostApplicationServices
     {
@@ -324,6 +326,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal RegAppTable RegAppTable;
         internal BlockTableRecord ModelSpaceRecord;
         internal DBDictionary GroupDictionary;
+        internal TextStyleTable TextStyleTable;
         public Database(bool buildDefaultDrawing, bool noDocument)
         {
             TransactionManager = new TransactionManager(this);
@@ -334,7 +337,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         // Reserved is set back to null (DxfIn reserves the handles found in the file).
         internal void Reset(HashSet<long> reservedHandles)
         {
-            byHandle.Clear(); seed = 1; reserved = reservedHandles; GroupDictionary = null;
+            byHandle.Clear(); seed = 1; reserved = reservedHandles; GroupDictionary = null; TextStyleTable = null;
             BlockTable = new BlockTable(); Add(BlockTable, 0);
             LayerTable = new LayerTable(); Add(LayerTable, 0);
             RegAppTable = new RegAppTable(); Add(RegAppTable, 0);
@@ -379,6 +382,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId GroupDictionaryId
         {
             get { if (GroupDictionary == null || GroupDictionary.IsErased) { GroupDictionary = new DBDictionary(); Add(GroupDictionary, 0); } return GroupDictionary.ObjectId; }
+        }
+        // The text styles: only the default Standard, made on first use; kept in memory, not in the DXF.
+        public ObjectId TextStyleTableId
+        {
+            get
+            {
+                if (TextStyleTable == null) { TextStyleTable = new TextStyleTable(); Add(TextStyleTable, 0); TextStyleTable.Add(new TextStyleTableRecord { Name = "Standard" }); }
+                return TextStyleTable.ObjectId;
+            }
         }
         public ObjectId CurrentSpaceId => ModelSpaceRecord.ObjectId;
         public ObjectId Clayer { get; set; }

@@ -33,7 +33,7 @@ namespace ParcelBuildingEditor
 
         public BuildingManagerForm()
         {
-            InitializeFormBase(this);
+            InitializeForm(this);
             InitializeComponent();
 
             jz = ((记忆)AppHost.AppContext).jz建筑;

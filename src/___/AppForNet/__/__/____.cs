@@ -29,10 +29,21 @@ namespace LayerEditing
         private RalvoDor.标准.MJdat editData;
         private string lastStartFloorText;
 
+        public LayerEditorForm()
+        {
+            InitializeComponent();
+            Shown += OnEditorOpened;
+        }
+
+        public LayerEditorForm(RalvoDor.标准.MJdat item) : this()
+        {
+            editData = item;
+        }
+
         #region 事件
         private void OnEditorOpened(object sender, System.EventArgs e)
         {
-            LoadData(editData);
+            if (editData != null) LoadData(editData);
             RefreshPreview();
             defaultFloorRadio.CheckedChanged += new System.EventHandler(Preview_DefaultFloorChanged);
             floorRangeRadio.CheckedChanged += new System.EventHandler(Preview_FloorRangeChanged);

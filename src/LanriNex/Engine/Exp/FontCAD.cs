@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.AutoCAD.DatabaseServices;
+
+namespace LanriNex.Engine.Exp
+{
+	/// <summary>图纸中的一个文字样式</summary>
+	public class FontCAD
+	{
+		public TextStyleTableRecord font;
+	}
+
+	/// <summary>图纸的文字样式（SkyGIS.o.d.font）</summary>
+	public class FontTabs : TabsBase<FontCAD>
+	{
+		readonly Database db;
+
+		public FontTabs(Database db)
+		{
+			this.db = db;
+		}
+
+		public override List<FontCAD> objs
+		{
+			get
+			{
+				using (Transaction tr = db.TransactionManager.StartTransaction())
+				{
+					var table = (TextStyleTable)tr.GetObject(db.TextStyleTableId, OpenMode.ForRead);
+					return table.Cast<ObjectId>().Select(id => new FontCAD { font = (TextStyleTableRecord)tr.GetObject(id, OpenMode.ForRead) }).ToList();
+				}
+			}
+		}
+
+		protected override string NameOf(FontCAD obj)
+		{
+			return obj.font.Name;
+		}
+	}
+}
