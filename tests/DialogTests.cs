@@ -163,4 +163,25 @@ public class DialogTests
 			Assert.True(saved.TongShe解析 && saved.TongShe执行标签);
 		}
 	}
+
+	[Fact]
+	public void DrawLayerSettingsRefuseNoLayerAndSaveTheLayerAndClearFlag()
+	{
+		Drawing(new string[0], new string[0], new string[0]);
+		using (var form = Shown(new LayerSettings.LayerSettingsForm()))
+		{
+			var box = Field<ComboBox>(form, "layerComboBox");
+			Assert.Equal("自然幢", box.Text);
+			box.Text = " ";
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.False(form.accepted);
+			box.Text = "幢 ";
+			Field<CheckBox>(form, "clearCheckBox").Checked = true;
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.True(form.accepted);
+			var saved = 序列化支持.读<记忆>(AppHost.AppContext.保存路径);
+			Assert.Equal("幢", saved.zrz绘制图层);
+			Assert.True(saved.zrz绘制前清空);
+		}
+	}
 }

@@ -14,6 +14,8 @@ namespace CoreUI
 		UpToDown,
 		UPDown,
 		Vertical,
-		事件
+		事件,
+		LeftToRight,
+		Up
 	}
 }

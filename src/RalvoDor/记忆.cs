@@ -17,6 +17,9 @@ namespace RalvoDor
 		/// <summary>自然幢绘制图层</summary>
 		public string zrz绘制图层 = "";
 
+		/// <summary>绘制自然幢前清空绘制图层</summary>
+		public bool zrz绘制前清空;
+
 		/// <summary>拓扑参数</summary>
 		public tpConfig tp拓扑 = new tpConfig();
 

@@ -7,6 +7,11 @@ namespace WinFormsHost
     {
         private IContainer components;
 
+        public MainForm()
+        {
+            InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)

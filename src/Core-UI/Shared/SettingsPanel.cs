@@ -9,6 +9,11 @@ namespace SettingsPanels
     {
         private IContainer components;
 
+        public SettingsPanel()
+        {
+            InitializeComponent();
+        }
+
         private CheckBox bottomCheckBox;
 
         private SkyTitlePanel bottomPanel;
@@ -57,7 +62,7 @@ namespace SettingsPanels
             bottomCheckBox.Text = StringTable.StringTable.GetStringByToken(52256);
             bottomCheckBox.UseVisualStyleBackColor = true;
 
-            bottomPanel.aliType = AliType.InCenter;
+            bottomPanel.aliType = AliType.Center;
             bottomPanel.AllCon = null;
             bottomPanel.BodyNoBackColor = false;
             ((Control)bottomPanel).Controls.Add(bottomSecondLabel);
@@ -90,7 +95,7 @@ namespace SettingsPanels
             bottomSecondLabel.TabIndex = 3;
             bottomSecondLabel.Text = StringTable.StringTable.GetStringByToken(52280);
 
-            topPanel.aliType = AliType.InCenter;
+            topPanel.aliType = AliType.Center;
             topPanel.AllCon = null;
             topPanel.BodyNoBackColor = false;
             ((Control)topPanel).Controls.Add(topSecondLabel);

@@ -33,6 +33,11 @@ namespace LayerSettings
 			Bootstrap3.StaticInitializer.Initialize();
 		}
 
+		public LayerSettingsForm()
+		{
+			InitializeComponent();
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void OnOkButtonClick(object sender, EventArgs e)
 		{
