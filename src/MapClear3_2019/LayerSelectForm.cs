@@ -23,6 +23,12 @@ namespace LayerSelection4
         private SuperExcel.LaySelsViewTitle layersView;
         private System.Windows.Forms.Button conflictButton;
 
+        public LayerSelectForm()
+        {
+            InitializeComponent();
+            Load += LayerSelectForm_Load;
+        }
+
         private void ShowBuildingManager(object sender, System.EventArgs e)
         {
             ParcelBuildingEditor.BuildingManagerForm new_画图层说明 = new ParcelBuildingEditor.BuildingManagerForm(); new_画图层说明.ShowDialog();
@@ -89,7 +95,6 @@ namespace LayerSelection4
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager res = new System.ComponentModel.ComponentResourceManager(typeof(LayerSelectForm));
             this.noteTextBox = new System.Windows.Forms.RichTextBox();
             this.submitButton = new System.Windows.Forms.Button();
             this.headerPanel = new System.Windows.Forms.Panel();
@@ -113,7 +118,6 @@ namespace LayerSelection4
             this.noteTextBox.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
             this.noteTextBox.Size = new System.Drawing.Size(567, 155);
             this.noteTextBox.TabIndex = 27;
-            this.noteTextBox.Text = res.GetString(StringTable.StringTable.GetStringByToken(9528));
             this.submitButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.submitButton.Location = new System.Drawing.Point(499, 598);
             this.submitButton.Name = StringTable.StringTable.GetStringByToken(1462);
@@ -181,8 +185,6 @@ namespace LayerSelection4
             this.layersView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.layersView.Location = new System.Drawing.Point(3, 179);
             this.layersView.Name = StringTable.StringTable.GetStringByToken(9706);
-            this.layersView.names = ((System.Collections.Generic.List<object>)(res.GetObject(StringTable.StringTable.GetStringByToken(9744))));
-            this.layersView.namesText = ((System.Collections.Generic.List<string>)(res.GetObject(StringTable.StringTable.GetStringByToken(9794))));
             this.layersView.Size = new System.Drawing.Size(562, 171);
             this.layersView.TabIndex = 32;
             this.layersView.Title = "已选图层：";
@@ -190,8 +192,6 @@ namespace LayerSelection4
             this.rangeLayersView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.rangeLayersView.Location = new System.Drawing.Point(3, 3);
             this.rangeLayersView.Name = StringTable.StringTable.GetStringByToken(9880);
-            this.rangeLayersView.names = ((System.Collections.Generic.List<object>)(res.GetObject(StringTable.StringTable.GetStringByToken(9918))));
-            this.rangeLayersView.namesText = ((System.Collections.Generic.List<string>)(res.GetObject(StringTable.StringTable.GetStringByToken(9968))));
             this.rangeLayersView.Size = new System.Drawing.Size(562, 170);
             this.rangeLayersView.TabIndex = 32;
             this.rangeLayersView.Title = "已选反显：";

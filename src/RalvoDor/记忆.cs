@@ -65,6 +65,12 @@ namespace RalvoDor
 		/// <summary>汇总完成后不弹出提示框</summary>
 		public bool fw1_不弹出汇总提示框;
 
+		/// <summary>房屋拓扑检查：不做重叠检查</summary>
+		public bool fw1_禁用重叠检查;
+
+		/// <summary>房屋拓扑重构时把节点排为顺时针</summary>
+		public bool fw重构为顺时针;
+
 		/// <summary>沿线构面：宽度取自的字段（标签脚本），空则用默认宽度</summary>
 		public string yxgm_宽度字段 = "";
 

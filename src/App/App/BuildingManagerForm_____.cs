@@ -88,7 +88,6 @@ namespace ParcelBuildingEditor
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BuildingManagerForm));
             this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.btn_refrash = new System.Windows.Forms.Button();
             this.btn_save = new System.Windows.Forms.Button();
@@ -149,11 +148,7 @@ namespace ParcelBuildingEditor
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
-            this.imageList1.Images.SetKeyName(0, "587c_016.gif");
-            this.imageList1.Images.SetKeyName(1, "712c-072v.gif");
-            this.imageList1.Images.SetKeyName(2, "erro.png");
             // 
             // btn_refrash
             // 

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Sky;
-using Core项目2005.SYS;
-using Core项目2005.UI;
-using Core项目2005.Cons;
-using zcc_batchcom.comdraw;
 
 
 using Autodesk.AutoCAD.ApplicationServices;
@@ -15,8 +10,6 @@ using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
 
 using RalvoDor;
-using SkyGe;
-using SkyCAD.DBS2;
 using SuperExcel;
 using CoreUI;
 using TopologySettingsUI;
@@ -44,7 +37,7 @@ namespace App.LayerSettings
 
         public LayerSettingsForm() {
 
-            InitForm(this);
+            InitializeForm(this);
 
             InitializeComponent();
 
@@ -149,7 +142,6 @@ namespace App.LayerSettings
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(LayerSettingsForm));
             this.richTextBox1 = new System.Windows.Forms.RichTextBox();
             this.btOk = new System.Windows.Forms.Button();
             this.panel1 = new System.Windows.Forms.Panel();
@@ -216,8 +208,6 @@ namespace App.LayerSettings
             this.layerview1.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.layerview1.Location = new System.Drawing.Point(9, 138);
             this.layerview1.Name = StringTable.StringTable.GetStringByToken(9144);
-            this.layerview1.names = (List<object>)resources.GetObject(StringTable.StringTable.GetStringByToken(9172));
-            this.layerview1.namesText = (List<string>)resources.GetObject(StringTable.StringTable.GetStringByToken(9212));
             this.layerview1.Size = new System.Drawing.Size(554, 282);
             this.layerview1.TabIndex = 0;
             this.layerview1.Title = StringTable.StringTable.GetStringByToken(9260);

@@ -35,7 +35,6 @@ namespace LayerSelectionForms
         //初始化界面
         private void initUI()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(LayerSelectForm));
 
             tipTextBox = new RichTextBox();
             closeButton = new Button();
@@ -61,7 +60,6 @@ namespace LayerSelectionForms
             tipTextBox.ScrollBars = RichTextBoxScrollBars.None;
             tipTextBox.Size = new System.Drawing.Size(550, 226);
             tipTextBox.TabIndex = 27;
-            tipTextBox.Text = resources.GetString("AUeiIpPt0r.Text");
             // 
             //closeButton
             // 
@@ -119,8 +117,6 @@ namespace LayerSelectionForms
             layerSelsView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             layerSelsView.Location = new Point(1, 33);
             layerSelsView.Name = "Fm1iNF6Lk4";
-            layerSelsView.names = (List<object>)resources.GetObject("Fm1iNF6Lk4.names");
-            layerSelsView.namesText = (List<string>)resources.GetObject("Fm1iNF6Lk4.namesText");
             layerSelsView.Size = new Size(546, 177);
             layerSelsView.TabIndex = 0;
             layerSelsView.Xnum = 5;
