@@ -128,4 +128,60 @@ public class DialogTests
 			Assert.Equal("a[层数]b", 序列化支持.读<记忆>(AppHost.AppContext.保存路径).TongShe文本);
 		}
 	}
+
+	[Fact]
+	public void FieldReferenceTakesOnlyAFieldOfTheListOrNone()
+	{
+		var field = new 字段项("", "宗地代码", "", "", "", default(autoType), "");
+		using (var form = Shown(new FieldEditing.FieldReferenceForm(field, new System.Collections.Generic.List<string> { "权利人", "坐落" })))
+		{
+			var box = Field<ComboBox>(form, "referenceComboBox");
+			box.Text = "不在表中";
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.False(form.isOK);
+			box.Text = "坐落";
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.True(form.isOK);
+			Assert.Equal("坐落", form.SelectedReference);
+		}
+	}
+
+	[Fact]
+	public void LabInputReturnsTheTextAndParseFlagAndRemembersThem()
+	{
+		Drawing(new string[0], new string[0], new string[0]);
+		using (var form = Shown(new LabInput.LabInputForm()))
+		{
+			form.LoadLab(new CoreSYS2.AreaReport3(new System.Collections.Generic.List<CoreSYS2.DataLabel> { new CoreSYS2.DataLabel("层数", "3") }));
+			form.MapView.textBox1.Text = "[层数]层";
+			Field<CheckBox>(form, "executeLabelCheckBox").Checked = true;
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.True(form.Confirmed && form.ParseRequested);
+			Assert.Equal("[层数]层", form.InputText);
+			var saved = 序列化支持.读<记忆>(AppHost.AppContext.保存路径);
+			Assert.Equal("[层数]层", saved.TongShe文本);
+			Assert.True(saved.TongShe解析 && saved.TongShe执行标签);
+		}
+	}
+
+	[Fact]
+	public void DrawLayerSettingsRefuseNoLayerAndSaveTheLayerAndClearFlag()
+	{
+		Drawing(new string[0], new string[0], new string[0]);
+		using (var form = Shown(new LayerSettings.LayerSettingsForm()))
+		{
+			var box = Field<ComboBox>(form, "layerComboBox");
+			Assert.Equal("自然幢", box.Text);
+			box.Text = " ";
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.False(form.accepted);
+			box.Text = "幢 ";
+			Field<CheckBox>(form, "clearCheckBox").Checked = true;
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.True(form.accepted);
+			var saved = 序列化支持.读<记忆>(AppHost.AppContext.保存路径);
+			Assert.Equal("幢", saved.zrz绘制图层);
+			Assert.True(saved.zrz绘制前清空);
+		}
+	}
 }

@@ -17,6 +17,9 @@ namespace RalvoDor
 		/// <summary>自然幢绘制图层</summary>
 		public string zrz绘制图层 = "";
 
+		/// <summary>绘制自然幢前清空绘制图层</summary>
+		public bool zrz绘制前清空;
+
 		/// <summary>拓扑参数</summary>
 		public tpConfig tp拓扑 = new tpConfig();
 
@@ -38,6 +41,9 @@ namespace RalvoDor
 		/// <summary>通设执行标签</summary>
 		public bool TongShe执行标签;
 
+		/// <summary>通设文本按标签解析（LabInputForm 记下）</summary>
+		public bool TongShe解析;
+
 		/// <summary>授权服务器的 ZeroMQ 地址（SkyZmq.zmq.msg 发往此处）；默认本机</summary>
 		public string zmq服务器 = "tcp://127.0.0.1:5570";
 
@@ -58,6 +64,12 @@ namespace RalvoDor
 
 		/// <summary>汇总完成后不弹出提示框</summary>
 		public bool fw1_不弹出汇总提示框;
+
+		/// <summary>房屋拓扑检查：不做重叠检查</summary>
+		public bool fw1_禁用重叠检查;
+
+		/// <summary>房屋拓扑重构时把节点排为顺时针</summary>
+		public bool fw重构为顺时针;
 
 		/// <summary>沿线构面：宽度取自的字段（标签脚本），空则用默认宽度</summary>
 		public string yxgm_宽度字段 = "";
