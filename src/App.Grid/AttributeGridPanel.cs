@@ -185,7 +185,7 @@ namespace App.Grid
                 {
                     text = this.grid[cellContext.Position].Value.ToString();
                 }
-                this.Owner.CommitCellValue(cell, text, true);
+                this.Owner.AssignCellValue(cell, text, true);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal void OnCellValueChanged(object a, SourceGrid.CellContextEventArgs b)
@@ -197,7 +197,7 @@ namespace App.Grid
                 {
                     a2 = this.grid[cellContext.Position].Value.ToString();
                 }
-                this.Owner.CommitCellValue(cell, a2, true);
+                this.Owner.AssignCellValue(cell, a2, true);
                 cell.Value = a2;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]

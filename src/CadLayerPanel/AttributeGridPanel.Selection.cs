@@ -27,7 +27,7 @@ namespace App.Grid
                 int objectCount;
                 string status;
                 List<object> selectedObjects;
-                if (!GetSelectedRows(out tags, out objDats, out objectCount, out status, out selectedObjects)) {
+                if (GetSelectedRows(out tags, out objDats, out objectCount, out status, out selectedObjects) == 0) {
                     return;
                 }
 
@@ -168,7 +168,7 @@ namespace App.Grid
             highlightedRow = -1;
             anchorRow = -1;
             ActiveTool.ApplySelection(false);
-            if (GetCellListCount(ActiveTool.CurrentTarget.Editor().zn0WBKlTOW.O515VrUcdt) != 0) return;
+            if (GetCellListCount(ActiveTool.CurrentTarget.Editor.zn0WBKlTOW.O515VrUcdt) != 0) return;
 
             BottomSplit.Panel2Collapsed = true;
             DetailGrid.AutoSizeCells();

@@ -116,7 +116,7 @@ namespace App.Grid
         private void ReportDatErrors()
         {
             {
-                if (GetCellListCount(ActiveTool.CurrentTarget.Editor().Content.Cells) > 1)
+                if (GetCellListCount(ActiveTool.CurrentTarget.Editor.Content.Cells) > 1)
                 {
                     var building = ActiveTool.CurrentTarget.Source as ParcelBuilding;
                     List<ObjDat> objs = new List<ObjDat>();

@@ -183,7 +183,7 @@ namespace App.Grid
 
         public bool PassesFilter(CadLabeling.CadLabelTag tag)
         {
-            return IsDatSelected(RalvoDor.AppHost.AppContext.ShaiXuan, tag.LabOp());
+            return IsDatSelected(RalvoDor.AppHost.AppContext.ShaiXuan, tag.LabOp);
         }
 
         void HideUnselectedRows(object sender, EventArgs e)
@@ -278,7 +278,7 @@ namespace App.Grid
 
         CoreSYS2.AreaReport3 CreateLabOperation()
         {
-            foreach (CadLabeling.CadLabelTag tag in S6k1PPop31)
+            foreach (CadLabeling.CadLabelTag tag in LoadedLabels)
             {
                 return (CoreSYS2.AreaReport3)GetHostPrimaryValue(tag);
             }

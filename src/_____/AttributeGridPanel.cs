@@ -60,7 +60,7 @@ namespace App.Grid
 			{
 				return;
 			}
-			foreach (CadLabelTag item in S6k1PPop31)
+			foreach (CadLabelTag item in LoadedLabels)
 			{
 				ParcelBuilding building = item.Source as ParcelBuilding;
 				building.HouseholdPanel.WorkingRoot = (ReportDocument)GetWrappedValue(building.HouseholdPanel.CachedRoot);
@@ -97,7 +97,7 @@ namespace App.Grid
 			{
 				return;
 			}
-			SetItemEnabled(EXV2ElKPUS, false);
+			SetItemEnabled(ExportTableButton, false);
 			NxOp nxOp = new NxOp();
 			OpenEmptyScript(nxOp, text);
 			RenameSheet(nxOp.sheet, StringTable.StringTable.GetStringByToken(59120), StringTable.StringTable.GetStringByToken(518));
@@ -140,11 +140,11 @@ namespace App.Grid
 				CadLabelTag tag = GetInterfaceCellTag(Grid[row, 0]) as CadLabelTag;
 				if (((BuildingAreaCalculator)GetHostSecondaryValue(tag)).WorkingRoot == null)
 				{
-					tag.Editor().RebuildTable();
+					tag.Editor.RebuildTable();
 				}
-				ReportDocument document = tag.Editor().WorkingRoot;
+				ReportDocument document = tag.Editor.WorkingRoot;
 				List<string> prefix = new List<string>();
-				prefix.Add(tag.LabOp().RunScript(@"CALC_AREA", "", true, "."));
+				prefix.Add(tag.LabOp.RunScript(@"CALC_AREA", "", true, "."));
 				prefix.Add((string)RunDatScript(GetHostPrimaryValue(tag), StringTable.StringTable.GetStringByToken(26920), "", true, "."));
 				foreach (Household household in document.Sections)
 				{
@@ -173,7 +173,7 @@ namespace App.Grid
 			SaveScript(nxOp, "");
 			RunCommand("生成的文件地址:" + text, new object[0]);
 			RunCommand("关闭此界面可继续其他操作", new object[0]);
-			EXV2ElKPUS.Enabled = true;
+			ExportTableButton.Enabled = true;
 		}
 
 		private void OnEditInfoClicked(object sender, EventArgs e)
@@ -218,7 +218,7 @@ namespace App.Grid
 		private void OnFieldCellClicked(object sender, EventArgs e)
 		{
 			List<string> list = new List<string>();
-			foreach (CadLabelTag item in S6k1PPop31)
+			foreach (CadLabelTag item in LoadedLabels)
 			{
 				foreach (ZDdat zdDat in item.Dat.zd.xdat)
 				{

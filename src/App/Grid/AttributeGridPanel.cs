@@ -252,7 +252,7 @@ namespace App.Grid
             this.PreviousButton.Name = Strings.GetStringByToken(61334);
             this.PreviousButton.Size = new System.Drawing.Size(23, 28);
             this.PreviousButton.Text = Strings.GetStringByToken(49524);
-            this.PreviousButton.Click += new System.EventHandler(this.OnPreviousClick);
+            this.PreviousButton.Click += new System.EventHandler(this.ApplyLabFilter);
 
             this.ToolSeparatorOne.Name = Strings.GetStringByToken(61372);
             this.ToolSeparatorOne.Size = new System.Drawing.Size(6, 31);

@@ -14,7 +14,7 @@ namespace App.Grid
 
         
         private List<FieldData.DataFieldItem> cellTags;
-        private List<CadLabeling.CadLabelTag> labelItems;
+        public List<CadLabeling.CadLabelTag> LoadedLabels;
         private string activeKey;
         private 字典操作 attributeDictionary;
         private 字段表 fieldTable;
@@ -107,6 +107,7 @@ namespace App.Grid
         private System.Windows.Forms.ToolStripSeparator DetailSeparator;
         private System.Windows.Forms.ToolStripMenuItem DetailMenuItem;
         public System.Windows.Forms.ToolStripButton ImportButton;
+        public System.Windows.Forms.ToolStripButton ExportTableButton;
         public System.Windows.Forms.ToolStripButton ExportButton2;
         private System.Windows.Forms.ToolStripSeparator ExportSeparator;
         private System.Windows.Forms.ToolStripSeparator ImportSeparator;
@@ -185,7 +186,7 @@ namespace App.Grid
             filterRow = -1;
             lastGridRow = -1;
             lastGridColumn = -1;
-            labelItems = new List<CadLabeling.CadLabelTag>();
+            LoadedLabels = new List<CadLabeling.CadLabelTag>();
             activeKey = "";
             contextSeparator = new System.Windows.Forms.ToolStripSeparator();
             insertMenuItem = new System.Windows.Forms.ToolStripMenuItem("删除所选行");

@@ -256,7 +256,7 @@ namespace App.Grid
                 ff.Add(string.Format("[{0}]", i.FieldDefinition.字段名));
             }
 
-            foreach (var i in S6k1PPop31)
+            foreach (var i in LoadedLabels)
             {
                 ff.AddRange(i.Dat.Lab.names_中括号);
 

@@ -97,10 +97,10 @@ namespace App.Grid
             {
                 var tag = obj.tag2 as CadLabelTag;
                 var bundles = obj.tag3 as List<RowBundle>;
-                tag.Editor().RebuildTable();
-                tag.Editor().IsLoaded = true;
+                tag.Editor.RebuildTable();
+                tag.Editor.IsLoaded = true;
                 var doc = new ReportDocument();
-                doc.TRA5BTMAAS = tag.Editor().WorkingRoot.TRA5BTMAAS;
+                doc.TRA5BTMAAS = tag.Editor.WorkingRoot.TRA5BTMAAS;
                 bool hasValue = false;
 
                 foreach (var bundle in bundles)
@@ -157,14 +157,14 @@ namespace App.Grid
 
                 if (AppHost.AppContext.gj户信息.is覆盖模式)
                 {
-                    tag.Editor().WorkingRoot = doc;
+                    tag.Editor.WorkingRoot = doc;
                 }
                 else
                 {
-                    tag.Editor().WorkingRoot.BuildOperations();
+                    tag.Editor.WorkingRoot.BuildOperations();
                     doc.BuildOperations();
 
-                    foreach (var existing in tag.Editor().WorkingRoot.Sections)
+                    foreach (var existing in tag.Editor.WorkingRoot.Sections)
                     {
                         Household match = null;
                         string cadField = AppHost.AppContext.gj户信息.CAD户主关联字段;
@@ -210,12 +210,12 @@ namespace App.Grid
                     }
 
                     var added = doc.Sections.Where(DelegateCache.Instance.IsNotDisabled).ToList();
-                    tag.Editor().WorkingRoot.Sections.AddRange(added);
+                    tag.Editor.WorkingRoot.Sections.AddRange(added);
                 }
 
-                tag.Editor().WorkingRoot.FillEmptyCells(true);
+                tag.Editor.WorkingRoot.FillEmptyCells(true);
                 if (hasValue)
-                    Refresh2(tag.Editor());
+                    Refresh2(tag.Editor);
             }
         }
     }

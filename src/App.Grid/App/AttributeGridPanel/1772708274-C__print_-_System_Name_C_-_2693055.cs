@@ -10,9 +10,6 @@ using RalvoDor;
 using Autodesk.AutoCAD.Runtime;
 using SkyGIS;
 using Autodesk.AutoCAD.EditorInput;
-using SkyGIS.Core.HuaXiang;
-using 楼层表2;
-using 国标要素;
 using CadLabeling;
 using FieldData;
 using CadNoteValidation;
@@ -150,7 +147,7 @@ namespace App.Grid {
                 }
                 foreach (CadLabelTag labelTag in 实例化对象)
                 {
-                    foreach (DataLabel dataLabel in labelTag.LabOp().dats)
+                    foreach (DataLabel dataLabel in labelTag.LabOp.dats)
                     {
                         if (dataLabel.name == StringTable.StringTable.GetStringByToken(29844))
                         {
@@ -176,7 +173,7 @@ namespace App.Grid {
                         AttributeGridPanel.LabelContext context = new AttributeGridPanel.LabelContext();
                         context.Accessors = this;
                         context.Item = enumerator.Current;
-                        foreach (DataLabel dataLabel in context.Item.LabOp().dats)
+                        foreach (DataLabel dataLabel in context.Item.LabOp.dats)
                         {
                             if (StringEquals(dataLabel.name, StringTable.StringTable.GetStringByToken(29978)))
                             {

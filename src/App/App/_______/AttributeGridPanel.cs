@@ -119,7 +119,7 @@ namespace App.Grid
 				OnInitializeExport(null, null);
 			}
 			ConfirmOnExit = false;
-			if (state.是否重读数据 || rHLfHQPxn4nE5BAC2gT.TopologyCheckForm.Instance != null)
+			if (state.是否重读数据 || PromptHelper.TopologyCheckForm.Instance != null)
 			{
 				RunCommand(new CmdFun(state.RunLoadFlow));
 				return;
@@ -142,12 +142,12 @@ namespace App.Grid
 			state.grid.Visible = false;
 			RightSplit.Visible = false;
 			lastRow = -1;
-			ReleaseWindowHandle(state.grid.Handle);
-			if (S6k1PPop31 == null)
+			SuspendRedraw(state.grid.Handle);
+			if (LoadedLabels == null)
 			{
 				return;
 			}
-			if (S6k1PPop31.Count == 0)
+			if (LoadedLabels.Count == 0)
 			{
 				return;
 			}
@@ -158,9 +158,9 @@ namespace App.Grid
 			state.grid.Font = new Font(StringTable.StringTable.GetStringByToken(1556), 9f);
 			state.grid.EnableSort = true;
 			RalvoDor.cad.sc(StringTable.StringTable.GetStringByToken(58950), new object[0]);
-			cellTags = S6k1PPop31[0].Fields.Where(DelegateCache.Instance.IsNotHidden).ToList();
+			cellTags = LoadedLabels[0].Fields.Where(DelegateCache.Instance.IsNotHidden).ToList();
 			state.grid.Redim(0, 0);
-			state.grid.Redim(S6k1PPop31.Count + 1, S6k1PPop31[0].Fields.Where(DelegateCache.Instance.IsNotHiddenAttr).Count() + 1);
+			state.grid.Redim(LoadedLabels.Count + 1, LoadedLabels[0].Fields.Where(DelegateCache.Instance.IsNotHiddenAttr).Count() + 1);
 			CustomEvents headerEvents = new CustomEvents();
 			headerEvents.MouseDown += state.OnGridMouseDown;
 			SourceGrid.Cells.ColumnHeader indexHeader = new SourceGrid.Cells.ColumnHeader(StringTable.StringTable.GetStringByToken(24282));
@@ -209,13 +209,13 @@ namespace App.Grid
 			bool shaded = true;
 			string lastGroup = "";
 			List<CellListHolder> pending = new List<CellListHolder>();
-			for (int rowIndex = 0; rowIndex < S6k1PPop31.Count; rowIndex++)
+			for (int rowIndex = 0; rowIndex < LoadedLabels.Count; rowIndex++)
 			{
-				CadLabeling.CadLabelTag tag = S6k1PPop31[rowIndex];
+				CadLabeling.CadLabelTag tag = LoadedLabels[rowIndex];
 				tag.host = this;
 				if (rowIndex % 10 == 0)
 				{
-					RalvoDor.cad.sc(string.Format(StringTable.StringTable.GetStringByToken(58968), rowIndex + 1, S6k1PPop31.Count), new object[0]);
+					RalvoDor.cad.sc(string.Format(StringTable.StringTable.GetStringByToken(58968), rowIndex + 1, LoadedLabels.Count), new object[0]);
 				}
 				string group = ((CoreSYS2.AreaReport3)GetObjectLab(tag.Dat)).RunScript(FilterText, "", true, StringTable.StringTable.GetStringByToken(1858));
 				if (group != lastGroup)
@@ -270,8 +270,8 @@ namespace App.Grid
 					}
 				}
 			}
-			RalvoDor.cad.sc(string.Format(StringTable.StringTable.GetStringByToken(59010), S6k1PPop31.Count, S6k1PPop31.Count), new object[0]);
-			DestroyWindow(state.grid.Handle);
+			RalvoDor.cad.sc(string.Format(StringTable.StringTable.GetStringByToken(59010), LoadedLabels.Count, LoadedLabels.Count), new object[0]);
+			ResumeRedraw(state.grid.Handle);
 			state.grid.Refresh();
 			if (pending.Count != 0)
 			{

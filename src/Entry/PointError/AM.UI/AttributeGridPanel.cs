@@ -125,7 +125,7 @@ namespace App.Grid
             SkyGIS.Engine.CadDatOp.ObjDat rowObj = this.PreviewGrid[tRow, 2].Tag as SkyGIS.Engine.CadDatOp.ObjDat;
             if ((ActiveTool.SelectedNode.xch59YZpTO.Q1E5UCTff5 != null))
             {
-                LandParcels.ParcelBuilding n = ActiveTool.CurrentTarget.RQ1pAqe7yj as LandParcels.ParcelBuilding;
+                LandParcels.ParcelBuilding n = ActiveTool.CurrentTarget.Source as LandParcels.ParcelBuilding;
                 this.ResetState();
                 List<BuildingFloors.BuildingModel2> pset = ((IEnumerable<BuildingFloors.BuildingModel2>)n.Buildings).Where(pk => MatchesSelectedName(pk)).ToList();
                 List<SkyGIS.Engine.CadDatOp.ObjDat> fnobj = new List<SkyGIS.Engine.CadDatOp.ObjDat>();

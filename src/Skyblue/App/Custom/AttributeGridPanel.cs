@@ -155,7 +155,7 @@ namespace App.Grid
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static bool NameNotEquals(object a, object b) { return (string)a != (string)b; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static object GetDatLabOp(object a) { return ((CadLabelTag)a).LabOp(); }
+            internal static object GetDatLabOp(object a) { return ((CadLabelTag)a).LabOp; }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal void UpdateFloors(object t)

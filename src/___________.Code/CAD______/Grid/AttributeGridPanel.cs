@@ -68,7 +68,7 @@ namespace App.Grid
 
             foreach (var cs in bj实例化数据.实例化对象)
             {
-                foreach (CoreSYS2.DataLabel dat in cs.LabOp().dats)
+                foreach (CoreSYS2.DataLabel dat in cs.LabOp.dats)
                 {
                     if (dat.name == "数据字典文本")
                     {
@@ -144,7 +144,7 @@ namespace App.Grid
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void LockSelectedRows(object a)
         {
-            ActiveSession.RunCheckFromItems(S6k1PPop31, true, CollectFieldNames());
+            ActiveSession.RunCheckFromItems(LoadedLabels, true, CollectFieldNames());
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool EditConfiguration(
@@ -409,7 +409,7 @@ namespace App.Grid
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UnlockSelectedRows(object a)
         {
-            ActiveSession.RunCheckFromItems(S6k1PPop31, false, CollectFieldNames());
+            ActiveSession.RunCheckFromItems(LoadedLabels, false, CollectFieldNames());
         }
     }
 }

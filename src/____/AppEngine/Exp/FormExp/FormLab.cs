@@ -1,115 +1,3 @@
-using SourceGrid;
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Text;
-using System.Windows.Forms;
-
-
-using System.ComponentModel.Design;
-
-using CoreSYS;
-using CoreControl;
-using CadLabeling;
-using System.Data.SqlClient;
-using System.Data.OleDb;
-
-using GeoAPI;
-
-
-
-
-using System.CodeDom;
-
-using System.CodeDom.Compiler;
-using FieldData;
-using CSScriptLibrary;
-using CoreSYS2;
-using CoreUI;
-using SourceGrid.Selection;
-using SkyGIS.Engine.ParamEngine;
-using SkyCADEngine.Code;
-using csw=CSScriptLibrary.CSScript;
-using SkyScript;
-using SuperExcel;
-using CadLayerPanel;
-using SkyCADOp;
-using SkyGIS.RefOp2;
-using PockSchema;
-using CoreUI.DockMainMenu;
-using CoreUI.TabMenu;
-using LanriNex.Engine.DatList;
-using SkyGeToo;
-using LanriNex.Engine.Exp;
-using LanriNex.Engine.Databox;
-using LanriNex.Engine.DatError;
-
-using SkyGIS.Engine.DataList;
-using SkyGIS.Engine.CadDatOp;
-using SkyGe;
-using LanriNex.Base;
-using SkyGe2;
-using SkyGe.GeMath;
-using SkyGIS;
-using SkyGIS.MainUI;
-using System.Linq;
-using SkyScript.Script;
-using System.Collections.Generic;
-using cloud_lightweightchart.Model.Charts;
-using cloud_lightweightchart.Dto;
-using PropertyGridEx;
-
-using Microsoft.Win32;
-using CoreSYS.ExportExcel;
-using System.Data.Common;
-
-using System.Security.Policy;
-using System.Net.Cache;
-using System.Runtime.Serialization.Json;
-
-
-using Parameters;
-
-
-using Microsoft.Office.Interop.Excel;
-using System.Web;
-using System.Xml.XPath;
-using System.Xml.Xsl;
-using System.ComponentModel.Composition;
-using Reporting;
-using Sky.Script;
-using LanriNex.Engine;
-using SkyGe2.GIS;
-using cloud_lightweightchart;
-using cloud_lightweightchart.Ext;
-using cloud_lightweightchart.Interface;
-using System.Text.Json;
-using System.Net.Http;
-
-
-
-using App.Grid;
-using NPOI.HSSF.UserModel;
-using NPOI.SS.UserModel;
-using NPOI.XSSF.UserModel;
-using App.CadFlow;
-using PropertyGridPanel;
-using App._GimDataSQlite;
-using NPOI.Util;
-using NPOI.HSSF.Record;
-using System.Security.Cryptography;
-
-using HtmlAgilityPack;
-
-using FieldData;
-using SuperExcel2;
-using Reporting;
-
-using System.Xml.Serialization;
-
-
-
 namespace App.Grid
 {
    internal partial class AttributeGridPanel:System.Windows.Forms.UserControl{[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]internal static void AutoSizeCells2(object a, SourceGrid.Range b) {((SourceGrid.GridVirtual)a).AutoSizeCells(b);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -178,7 +66,7 @@ internal static bool IsDatSelected(object a, object b) { return ((SkyScript.Filt
 internal static bool IsRowVisible(object a) { return ((SourceGrid.RowInfo)a).Visible;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static object GetAppInstance() { return RalvoDor.AppHost.AppContext;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void SetRowVisible(object a, bool b) {((SourceGrid.RowInfo)a).Visible = b;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-internal static object GetHostPrimaryValue(object a) { return ((CadLabeling.CadLabelTag)a).LabOp();}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+internal static object GetHostPrimaryValue(object a) { return ((CadLabeling.CadLabelTag)a).LabOp;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static object GetResourceObject(object a, object b) { return ((System.Resources.ResourceManager)a).GetObject((string)b);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static bool CloseTabByName(object a, object b) { return ((CoreUI.TabMenu.TabConX)a).CloseTab((string)b);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void SetItemImage(object a, object b) {((System.Windows.Forms.ToolStripItem)a).Image = (System.Drawing.Image)b;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -193,7 +81,7 @@ internal static System.DateTime GetCurrentTime() { return System.DateTime.Now;}[
 internal static void RenameSheet(object a, object b, object c) {((SuperExcel.NOPI.Excel.Sheet)a).RenName((string)b, (string)c);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static object GetZdFieldList() { return RalvoDor.AppHost.zd字段;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void SetCellBackground(object a, Sky.Script.颜色 b) {((Sky.Script.单元格)a).背景(b);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-internal static object GetHostSecondaryValue(object a) { return ((CadLabeling.CadLabelTag)a).Editor();}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+internal static object GetHostSecondaryValue(object a) { return ((CadLabeling.CadLabelTag)a).Editor;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static bool SaveScript(object a, object b) { return ((Sky.Script.NxOp)a).Save((string)b);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void SetICellValue(object a, object b) {((SourceGrid.Cells.ICell)a).Value = b;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static int GetCellGridRowCount(object a) { return ((System.Collections.Generic.List<System.Collections.Generic.List<SourceGrid.Cells.Cell>>)a).Count;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

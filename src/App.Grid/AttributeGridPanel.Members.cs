@@ -1,0 +1,70 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using RalvoDor;
+
+namespace App.Grid
+{
+    // The part of AttributeGridPanel that no file of the checkout holds, written from its callers:
+    // the nested delegates, the constructor that ParcelDataLoader.ShowParcelAttributeTab calls, and
+    // the small helpers the other parts call by name.
+    internal partial class AttributeGridPanel
+    {
+        /// <summary>Loads the table's labels: (是否重读数据, 是否弹出图层选择界面).</summary>
+        public delegate List<CadLabeling.CadLabelTag> ColorScheme(bool reload, bool showLayerPicker);
+        public delegate void ActionHandler();
+        public delegate void ActionDelegate();
+        public delegate void CellFormatHandler(SourceGrid.Cells.Cell cell, FieldData.DataFieldItem item);
+
+        /// <summary>
+        /// The panel over one field table: <paramref name="loader"/> gives its labels, <paramref name="dictionary"/>
+        /// its value lists. The bool goes to SkipPrompt (read-only view: no save, no attach, no paste) and the
+        /// last string to FilterText (the script whose value groups the rows' shading): they are the only
+        /// fields the other parts read and never set.
+        /// </summary>
+        public AttributeGridPanel(ColorScheme loader, string name, 字典操作 dictionary, 字段表 table, bool readOnly, string groupScript)
+            : this()
+        {
+            LayerPalette = loader;
+            activeKey = name ?? "";
+            attributeDictionary = dictionary;
+            fieldTable = table;
+            SkipPrompt = readOnly;
+            FilterText = groupScript ?? "";
+            var input = new GridInputHandler { Host = this };
+            Grid.KeyDown += input.OnKeyDown;
+            Grid.MouseDown += input.OnMouseDown;
+            Grid.MouseUp += input.OnMouseUp;
+            RefreshData();
+        }
+
+        static bool AlwaysFalseFlag() => false;   // the obfuscator's opaque predicate
+        static void InitializeModule() { }        // the obfuscator's module hook: nothing left to do
+
+        void RunCommand(LanriNex.CmdFun fn) => SkyGIS.o.RunCmdT_One(fn);
+        static object GetCellValue(SourceGrid.Grid grid, int row, int column) => grid[row, column];
+        static int GetRowCount2(SourceGrid.Grid grid) => grid.RowsCount;
+        static object GetSelection(SourceGrid.Grid grid) => grid.Selection;
+        static void RemoveSelectionChangedHandler(object selection, SourceGrid.RangeRegionChangedEventHandler h)
+            => ((SourceGrid.Selection.IGridSelection)selection).SelectionChanged -= h;
+        static void AddMouseDownHandler(Control c, MouseEventHandler h) => c.MouseDown += h;
+        static void RemoveMouseDownHandler(Control c, MouseEventHandler h) => c.MouseDown -= h;
+        static void BindEditorValidated(SourceGrid.Cells.Editors.EditorBase editor, SourceGrid.CellContextEventHandler h)
+            => editor.Validated += h;
+        static void SetCellTagValue(SourceGrid.Cells.ICell cell, object tag) => cell.Tag = tag;
+        static object GetObjectLab(SkyGIS.Engine.CadDatOp.ObjDat dat) => dat.Lab;
+        static object GetMasterTable() => AppHost.zd字段;
+        static int GetCellListCount(object list) => ((ICollection)list).Count;
+        static void FlyToNode(LanriNex.Engine.DatError.NodeItem node, double zoom, bool select) => node.flyhd(zoom, select);
+        static void ClearNodes(TreeNodeCollection nodes) => nodes.Clear();
+        static object ConcatFour(string a, string b, string c, string d) => a + b + c + d;
+        static bool StringNotEquals(string a, string b) => a != b;
+        static void SetEnabled(Control c, bool on) => c.Enabled = on;
+        static void SetAliType(CoreUI.SkyTitlePanel p, CoreUI.AliType a) => p.aliType = a;
+        static void SetFontColor(CoreUI.SkyTitlePanel p, Color c) => p.字体颜色 = c;
+        static void SetTitleFillColor(CoreUI.SkyTitlePanel p, Color c) => p.标题填充颜色 = c;
+        static void SetBorderColor(CoreUI.SkyTitlePanel p, Color c) => p.边框颜色 = c;
+    }
+}
