@@ -81,9 +81,9 @@ namespace FloorLayout
             foreach (BuildingModel2 building in parcelBuilding.Buildings)
             {
                 building.Units = new List<ItemReference>();
-                foreach (Household household in calculator.WorkingRoot.Households)
+                foreach (Household household in calculator.WorkingRoot.Sections)
                 {
-                    foreach (SensorReading reading in household.Store.Readings)
+                    foreach (SensorReading reading in household.Store.Items)
                     {
                         if (reading.Label == building.ResolveScriptValue() && reading.ReadNumber() > 0)
                         {
@@ -94,7 +94,7 @@ namespace FloorLayout
 
                 if (building.Units.Count == 0)
                 {
-                    foreach (Household household in calculator.WorkingRoot.Households)
+                    foreach (Household household in calculator.WorkingRoot.Sections)
                     {
                         SensorReading reading = new SensorReading();
                         reading.Label = building.ResolveScriptValue();
@@ -113,15 +113,15 @@ namespace FloorLayout
                     Snapshot snapshot = new Snapshot();
                     snapshot.Version = level;
 
-                    foreach (Household household in calculator.WorkingRoot.Households)
+                    foreach (Household household in calculator.WorkingRoot.Sections)
                     {
 
-                        foreach (SensorReading reading in household.Store.Readings)
+                        foreach (SensorReading reading in household.Store.Items)
                         {
                             if (reading.Label == building.ResolveScriptValue())
                             {
 
-                                foreach (AllocationSettings settings in reading.Value.Settings)
+                                foreach (AllocationSettings settings in reading.Value.Items)
                                 {
                                     if (settings.ParseCount() == snapshot.Version && settings.ParseAmount() > 0)
                                     {
@@ -210,9 +210,9 @@ namespace FloorLayout
             }
 
             FloorGroups = new List<AreaReportBuilder>();
-            for (int index = 0; index < calculator.WorkingRoot.Households.Count; index++)
+            for (int index = 0; index < calculator.WorkingRoot.Sections.Count; index++)
             {
-                Household household = calculator.WorkingRoot.Households[index];
+                Household household = calculator.WorkingRoot.Sections[index];
                 AreaReportBuilder report = new AreaReportBuilder(household, calculator, parcelBuilding);
                 foreach (BuildingModel2 building in parcelBuilding.Buildings)
                 {

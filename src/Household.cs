@@ -29,12 +29,12 @@ namespace Households
         public Household Transform(Reporting.ReportDocument a, Reporting.ReportDocument b)
         {
             Household result = new Household();
-            result.Keys = a.RealignValues(Keys, b.FieldOrder);
+            result.Keys = a.RealignValues(Keys, b.ColumnNames);
             result.LoadStore(GetStoreText());
 
             foreach (HouseholdMembers.HouseholdMember g in Members)
             {
-                var member = new HouseholdMembers.HouseholdMember(result, a.RealignValues(g.Values, b.FieldOrder));
+                var member = new HouseholdMembers.HouseholdMember(result, a.RealignValues(g.Values, b.ColumnNames));
                 member.Note = g.Note;
                 result.Members.Add(member);
             }
@@ -131,6 +131,9 @@ namespace Households
         public string GetStoreText()
         {
             return Store.ToString2();
+        }
+        public Household() : this(new List<string>())
+        {
         }
         public Household(List<string> keys)
         {

@@ -216,7 +216,7 @@ namespace App.Export
 				OS.DoEvents(0);
 				ParcelBuilding building = buildings[i];
 				string text = building.ParcelObject.Lab.RunScript(StringTable.StringTable.GetStringByToken(27316), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858));
-				foreach (Household item in building.HouseholdPanel.WorkingRoot.O515VrUcdt)
+				foreach (Household item in building.HouseholdPanel.WorkingRoot.Sections)
 				{
 					num++;
 					foreach (FloorAreaSummary item2 in item.recordSet.CN7mV6umux)

@@ -78,7 +78,7 @@ namespace CadLayerPanel
 
             bool p = HostPanel.BottomSplit.Panel2Collapsed;
 
-            if (CurrentTarget.Editor().WorkingRoot.O515VrUcdt.Count <= 1)
+            if (CurrentTarget.Editor().WorkingRoot.Sections.Count <= 1)
             {
                 HostPanel.BottomSplit.Panel2Collapsed = true;
             }
@@ -140,7 +140,7 @@ namespace CadLayerPanel
             DetailGrid.Selection.EnableMultiSelection = true;
             DetailGrid.Font = new System.Drawing.Font("宋体", 9F);
             DetailGrid.Redim(0, 0);
-            DetailGrid.Redim(model.WorkingRoot.O515VrUcdt.Sum(t => t.Members.Count + 1) + 1, model.FieldTable.dats.Count + 1);
+            DetailGrid.Redim(model.WorkingRoot.Sections.Sum(t => t.Members.Count + 1) + 1, model.FieldTable.dats.Count + 1);
             var q = new SourceGrid.Cells.Header("图层");
             DetailGrid[0, 0] = q;
             for (int i = 0; i < model.FieldTable.dats.Count; i++)
@@ -150,9 +150,9 @@ namespace CadLayerPanel
             }
             int rowinde = 1;
             int j = 1;
-            for (int i = 0; i < model.WorkingRoot.O515VrUcdt.Count; i++)
+            for (int i = 0; i < model.WorkingRoot.Sections.Count; i++)
             {
-                var relation = model.WorkingRoot.O515VrUcdt[i];
+                var relation = model.WorkingRoot.Sections[i];
                 if (relation.Keys == sel_zspath)
                 {
                     rowinde = j;
@@ -163,7 +163,7 @@ namespace CadLayerPanel
                 var items = relation.Keys;
                 for (int k = 0; k < model.FieldTable.dats.Count; k++)
                 {
-                    var c1 = new SourceGrid.Cells.Cell(model.WorkingRoot.SLvhzVPHd8(items, model.FieldTable.dats[k].字段名));
+                    var c1 = new SourceGrid.Cells.Cell(model.WorkingRoot.GetValueByHeader(items, model.FieldTable.dats[k].字段名));
                     if (model.FieldTable.dats[k].字段名 == "Code")
                     {
                         c1.View = codeView;
@@ -190,7 +190,7 @@ namespace CadLayerPanel
                     var items1 = relation.Members[k].Values;
                     for (int kk1 = 0; kk1 < model.FieldTable.dats.Count; kk1++)
                     {
-                        var c1 = new SourceGrid.Cells.Cell(model.WorkingRoot.SLvhzVPHd8(items1, model.FieldTable.dats[kk1].字段名));
+                        var c1 = new SourceGrid.Cells.Cell(model.WorkingRoot.GetValueByHeader(items1, model.FieldTable.dats[kk1].字段名));
                         c1.Editor = c;
                         c1.View = memberView;
                         DetailGrid[j, kk1 + 1] = c1;
@@ -203,7 +203,7 @@ namespace CadLayerPanel
             HostPanel.SetDetailGridTracking(true);
 
             HostPanel.OnDetailSelectionChanged(null, null);
-            if (model.WorkingRoot.O515VrUcdt.Count >= 1)
+            if (model.WorkingRoot.Sections.Count >= 1)
             {
                 DetailGrid.Selection.SelectRow(1, false);
                 DetailGrid.Selection.SelectRow(rowinde, true);
@@ -307,7 +307,7 @@ namespace CadLayerPanel
         /// </summary>
         public void ReloadTargetData()
         {
-            CurrentTarget.editor.WorkingRoot = CurrentTarget.editor.CachedRoot.IvBheHvt2H();
+            CurrentTarget.editor.WorkingRoot = CurrentTarget.editor.CachedRoot.CloneStructure();
             RebuildGrid();
             WriteBackGridValues();
         }
@@ -327,8 +327,8 @@ namespace CadLayerPanel
                 }
                 items.Add("");
             }
-            CurrentTarget.Editor().WorkingRoot.O515VrUcdt.Add(new Household(items));
-            CurrentTarget.Editor().WorkingRoot.LVZhu3cGId(true);
+            CurrentTarget.Editor().WorkingRoot.Sections.Add(new Household(items));
+            CurrentTarget.Editor().WorkingRoot.FillEmptyCells(true);
             RebuildGrid(items);
         }
 
@@ -398,13 +398,13 @@ namespace CadLayerPanel
             }
             else
             {
-                if (CurrentTarget.Editor().WorkingRoot.O515VrUcdt.Count == 1)
+                if (CurrentTarget.Editor().WorkingRoot.Sections.Count == 1)
                 {
                     RalvoDor.UiHelper.qpk气泡框(DetailGrid, "至少保留一条属性记录。");
                     DetailGrid.Selection.SelectRange(new SourceGrid.Range(1, 1, 1, DetailGrid.ColumnsCount - 1), true);
                     return;
                 }
-                CurrentTarget.Editor().WorkingRoot.O515VrUcdt.Remove(item);
+                CurrentTarget.Editor().WorkingRoot.Sections.Remove(item);
             }
 
             int selRow = GetSelectedRowIndex();

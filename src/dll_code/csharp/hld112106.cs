@@ -188,9 +188,9 @@ namespace PropertyAreas
             FinishBuild(WorkingRoot);
             WorkingRoot.FillEmptyCells(true);
             foreach (Households.Household household in WorkingRoot.Sections)
-            foreach (Telemetry.SensorReading reading in household.Store.Readings)
-            foreach (App.Allocation.AllocationSettings settings in reading.Value.Entries)
-            foreach (Allocation.AllocationRecord record in settings.Record.Items)
+            foreach (Telemetry.SensorReading reading in household.Store.Items)
+            foreach (App.Allocation.AllocationSettings settings in reading.Value.Items)
+            foreach (Allocation.AllocationRecord record in settings.Record.Entries)
                 record.Allocator = household;
 
             if (CachedRoot != null)

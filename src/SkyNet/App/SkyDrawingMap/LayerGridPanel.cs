@@ -17,7 +17,7 @@ namespace CadLayerGrid
 {
     internal class LayerGridPanel
     {
-        public List<AllocationRecord> Entries;
+        public List<AllocationRecord> Entries = new List<AllocationRecord>();
 
         public static char FieldSeparator = '↙';
         public static char LineSeparator = '↘';

@@ -5,7 +5,6 @@ using Snapshots;
 using Bindings;
 using BuildingAreas;
 using BuildingAreaReport;
-using SuperExcel2.Table;
 using System.Collections.Generic;
 using System.Linq;
 using BuildingFloors;

@@ -4,7 +4,6 @@ using RalvoDor;
 using SkyGe;
 using SkyGe.GisBase;
 using SkyGIS.Engine.CadDatOp;
-using SkyGIS.Engine.Prj;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -132,10 +132,10 @@ namespace LandParcels2
             return code + Strings.GetStringByToken(17544) + owners + FormatShareSummary(area, PrimaryArea(), SecondaryArea(), area);
         }
 
-        private List<DatLab> BuildGroupLabels(HouseGroup house, Parcel2 parcel, FloorAreaSummary summary)
+        private List<DataLabel> BuildGroupLabels(HouseGroup house, Parcel2 parcel, FloorAreaSummary summary)
         {
             string separator = Strings.GetStringByToken(1858);
-            List<DatLab> labels = new List<DatLab>();
+            List<DataLabel> labels = new List<DataLabel>();
             string name = "";
             if (house.Items.Where(t => t.IsPrimary).Count() > 0)
             {
@@ -145,50 +145,50 @@ namespace LandParcels2
             {
                 name = house.Describe();
             }
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25264), name, false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25276), house.Describe(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25288), house.层高.ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25304), house.CountValues.Count.ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25316), CoreSYS.Z.ListToTextDelVoid<string>(house.GetUnitNames(), separator, "", new int[0]), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25328), CoreSYS.Z.ListToTextDelVoid<string>(house.GetUseTypes(), separator, "", new int[0]), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25346), CoreSYS.Z.ListToTextDelVoid<string>(house.GetFloorNames(), separator, "", new int[0]), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25364), CoreSYS.Z.ListToTextDelVoid<string>(house.房屋结构, separator, "", new int[0]), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25376), house.建筑面积_单层.ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25394), house.分摊面积_单层.ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25412), house.独有面积_单层.ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25430), house.GetStartFloor().ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25448), house.GetEndFloor().ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25466), house.GetFloorSpan().ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(24300), house.GetLevel().ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25484), house.GetTotalFloors().ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25264), name, false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25276), house.Describe(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25288), house.层高.ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25304), house.CountValues.Count.ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25316), CoreSYS.Z.ListToTextDelVoid<string>(house.GetUnitNames(), separator, "", new int[0]), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25328), CoreSYS.Z.ListToTextDelVoid<string>(house.GetUseTypes(), separator, "", new int[0]), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25346), CoreSYS.Z.ListToTextDelVoid<string>(house.GetFloorNames(), separator, "", new int[0]), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25364), CoreSYS.Z.ListToTextDelVoid<string>(house.房屋结构, separator, "", new int[0]), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25376), house.建筑面积_单层.ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25394), house.分摊面积_单层.ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25412), house.独有面积_单层.ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25430), house.GetStartFloor().ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25448), house.GetEndFloor().ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25466), house.GetFloorSpan().ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(24300), house.GetLevel().ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25484), house.GetTotalFloors().ToString(), false));
             if (parcel != null)
             {
-                labels.Insert(0, new DatLab(Strings.GetStringByToken(25498), parcel.TotalArea().ToString(), false));
-                labels.Insert(0, new DatLab(Strings.GetStringByToken(25514), parcel.PrimaryArea().ToString(), false));
-                labels.Insert(0, new DatLab(Strings.GetStringByToken(25530), parcel.SecondaryArea().ToString(), false));
+                labels.Insert(0, new DataLabel(Strings.GetStringByToken(25498), parcel.TotalArea().ToString(), false));
+                labels.Insert(0, new DataLabel(Strings.GetStringByToken(25514), parcel.PrimaryArea().ToString(), false));
+                labels.Insert(0, new DataLabel(Strings.GetStringByToken(25530), parcel.SecondaryArea().ToString(), false));
             }
             if (summary != null)
             {
-                labels.Insert(0, new DatLab(Strings.GetStringByToken(25546), summary.TotalMeasuredArea().ToString(), false));
-                labels.Insert(0, new DatLab(Strings.GetStringByToken(25562), summary.TotalAllocatedArea().ToString(), false));
+                labels.Insert(0, new DataLabel(Strings.GetStringByToken(25546), summary.TotalMeasuredArea().ToString(), false));
+                labels.Insert(0, new DataLabel(Strings.GetStringByToken(25562), summary.TotalAllocatedArea().ToString(), false));
                 double measured = summary.TotalMeasuredArea() + summary.TotalAllocatedArea();
-                labels.Insert(0, new DatLab(Strings.GetStringByToken(25578), measured.ToString(), false));
+                labels.Insert(0, new DataLabel(Strings.GetStringByToken(25578), measured.ToString(), false));
                 double difference = summary.TotalCountedArea() - measured;
-                labels.Insert(0, new DatLab(Strings.GetStringByToken(25596), difference.ToString(), false));
-                labels.Insert(0, new DatLab(Strings.GetStringByToken(25614), summary.TotalCountedArea().ToString(), false));
+                labels.Insert(0, new DataLabel(Strings.GetStringByToken(25596), difference.ToString(), false));
+                labels.Insert(0, new DataLabel(Strings.GetStringByToken(25614), summary.TotalCountedArea().ToString(), false));
             }
             return labels;
         }
 
-        private List<DatLab> BuildItemLabels(AreaItem item)
+        private List<DataLabel> BuildItemLabels(AreaItem item)
         {
-            List<DatLab> labels = new List<DatLab>();
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25630), item.Prefix, false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25646), item.Label, false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25662), item.是否主体, false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25678), item.BaseArea.ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25694), item.UnitArea.ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25710), item.UnitValue.ToString(), false));
+            List<DataLabel> labels = new List<DataLabel>();
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25630), item.Prefix, false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25646), item.Label, false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25662), item.是否主体, false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25678), item.BaseArea.ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25694), item.UnitArea.ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25710), item.UnitValue.ToString(), false));
             string allocatedMark = "";
             string ownMark = "";
             string unallocatedMark = Strings.GetStringByToken(4636);
@@ -209,12 +209,12 @@ namespace LandParcels2
                     ownMark = Strings.GetStringByToken(4630);
                 }
             }
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25736), unallocatedMark, false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25752), allocatedMark, false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25768), ownMark, false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25784), item.Ratio.ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25800), item.Percent().ToString(), false));
-            labels.Insert(0, new DatLab(Strings.GetStringByToken(25818), item.Length.ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25736), unallocatedMark, false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25752), allocatedMark, false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25768), ownMark, false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25784), item.Ratio.ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25800), item.Percent().ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25818), item.Length.ToString(), false));
             return labels;
         }
 
@@ -392,9 +392,9 @@ namespace LandParcels2
                     {
                         List<ObjDat> remaining = new List<ObjDat>();
                         List<ObjDat> polylines = PolylineGrouper.BuildPolylinesFromObjects(targets, ref remaining);
-                        List<DatLabOp> parentBodies = new List<DatLabOp>();
-                        List<DatLabOp> bodies = new List<DatLabOp>();
-                        List<List<DatLab>> labelSets = new List<List<DatLab>>();
+                        List<AreaReport3> parentBodies = new List<AreaReport3>();
+                        List<AreaReport3> bodies = new List<AreaReport3>();
+                        List<List<DataLabel>> labelSets = new List<List<DataLabel>>();
                         foreach (AreaItem item in group)
                         {
                             if (item.Target != null)
@@ -405,9 +405,9 @@ namespace LandParcels2
                                 bodies.AddRange(target.Lab.bodys);
                             }
                         }
-                        parentBodies = RalvoDor.DatServices.sc删除重复<DatLabOp>(parentBodies, t => t);
-                        bodies = RalvoDor.DatServices.sc删除重复<DatLabOp>(bodies, t => t);
-                        List<DatLab> mergedLabels = MergeLabels(labelSets);
+                        parentBodies = RalvoDor.DatServices.sc删除重复<AreaReport3>(parentBodies, t => t);
+                        bodies = RalvoDor.DatServices.sc删除重复<AreaReport3>(bodies, t => t);
+                        List<DataLabel> mergedLabels = MergeLabels(labelSets);
                         foreach (ObjDat polyline in polylines)
                         {
                             created.Add(polyline);
@@ -447,11 +447,11 @@ namespace LandParcels2
             {
                 if (!blank)
                 {
-                    objects[i].DatLab.dats.Insert(0, new DatLab(name, (i + 1).ToString(), false));
+                    objects[i].DatLab.dats.Insert(0, new DataLabel(name, (i + 1).ToString(), false));
                 }
                 else
                 {
-                    objects[i].DatLab.dats.Insert(0, new DatLab(name, "", false));
+                    objects[i].DatLab.dats.Insert(0, new DataLabel(name, "", false));
                 }
             }
         }
@@ -464,17 +464,17 @@ namespace LandParcels2
             return value;
         }
 
-        private List<DatLab> MergeLabels(List<List<DatLab>> labelSets)
+        private List<DataLabel> MergeLabels(List<List<DataLabel>> labelSets)
         {
-            List<DatLab> merged = new List<DatLab>();
-            foreach (List<DatLab> labels in labelSets)
+            List<DataLabel> merged = new List<DataLabel>();
+            foreach (List<DataLabel> labels in labelSets)
             {
-                foreach (DatLab label in labels)
+                foreach (DataLabel label in labels)
                 {
-                    DatLab existing = FindLabel(merged, label.name);
+                    DataLabel existing = FindLabel(merged, label.name);
                     if (existing == null)
                     {
-                        existing = new DatLab(label.name, label.value, false);
+                        existing = new DataLabel(label.name, label.value, false);
                         merged.Add(existing);
                     }
                     else
@@ -496,9 +496,9 @@ namespace LandParcels2
             return merged;
         }
 
-        private DatLab FindLabel(List<DatLab> labels, string name)
+        private DataLabel FindLabel(List<DataLabel> labels, string name)
         {
-            foreach (DatLab label in labels)
+            foreach (DataLabel label in labels)
             {
                 if (label.name == name)
                 {
@@ -508,12 +508,12 @@ namespace LandParcels2
             return null;
         }
 
-        private List<DatLab> PrefixLabels(List<DatLab> labels, string prefix)
+        private List<DataLabel> PrefixLabels(List<DataLabel> labels, string prefix)
         {
-            List<DatLab> result = new List<DatLab>();
-            foreach (DatLab label in labels)
+            List<DataLabel> result = new List<DataLabel>();
+            foreach (DataLabel label in labels)
             {
-                result.Add(new DatLab(prefix + Strings.GetStringByToken(24892) + label.name, label.value, false));
+                result.Add(new DataLabel(prefix + Strings.GetStringByToken(24892) + label.name, label.value, false));
             }
             return result;
         }
@@ -522,7 +522,7 @@ namespace LandParcels2
         {
             foreach (ObjDat obj in objects)
             {
-                DatLabOp body = obj.Lab.Copy();
+                AreaReport3 body = obj.Lab.Copy();
                 body.name = name;
                 target.DatLab.bodys.Add(body);
             }
@@ -544,12 +544,12 @@ namespace LandParcels2
                     outline.ver = new ObjVer(outline.ver.GetShpVers());
                     ((ObjBase)outline.ver).obj = outline;
                     outline.layerName_虚拟 = Strings.GetStringByToken(26048);
-                    DatLabOp outlineLabels = new DatLabOp();
+                    AreaReport3 outlineLabels = new AreaReport3();
                     outlineLabels.dats = outline.DatLab.dats.ToList();
                     outline.DatLab = outlineLabels;
-                    List<DatLab> houseLabels = BuildGroupLabels(house, this, null);
+                    List<DataLabel> houseLabels = BuildGroupLabels(house, this, null);
                     outlineLabels.dats.InsertRange(0, houseLabels);
-                    List<DatLab> prefixed = PrefixLabels(houseLabels, Strings.GetStringByToken(26060));
+                    List<DataLabel> prefixed = PrefixLabels(houseLabels, Strings.GetStringByToken(26060));
                     List<BoundaryPoint> points = new List<BoundaryPoint>();
                     double ownTotal = 0d;
                     foreach (AreaItem item in house.Items)
@@ -578,7 +578,7 @@ namespace LandParcels2
                             copy.DatLab = copy.Lab.Copy();
                             item.Target = copy;
                             item.AttachBodies();
-                            DatLabOp itemLabels = new DatLabOp();
+                            AreaReport3 itemLabels = new AreaReport3();
                             itemLabels.dats = copy.DatLab.dats.ToList();
                             itemLabels.dats.InsertRange(0, prefixed);
                             itemLabels.dats.InsertRange(0, BuildItemLabels(item));
@@ -652,12 +652,12 @@ namespace LandParcels2
                     {
                         ObjDat outline = summary.FirstUnitDetail().ObjData.CloneObjDat();
                         outline.layerName_虚拟 = Strings.GetStringByToken(26048);
-                        DatLabOp outlineLabels = new DatLabOp();
+                        AreaReport3 outlineLabels = new AreaReport3();
                         outlineLabels.dats = outline.DatLab.dats.ToList();
                         outline.DatLab = outlineLabels;
-                        List<DatLab> houseLabels = BuildGroupLabels(house, this, summary);
+                        List<DataLabel> houseLabels = BuildGroupLabels(house, this, summary);
                         outlineLabels.dats.InsertRange(0, houseLabels);
-                        List<DatLab> prefixed = PrefixLabels(houseLabels, Strings.GetStringByToken(26060));
+                        List<DataLabel> prefixed = PrefixLabels(houseLabels, Strings.GetStringByToken(26060));
                         List<BoundaryPoint> points = new List<BoundaryPoint>();
                         double ownTotal = 0d;
                         foreach (AreaItem item in house.Items)
@@ -688,7 +688,7 @@ namespace LandParcels2
                                 copy.DatLab.parbodys = copy.DatLab.parbodys.ToList();
                                 item.Target = copy;
                                 item.AttachBodies();
-                                DatLabOp itemLabels = new DatLabOp();
+                                AreaReport3 itemLabels = new AreaReport3();
                                 itemLabels.dats = copy.DatLab.dats.ToList();
                                 itemLabels.dats.InsertRange(0, prefixed);
                                 itemLabels.dats.InsertRange(0, BuildItemLabels(item));
@@ -748,7 +748,7 @@ namespace LandParcels2
             }
             if (MainOwner != null)
             {
-                DatLabOp owner = MainOwner.DataLabel.Copy();
+                AreaReport3 owner = MainOwner.DataLabel.Copy();
                 owner.name = Strings.GetStringByToken(26086);
                 foreach (ObjDat obj in result)
                 {
