@@ -487,8 +487,8 @@ namespace CadLayerGrid
                     lineEnd = "";
                 }
 
-                returnStr += string.Format(string.Format("{0}{1}{2}{3}{4}{5}",
-                    panel.Entries[i].Remark, FieldSeparator, panel.Entries[i].AmountText, FieldSeparator, panel.Entries[i].Label, lineEnd));
+                returnStr += string.Format("{0}{1}{2}{3}{4}{5}",
+                    panel.Entries[i].Remark, FieldSeparator, panel.Entries[i].AmountText, FieldSeparator, panel.Entries[i].Label, lineEnd);
             }
 
             return returnStr;

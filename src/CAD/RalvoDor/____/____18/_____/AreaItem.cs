@@ -88,7 +88,7 @@ namespace AreaReport
                 List<Household> list = new List<Household>();
                 foreach (var item4 in a)
                 {
-                    list.Add(item4.AreaAllocator.Household);
+                    list.Add(item4.AreaAllocator.Allocator);
                 }
                 return list;
             }
@@ -140,7 +140,7 @@ namespace AreaReport
             }
             foreach (BuildingAreaReport.BuildingAreaSummary summary in list2)
             {
-                list.Add(summary.AreaAllocator.Household.DataLabel);
+                list.Add(summary.AreaAllocator.Allocator.DataLabel);
             }
             foreach (AreaReport3 datLabOp in list)
             {
