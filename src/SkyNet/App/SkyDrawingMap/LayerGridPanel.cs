@@ -17,7 +17,7 @@ namespace CadLayerGrid
 {
     internal class LayerGridPanel
     {
-        public List<AllocationRecord> Entries;
+        public List<AllocationRecord> Entries = new List<AllocationRecord>();
 
         public static char FieldSeparator = '↙';
         public static char LineSeparator = '↘';
@@ -487,8 +487,8 @@ namespace CadLayerGrid
                     lineEnd = "";
                 }
 
-                returnStr += string.Format(string.Format("{0}{1}{2}{3}{4}{5}",
-                    panel.Entries[i].Remark, FieldSeparator, panel.Entries[i].AmountText, FieldSeparator, panel.Entries[i].Label, lineEnd));
+                returnStr += string.Format("{0}{1}{2}{3}{4}{5}",
+                    panel.Entries[i].Remark, FieldSeparator, panel.Entries[i].AmountText, FieldSeparator, panel.Entries[i].Label, lineEnd);
             }
 
             return returnStr;

@@ -4,9 +4,7 @@ using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using CoreSYS2;
-using SkySmart;
 using Households;
-using SkyGIS.Engine.CAD.Dat;
 using AreaReport;
 using 标记 = StringTable.StringTable;
 using RalvoDor.标准;
@@ -90,7 +88,7 @@ namespace AreaReport
                 List<Household> list = new List<Household>();
                 foreach (var item4 in a)
                 {
-                    list.Add(item4.AreaAllocator.Household);
+                    list.Add(item4.AreaAllocator.Allocator);
                 }
                 return list;
             }
@@ -142,7 +140,7 @@ namespace AreaReport
             }
             foreach (BuildingAreaReport.BuildingAreaSummary summary in list2)
             {
-                list.Add(summary.AreaAllocator.Household.DataLabel);
+                list.Add(summary.AreaAllocator.Allocator.DataLabel);
             }
             foreach (AreaReport3 datLabOp in list)
             {
