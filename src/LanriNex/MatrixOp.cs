@@ -19,5 +19,16 @@ namespace LanriNex
 			en.TransformBy(Matrix3d.Displacement(new Vector3d(to.x - x, to.y - y, 0)));
 			return en;
 		}
+
+		/// <summary>平移图元，使点 from 落在 to；copy 同上</summary>
+		public static Entity MoveToPoint(Entity en, BoundaryPoint from, BoundaryPoint to, bool copy)
+		{
+			if (copy)
+			{
+				en = SkyGIS.o.CopyEntity_(en);
+			}
+			en.TransformBy(Matrix3d.Displacement(new Vector3d(to.x - from.x, to.y - from.y, 0)));
+			return en;
+		}
 	}
 }

@@ -71,6 +71,11 @@ namespace RalvoDor
 		/// <summary>房屋拓扑重构时把节点排为顺时针</summary>
 		public bool fw重构为顺时针;
 
+		/// <summary>权属线加点：与房屋相切处加点；与附属（四至类别不含墙壁的建筑物）相切处加点；相切的距离</summary>
+		public bool qs1房屋相切加点;
+		public bool qs1房屋附属相切加点;
+		public double qs1相切加点距离 = 0.1;
+
 		/// <summary>沿线构面：宽度取自的字段（标签脚本），空则用默认宽度</summary>
 		public string yxgm_宽度字段 = "";
 

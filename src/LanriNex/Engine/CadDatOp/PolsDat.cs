@@ -67,6 +67,64 @@ namespace LanriNex.Engine.CadDatOp
 			return r;
 		}
 
+		// 外环大的在前，各外环的内环也大的在前
+		public void SortPol()
+		{
+			pol = pol.OrderByDescending(p => p.obj.ver.g.Area).ToList();
+			pol.ForEach(p => p.body = p.body.OrderByDescending(b => b.obj.ver.g.Area).ToList());
+		}
+
+		// 环岛溢出：与最大外环有面积相交却不在它里面的对象，各挂到 n 下
+		public void 环岛溢出(LanriNex.Engine.DatError.NodeItem n)
+		{
+			for (int i = 1; i < pol.Count; i++)
+			{
+				if (NtsOf(pol[0].obj).Intersection(NtsOf(pol[i].obj)).Area > 1e-8)
+				{
+					new LanriNex.Engine.DatError.NodeItem(pol[i].obj, n, true);
+				}
+			}
+		}
+
+		// 环岛内有重叠：同一外环里相互重叠的两个内环，每对挂到 n 下
+		public void 环岛内有重叠(LanriNex.Engine.DatError.NodeItem n)
+		{
+			foreach (PolItem p in pol)
+			{
+				for (int i = 0; i < p.body.Count; i++)
+				{
+					for (int j = i + 1; j < p.body.Count; j++)
+					{
+						if (NtsOf(p.body[i].obj).Intersection(NtsOf(p.body[j].obj)).Area > 1e-8)
+						{
+							new LanriNex.Engine.DatError.NodeItem(new List<ObjDat> { p.body[i].obj, p.body[j].obj }, n, true);
+						}
+					}
+				}
+			}
+		}
+
+		// 有多个环岛：组里不止一个外环时，把各外环作一项挂到 n 下
+		public void 有多个环岛(LanriNex.Engine.DatError.NodeItem n)
+		{
+			if (pol.Count > 1)
+			{
+				new LanriNex.Engine.DatError.NodeItem(pol.Select(p => p.obj).ToList(), n, true);
+			}
+		}
+
+		// 组里的全部内环
+		public List<ObjDat> GetNeiHuanBody()
+		{
+			return pol.SelectMany(p => p.body).Select(b => b.obj).ToList();
+		}
+
+		// 每个外环一个图形：外环减去其内环
+		public List<IGeometry> GetGeometrys()
+		{
+			return GetObjDatForSheelToNei().Select(o => o.ver.g).ToList();
+		}
+
 		private static Nts.Geometry NtsOf(ObjDat o)
 		{
 			return NtsGeometry.Of(o.ver.g);

@@ -37,6 +37,8 @@ namespace SkyGIS.Engine.CadDatOp
 		public ObjRefOp<ObjDat> body = new ObjRefOp<ObjDat>();
 		public ObjRefOp<ObjDat> par = new ObjRefOp<ObjDat>();
 		public LanriNex.Engine.CadDatOp.PolsDat PolDat;
+		// 环岛组合成的对象：组成它的各面
+		public List<ObjDat> PolsObjDats;
 
 		// 标签集：读自字段（ReadDatLab），或由调用处给出
 		public AreaReport3 DatLab;

@@ -173,6 +173,27 @@ namespace SkyGIS.Engine.CadDatOp
 			}
 		}
 
+		// 自缠绕修复：折线又回到走过的点（容差 tol，闭合的首末点除外）时，去掉两次经过之间绕的圈；去掉的点放 windingPoints
+		public static List<BoundaryPoint> 自缠绕修复(List<BoundaryPoint> ps, double tol, out List<BoundaryPoint> windingPoints, out bool hasWinding)
+		{
+			List<BoundaryPoint> r = ps.ToList();
+			windingPoints = new List<BoundaryPoint>();
+			for (int i = 0; i < r.Count; i++)
+			{
+				for (int j = r.Count - 1; j > i + 1; j--)
+				{
+					if (!(i == 0 && j == r.Count - 1) && Cal.Distance(r[i], r[j]) < tol)
+					{
+						windingPoints.AddRange(r.GetRange(i + 1, j - i));
+						r.RemoveRange(i + 1, j - i);
+						break;
+					}
+				}
+			}
+			hasWinding = windingPoints.Count > 0;
+			return r;
+		}
+
 		// 去掉重合点、走回头路的点和三点一线的中间点
 		public void 删除回头线和直线点()
 		{
