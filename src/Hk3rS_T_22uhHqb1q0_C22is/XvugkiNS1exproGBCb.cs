@@ -131,9 +131,9 @@ namespace XvugkiNS1exproGBCb
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool DeleteEntity(object entity)
+        internal static void DeleteEntity(object entity)
         {
-            return SkyGIS.o.DelEn_((Entity)entity);
+            SkyGIS.o.DelEn_((Entity)entity);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -149,9 +149,9 @@ namespace XvugkiNS1exproGBCb
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool DeleteEntityById(ObjectId id)
+        internal static void DeleteEntityById(ObjectId id)
         {
-            return SkyGIS.o.DelEn_(id);
+            SkyGIS.o.DelEn_(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

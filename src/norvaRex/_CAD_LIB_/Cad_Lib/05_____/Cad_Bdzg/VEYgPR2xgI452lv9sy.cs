@@ -157,7 +157,6 @@ namespace XvugkiNS1exproGBCb
 
             public DelegateCache()
             {
-                lSFWR7QCca5cmxfDH1Xb();
             }
 
             internal BoundaryPoint IdentityPoint(BoundaryPoint t)
@@ -173,7 +172,7 @@ namespace XvugkiNS1exproGBCb
             internal void MarkNodeFixed(NodeItem n)
             {
                 BoundaryPoint point = n.tag as BoundaryPoint;
-                EBMDQ3QC9jHGLQwNsBX9(point.tag as CadCheckRules.IntersectionTag, point);
+                (point.tag as CadCheckRules.IntersectionTag).ApplyVertexEdit(point);
                 n.treeNode.Text = StringTable.StringTable.GetStringByToken(83104) + n.text;
                 n.SetFontColor(System.Drawing.Color.YellowGreen);
             }
@@ -188,7 +187,7 @@ namespace XvugkiNS1exproGBCb
                 BoundaryPoint point = n.tag as BoundaryPoint;
                 (point.tag as CadCheckRules.NodeRefresher).RebuildPolyline(point);
                 n.treeNode.Text = StringTable.StringTable.GetStringByToken(83104) + n.text;
-                n.SetFontColor(njCy5JQCTgLguk9lUNXA());
+                n.SetFontColor(System.Drawing.Color.YellowGreen);
             }
 
             internal object ObjectAsObject(ObjDat t)
@@ -258,7 +257,7 @@ namespace XvugkiNS1exproGBCb
 
             internal double RoundNodeVerArea(NodeItem t)
             {
-                return RoundOp.Round_四舍五入(k18ki4QCoesjKvaDr0Ve(t.obj.ver), 6);
+                return RoundOp.Round_四舍五入(t.obj.ver.Arem, 6);
             }
 
             internal object SumNodeVerArea(NodeItem a)
@@ -297,7 +296,7 @@ namespace XvugkiNS1exproGBCb
 
             internal int ObjectOldIdLookup(ObjDat t)
             {
-                return VDlm5lQCFMIdu0nDykOJ(kUFOaeQCJnUpnshPtEvS(t)).OldId;
+                return t.en.ObjectId.OldId;
             }
 
             internal bool HasMultipleObjectsAlt(List<ObjDat> t)
@@ -307,24 +306,24 @@ namespace XvugkiNS1exproGBCb
 
             internal void FlyNodeFixed(NodeItem node)
             {
-                Sal4diQC5uG9wSt3GfwH(node, 80.0, true, false);
+                node.fly(80.0, true, false);
             }
 
             internal void RemoveEntitiesFromNode(NodeItem node)
             {
-                for (int i = 1; i < WbJam2QC1J0coBY6vSlm(node.body); i++)
+                for (int i = 1; i < node.body.Count; i++)
                 {
-                    SkyGIS.o.DelEn_(SkyGIS.o.GetEn_(((ObjDat)huZ698QC8A6rCe6Qj901(node.body[i])).en.ObjectId, OpenMode.ForWrite));
+                    SkyGIS.o.DelEn_(SkyGIS.o.GetEn_(node.body[i].obj.en.ObjectId, OpenMode.ForWrite));
                 }
                 if (!node.treeNode.Text.Contains(StringTable.StringTable.GetStringByToken(83118)))
                 {
-                    node.treeNode.Text = StringTable.StringTable.GetStringByToken(83128) + (string)OJ8ZkEQCWso16CdyfW1X(node.treeNode);
+                    node.treeNode.Text = StringTable.StringTable.GetStringByToken(83128) + node.treeNode.Text;
                 }
             }
 
             internal bool CompareVerArea(ObjVer a, ObjVer b)
             {
-                return iFFmN1QC0d20XU0TfAd9(a.g) < ((IGeometry)VnZtWsQCzUHT8YyGjA86(b)).Area;
+                return a.g.Area < b.g.Area;
             }
 
             internal string NodeIdText(NodeItem t)
@@ -363,7 +362,7 @@ namespace XvugkiNS1exproGBCb
                 };
                 obj.ver.SaveVer_();
                 SyncLabelText(obj, t.tag_fw, false);
-                if (((string)OJ8ZkEQCWso16CdyfW1X(node.treeNode)).Contains(StringTable.StringTable.GetStringByToken(83142)))
+                if (node.treeNode.Text.Contains(StringTable.StringTable.GetStringByToken(83142)))
                 {
                     return;
                 }
