@@ -28,6 +28,11 @@ namespace TreeSearchForms
         private ToolStripMenuItem deleteMenuItem2;
         private ToolStripMenuItem editMenuItem;
 
+        public TreeSearchForm()
+        {
+            this.InitializeComponent();
+        }
+
         private void QueryTextBox_TextChanged(object sender, EventArgs e)
         {
             this.ApplyFilter(this.queryTextBox.Text);
@@ -172,7 +177,6 @@ namespace TreeSearchForms
             this.components = new System.ComponentModel.Container();
             TreeNode treeNode1 = new System.Windows.Forms.TreeNode(Strings.GetStringByToken(2692));
             TreeNode treeNode2 = new System.Windows.Forms.TreeNode(Strings.GetStringByToken(6896), new System.Windows.Forms.TreeNode[] { treeNode1 });
-            ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TreeSearchForm));
             this.titlePanel = new CoreUI.SkyTitlePanel();
             this.queryTextBox = new System.Windows.Forms.TextBox();
             this.deleteButton = new System.Windows.Forms.Button();
@@ -258,9 +262,7 @@ namespace TreeSearchForms
             //
             // imageList
             //
-            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(Strings.GetStringByToken(2854))));
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
-            this.imageList.Images.SetKeyName(0, "allbg.png");
             //
             // okButton
             //

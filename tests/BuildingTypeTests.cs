@@ -15,7 +15,7 @@ public class BuildingTypeTests
 		(T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
 
 	/// <summary>A library made by jz建筑's own init from three code-table lines, in fresh settings saved to a temporary file.</summary>
-	static jz建筑 Library()
+	internal static jz建筑 Library()
 	{
 		jz建筑.code = new List<Code>
 		{

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -182,6 +183,117 @@ public class DialogTests
 			var saved = 序列化支持.读<记忆>(AppHost.AppContext.保存路径);
 			Assert.Equal("幢", saved.zrz绘制图层);
 			Assert.True(saved.zrz绘制前清空);
+		}
+	}
+
+	[Fact]
+	public void HouseLayerSettingsRefuseNoLayerAndSaveTheTicked()
+	{
+		Drawing(new string[0], new string[0], new string[0]);
+		using (var form = Shown(new App.LayerSettings.LayerSettingsForm()))
+		{
+			var ok = Field<Button>(form, "btOk");
+			ok.PerformClick();
+			Assert.False(form.isOK);
+			Field<SuperExcel.LaySelsViewTitle>(form, "layerview1").SelCheck(true, new[] { "自然幢" });
+			ok.PerformClick();
+			Assert.True(form.isOK);
+			Assert.Equal(new[] { "自然幢" }, 序列化支持.读<记忆>(AppHost.AppContext.保存路径).layer_fw);
+		}
+	}
+
+	[Fact]
+	public void SummaryLayerDialogRefusesNoLayerAndLoadsTheDefault()
+	{
+		Drawing(new string[0], new string[0], new string[0]);
+		using (var form = Shown(new LayerSelectionForms.LayerSelectForm()))
+		{
+			var button = Field<Button>(form, "loadDefaultButton");
+			button.PerformClick();
+			Assert.False(form.isOK);
+			Field<SuperExcel.LaySelsView>(form, "layerSelsView").SelCheck(true, new[] { "房屋" });
+			button.PerformClick();
+			Assert.True(form.isOK && form.isLoadDefault);
+			Assert.Equal(new[] { "房屋" }, 序列化支持.读<记忆>(AppHost.AppContext.保存路径).layer_fw);
+		}
+	}
+
+	[Fact]
+	public void MultiMapLayerDialogRefusesALayerInBothLists()
+	{
+		Drawing(new[] { "房屋" }, new[] { "房屋", "权属" }, new string[0]);
+		using (var form = Shown(new LayerSelection4.LayerSelectForm()))
+		{
+			var ok = Field<Button>(form, "okButton");
+			ok.PerformClick();
+			Assert.False(form.isOK);
+			Field<SuperExcel.LaySelsViewTitle>(form, "layersView").SelCheck(false, new[] { "房屋" });
+			ok.PerformClick();
+			Assert.True(form.isOK && form.IsConfirmed);
+			var saved = 序列化支持.读<记忆>(AppHost.AppContext.保存路径);
+			Assert.Equal(new[] { "权属" }, saved.layer_qs);
+			Assert.Equal(new[] { "房屋" }, saved.layer_fw);
+		}
+	}
+
+	[Fact]
+	public void AreaFactorPickerListsEachFormulaAndDeletesTheSelected()
+	{
+		using (var form = new Form())
+		{
+			var picker = new TreeSearchForms.TreeSearchForm();
+			form.Controls.Add(picker);
+			form.Show();
+			picker.ApplyFilter("0.5;1");
+			var tree = Field<CoreUI.SkyTree>(picker, "resultTree");
+			Assert.Equal(2, tree.Nodes.Count);
+			tree.SelectedNode = tree.Nodes[0];
+			Field<Button>(picker, "deleteButton").PerformClick();
+			Assert.Equal("1", picker.GetLastQuery());
+			Assert.Single(tree.Nodes);
+		}
+	}
+
+	[Fact]
+	public void BuildingTypeEditorRefusesAUsedCodeAndKeepsTheCoefficient()
+	{
+		BuildingTypeTests.Library();
+		var house = new jzw建筑物 { lx类型 = jzwType.房屋, dm代码 = "141101", mc名称 = "新房", mjxs面积系数 = "1" };
+		using (var form = Shown(new ParcelAttributeEditor.ParcelAttributeForm(true, house)))
+		{
+			var ok = Field<Button>(form, "okButton");
+			ok.PerformClick();
+			Assert.False(form.ownershipChanged);
+			Field<TextBox>(form, "codeTextBox").Text = "999999";
+			ok.PerformClick();
+			Assert.True(form.ownershipChanged);
+			Assert.Equal(new[] { "999999", jzwType.房屋, "1" }, new[] { house.dm代码, house.lx类型, house.mjxs面积系数 });
+		}
+	}
+
+	[Fact]
+	public void BuildingManagerAddsATypeAndSavesTheLibrary()
+	{
+		BuildingTypeTests.Library();
+		System.EventHandler fill = null;
+		fill = (s, e) =>
+		{
+			var editor = Application.OpenForms.OfType<ParcelAttributeEditor.ParcelAttributeForm>().FirstOrDefault();
+			if (editor == null) return;
+			Application.Idle -= fill;
+			Field<TextBox>(editor, "codeTextBox").Text = "999999";
+			Field<TextBox>(editor, "nameTextBox").Text = "新房";
+			Field<Button>(editor, "okButton").PerformClick();
+			if (!editor.IsDisposed) editor.Close();
+		};
+		Application.Idle += fill;
+		using (var form = Shown(new ParcelBuildingEditor.BuildingManagerForm()))
+		{
+			Field<Button>(form, "button1").PerformClick();
+			Application.Idle -= fill;
+			var saved = 序列化支持.读<记忆>(AppHost.AppContext.保存路径).jz建筑;
+			Assert.Equal("新房", saved.Get代码转名称("999999"));
+			Assert.True(saved.Is是否房屋("999999"));
 		}
 	}
 }

@@ -48,7 +48,7 @@ namespace CadDataErrors
                     return;
                 }
                 _layer_fw = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), false);
-                if (layerForm.gScimZAZE9)
+                if (layerForm.isLoadDefault)
                 {
                     SkyGIS.o.docGetFocus();
                     cad.图层.隐藏(cad.图层.名称集.ToArray());

@@ -362,8 +362,7 @@ namespace ParcelBuildingEditor
                     jzlist.Add(t.Tag as jzw建筑物);
                     continue;
                 }
-                var tt = t.Tag as List<jzw建筑物>;
-                jzlist.AddRange(tt);
+                if (t.Tag is List<jzw建筑物> tt) jzlist.AddRange(tt);
             }
             return jzlist;
         }

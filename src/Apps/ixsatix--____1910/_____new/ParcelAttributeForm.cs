@@ -95,6 +95,7 @@ namespace ParcelAttributeEditor
                 okButton.Text = "执行赋属";
             }
             areaFactorSearch.SetTitle("平差类或全类参与面积计算");
+            areaFactorSearch.ApplyFilter(b.mjxs面积系数);
             double Ss = 0.0;
             if (double.TryParse(b.mjxs面积系数, out Ss))
             {
@@ -115,7 +116,6 @@ namespace ParcelAttributeEditor
                     b.mjxs面积系数 = string.Format("有一定分摊系数 {0}", b.mjxs面积系数);
                 }
             }
-            areaFactorSearch.ApplyFilter(b.mjxs面积系数);
 
             foreach (var item in sList)
             {
@@ -204,7 +204,7 @@ namespace ParcelAttributeEditor
 
         private void TypeComboBox_TextUpdate(object a, EventArgs b)
         {
-            if (typeComboBox.Text == "地物注记")
+            if (typeComboBox.Text == jzwType.房屋)
             {
                 structureComboBox.Visible = true;
                 structureLabel.Visible = true;
@@ -524,10 +524,10 @@ namespace ParcelAttributeEditor
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.typeComboBox.FormattingEnabled = true;
             this.typeComboBox.Items.AddRange(new object[] {
-            "地物注记",
-            "建筑物注记",
-            "建筑物边线",
-            "建筑物"});
+            jzwType.房屋,
+            jzwType.房屋附属,
+            jzwType.其他设施,
+            jzwType.非建筑物});
             this.typeComboBox.Location = new System.Drawing.Point(73, 67);
             this.typeComboBox.Name = "typeComboBox";
             this.typeComboBox.Size = new System.Drawing.Size(446, 20);
