@@ -70,12 +70,17 @@ namespace Autodesk.AutoCAD.ApplicationServices
             }) { IsBackground = true }.Start();
         }
 
+        // A window of the reading thread: a message posted to it each turn makes the wait see due timers too.
+        Control pump;
+
         public override string ReadLine()
         {
             string line;
+            if (pump == null) { pump = new Control(); _ = pump.Handle; }
             while (!lines.TryTake(out line, 20))
             {
                 if (lines.IsCompleted) return null;
+                pump.BeginInvoke((Action)(() => { }));
                 System.Windows.Forms.Application.DoEvents();
             }
             return line;
