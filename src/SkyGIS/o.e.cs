@@ -205,21 +205,7 @@ namespace SkyGIS
 			public static class eve
 			{
 				/// <summary>延时执行：界面空闲处理消息时运行</summary>
-				public static class sRun
-				{
-					/// <summary>ms 毫秒后运行 fn 一次（CAD 在命令之间处理消息，这里在宿主等待输入时）</summary>
-					public static void AddFunOne(Action fn, int ms)
-					{
-						var timer = new System.Windows.Forms.Timer { Interval = Math.Max(1, ms) };
-						timer.Tick += (s, a) =>
-						{
-							timer.Stop();
-							timer.Dispose();
-							fn();
-						};
-						timer.Start();
-					}
-				}
+				public static readonly LanriNex.Engine.Exp.SleepRun sRun = new LanriNex.Engine.Exp.SleepRun();
 			}
 		}
 	}
