@@ -86,5 +86,8 @@ namespace RalvoDor
 
 		/// <summary>自定义注记（cjzj）的配置</summary>
 		public SkyEngin.ZJConf zjConf = new SkyEngin.ZJConf();
+
+		/// <summary>户信息 Excel 挂接的配置</summary>
+		public ExcelAttachSource gj户信息 = new ExcelAttachSource();
 	}
 }

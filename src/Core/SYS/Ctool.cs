@@ -13,5 +13,12 @@ namespace Core.SYS
 		public static void Init拓扑数据结构(tpConfig config)
 		{
 		}
+
+		/// <summary>
+		/// 初始化户信息挂接（成果数据）的配置。默认值已由 ExcelAttachSource 的构造函数给出，这里没有别的要设。
+		/// </summary>
+		public static void Init成果数据(ExcelAttachSource config)
+		{
+		}
 	}
 }

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 
 using System.Windows.Forms;
-using Core.UI2;
 using Core.SYS;
-using SuperExcel2;
 
 namespace RalvoDor {
 //挂接配置数据结构  
