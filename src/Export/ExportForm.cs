@@ -22,7 +22,7 @@ namespace App.Export
 	internal partial class ExportForm : TitleCenForm
 	{
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportBuildingLayer(string filePath, string spatialReference, List<ParcelBuilding> buildings, OFbemut1BDGdgQET6ti options)
+        private void ExportBuildingLayer(string filePath, string spatialReference, List<ParcelBuilding> buildings, ParcelSelection options)
 		{
 			((Control)statusLabel).Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(filePath);
 			OS.DoEvents(0);
@@ -98,7 +98,7 @@ namespace App.Export
 			gisVerOp.Close();
 		}
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportUnitLayer(string filePath, string spatialReference, List<ParcelBuilding> buildings, OFbemut1BDGdgQET6ti options)
+        private void ExportUnitLayer(string filePath, string spatialReference, List<ParcelBuilding> buildings, ParcelSelection options)
 		{
 			((Control)statusLabel).Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(filePath);
 			OS.DoEvents(0);
@@ -177,7 +177,7 @@ namespace App.Export
 			gisVerOp.Close();
 		}
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportShareLayer(string filePath, string spatialReference, List<ParcelBuilding> buildings, OFbemut1BDGdgQET6ti options)
+        private void ExportShareLayer(string filePath, string spatialReference, List<ParcelBuilding> buildings, ParcelSelection options)
 		{
 			((Control)statusLabel).Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(filePath);
 			OS.DoEvents(0);

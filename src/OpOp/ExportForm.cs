@@ -67,7 +67,7 @@ namespace App.Export
             for (int xx=0;xx<itemlist.Count;xx++)
 			{
 				var list = itemlist[xx];
-				JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti wp = new JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti(list);
+				JnySEytFCOid0k52mNH.ParcelSelection wp = new JnySEytFCOid0k52mNH.ParcelSelection(list);
 				
 				outname = list[0].DetailText+StringTable.StringTable.GetStringByToken(3380); 	
 				//gdb路径
@@ -225,13 +225,13 @@ namespace App.Export
 
 		}
 		
-		void ExportParcelLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti wp)
+		void ExportParcelLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.ParcelSelection wp)
 		{
 			
 			WriteParcelShapeLayer(folderpath, desRef, RalvoDor.AppHost.zd字段.宗地, zdYaosuDD);
 		}
 
-		void ExportBuildingLayer2(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti wp)
+		void ExportBuildingLayer2(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.ParcelSelection wp)
 		{
 			
 			WriteParcelShapeLayer(folderpath, desRef, RalvoDor.AppHost.zd字段.自然幢, zdYaosuDD);
@@ -301,14 +301,14 @@ namespace App.Export
 
 		}
 		
-		void ExportLogicalBuildingLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti wp)
+		void ExportLogicalBuildingLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.ParcelSelection wp)
 		{
 			
 			WriteParcelShapeLayer(folderpath, desRef, RalvoDor.AppHost.zd字段.逻辑幢, zdYaosuDD);
 
 		}
 		
-		void ExportBoundaryLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti wp)
+		void ExportBoundaryLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.ParcelSelection wp)
 		{
 			this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + CoreSYS.OSEnvironment.GetDirName( folderpath );
 			CoreSYS.OS.DoEvents();

@@ -19,7 +19,7 @@ namespace App.Export
 	{
 		//逐地块输出
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		void ExportBuildingsToVerFile(string szFileShp, string szProjection, List<ParcelBuilding> dkInfos, OFbemut1BDGdgQET6ti parent)
+		void ExportBuildingsToVerFile(string szFileShp, string szProjection, List<ParcelBuilding> dkInfos, ParcelSelection parent)
 		{
 			statusLabel.Text = Strings.GetStringByToken(55620) + OSEnvironment.GetDirName(szFileShp);
 			OS.DoEvents(0);
@@ -102,7 +102,7 @@ namespace App.Export
 		
 		//逐地块输出-主楼及附属
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		void ExportBuildingPartsToVerFile(string szFileShp, string szProjection, List<ParcelBuilding> dkInfos, OFbemut1BDGdgQET6ti parent)
+		void ExportBuildingPartsToVerFile(string szFileShp, string szProjection, List<ParcelBuilding> dkInfos, ParcelSelection parent)
 		{
 			statusLabel.Text = Strings.GetStringByToken(55620) + szFileShp;
 			

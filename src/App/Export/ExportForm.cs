@@ -27,7 +27,7 @@ namespace App.Export
     internal partial class ExportForm : TitleCenForm
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportParcelLayers(string lsX, string layName, List<ParcelBuilding> s界址点, JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti 方式)
+        private void ExportParcelLayers(string lsX, string layName, List<ParcelBuilding> s界址点, JnySEytFCOid0k52mNH.ParcelSelection 方式)
         {
             this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
             OS.DoEvents(0);
@@ -66,7 +66,7 @@ namespace App.Export
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportBuildingLayers(string lsX, string layName, List<ParcelBuilding> s界址区, JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti 方式)
+        private void ExportBuildingLayers(string lsX, string layName, List<ParcelBuilding> s界址区, JnySEytFCOid0k52mNH.ParcelSelection 方式)
         {
             LayerExportState igObj = new LayerExportState();
             this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
@@ -108,7 +108,7 @@ namespace App.Export
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportBoundaryLines(string lsX, string layName, List<ParcelBuilding> s界址线, JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti 方式)
+        private void ExportBoundaryLines(string lsX, string layName, List<ParcelBuilding> s界址线, JnySEytFCOid0k52mNH.ParcelSelection 方式)
         {
             BoundaryExportState clObj = new BoundaryExportState();
             this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
@@ -139,7 +139,7 @@ namespace App.Export
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportHouseholdRecords(string lsX, string layName, List<ParcelBuilding> s户, JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti 方式)
+        private void ExportHouseholdRecords(string lsX, string layName, List<ParcelBuilding> s户, JnySEytFCOid0k52mNH.ParcelSelection 方式)
         {
             this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
             OS.DoEvents(0);

@@ -271,7 +271,7 @@ namespace App.CadDatErrors
             public ExportOptionsForm ownerFunction;
             public CuttingPanel Owner;
             public bool isFenHu;
-            public OFbemut1BDGdgQET6ti all;
+            public ParcelSelection all;
             public SkyGIS.o.ObjMangFunctionObj objFunction;
         }
     }

@@ -124,7 +124,7 @@ namespace App.CadDatErrors
                 atNode.Text += string.Format(StringTable.StringTable.GetStringByToken(47542), shu, spots, yss);
                 atNode.Tag = item_i;
                 tn3.Add(atNode);
-                JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti builder = new JnySEytFCOid0k52mNH.OFbemut1BDGdgQET6ti(item_i);
+                JnySEytFCOid0k52mNH.ParcelSelection builder = new JnySEytFCOid0k52mNH.ParcelSelection(item_i);
                 atNode.Nodes.AddRange(builder.BuildParcelNodes(NodeContextMenu, null, true).ToArray());
             }
             foreach (TreeNode item in tn3)
