@@ -347,4 +347,64 @@ public class GisCommandTests
 		Assert.True(box.YZ(ref value));
 		Assert.Equal(shp, value);
 	}
+
+	// sxb: picks the layer in its dialog; returns the layer's view in the right-hand tab.
+	static SuperExcel.ExcelCore.ExcelEditView Sxb(string layer)
+	{
+		When<LanriNex.SystemPlugin.LayerMangager.SelectLayForm>(f =>
+		{
+			f.LayerSelector.SelCheck(true, new[] { layer });
+			f.isOK = true;
+			f.Close();
+		});
+		Cad.Run("sxb");
+		return (SuperExcel.ExcelCore.ExcelEditView)SkyGIS.MainUI.TabOpRight.tabView.tabConX1.TabList.Single(t => t.name == "图层信息-" + layer).con;
+	}
+
+	static List<string> Row(DataGridView grid, int i) => grid.Rows[i].Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToList();
+
+	[Fact]
+	public void SxbShowsTheLayersObjectsByFieldAndSavesAnEditedCell()
+	{
+		Drawing();
+		SkyGIS.MainUI.TabOpRight.tabView?.Close();
+		Polyline a = Square("地块", 0, 0, 10, true, ("名称", "甲"), ("用途", "宅基地"));
+		Polyline b = Square("地块", 20, 0, 10, true, ("名称", "乙"));
+		Square("房屋", 0, 0, 1, true, ("层数", "2"));
+		var view = Sxb("地块");
+		var grid = view.officeOp1;
+		Assert.Equal(new[] { "名称", "用途" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+		Assert.Equal(2, grid.Rows.Count);
+		Assert.Equal(new[] { "甲", "宅基地" }, Row(grid, 0));
+		Assert.Equal(new[] { "乙", "" }, Row(grid, 1));
+		Assert.False(grid.Saved);
+		grid.Rows[1].Cells[0].Value = "丙";
+		Assert.True(grid.Saved);
+		view.save.PerformClick();
+		Assert.False(grid.Saved);
+		Assert.Equal("丙", Field(b, "名称"));
+		Assert.Null(Field(b, "用途"));
+		Assert.Equal("甲", Field(a, "名称"));
+		Assert.Equal("宅基地", Field(a, "用途"));
+	}
+
+	[Fact]
+	public void SxbAgainOnALayerWithUnsavedEditsKeepsItsOwnTabAmongOthers()
+	{
+		Drawing();
+		SkyGIS.MainUI.TabOpRight.tabView?.Close();
+		Square("地块", 0, 0, 10, true, ("名称", "甲"));
+		Polyline house = Square("房屋", 0, 0, 1, true, ("层数", "2"));
+		Sxb("地块");
+		var view = Sxb("房屋");
+		view.officeOp1.Rows[0].Cells[0].Value = "3";
+		Assert.Same(view, Sxb("房屋"));
+		Assert.Equal("3", view.officeOp1.Rows[0].Cells[0].Value);
+		Assert.Equal("2", Field(house, "层数"));
+		view.save.PerformClick();
+		Assert.Equal("3", Field(house, "层数"));
+		Assert.NotSame(view, Sxb("房屋"));
+		Assert.Equal(2, SkyGIS.MainUI.TabOpRight.tabView.tabConX1.TabList.Count);
+	}
+
 }

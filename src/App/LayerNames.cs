@@ -11,7 +11,7 @@ using SkyGIS;
 
 namespace LayerPicker
 {
-    internal class LayerPickerForm : TitleCenForm
+    public class LayerPickerForm : TitleCenForm
     {
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Button run;

@@ -16,6 +16,7 @@ using LanriNex.Engine.Exp;
 using LanriNex.Engine;
 using LanriNex.Engine.CadDatOp;
 using LanriNex.SystemPlugin.LayerMangager;
+using SuperExcel.ExcelCore;
 
 namespace RalvoDor
 {
@@ -197,7 +198,6 @@ namespace RalvoDor
             new HDForm().ShowDialog();
         }
         #endregion
-#if ATTRIBUTE_GRID // sxb 字段属性表 opens ExcelEditView (SuperExcel.ExcelCore), the layer attribute grid, in TabOpRight: that panel comes later
         [功能(图标 = @"资源\功能.png", 功能名称 = "字段属性表", 排序 = 0.7, 相关网址 = "https://www.bilibili.com/video/av28006108/?p=39", 默认命令 = "sxb")]
         public void 字段属性表()
         {
@@ -248,7 +248,7 @@ namespace RalvoDor
                     {
                         if (TabOpRight.tabView.SelectTab(tab))
                         {
-                            ExcelEditView e = TabOpRight.tabView.tabConX1.TabList[0].con as ExcelEditView;
+                            ExcelEditView e = TabOpRight.tabView.tabConX1.TabList[TabOpRight.tabView.tabConX1.SelectedIndex].con as ExcelEditView;
                             if (e.officeOp1.Saved)
                             {
                                 CoreSYS.Steep.SteepShowhd(e, "请点击保存按钮先存储数据");
@@ -269,7 +269,6 @@ namespace RalvoDor
             }
             help(null);
         }
-#endif
         #endregion
         #region GIS 属性探查器
         [功能(图标 = @"资源\功能.png", 功能名称 = "属性探查器", 排序 = 0.8, 相关网址 = "", 开关项 = true, 默认命令 = "sxtc")]

@@ -57,6 +57,22 @@ namespace LanriNex.Engine.Exp
 			}
 		}
 
+		/// <summary>此层上的图元，读好折点和字段</summary>
+		public SkyGIS.Engine.CadDatOp.ObjRef<SkyGIS.Engine.CadDatOp.ObjDat> ObjDats
+		{
+			get
+			{
+				var r = new SkyGIS.Engine.CadDatOp.ObjRef<SkyGIS.Engine.CadDatOp.ObjDat> { name = Name };
+				List<ObjectId> list = ids;
+				With((tr, rec) =>
+				{
+					r.objs.AddRange(list.Select(id => new SkyGIS.Engine.CadDatOp.ObjDat(tr.GetObject(id, OpenMode.ForRead), true, true)));
+					return 0;
+				});
+				return r;
+			}
+		}
+
 		/// <summary>删去此层上的全部图元</summary>
 		public void Clear_()
 		{

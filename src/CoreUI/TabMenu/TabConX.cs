@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace CoreUI.TabMenu
+{
+	/// <summary>一页：名称和页上的控件</summary>
+	public class TabPar
+	{
+		public string name;
+		public Control con;
+	}
+
+	/// <summary>
+	/// 多页的选项卡：TabList 与各页一一对应（同一顺序）。
+	/// </summary>
+	public class TabConX : TabControl
+	{
+		public readonly List<TabPar> TabList = new List<TabPar>();
+
+		public void AddTab(string name, Control con)
+		{
+			TabList.Add(new TabPar { name = name, con = con });
+			var page = new TabPage(name) { Name = name };
+			con.Dock = DockStyle.Fill;
+			page.Controls.Add(con);
+			TabPages.Add(page);
+			SelectedTab = page;
+		}
+
+		/// <summary>选到名为 name 的页；没有这页时返回 false</summary>
+		public bool SelectTab(string name)
+		{
+			int i = TabList.FindIndex(t => t.name == name);
+			if (i < 0)
+			{
+				return false;
+			}
+			SelectedIndex = i;
+			return true;
+		}
+
+		/// <summary>关掉名为 name 的页；没有这页时返回 false</summary>
+		public bool CloseTab(string name)
+		{
+			int i = TabList.FindIndex(t => t.name == name);
+			if (i < 0)
+			{
+				return false;
+			}
+			TabList.RemoveAt(i);
+			TabPage page = TabPages[i];
+			TabPages.RemoveAt(i);
+			page.Dispose();
+			return true;
+		}
+	}
+}
