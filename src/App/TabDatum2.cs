@@ -15,7 +15,7 @@ namespace TreeNavigation
             ParcelBuilding building = data as ParcelBuilding;
             this.treeView.BeginUpdate();
             this.treeView.Nodes.Clear();
-            StructureNodeBuilder builder = new StructureNodeBuilder(new List<ParcelBuilding>
+            ParcelSelection builder = new ParcelSelection(new List<ParcelBuilding>
             {
                 building
             });

@@ -94,5 +94,9 @@ namespace RalvoDor
 
 		/// <summary>户信息 Excel 挂接的配置</summary>
 		public ExcelAttachSource gj户信息 = new ExcelAttachSource();
+
+		/// <summary>属性表的行筛选；导出成果包时的筛选</summary>
+		public SkyScript.FilterOp ShaiXuan = new SkyScript.FilterOp();
+		public SkyScript.FilterOp outDBShaiXuan = new SkyScript.FilterOp();
 	}
 }

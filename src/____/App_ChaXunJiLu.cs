@@ -254,7 +254,7 @@ namespace App.Grid
             CadLabeling.CadLabelTag tag;
             LabEditor.LabFilterForm form = new LabEditor.LabFilterForm(CreateLabOperation(), ((RalvoDor.记忆)GetAppInstance()).ShaiXuan);
             ShowDialogOwned(form, this);
-            if (!form.Mv5wr7NygI)
+            if (!form.打开设定实验室窗体)
             {
                 return;
             }

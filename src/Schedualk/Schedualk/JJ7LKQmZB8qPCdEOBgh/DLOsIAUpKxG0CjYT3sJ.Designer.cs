@@ -21,7 +21,7 @@ namespace App.CadDatErrors
 				}
 				LabEditor.LabFilterForm form = new LabEditor.LabFilterForm(lab, RalvoDor.AppHost.AppContext.outDBShaiXuan);
 				form.ShowDialog(this);
-				if (!form.Mv5wr7NygI)
+				if (!form.打开设定实验室窗体)
 				{
 					return;
 				}

@@ -11,7 +11,7 @@ namespace App.Overlay
         private CoreUI.SkyPanel outputPanel;
         private System.Windows.Forms.Label outputLabel;
         private CoreUI.Cons.baseCon.SkyFileDialog outputDirDialog;
-        private CoreUI.JinDuCon progressBar;
+        private CoreUI.ProgressBarControl progressBar;
         private System.Windows.Forms.Button okButton;
         private CoreUI.SkyPanel infoPanel;
         private System.Windows.Forms.RichTextBox infoTextBox;
@@ -152,7 +152,7 @@ namespace App.Overlay
             outputPanel = new CoreUI.SkyPanel();
             outputLabel = new System.Windows.Forms.Label();
             outputDirDialog = new CoreUI.Cons.baseCon.SkyFileDialog();
-            progressBar = new CoreUI.JinDuCon();
+            progressBar = new CoreUI.ProgressBarControl();
             okButton = new System.Windows.Forms.Button();
             infoPanel = new CoreUI.SkyPanel();
             infoTextBox = new System.Windows.Forms.RichTextBox();

@@ -3,8 +3,8 @@ using System.Windows.Forms;
 
 namespace CoreUI
 {
-	/// <summary>进度条，Text 为进度的文字</summary>
-	public class JinDuCon : ProgressBar
+	/// <summary>进度条（也写作 JinDuCon），Text 为进度的文字</summary>
+	public class ProgressBarControl : ProgressBar
 	{
 		public Color TextColor = Color.Black;
 
