@@ -51,22 +51,8 @@ public class AnnotationCommandTests
 	static DBText At(List<DBText> texts, double x, double y) => texts.Single(t => Math.Abs(t.Position.X - x) < 1e-6 && Math.Abs(t.Position.Y - y) < 1e-6);
 
 	/// <summary>When a form of type T shows, runs act on it (once).</summary>
-	static void OnDialog<T>(Action<T> act) where T : Form
-	{
-		EventHandler h = null;
-		h = (s, e) =>
-		{
-			var f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
-			if (f != null)
-			{
-				Application.Idle -= h;
-				act(f);
-			}
-		};
-		Application.Idle += h;
-	}
 
-	static void PickLayer(string layer) => OnDialog<LayerPicker.LayerPickerForm>(f =>
+	static void PickLayer(string layer) => Cad.OnDialog<LayerPicker.LayerPickerForm>(f =>
 	{
 		f.LayerSelector.SelCheck(true, new[] { layer });
 		Field<Button>(f, "run").PerformClick();
@@ -163,7 +149,7 @@ public class AnnotationCommandTests
 	public void QyxDrawsALeaderBetweenThePickedPoints()
 	{
 		Drawing();
-		OnDialog<EeXqMnHYCMNghlYFRoL.MmtQNfHveb2vBtOuKq3>(f => Field<Button>(f, "draw").PerformClick());
+		Cad.OnDialog<EeXqMnHYCMNghlYFRoL.MmtQNfHveb2vBtOuKq3>(f => Field<Button>(f, "draw").PerformClick());
 		Cad.Run("qyx", "5,5", "30,20", "");
 		var lead = Assert.Single(o.GetAllObjs_("牵引线"));
 		Assert.Equal(new[] { 5.0, 5, 30, 20 }, lead.ver.ps.SelectMany(p => new[] { p.x, p.y }));
@@ -173,7 +159,7 @@ public class AnnotationCommandTests
 	public void JlzjWritesEachEdgeLengthOutsideAndSharedEdgesOnce()
 	{
 		Drawing();
-		OnDialog<rt1PUKHmTBJDH6bi4VT.ecEuIYHWT9XItL6GS1W>(f =>
+		Cad.OnDialog<rt1PUKHmTBJDH6bi4VT.ecEuIYHWT9XItL6GS1W>(f =>
 		{
 			Field<CheckBox>(f, "不重复").Checked = true;
 			Field<Button>(f, "ok").PerformClick();
@@ -186,7 +172,7 @@ public class AnnotationCommandTests
 		Assert.True(AppHost.AppContext.jlzj.不进行重复注记);
 	}
 
-	static void ZJDialog(bool collinear) => OnDialog<RalvoDor.SuperZJ.SuperZJForm>(f =>
+	static void ZJDialog(bool collinear) => Cad.OnDialog<RalvoDor.SuperZJ.SuperZJForm>(f =>
 	{
 		Field<CheckBox>(f, "c单行").Checked = true;
 		Field<TextBox>(f, "t单行").Text = "[权利人]";

@@ -76,18 +76,11 @@ public class AttributeCommandTests
 	// When the dialog T opens, fill it and confirm it.
 	static void OnDialog<T>(Action<T> fill, Action<T> confirm = null) where T : Form
 	{
-		EventHandler h = null;
-		h = (s, e) =>
+		Cad.OnDialog<T>(f =>
 		{
-			T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
-			if (f != null)
-			{
-				Application.Idle -= h;
-				fill(f);
-				(confirm ?? (x => ((FieldForm)(Form)x).okButton.PerformClick()))(f);
-			}
-		};
-		Application.Idle += h;
+			fill(f);
+			(confirm ?? (x => ((FieldForm)(Form)x).okButton.PerformClick()))(f);
+		});
 	}
 
 	[Fact]

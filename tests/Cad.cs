@@ -45,6 +45,22 @@ static class Cad
 		}
 	}
 
+	/// <summary>When a visible dialog T opens, act runs on it once (through the dialog's own controls).</summary>
+	public static void OnDialog<T>(Action<T> act) where T : Form
+	{
+		EventHandler idle = null;
+		idle = (s, e) =>
+		{
+			T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+			if (form != null)
+			{
+				Application.Idle -= idle;
+				act(form);
+			}
+		};
+		Application.Idle += idle;
+	}
+
 	/// <summary>Runs a command, answering its prompts with the lines; returns what it wrote to the command line.</summary>
 	public static string Run(string command, params string[] answers)
 	{

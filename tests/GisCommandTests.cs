@@ -68,20 +68,6 @@ public class GisCommandTests
 	static List<Polyline> Polylines() => o.GetAllObjs_().Select(d => d.en).OfType<Polyline>().ToList();
 
 	// Acts on the dialog of type T once the command shows it.
-	static void When<T>(Action<T> act) where T : Form
-	{
-		EventHandler h = null;
-		h = (s, e) =>
-		{
-			T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
-			if (f != null)
-			{
-				Application.Idle -= h;
-				act(f);
-			}
-		};
-		Application.Idle += h;
-	}
 
 	static T Private<T>(object form, string name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
 
@@ -117,7 +103,7 @@ public class GisCommandTests
 	{
 		Drawing();
 		Polyline a = Square("地块", 0, 0, 10, true, ("名称", "甲")), b = Square("地块", 20, 0, 10, true, ("名称", "乙"));
-		When<SkyGIS.MainUI.PolEditView>(f =>
+		Cad.OnDialog<SkyGIS.MainUI.PolEditView>(f =>
 		{
 			Assert.Equal("", f.grid.Rows[0].Cells[1].Value);
 			f.grid.Rows[0].Cells[1].Value = "丙";
@@ -138,7 +124,7 @@ public class GisCommandTests
 		AppHost.AppContext.m1CodeShp = code;
 		AppHost.AppContext.m1RefShp = reference;
 		AppHost.AppContext.m1outPath = outDir;
-		When<App.Overlay.OverlayForm>(f => Private<Button>(f, "okButton").PerformClick());
+		Cad.OnDialog<App.Overlay.OverlayForm>(f => Private<Button>(f, "okButton").PerformClick());
 		Cad.Run("m1");
 		var r = Read(Path.Combine(outDir, "地块.shp"));
 		Assert.Equal((100.0, 1.0, "甲"), r[0]);
@@ -222,7 +208,7 @@ public class GisCommandTests
 	{
 		Drawing();
 		string shown = null;
-		When<LanriNex.Tool.Pols.HDForm>(f => { shown = f.Title; f.Close(); });
+		Cad.OnDialog<LanriNex.Tool.Pols.HDForm>(f => { shown = f.Title; f.Close(); });
 		Cad.Run("hdhelp");
 		Assert.Equal("什么是环岛", shown);
 	}
@@ -247,7 +233,7 @@ public class GisCommandTests
 		Square("地块", 20, 0, 5, true, ("名称", "乙"));
 		Square("房屋", 0, 0, 1);
 		string dir = Temp();
-		When<TDQQ.outShp.OutShpForm>(f =>
+		Cad.OnDialog<TDQQ.outShp.OutShpForm>(f =>
 		{
 			f.layers.SetItemChecked(f.layers.Items.IndexOf("地块"), true);
 			f.outDir.Text = dir;
@@ -277,7 +263,7 @@ public class GisCommandTests
 	{
 		Drawing();
 		string shp = Shp((0, 0, 10, "甲"), (20, 0, 5, "乙"));
-		When<CoreUI.TitleCenForm>(f =>
+		Cad.OnDialog<CoreUI.TitleCenForm>(f =>
 		{
 			f.Controls["path"].Text = shp;
 			((Button)f.Controls["ok"]).PerformClick();
@@ -303,7 +289,7 @@ public class GisCommandTests
 			File.Copy(Path.ChangeExtension(b, ext), Path.Combine(dir, "b" + ext), true);
 		}
 		string merged = Temp() + ".shp";
-		When<ShpMergeForm>(f =>
+		Cad.OnDialog<ShpMergeForm>(f =>
 		{
 			Private<TextBox>(f, "inDir").Text = dir;
 			Private<TextBox>(f, "outShp").Text = merged;
@@ -320,7 +306,7 @@ public class GisCommandTests
 		Drawing();
 		string shp = Shp((0, 0, 10, "甲"));
 		string outDir = Temp();
-		When<ShiftTools.ShiftShpForm>(f =>
+		Cad.OnDialog<ShiftTools.ShiftShpForm>(f =>
 		{
 			f.inDir.Text = Path.GetDirectoryName(shp);
 			f.outDir.Text = outDir;
@@ -351,7 +337,7 @@ public class GisCommandTests
 	// sxb: picks the layer in its dialog; returns the layer's view in the right-hand tab.
 	static SuperExcel.ExcelCore.ExcelEditView Sxb(string layer)
 	{
-		When<LanriNex.SystemPlugin.LayerMangager.SelectLayForm>(f =>
+		Cad.OnDialog<LanriNex.SystemPlugin.LayerMangager.SelectLayForm>(f =>
 		{
 			f.LayerSelector.SelCheck(true, new[] { layer });
 			f.isOK = true;

@@ -70,20 +70,6 @@ public class VectorCommandTests
 	static string Sel(params string[] handles) => string.Join(" ", handles);
 
 	/// <summary>When the dialog T opens, act on it (set its values, click OK).</summary>
-	static void OnDialog<T>(Action<T> act) where T : Form
-	{
-		EventHandler h = null;
-		h = (s, e) =>
-		{
-			T f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
-			if (f != null)
-			{
-				Application.Idle -= h;
-				act(f);
-			}
-		};
-		Application.Idle += h;
-	}
 
 	static void TickAndOk(App.LayerParamForm f, string layer)
 	{
@@ -175,7 +161,7 @@ public class VectorCommandTests
 	public void YxgmBuildsAFaceOfTheSetWidthAlongALine()
 	{
 		string l = Layer();
-		OnDialog<WidthSettingForm>(f => { f.FieldBox.Text = ""; f.WidthBox.Text = "2"; f.DeleteBox.Checked = true; f.OkButton.PerformClick(); });
+		Cad.OnDialog<WidthSettingForm>(f => { f.FieldBox.Text = ""; f.WidthBox.Text = "2"; f.DeleteBox.Checked = true; f.OkButton.PerformClick(); });
 		Cad.Run("yxgm", Sel(Pl(l, false, 0, 0, 10, 0)));
 		Polyline face = Assert.Single(On(l));
 		Assert.True(face.Closed);
@@ -188,7 +174,7 @@ public class VectorCommandTests
 		string l = Layer();
 		Square(l, 0, 0, 10);
 		Square(l, 10.005, 0, 10);
-		OnDialog<App.拓扑重构>(f => TickAndOk(f, l));
+		Cad.OnDialog<App.拓扑重构>(f => TickAndOk(f, l));
 		Cad.Run("tpcg");
 		List<Polyline> pls = On(l);
 		Assert.Equal(200.05, pls.Sum(Area), 6);
@@ -201,7 +187,7 @@ public class VectorCommandTests
 		string l = Layer();
 		Square(l, 0, 0, 10);
 		Pl(l, true, 10, 0, 20, 0, 20, 10, 10, 10, 10, 6, 10.5, 5, 10, 4);
-		OnDialog<App.RepairTool2>(f => TickAndOk(f, l));
+		Cad.OnDialog<App.RepairTool2>(f => TickAndOk(f, l));
 		Cad.Run("cdfx");
 		Assert.Equal(200, On(l).Sum(Area), 6);
 	}
@@ -212,7 +198,7 @@ public class VectorCommandTests
 		string l = Layer();
 		Pl(l, false, 0, 0, 10, 0, 10, 10, 0, 10, 0, 0);
 		Pl(l, false, 5, -1, 5, 11);
-		OnDialog<SkyGIS.AutoPolForm>(f => TickAndOk(f, l));
+		Cad.OnDialog<SkyGIS.AutoPolForm>(f => TickAndOk(f, l));
 		Cad.Run("gmm");
 		Assert.Equal(new[] { 50.0, 50 }, On(l).Where(p => p.Closed).Select(p => Math.Round(Area(p), 6)));
 	}
