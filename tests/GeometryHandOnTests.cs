@@ -64,7 +64,7 @@ public class GeometryHandOnTests
 			lay.CreateField(name, 0);
 			lay.CreateField(new FieldDefn("MJ", FieldType.OFTReal), 0);
 			var f = new Feature(lay.GetLayerDefn());
-			f.SetGeometry(Geometry.CreateFromWkt("POLYGON ((0 0, 0 10, 10 10, 10 0, 0 0))"));
+			f.SetGeometry(OSGeo.OGR.Geometry.CreateFromWkt("POLYGON ((0 0, 0 10, 10 10, 10 0, 0 0))"));
 			f.SetField("QLR", "张三");
 			f.SetField("MJ", 100.5);
 			lay.CreateFeature(f);

@@ -1,11 +1,17 @@
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
+using Autodesk.AutoCAD.DatabaseServices;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using LanriNex.MainUI.MainUI.Buy;
 using LicenceServer;
 using RalvoDor;
+using PolygonGrouping;
 using SkyCADEngine.SkyZmq;
+using SkyGe.GisBase;
+using SkyGIS.Engine.CadDatOp;
 using SkyNet;
 using Xunit;
 
@@ -103,5 +109,48 @@ public class LicenceTests
 		string reply = Ask(Identity("key", "3556"), RequestType.选择检查, FreeAddress(), 300);
 		Assert.Null(reply);
 		Assert.InRange(sw.ElapsedMilliseconds, 250, 5000);
+	}
+
+	/// <summary>PolygonGroupService.RequestConfirmation itself, for one closed polyline grouped as the callers do.</summary>
+	static bool Confirm(string address, int wait)
+	{
+		Cad.Start();
+		string keepAddress = AppHost.AppContext.zmq服务器;
+		int keepWait = AppHost.AppContext.zmq等待毫秒;
+		AppHost.AppContext.zmq服务器 = address;
+		AppHost.AppContext.zmq等待毫秒 = wait;
+		try
+		{
+			var ps = new List<BoundaryPoint> { new BoundaryPoint(0, 0), new BoundaryPoint(20, 0), new BoundaryPoint(20, 10), new BoundaryPoint(0, 10) };
+			ObjDat parcel = ObjDat.CreatePolyline_(ps, 1, "宗地", true);
+			List<Entity> ents = PolygonGroupService.GroupPolygonObjects(new List<ObjDat> { parcel }, out List<ObjDat> made);
+			Assert.Equal(new[] { parcel.id_Entity }, PolygonGroupService.ObjectsById.Keys.ToArray());
+			return PolygonGroupService.RequestConfirmation(ents, "key");
+		}
+		finally
+		{
+			AppHost.AppContext.zmq服务器 = keepAddress;
+			AppHost.AppContext.zmq等待毫秒 = keepWait;
+		}
+	}
+
+	[Fact]
+	public void RequestConfirmationIsRefusedByTheStandIn()
+	{
+		string address = FreeAddress();
+		using (var server = new RefusingLicenceServer(address))
+		{
+			Assert.False(Confirm(address, 5000));
+			Assert.Equal(1, server.Requests);
+			Assert.Contains(RefusingLicenceServer.Refusal, Cad.Messages);   // its own message: the reply as it came
+		}
+	}
+
+	[Fact]
+	public void RequestConfirmationWithNoServerEnds()
+	{
+		Stopwatch sw = Stopwatch.StartNew();
+		Assert.False(Confirm(FreeAddress(), 300));
+		Assert.InRange(sw.ElapsedMilliseconds, 250, 10000);
 	}
 }

@@ -10,6 +10,10 @@ namespace Geometry.Polygons {
         public List<CoordinatePair> Points;
         public static Char PointSeparator = '^';
 
+        public Polygon() {
+            Points = new List<CoordinatePair>();
+        }
+
         public Polygon(String a) {
             String[] parts = a.Split( PointSeparator );
             Points = new List<CoordinatePair>();

@@ -10,6 +10,11 @@ namespace Numerics.Values
         public static Char ValueSeparator = '^';
         public List<Double> Values;
 
+        public NumberList()
+        {
+            Values = new List<Double>();
+        }
+
         public NumberList(String a)
         {
             Values = new List<Double>();

@@ -8,6 +8,7 @@ using SkyGIS.Engine.CadDatOp;
 
 namespace SkyGIS
 {
+	using Geometry = NetTopologySuite.Geometries.Geometry; // the product's namespace Geometry (CoordinatePair, Polygons) would hide NTS's type
 	// 自动构面：线（及面的边线）围成的各个面。这里只有构面本身；对话框（自动构面(按图层)）另写
 	public partial class AutoPolForm
 	{

@@ -141,6 +141,12 @@ namespace SkyGIS
 
 			public static class gop
 			{
+				/// <summary>图元所在的环岛组，不在组里为 null</summary>
+				public static GroupDat GetPols(ObjectId id)
+				{
+					return new ObjDat(id.GetObject(OpenMode.ForRead), false, false).PolsGroup;
+				}
+
 				/// <summary>新建一个组（名已占用时加序号），kind 记为组的说明</summary>
 				public static GroupDat CreateGroup(string name, bool selectable, string kind)
 				{

@@ -8,6 +8,7 @@ using SkyGIS.Engine.CadDatOp;
 
 namespace App
 {
+	using Geometry = NetTopologySuite.Geometries.Geometry; // the product's namespace Geometry (CoordinatePair, Polygons) would hide NTS's type
 	/// <summary>
 	/// 重叠与缝隙检测修复：先拓扑重构（拓扑设置的容差），再把后面的面与前面的面重叠的部分从后面的面中减去，
 	/// 面与面之间小于最小面积的缝隙（并起来后的洞）并入与它共边最长的面。对话框按图层选面

@@ -19,6 +19,7 @@ using XvugkiNS1exproGBCb;
 
 namespace CadTopologyTools
 {
+    using Geometry = NetTopologySuite.Geometries.Geometry; // the product's namespace Geometry (CoordinatePair, Polygons) would hide NTS's type
     class PolylineGrouper
     {
         /// <summary>

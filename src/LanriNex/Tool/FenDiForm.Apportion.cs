@@ -8,6 +8,7 @@ using SkyGIS.Engine.CadDatOp;
 
 namespace LanriNex.Tool
 {
+	using Geometry = NetTopologySuite.Geometries.Geometry; // the product's namespace Geometry (CoordinatePair, Polygons) would hide NTS's type
 	public partial class FenDiForm
 	{
 		/// <summary>

@@ -7,6 +7,7 @@ using SkyGIS.Engine.CadDatOp;
 
 namespace LanriNex.Tool
 {
+	using Geometry = NetTopologySuite.Geometries.Geometry; // the product's namespace Geometry (CoordinatePair, Polygons) would hide NTS's type
 	// 分摊构面。这里只有沿线构面用的 V_L_M；对话框（Excel分摊构面）另写
 	public partial class FenDiForm
 	{

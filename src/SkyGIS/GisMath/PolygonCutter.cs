@@ -7,6 +7,7 @@ using SkyGIS.Engine.CadDatOp;
 
 namespace SkyGIS.GisMath
 {
+	using Geometry = NetTopologySuite.Geometries.Geometry; // the product's namespace Geometry (CoordinatePair, Polygons) would hide NTS's type
 	/// <summary>用线切面、面减面（相切构面用）。结果为外环，不重复首点</summary>
 	public static class PolygonCutter
 	{

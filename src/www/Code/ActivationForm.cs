@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using CoreUI;
 using CoreSYS;
 using RalvoDor;
-using SkySvr2;
 using SkyCADEngine;
 using SkyNet;
 using SkyCADEngine.SkyZmq;
@@ -52,6 +51,17 @@ namespace ActivationUI
         private System.Windows.Forms.RichTextBox noticeTextBox;
         private CoreUI.SkyPanel contentPanel;
         private CoreUI.SkyPanel headerPanel;
+
+        /// <summary>服务器回复的授权条件 rs、所选对象的记录、请求的编号 m1。</summary>
+        public ActivationForm(DrawingExport rs, ObjectRecordList recordList, string m1)
+        {
+            InitializeComponent();
+            drawingExport = rs;
+            frm = recordList;
+            identityCode = m1;
+            SkyTree1.AfterSelect += SkyTree1_AfterSelect;
+            SkyTree1.MouseClick += SkyTree1_MouseClick;
+        }
 
         void Close1_Click(object sender, EventArgs e)
         {
@@ -116,20 +126,14 @@ namespace ActivationUI
                 if (times < elapsed)
                 {
                     times = elapsed;
-                    Button1.Text = "等待授权..." + (15 - times).ToString();
+                    Button1.Text = "等待授权..." + (zmq.msg.等待毫秒 / 1000 - times).ToString();
                 }
-                if (times >= 15)
+                if (sw.ElapsedMilliseconds >= zmq.msg.等待毫秒)
                 {
-                    if (OSEnvironment.ShowBox("授权超时，请检查邮箱是否收到888888888888数字RMB\r\n可刷新左则查看交费明细", "授权失败"))
-                    {
-                        times = 0; sw.Reset(); sw.Start();
-                    }
-                    else
-                    {
-                        Button1.Text = "取消";
-                        Button1.Enabled = true;
-                        return;
-                    }
+                    MessageBox.Show("授权超时，服务器没有回复", "授权失败");
+                    Button1.Text = "取消";
+                    Button1.Enabled = true;
+                    return;
                 }
                 if (cancelled) { Activated = false; return; }
             }
@@ -168,7 +172,6 @@ namespace ActivationUI
             System.Windows.Forms.TreeNode treeNode2 = new System.Windows.Forms.TreeNode(Strings.GetStringByToken(46530));
             System.Windows.Forms.TreeNode treeNode3 = new System.Windows.Forms.TreeNode(Strings.GetStringByToken(46560));
             System.Windows.Forms.TreeNode treeNode4 = new System.Windows.Forms.TreeNode(Strings.GetStringByToken(46582), new System.Windows.Forms.TreeNode[] { treeNode1, treeNode2, treeNode3 });
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ActivationForm));
             this.Close1 = new System.Windows.Forms.Button();
             this.Button1 = new System.Windows.Forms.Button();
             this.titleLabel = new System.Windows.Forms.Label();
@@ -274,7 +277,7 @@ namespace ActivationUI
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = (System.Windows.Forms.ImageListStreamer)resources.GetObject(Strings.GetStringByToken(2854));
+            this.imageList1.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) }); // the .resx with the images is lost: blank placeholders
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList1.Images.SetKeyName(0, Strings.GetStringByToken(41520));
             this.imageList1.Images.SetKeyName(1, Strings.GetStringByToken(46670));

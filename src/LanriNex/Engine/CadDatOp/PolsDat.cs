@@ -43,6 +43,14 @@ namespace LanriNex.Engine.CadDatOp
 			}
 		}
 
+		// 图中的一个环岛组：组的各面
+		public PolsDat(GroupDat group, List<ObjDat> objs) : this(objs)
+		{
+			this.group = group;
+		}
+
+		public GroupDat group;
+
 		// 是内环（洞）；图中的对象按图元认
 		public bool IsBody(ObjDat o)
 		{

@@ -64,6 +64,20 @@ namespace SkyGIS.Engine.CadDatOp
 			return id.GetHashCode();
 		}
 
+		// 组的成员，读好折点；readZD 时也读字段
+		public List<ObjDat> GetGroupObjdats_(bool readZD)
+		{
+			return Use(g => g.GetAllEntityIds().Select(i => new ObjDat(i.GetObject(OpenMode.ForRead), true, readZD)).ToList());
+		}
+
+		// 组的字段，读自组的扩展数据（读一次）
+		public ObjZD zd
+		{
+			get { return zd_ ?? (zd_ = Use(g => new ObjZD(g))); }
+		}
+
+		private ObjZD zd_;
+
 		public void Add(List<ObjDat> objs)
 		{
 			Use(g =>

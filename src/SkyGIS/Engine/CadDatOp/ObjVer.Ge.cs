@@ -8,6 +8,7 @@ using SkyGe.GisBase;
 
 namespace SkyGIS.Engine.CadDatOp
 {
+	using Geometry = NetTopologySuite.Geometries.Geometry; // the product's namespace Geometry (CoordinatePair, Polygons) would hide NTS's type
 	// ObjVer 的图形（g）与叠加运算：交集、差集、包含、重叠、自相交、凸包、最小包围，交给 NetTopologySuite。凸度（弧）按直线段算
 	public partial class ObjVer
 	{

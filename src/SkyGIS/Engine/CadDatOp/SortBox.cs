@@ -13,6 +13,9 @@ namespace SkyGIS.Engine.CadDatOp
 		public double maxX = double.MinValue;
 		public double maxY = double.MinValue;
 
+		// 所在的环岛组（合成的对象才有）
+		public LanriNex.Engine.CadDatOp.PolsDat polDat;
+
 		public SortBox(IEnumerable<BoundaryPoint> ps)
 		{
 			foreach (BoundaryPoint p in ps)

@@ -1,21 +1,8 @@
-using Excel = Core.Excel;
-using Microsoft.Win32;
-using skyline;
-using System.Windows.Forms;
 using System;
 using System.Linq;
 using System.Text;
 
-using DZYBTest.属性辅助类;
-using System.Data.Odbc;
-using ACadSharp;
 using System.Collections.Generic;
-using SourceGrid2;
-using Entity = System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, string>>;
-using DifferenceCheck;
-using DotNetFix;
-using 排序功能;
-using Core;
 
 
 // 特色库
@@ -29,6 +16,12 @@ namespace Geometry
 
         public CoordinatePair()
         {
+        }
+
+        public CoordinatePair(double x, double y)
+        {
+            X = x;
+            Y = y;
         }
 
         public CoordinatePair(string a)
@@ -81,6 +74,16 @@ namespace Records
         public string SecondValue;
         public string ThirdValue;
         public string FourthValue;
+
+        public AttributeRecord(string a)
+        {
+            string[] b = a.Split(Delimiter);
+            Header = new Geometry.Polygons.Polygon(b[0]);
+            FirstValue = b.Length > 1 ? b[1] : "";
+            SecondValue = b.Length > 2 ? b[2] : "";
+            ThirdValue = b.Length > 3 ? b[3] : "";
+            FourthValue = b.Length > 4 ? b[4] : "";
+        }
 
         public string BuildText()
         {
