@@ -126,14 +126,20 @@ namespace ActivationUI
                 if (times < elapsed)
                 {
                     times = elapsed;
-                    Button1.Text = "等待授权..." + (zmq.msg.等待毫秒 / 1000 - times).ToString();
+                    Button1.Text = "等待授权..." + (15 - times).ToString();
                 }
-                if (sw.ElapsedMilliseconds >= zmq.msg.等待毫秒)
+                if (times >= 15)
                 {
-                    MessageBox.Show("授权超时，服务器没有回复", "授权失败");
-                    Button1.Text = "取消";
-                    Button1.Enabled = true;
-                    return;
+                    if (OSEnvironment.ShowBox("授权超时，请检查邮箱是否收到888888888888数字RMB\r\n可刷新左则查看交费明细", "授权失败"))
+                    {
+                        times = 0; sw.Reset(); sw.Start();
+                    }
+                    else
+                    {
+                        Button1.Text = "取消";
+                        Button1.Enabled = true;
+                        return;
+                    }
                 }
                 if (cancelled) { Activated = false; return; }
             }
