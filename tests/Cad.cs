@@ -45,8 +45,9 @@ static class Cad
 		}
 	}
 
-	/// <summary>When a visible dialog T opens, act runs on it once (through the dialog's own controls).</summary>
-	public static void OnDialog<T>(Action<T> act) where T : Form
+	/// <summary>When a visible dialog T opens, act runs on it once (through the dialog's own controls); returns the
+	/// Application.Idle handler that waits for it.</summary>
+	public static EventHandler OnDialog<T>(Action<T> act) where T : Form
 	{
 		EventHandler idle = null;
 		idle = (s, e) =>
@@ -59,6 +60,7 @@ static class Cad
 			}
 		};
 		Application.Idle += idle;
+		return idle;
 	}
 
 	/// <summary>Runs a command, answering its prompts with the lines; returns what it wrote to the command line.</summary>

@@ -275,18 +275,13 @@ public class DialogTests
 	public void BuildingManagerAddsATypeAndSavesTheLibrary()
 	{
 		BuildingTypeTests.Library();
-		System.EventHandler fill = null;
-		fill = (s, e) =>
+		System.EventHandler fill = Cad.OnDialog<ParcelAttributeEditor.ParcelAttributeForm>(editor =>
 		{
-			var editor = Application.OpenForms.OfType<ParcelAttributeEditor.ParcelAttributeForm>().FirstOrDefault();
-			if (editor == null) return;
-			Application.Idle -= fill;
 			Field<TextBox>(editor, "codeTextBox").Text = "999999";
 			Field<TextBox>(editor, "nameTextBox").Text = "新房";
 			Field<Button>(editor, "okButton").PerformClick();
 			if (!editor.IsDisposed) editor.Close();
-		};
-		Application.Idle += fill;
+		});
 		using (var form = Shown(new ParcelBuildingEditor.BuildingManagerForm()))
 		{
 			Field<Button>(form, "button1").PerformClick();

@@ -60,17 +60,7 @@ public class EditCommandTests
 	// Runs the command; when its dialog T opens, fill(T) acts on it (the dialog's own buttons), once.
 	static void RunWithDialog<T>(Action<T> fill, string command, params string[] answers) where T : Form
 	{
-		EventHandler idle = null;
-		idle = (s, e) =>
-		{
-			T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-			if (form != null)
-			{
-				Application.Idle -= idle;
-				fill(form);
-			}
-		};
-		Application.Idle += idle;
+		EventHandler idle = Cad.OnDialog(fill);
 		try
 		{
 			Cad.Run(command, answers);
