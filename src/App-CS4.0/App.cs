@@ -7,24 +7,18 @@ using System.Data;
 using SkyCADEngine;
 
 using SkyGe.GisBase;
-using SkyGe.GisObj;
 
 using CoreSYS;
 using CoreSYS2;
 using CoreUI;
 
 using LanriNex.Engine;
-using SkyGDAL.OGRS;
 
 using acDv=Autodesk.AutoCAD.DatabaseServices;
 using acEv = Autodesk.AutoCAD.EditorInput;
 using netCV = System.Collections.Concurrent;
 using SkyGe.GisVer;
-using SkyGe.GisRL;
-using SkyGe.GisOp;
 using SkyGIS.Engine.CadDatOp;
-using LanriNex.Pltform;
-using RalvoDor.calc;
 using RalvoDor;
 
 using LandParcels;

@@ -1,4 +1,5 @@
 using SkyGe;
+using GisVer = SkyGe.GisVer;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

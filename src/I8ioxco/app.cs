@@ -12,7 +12,6 @@ using LanriNex.Engine.DatError;
 using SkyGIS.Engine.CadDatOp;
 using CadDataOps;
 using CadLayerCheck;
-using LayerSelection3;
 using ParcelAttributeEditor;
 using CadBuildingGrouping;
 using CadAnnotations;

@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using LWFileServer.Models;
 using CoreUI;
 using LandParcels;
 using Bootstrap2;

@@ -1,11 +1,8 @@
 using LanriNex;
 using SkyGIS;
-using ga;
-using ogr_csharp;
 using OSGeo.OGR;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.Interop;
-using Autodesk.AutoCAD.Interop.Common;
 
 namespace RalvoDor
 {

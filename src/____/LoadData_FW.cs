@@ -21,8 +21,6 @@ using CadDataOps;
 using CadLayerCheck;
 using CadProximity;
 using CadAnnotations;
-using CadQualityCheck;
-using AreaCoefficients;
 using App.LayerSettings;
 
 //检查-房屋

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using SkyGe.GisBase;
-using SkyGe.AutoAdapt;
 using System.Windows.Forms;
-using SkyGe.Forms;
-using SkyGe.Dlg;
 using SourceGrid;
 using SkyNet;
 using SkyGe;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using SkyGIS.Engine.CadDatOp;
 
-using LanriNex.Ex;
 
 using LanriNex;
 using LanriNex.Engine.DatError;

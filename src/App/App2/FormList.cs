@@ -8,12 +8,8 @@ using RalvoDor;
 
 using SkyGIS;
 using SkyGIS.Engine.CadDatOp;
-using SkyGIS.Engine.CadExpSys.Other;
-using SkyGIS.Engine.SearchAnalyst;
 using SkyGe.GisBase;
 
-using SkyGIS.Engine.Base;
-using Core.UI2;
 using CoreSYS;
 using System.Windows.Forms;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using CoreUI;
 using CoreSYS;
 using SkyGe;
+using GisVer = SkyGe.GisVer;
 using LandParcels;
 using BuildingFloors;
 using BuildingModel;

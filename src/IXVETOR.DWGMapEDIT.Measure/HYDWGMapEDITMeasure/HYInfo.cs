@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TDQQ.s9;
 using SkyGIS.Engine.CadDatOp;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
@@ -11,7 +10,6 @@ using System.Data;
 using Autodesk.AutoCAD.Geometry;
 using BuildingModel;
 using BuildingFloors;
-using BuildingExportUI;
 using Telemetry;
 using BuildingAreaReports;
 using Households;
@@ -21,13 +19,8 @@ using SkyGIS;
 
 using System.Windows.Forms;
 using CoreSYS2;
-using SkyGIS.X.Xgeos;
 using SkyGIS.Engine;
-using MapEdit.Mang;
-using SkyMapDraw2.Q2.Editing;
 using LanriNex.Engine.DatError;
-using DatPacket;
-using SuperExcel2;
 namespace App.CadDatErrors
 {
     partial class CuttingPanel : UserControl

@@ -13,10 +13,8 @@ using RecordLists;
 using RecordExport;
 using Geometry;
 using CadastreEditor;
-using DictionaryEditor;
 using PasswordPrompt;
 using CadDataOps;
-using CadChecks;
 
 namespace RalvoDor
 {

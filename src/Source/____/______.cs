@@ -7,8 +7,6 @@ using RalvoDor;
 using SkyGIS.Engine.CadDatOp;
 using System.Drawing;
 using LanriNex.Engine.DatError;
-using LanriNex.Engine.UI;
-using LayerFieldBinding;
 
 namespace PropertyLineCheck
 {

@@ -14,7 +14,6 @@ using SkyGIS.Engine.CadDatOp;
 
 using RalvoDor;
 
-using App.Dialogs;
 using CadAnnotations;
 using CadDataOps;
 using CadLayerCheck;

@@ -8,24 +8,10 @@ using CoreUI;
 using RalvoDor;
 using LanriNex;
 using SkyGIS.Engine;
-using SkyGIS.UFO;
-using SkyGIS.UFO.CAD;
-using SkyGIS.UFO.Tab;
-using SkyGIS.UFO.Draw;
-using SkyGIS.UFO.Exp;
-using SkyGis.UFO.Web;
-using SkyGeTool;
 using SkyGe;
 using SkyGe.GisBase;
-using SkyGe.ThreadOper;
 using SkyGIS.Engine.CadDatOp;
-using SkyGIS.Engine.GisDatOp;
-using SkyGIS.Engine.TabDatOp;
-using SkyGIS.Engine.WebDatOp;
-using SkyGIS.Engine.ExpDatOp;
-using CoreUI.Comp;
 using SkyGIS;
-using SkyGe.Web;
 
 namespace ConfigPanels
 {

@@ -9,7 +9,6 @@ using GeoAPI.Geometries;
 using RalvoDor;
 using LanriNex;
 using LanriNex.Engine.DatError;
-using LanriNex.Engine.UIAssembly;
 using SkyGe;
 using SkyGe.GisBase;
 using SkyGIS;
@@ -19,7 +18,6 @@ using CadDataOps;
 using OwnershipBoundaryCheck;
 using ParcelLabeling;
 using CadLayerCheck;
-using AreaStatistics;
 using Cad = RalvoDor.cad;
 using Strings = StringTable.StringTable;
 namespace CadBuildingGrouping

@@ -8,7 +8,6 @@ using SkyGIS;
 using SkyGIS.Engine;
 using SkyGIS.Engine.CadDatOp;
 using SkyGe.GisBase;
-using ndUHAUXXECybaI7b0OT;
 using SkyGe;
 using App.Grid;
 using LanriNex.Engine.Exp;
@@ -25,6 +24,8 @@ namespace Cadastre.Parcel
 	/// </summary>
 	internal partial class ParcelDataLoader
 	{
+		public delegate List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> ItemSource();
+
 		#region 静态
 		/// <summary>
 		/// 静态一个

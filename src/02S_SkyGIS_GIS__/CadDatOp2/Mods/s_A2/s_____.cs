@@ -1,16 +1,10 @@
 namespace ParcelLabeling {
-    using s_A2;
     using RalvoDor;
-    using RalvoDor.p;
-    using RalvoDor.public_file;
     using SkyGe;
     using SkyGe.GisBase;
     using SkyGIS;
-    using SkyGIS.Cmd;
     using SkyGIS.Engine;
     using SkyGIS.Engine.CadDatOp;
-    using SkyGIS.Engine.Components;
-    using SkyGIS.Geo;
     using GeoAPI.Geometries;
     using System;
     using System.Collections.Generic;

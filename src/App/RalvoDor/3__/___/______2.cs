@@ -20,7 +20,6 @@ namespace App.CadDatErrors
     using SkyGe.GisBase;
     using RalvoDor;
     using RalvoDor._3输出.导航.MapForm;
-    using TDQQ.s9.ZDTConfig;
 
     internal partial class CuttingPanel : UserControl
     {

@@ -1,5 +1,7 @@
+using SkyGe.GisBase;
 using CadLabeling;
 
+namespace ndUHAUXXECybaI7b0OT {
 class CadObjectWrapper
 {
     public CadLabelTag Style;
@@ -22,4 +24,5 @@ class CadObjectWrapper
         }
         return null;
     }
+}
 }

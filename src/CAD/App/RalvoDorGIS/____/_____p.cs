@@ -11,7 +11,6 @@ using GeoAPI.Geometries ;
 using System.Windows.Forms;
 using System.Data;
 using CoreSYS2;
-using SkyGIS.Engine.DBFDB ; 
 
 namespace ParcelLabeling
 {

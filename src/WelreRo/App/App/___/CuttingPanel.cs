@@ -8,7 +8,6 @@ using CoreSYS;
 using CoreUI;
 using RalvoDor;
 using Autodesk.AutoCAD.Windows;
-using LanriNex.Engine.Exp.SleepRun;
 using Autodesk.AutoCAD.Internal;
 using Autodesk.AutoCAD.DatabaseServices;
 
