@@ -7,6 +7,9 @@ namespace SkyGIS.Engine.CadDatOp
 {
 	public partial class ObjVer
 	{
+		// 对象的四至（界址线、界址点与四个方向的边，由 Get四至方位2 求得）
+		public 四至方位 四至;
+
 		// 四至方位：拐角（偏离直线超过 角度 度的折点）
 		public 四至方位 Get四至方位2(double 角度)
 		{
