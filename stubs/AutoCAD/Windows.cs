@@ -5,4 +5,9 @@ namespace Autodesk.AutoCAD.Windows
     public class Window : System.Windows.Forms.Form
     {
     }
+
+    // A palette of the host: here a plain tool window that holds the palette's controls.
+    public class PaletteSet : System.Windows.Forms.Form
+    {
+    }
 }

@@ -1,3 +1,4 @@
+using GisVer = SkyGe.GisVer;
 namespace App.Export
 {
     using AreaReporting2;

@@ -34,6 +34,8 @@ namespace PrintTableGrid
         /// </summary>
         int f_rowCount;
 
+        public delegate void RowEventHandler(TableGridControl grid, int row, SkyList item);
+
         RowEventHandler rightClick;
         RowEventHandler leftClick;
         RowEventHandler selectionChanged;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Data;
 using System.Windows.Forms;
 using RalvoDor;
+using _2权属线检查 = RalvoDor._2权属线检查;
 using SkyGIS.Engine.CadDatOp;
 using System.Drawing;
 using LanriNex.Engine.DatError;

@@ -8,6 +8,7 @@ using Autodesk.AutoCAD.Windows;
 
 using Sky.Script;
 using RalvoDor;
+using RalvoDor._2权属线检查._1挂接;
 using SkyGIS.Engine.CadDatOp;
 using LanriNex.Engine.DatError;
 using RowData.Export;
