@@ -862,5 +862,17 @@ namespace App.FieldEditing
             nodeContextMenu.ResumeLayout(false);
             ResumeLayout(false);
         }
+
+        internal static void SetTitlePanelContent(object panel, object content) { ((CoreUI.SkyTitlePanel)panel).AllCon = (Control)content; }
+        internal static void SetTitleDirection(object panel, CoreUI.Direction direction) { ((CoreUI.SkyTitlePanel)panel).direction = direction; }
+        internal static void SetTitleText(object panel, object text) { ((CoreUI.SkyTitlePanel)panel).TitleText = (string)text; }
+        internal static void SetTitleBorderColor(object panel, Color color) { ((CoreUI.SkyTitlePanel)panel).边框颜色 = color; }
+        internal static void SetTitleContentFillColor(object panel, Color color) { ((CoreUI.SkyTitlePanel)panel).内容填充颜色 = color; }
+        internal static void SetTitleFontColor(object panel, Color color) { ((CoreUI.SkyTitlePanel)panel).字体颜色 = color; }
+        internal static void SetTitleFillColor(object panel, Color color) { ((CoreUI.SkyTitlePanel)panel).标题填充颜色 = color; }
+        internal static void AddComboSelectionHandler(object combo, object handler) { ((ComboBox)combo).SelectedIndexChanged += (EventHandler)handler; }
+        internal static void SetControlBackgroundImage(object control, object image) { ((Control)control).BackgroundImage = (Image)image; }
+        internal static void SetPanelBackColor(object panel, Color color) { ((CoreUI.SkyPanel)panel).ColorBK = color; }
+        internal static void SetBaseSelectedNode(object tree, object node) { ((CoreUI.SkyTree)tree).BseSelectedNode = (TreeNode)node; }
     }
 }

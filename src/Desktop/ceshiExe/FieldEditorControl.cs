@@ -22,7 +22,7 @@ namespace App.FieldEditing
 
         private global::System.ComponentModel.IContainer components;
 
-        private System.Windows.Forms.SplitContainer splitContainer;
+        private System.Windows.Forms.SplitContainer mainSplit;
         private global::CoreUI.SkyTree fieldTree;
         private global::CoreUI.SkyPanel detailPanel;
         private global::CoreUI.SkyTitlePanel titlePanel;
@@ -33,11 +33,11 @@ namespace App.FieldEditing
         private ComboBox fieldValueCombo;
         private Label keyLabel;
         private Label nameLabel;
-        private TextBox keyBox;
+        private TextBox valueBox;
         private Label valueLabel;
         private global::System.Windows.Forms.ImageList iconList;
         private global::CoreUI.SkyPanel rightPanel;
-        private global::CoreUI.SkyPanel leftPanel;
+        private global::CoreUI.SkyPanel keyPanel;
         private ContextMenuStrip treeContextMenu;
         private ToolStripMenuItem treeAddItem;
         private ToolStripMenuItem treeDeleteItem;
@@ -55,8 +55,8 @@ namespace App.FieldEditing
         private CheckBox disallowDuplicatesCheck;
         private ComboBox scopeCombo;
         private Label scopeLabel;
-        private global::CoreUI.Cons.baseCon.HelpButtion scopeHelpButton;
-        private TextBox ownerBox;
+        private global::CoreUI.Cons.baseCon.HelpButtion expressionHelpButton;
+        private TextBox expressionBox;
         private Button okButton;
         private Button cancelButton;
         private Button applyButton;
@@ -86,6 +86,6 @@ namespace App.FieldEditing
         private Button searchButton;
         private CoreUI.Cons.baseCon.HelpButtion nameHelpButton;
         private CoreUI.Cons.baseCon.HelpButtion descriptionHelpButton;
-        private CoreUI.Cons.baseCon.HelpButtion formatHelpButton;
+        private CoreUI.Cons.baseCon.HelpButtion groupHelpButton;
     }
 }

@@ -25,7 +25,7 @@ namespace App.FieldEditing
         {
             SaveNodeDetails();
             CollectFieldItems();
-            GLEP7S2mk2.Set是否重新编译(true);
+            fieldTable.Set是否重新编译(true);
         }
 
         private void OnNodeSelected(object sender, System.Windows.Forms.TreeViewEventArgs e)
@@ -41,7 +41,7 @@ namespace App.FieldEditing
             {
                 detailPanel.Visible = true;
                 var dats = GetNodeTag(node) as 字段项;
-                hSLPO498lG.Text = dats.字段别名;
+                valueBox.Text = dats.字段别名;
                 fieldNameBox.Text = dats.字段名;
                 fieldValueCombo.Text = dats.字段值;
                 defaultValueCombo.Text = dats.默认值;
@@ -51,7 +51,7 @@ namespace App.FieldEditing
                 SetControlText(referenceFieldBox, dats.引用字段);
                 descriptionBox.Text = dats.说明;
                 disallowDuplicatesCheck.Checked = dats.不允许重复;
-                NsSPUcBfin.Text = dats.检查规则;
+                expressionBox.Text = dats.检查规则;
                 currentNode = node;
             }
             else
@@ -75,7 +75,7 @@ namespace App.FieldEditing
                     字段表数据.Add(dats);
                 }
             }
-            GLEP7S2mk2.dats = 字段表数据;
+            fieldTable.dats = 字段表数据;
         }
 
         public void SaveNodeDetails()
@@ -88,7 +88,7 @@ namespace App.FieldEditing
                     dats.字段值 = fieldValueCombo.Text;
                     dats.默认值 = defaultValueCombo.Text;
                     dats.字段名 = (string)GetControlText(fieldNameBox);
-                    dats.字段别名 = hSLPO498lG.Text;
+                    dats.字段别名 = valueBox.Text;
                     dats.引用字段 = (string)GetControlText(referenceFieldBox);
                     currentNode.Text = dats.编辑节点名称;
                     try
@@ -107,7 +107,7 @@ namespace App.FieldEditing
                     }
                     dats.字典 = dictionaryCombo.Text;
                     dats.说明 = descriptionBox.Text;
-                    string text = (string)GetControlText(NsSPUcBfin);
+                    string text = (string)GetControlText(expressionBox);
                     text = (string)ReplaceText(text, StringTable.StringTable.GetStringByToken(17538), "");
                     text = (string)ReplaceText(text, StringTable.StringTable.GetStringByToken(28716), "");
                     dats.检查规则 = text;
@@ -122,7 +122,7 @@ namespace App.FieldEditing
         {
             fieldTree.BeginUpdate();
             fieldTree.Nodes.Clear();
-            ((System.Windows.Forms.TreeNodeCollection)GetTreeNodes(fieldTree)).AddRange(GLEP7S2mk2.GetNode(nodeContextMenu, PApPkFanps).ToArray());
+            ((System.Windows.Forms.TreeNodeCollection)GetTreeNodes(fieldTree)).AddRange(fieldTable.GetNode(nodeContextMenu, treeContextMenu).ToArray());
             fieldTree.ExpandAll();
             if (((System.Windows.Forms.TreeNodeCollection)GetTreeNodes(fieldTree)).Count != 0)
             {
@@ -153,7 +153,7 @@ namespace App.FieldEditing
         }
 
         // 上移节点
-        private void MoveNodeUp(object sender, System.EventArgs e)
+        private void AddTreeItem(object sender, System.EventArgs e)
         {
             var node = (System.Windows.Forms.TreeNode)GetSelectedTreeNode(fieldTree);
             int index = GetNodeIndex(node);
@@ -219,24 +219,24 @@ namespace App.FieldEditing
             string groupName = StringTable.StringTable.GetStringByToken(40908);
             int suffixNumber = 1;
             filter.name = string.Concat(StringTable.StringTable.GetStringByToken(40920), suffixNumber.ToString());
-            while (GLEP7S2mk2.dats.Where(filter.MatchesFieldName).Count() != 0)
+            while (fieldTable.dats.Where(filter.MatchesFieldName).Count() != 0)
             {
                 suffixNumber++;
                 filter.name = string.Concat(StringTable.StringTable.GetStringByToken(40920), suffixNumber.ToString());
             }
             字段项 newItem = new 字段项(groupName, filter.name, "", "", "", autoType.挂接修改字段, "");
-            GLEP7S2mk2.dats.Add(newItem);
+            fieldTable.dats.Add(newItem);
             RebuildTree(newItem.字段名);
         }
 
         private void InsertTextAtCursor(string text)
         {
-            string before = (string)SubstringOf(NsSPUcBfin.Text, 0, NsSPUcBfin.SelectionStart);
-            string after = NsSPUcBfin.Text.Substring(GetSelectionStart(NsSPUcBfin) + NsSPUcBfin.SelectionLength, NsSPUcBfin.Text.Length - GetSelectionStart(NsSPUcBfin) - NsSPUcBfin.SelectionLength);
+            string before = (string)SubstringOf(expressionBox.Text, 0, expressionBox.SelectionStart);
+            string after = expressionBox.Text.Substring(GetSelectionStart(expressionBox) + expressionBox.SelectionLength, expressionBox.Text.Length - GetSelectionStart(expressionBox) - expressionBox.SelectionLength);
             string combined = (string)ConcatThreeStrings(before, text, after);
-            SetControlText(NsSPUcBfin, combined);
-            SetSelectionStart(NsSPUcBfin, string.Concat(before, text).Length);
-            FocusControl(NsSPUcBfin);
+            SetControlText(expressionBox, combined);
+            SetSelectionStart(expressionBox, string.Concat(before, text).Length);
+            FocusControl(expressionBox);
         }
 
         private void InsertFirstToken(object sender, System.EventArgs e)
@@ -282,5 +282,36 @@ namespace App.FieldEditing
                 fieldTree.SelectedNode = selected[0];
             }
         }
+
+        private sealed class NameEqualFilter
+        {
+            public string name;
+
+            internal bool MatchesFieldName(字段项 item)
+            {
+                return item.字段名 == name;
+            }
+        }
+
+        internal static object GetNodeTag(object node) { return ((System.Windows.Forms.TreeNode)node).Tag; }
+        internal static void SetControlText(object control, object text) { ((System.Windows.Forms.Control)control).Text = (string)text; }
+        internal static object GetControlText(object control) { return ((System.Windows.Forms.Control)control).Text; }
+        internal static object GetTreeNodes(object tree) { return ((System.Windows.Forms.TreeView)tree).Nodes; }
+        internal static object GetSelectedTreeNode(object tree) { return ((System.Windows.Forms.TreeView)tree).SelectedNode; }
+        internal static void SetSelectedTreeNode(object tree, object node) { ((System.Windows.Forms.TreeView)tree).SelectedNode = (System.Windows.Forms.TreeNode)node; }
+        internal static int GetNodeCount(object nodes) { return ((System.Windows.Forms.TreeNodeCollection)nodes).Count; }
+        internal static object GetChildNodes(object node) { return ((System.Windows.Forms.TreeNode)node).Nodes; }
+        internal static object GetNodeAt(object nodes, int index) { return ((System.Windows.Forms.TreeNodeCollection)nodes)[index]; }
+        internal static object GetParentNode(object node) { return ((System.Windows.Forms.TreeNode)node).Parent; }
+        internal static int GetNodeIndex(object node) { return ((System.Windows.Forms.TreeNode)node).Index; }
+        internal static void RemoveTreeNode(object nodes, object node) { ((System.Windows.Forms.TreeNodeCollection)nodes).Remove((System.Windows.Forms.TreeNode)node); }
+        internal static void InsertTreeNode(object nodes, int index, object node) { ((System.Windows.Forms.TreeNodeCollection)nodes).Insert(index, (System.Windows.Forms.TreeNode)node); }
+        internal static void EndTreeUpdate(object tree) { ((System.Windows.Forms.TreeView)tree).EndUpdate(); }
+        internal static object ReplaceText(object text, object oldValue, object newValue) { return ((string)text).Replace((string)oldValue, (string)newValue); }
+        internal static object SubstringOf(object text, int start, int length) { return ((string)text).Substring(start, length); }
+        internal static object ConcatThreeStrings(object a, object b, object c) { return string.Concat((string)a, (string)b, (string)c); }
+        internal static int GetSelectionStart(object box) { return ((System.Windows.Forms.TextBoxBase)box).SelectionStart; }
+        internal static void SetSelectionStart(object box, int start) { ((System.Windows.Forms.TextBoxBase)box).SelectionStart = start; }
+        internal static bool FocusControl(object control) { return ((System.Windows.Forms.Control)control).Focus(); }
     }
 }

@@ -35,14 +35,14 @@ namespace App.FieldEditing
 			string groupName = groupNode.Text;
 			int number = 1;
 			string name = StringTable.StringTable.GetStringByToken(40920) + number.ToString();
-			while (GLEP7S2mk2.dats.Where(x => x.字段名 == name).Count() != 0)
+			while (fieldTable.dats.Where(x => x.字段名 == name).Count() != 0)
 			{
 				number++;
 				name = StringTable.StringTable.GetStringByToken(40920) + number.ToString();
 			}
 			字段项 item = new 字段项(groupName, name, "", "", "", autoType.挂接修改字段, "");
 			TreeNode fieldNode = (TreeNode)GetFieldNode(item);
-			fieldNode.ContextMenuStrip = PApPkFanps;
+			fieldNode.ContextMenuStrip = treeContextMenu;
 			groupNode.Nodes.Add(fieldNode);
 			CollectFieldItems();
 			RebuildTree(item.字段名);
@@ -77,7 +77,7 @@ namespace App.FieldEditing
 		private void EditGroup(object sender, EventArgs e)
 		{
 			List<string> groups = new List<string>();
-			foreach (字段项 item in GLEP7S2mk2.dats)
+			foreach (字段项 item in fieldTable.dats)
 			{
 				groups.Add(item.组名);
 			}
@@ -100,7 +100,7 @@ namespace App.FieldEditing
 		private void SaveFile(object sender, EventArgs e)
 		{
 			string path = FileHelper.bcwj保存文件对话框(StringTable.StringTable.GetStringByToken(174), StringTable.StringTable.GetStringByToken(40934), StringTable.StringTable.GetStringByToken(40934), StringTable.StringTable.GetStringByToken(40944) + DatServices.get年月日时分秒文件名(DateTime.Now), "");
-			if (!FileHelper.dxdwj对象到文件<字段表>(GLEP7S2mk2, path))
+			if (!FileHelper.dxdwj对象到文件<字段表>(fieldTable, path))
 			{
 				ShowBubbleTip(applyButton, StringTable.StringTable.GetStringByToken(224));
 				return;
@@ -121,7 +121,7 @@ namespace App.FieldEditing
 				字段表 table = FileHelper.wjddx文件到对象<字段表>(path);
 				if (IsFrameNamed(StringTable.StringTable.GetStringByToken(62) + path))
 				{
-					GLEP7S2mk2.dats = table.dats.ToList();
+					fieldTable.dats = table.dats.ToList();
 					RebuildTree("");
 					UiHelper.qpk气泡框(cancelButton, StringTable.StringTable.GetStringByToken(82));
 				}
@@ -203,6 +203,21 @@ namespace App.FieldEditing
 				components.Dispose();
 			}
 			base.Dispose(disposing);
+		}
+
+		internal static object GetFieldNode(object item)
+		{
+			return ((字段项)item).GetNode();
+		}
+
+		internal static void ShowBubbleTip(object control, object text)
+		{
+			UiHelper.qpk气泡框((Control)control, (string)text);
+		}
+
+		internal static bool IsFrameNamed(object text)
+		{
+			return UiHelper.sfk是否框((string)text);
 		}
 	}
 }

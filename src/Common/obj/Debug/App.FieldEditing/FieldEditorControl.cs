@@ -19,8 +19,8 @@ namespace App.FieldEditing
 			{
 				this.dictionaryCombo.Items.Add(字典.名称);
 			}
-			this.GLEP7S2mk2 = a;
-			a.dats = LinqExp.Distinct<字段项, string>(a.dats, (字段项 d) => d.名称).ToList<字段项>();
+			this.fieldTable = a;
+			a.dats = LinqExp.Distinct<字段项, string>(a.dats, (字段项 d) => d.字段名).ToList<字段项>();
 			this.RebuildTree("");
 			List<string> list = new List<string>();
 			List<string> list2 = new List<string>
