@@ -44,57 +44,57 @@ namespace CoordinateTools
             {
                 return false;
             }
-            LanriNex.c.d.Save();
+            LanriNex.EngineContext.d.Save();
             return true;
         }
 
         private bool ValidateInputs()
         {
-            if (!ReadIntField(sheetSizeXTextBox, ref LanriNex.c.d.TFH分幅大小X))
+            if (!ReadIntField(sheetSizeXTextBox, ref LanriNex.EngineContext.d.TFH分幅大小X))
             {
                 return false;
             }
-            if (!ReadIntField(decimalPlacesXTextBox, ref LanriNex.c.d.TFH小数点位X))
+            if (!ReadIntField(decimalPlacesXTextBox, ref LanriNex.EngineContext.d.TFH小数点位X))
             {
                 return false;
             }
-            if (!ReadIntField(keepDecimalsXTextBox, ref LanriNex.c.d.TFH保留小数点X))
+            if (!ReadIntField(keepDecimalsXTextBox, ref LanriNex.EngineContext.d.TFH保留小数点X))
             {
                 return false;
             }
-            if (!ReadIntField(sheetSizeYTextBox, ref LanriNex.c.d.TFH分幅大小Y))
+            if (!ReadIntField(sheetSizeYTextBox, ref LanriNex.EngineContext.d.TFH分幅大小Y))
             {
                 return false;
             }
-            if (!ReadIntField(decimalPlacesYTextBox, ref LanriNex.c.d.TFH小数点位Y))
+            if (!ReadIntField(decimalPlacesYTextBox, ref LanriNex.EngineContext.d.TFH小数点位Y))
             {
                 return false;
             }
-            if (!ReadIntField(keepDecimalsYTextBox, ref LanriNex.c.d.TFH保留小数点Y))
+            if (!ReadIntField(keepDecimalsYTextBox, ref LanriNex.EngineContext.d.TFH保留小数点Y))
             {
                 return false;
             }
-            if (LanriNex.c.d.TFH保留小数点X > LanriNex.c.d.TFH小数点位X)
+            if (LanriNex.EngineContext.d.TFH保留小数点X > LanriNex.EngineContext.d.TFH小数点位X)
             {
                 CoreSYS.Steep.SteepShowhd(keepDecimalsXTextBox, StringTable.StringTable.GetStringByToken(3386));
-                LanriNex.c.d.TFH保留小数点X = LanriNex.c.d.TFH小数点位X;
+                LanriNex.EngineContext.d.TFH保留小数点X = LanriNex.EngineContext.d.TFH小数点位X;
                 return false;
             }
-            if (LanriNex.c.d.TFH保留小数点Y > LanriNex.c.d.TFH小数点位Y)
+            if (LanriNex.EngineContext.d.TFH保留小数点Y > LanriNex.EngineContext.d.TFH小数点位Y)
             {
                 CoreSYS.Steep.SteepShowhd(keepDecimalsYTextBox, StringTable.StringTable.GetStringByToken(3386));
-                LanriNex.c.d.TFH保留小数点Y = LanriNex.c.d.TFH小数点位Y;
+                LanriNex.EngineContext.d.TFH保留小数点Y = LanriNex.EngineContext.d.TFH小数点位Y;
                 return false;
             }
-            if (!CoreSYS.BoxSelection.IsIntEdit(removeXPrefixTextBox, ref LanriNex.c.d.TFH删除X前缀, 0))
+            if (!CoreSYS.BoxSelection.IsIntEdit(removeXPrefixTextBox, ref LanriNex.EngineContext.d.TFH删除X前缀, 0))
             {
                 return false;
             }
-            if (!CoreSYS.BoxSelection.IsIntEdit(removeYPrefixTextBox, ref LanriNex.c.d.TFH删除Y前缀, 0))
+            if (!CoreSYS.BoxSelection.IsIntEdit(removeYPrefixTextBox, ref LanriNex.EngineContext.d.TFH删除Y前缀, 0))
             {
                 return false;
             }
-            LanriNex.c.d.TFH颠倒XY = swapXYCheckBox.Checked;
+            LanriNex.EngineContext.d.TFH颠倒XY = swapXYCheckBox.Checked;
             return true;
         }
 
@@ -128,7 +128,7 @@ namespace CoordinateTools
             {
                 if (this.ValidateInputs())
                 {
-                    str = (string) new SortBox(new List<BoundaryPoint> { center, new BoundaryPoint(center.x + 0.1, center.y + 0.1) }).GetTFH(LanriNex.c.d.TFH颠倒XY, LanriNex.c.d.TFH分幅大小X, LanriNex.c.d.TFH小数点位X, LanriNex.c.d.TFH保留小数点X, LanriNex.c.d.TFH分幅大小Y, LanriNex.c.d.TFH小数点位Y, LanriNex.c.d.TFH保留小数点Y, LanriNex.c.d.TFH删除X前缀, LanriNex.c.d.TFH删除Y前缀, LanriNex.c.d.TFH最大保留数量, StringTable.StringTable.GetStringByToken(3448));
+                    str = (string) new SortBox(new List<BoundaryPoint> { center, new BoundaryPoint(center.x + 0.1, center.y + 0.1) }).GetTFH(LanriNex.EngineContext.d.TFH颠倒XY, LanriNex.EngineContext.d.TFH分幅大小X, LanriNex.EngineContext.d.TFH小数点位X, LanriNex.EngineContext.d.TFH保留小数点X, LanriNex.EngineContext.d.TFH分幅大小Y, LanriNex.EngineContext.d.TFH小数点位Y, LanriNex.EngineContext.d.TFH保留小数点Y, LanriNex.EngineContext.d.TFH删除X前缀, LanriNex.EngineContext.d.TFH删除Y前缀, LanriNex.EngineContext.d.TFH最大保留数量, StringTable.StringTable.GetStringByToken(3448));
                     this.previewLabel.Text = string.Format(StringTable.StringTable.GetStringByToken(3454), center.x, center.y, str);
                 }
             }

@@ -25,5 +25,22 @@ namespace CoreSYS
 			value = box.Text;
 			return true;
 		}
+
+		/// <summary>文字是不小于 min 的整数时写进 value 并为真；不是时在框下提示。</summary>
+		public static bool IsIntEdit(Control box, ref int value, int min)
+		{
+			if (!int.TryParse(box.Text, out int num))
+			{
+				Steep.SteepShowhd(box, "请输入整数：" + box.Text);
+				return false;
+			}
+			if (num < min)
+			{
+				Steep.SteepShowhd(box, "不能小于 " + min);
+				return false;
+			}
+			value = num;
+			return true;
+		}
 	}
 }

@@ -22,6 +22,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
             ["CMDECHO"] = (short)1, ["FILEDIA"] = (short)1, ["OSMODE"] = (short)0, ["PICKFIRST"] = (short)1,
             ["LUPREC"] = (short)4, ["AUPREC"] = (short)0, ["DIMZIN"] = (short)8, ["TEXTSIZE"] = 2.5,
             ["ORTHOMODE"] = (short)0, ["NOMUTT"] = (short)0, ["LWDISPLAY"] = (short)0, ["DYNMODE"] = (short)3,
+            ["VIEWCTR"] = new Autodesk.AutoCAD.Geometry.Point3d(0, 0, 0),
         };
 
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();

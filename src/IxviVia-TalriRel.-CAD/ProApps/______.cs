@@ -13,6 +13,7 @@ using RecordLists;
 using RecordExport;
 using Geometry;
 using CadastreEditor;
+using DictionaryEditor;
 using PasswordPrompt;
 using CadDataOps;
 
@@ -150,7 +151,7 @@ namespace RalvoDor
             NodeItem error1 = null;
             NodeItem error2 = null;
             NodeItem error3 = null;
-            CadCheckRules.CheckParcels(objs, 0.01, out error1, out error2, out error3, new string[] { "lantevio" });
+            XvugkiNS1exproGBCb.CadCheckRules.CheckOverlaps(objs, 0.01, out error1, out error2, out error3, new string[] { "lantevio" });
 
             ViewCon.errorList.Clear();
 

@@ -80,16 +80,16 @@ namespace ConfigPanels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void ApplySettings()
 		{
-            ((LanriNex.Config)GetEngineConfig()).TFH分幅大小X = RalvoDor.AppHost.AppContext.TFH分幅大小X;
-            LanriNex.c.d.TFH小数点位X = RalvoDor.AppHost.AppContext.TFH小数点位X;
-            LanriNex.c.d.TFH保留小数点X = RalvoDor.AppHost.AppContext.TFH保留小数点X;
-            LanriNex.c.d.TFH分幅大小Y = RalvoDor.AppHost.AppContext.TFH分幅大小Y;
-            ((LanriNex.Config)GetEngineConfig()).TFH小数点位Y = ((RalvoDor.记忆)GetAppSettings()).TFH小数点位Y;
-            LanriNex.c.d.TFH保留小数点Y = RalvoDor.AppHost.AppContext.TFH保留小数点Y;
-            ((LanriNex.Config)GetEngineConfig()).TFH颠倒XY = ((RalvoDor.记忆)GetAppSettings()).TFH颠倒XY;
-            LanriNex.c.d.TFH删除X前缀 = RalvoDor.AppHost.AppContext.TFH删除X前缀;
-            LanriNex.c.d.TFH删除Y前缀 = RalvoDor.AppHost.AppContext.TFH删除Y前缀;
-            LanriNex.c.d.TFH最大保留数量 = RalvoDor.AppHost.AppContext.TFH最大保留数量;
+            ((SkyGIS.o.设置)GetEngineConfig()).TFH分幅大小X = RalvoDor.AppHost.AppContext.TFH分幅大小X;
+            LanriNex.EngineContext.d.TFH小数点位X = RalvoDor.AppHost.AppContext.TFH小数点位X;
+            LanriNex.EngineContext.d.TFH保留小数点X = RalvoDor.AppHost.AppContext.TFH保留小数点X;
+            LanriNex.EngineContext.d.TFH分幅大小Y = RalvoDor.AppHost.AppContext.TFH分幅大小Y;
+            ((SkyGIS.o.设置)GetEngineConfig()).TFH小数点位Y = ((RalvoDor.记忆)GetAppSettings()).TFH小数点位Y;
+            LanriNex.EngineContext.d.TFH保留小数点Y = RalvoDor.AppHost.AppContext.TFH保留小数点Y;
+            ((SkyGIS.o.设置)GetEngineConfig()).TFH颠倒XY = ((RalvoDor.记忆)GetAppSettings()).TFH颠倒XY;
+            LanriNex.EngineContext.d.TFH删除X前缀 = RalvoDor.AppHost.AppContext.TFH删除X前缀;
+            LanriNex.EngineContext.d.TFH删除Y前缀 = RalvoDor.AppHost.AppContext.TFH删除Y前缀;
+            LanriNex.EngineContext.d.TFH最大保留数量 = RalvoDor.AppHost.AppContext.TFH最大保留数量;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -102,7 +102,7 @@ namespace ConfigPanels
                 if (ValidateInputs())
                 {
                     ApplySettings();
-                    sheetNumber = (string)ComputeTfh(new SkyGIS.Engine.CadDatOp.SortBox(new System.Collections.Generic.List<SkyGe.GisBase.BoundaryPoint>() { center, new SkyGe.GisBase.BoundaryPoint(center.x + 0.1, center.y + 0.1) }), LanriNex.c.d.TFH颠倒XY, LanriNex.c.d.TFH分幅大小X, ((LanriNex.Config)GetEngineConfig()).TFH小数点位X, ((LanriNex.Config)GetEngineConfig()).TFH保留小数点X, LanriNex.c.d.TFH分幅大小Y, LanriNex.c.d.TFH小数点位Y, LanriNex.c.d.TFH保留小数点Y, LanriNex.c.d.TFH删除X前缀, ((LanriNex.Config)GetEngineConfig()).TFH删除Y前缀, ((LanriNex.Config)GetEngineConfig()).TFH最大保留数量, StringTable.StringTable.GetStringByToken(3448));
+                    sheetNumber = (string)ComputeTfh(new SkyGIS.Engine.CadDatOp.SortBox(new System.Collections.Generic.List<SkyGe.GisBase.BoundaryPoint>() { center, new SkyGe.GisBase.BoundaryPoint(center.x + 0.1, center.y + 0.1) }), LanriNex.EngineContext.d.TFH颠倒XY, LanriNex.EngineContext.d.TFH分幅大小X, ((SkyGIS.o.设置)GetEngineConfig()).TFH小数点位X, ((SkyGIS.o.设置)GetEngineConfig()).TFH保留小数点X, LanriNex.EngineContext.d.TFH分幅大小Y, LanriNex.EngineContext.d.TFH小数点位Y, LanriNex.EngineContext.d.TFH保留小数点Y, LanriNex.EngineContext.d.TFH删除X前缀, ((SkyGIS.o.设置)GetEngineConfig()).TFH删除Y前缀, ((SkyGIS.o.设置)GetEngineConfig()).TFH最大保留数量, StringTable.StringTable.GetStringByToken(3448));
                     previewLabel.Text = (string)FormatString(StringTable.StringTable.GetStringByToken(3454), (object)center.x, (object)center.y, sheetNumber);
                 }
             }
@@ -201,7 +201,7 @@ namespace ConfigPanels
                 return false;
             }
             ApplySettings();
-            SaveConfig(LanriNex.c.d);
+            SaveConfig(LanriNex.EngineContext.d);
             return true;
         }
 
@@ -230,7 +230,7 @@ namespace ConfigPanels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(ResolveType(ResourceHandles.TypeHandleResolver.ResolveHandle(33554883)));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(ResolveType(typeof(SplitSettingsPanel).TypeHandle));
 			resultTitlePanel = new CoreUI.SkyTitlePanel();
 			deleteYPrefixTextBox = new System.Windows.Forms.TextBox();
 			deleteYPrefixLabel = new System.Windows.Forms.Label();
@@ -594,7 +594,7 @@ namespace ConfigPanels
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static object GetEngineConfig()
 		{
-			return LanriNex.c.d;
+			return LanriNex.EngineContext.d;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -642,7 +642,8 @@ namespace ConfigPanels
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal static bool SaveConfig(object config)
 		{
-			return ((CoreSYS.XmlBase)config).Save();
+			((SkyGIS.o.设置)config).Save();
+			return true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

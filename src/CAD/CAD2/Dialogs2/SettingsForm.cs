@@ -53,7 +53,7 @@ namespace Dialogs2 {
         }
 
         private void InitializeComponent() {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(ResolveType(ResourceHandles.TypeHandleResolver.ResolveHandle(33554467)));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(ResolveType(typeof(SettingsForm).TypeHandle));
             this.infoTextBox = new System.Windows.Forms.RichTextBox();
             this.confirmButton = new System.Windows.Forms.Button();
             this.headerPanel = new System.Windows.Forms.Panel();

@@ -39,5 +39,15 @@ namespace LanriNex.Engine.Exp
 			get { return fileCache ?? File; }
 			set { fileCache = value; }
 		}
+
+		/// <summary>屏幕（当前视图）的中心点：系统变量 VIEWCTR</summary>
+		public SkyGe.GisBase.BoundaryPoint 屏幕中心点
+		{
+			get
+			{
+				var p = (Autodesk.AutoCAD.Geometry.Point3d)Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("VIEWCTR");
+				return new SkyGe.GisBase.BoundaryPoint(p.X, p.Y);
+			}
+		}
 	}
 }

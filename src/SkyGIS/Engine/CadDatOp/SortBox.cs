@@ -121,5 +121,31 @@ namespace SkyGIS.Engine.CadDatOp
 			return box.minX <= maxX + tolerance && box.maxX >= minX - tolerance
 				&& box.minY <= maxY + tolerance && box.maxY >= minY - tolerance;
 		}
+
+		// 图幅号：盒子压到的各图幅（X、Y 方向按分幅大小划分）西南角的坐标除以 10 的小数点位次方、保留几位小数、删去前缀，
+		// 拼成 X-Y（颠倒XY 时 Y-X）；压得多的图幅在前，最多保留几个，以分隔符隔开
+		public string GetTFH(bool 颠倒XY, int 分幅大小X, int 小数点位X, int 保留小数点X, int 分幅大小Y, int 小数点位Y, int 保留小数点Y, int 删除X前缀, int 删除Y前缀, int 最大保留数量, string 分隔符)
+		{
+			long i0 = (long)Math.Floor(minX / 分幅大小X), i1 = Math.Max(i0, (long)Math.Ceiling(maxX / 分幅大小X) - 1);
+			long j0 = (long)Math.Floor(minY / 分幅大小Y), j1 = Math.Max(j0, (long)Math.Ceiling(maxY / 分幅大小Y) - 1);
+			var sheets = new List<KeyValuePair<string, double>>();
+			for (long i = i0; i <= i1; i++)
+			{
+				for (long j = j0; j <= j1; j++)
+				{
+					double x = i * (double)分幅大小X, y = j * (double)分幅大小Y;
+					string tx = TFH坐标(x, 小数点位X, 保留小数点X, 删除X前缀), ty = TFH坐标(y, 小数点位Y, 保留小数点Y, 删除Y前缀);
+					double area = (Math.Min(maxX, x + 分幅大小X) - Math.Max(minX, x)) * (Math.Min(maxY, y + 分幅大小Y) - Math.Max(minY, y));
+					sheets.Add(new KeyValuePair<string, double>(颠倒XY ? ty + "-" + tx : tx + "-" + ty, area));
+				}
+			}
+			return string.Join(分隔符, System.Linq.Enumerable.Select(System.Linq.Enumerable.Take(System.Linq.Enumerable.OrderByDescending(sheets, t => t.Value), 最大保留数量), t => t.Key));
+		}
+
+		static string TFH坐标(double v, int 小数点位, int 保留小数点, int 删除前缀)
+		{
+			string text = (v / Math.Pow(10, 小数点位)).ToString("F" + 保留小数点, System.Globalization.CultureInfo.InvariantCulture);
+			return 删除前缀 < text.Length ? text.Substring(删除前缀) : "";
+		}
 	}
 }
