@@ -50,7 +50,7 @@ namespace DictionaryEditor
 			listButtons.Controls.Add(addButton);
 			listButtons.Controls.Add(deleteButton);
 
-			var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 200 };
+			var split = new SplitContainer { Size = new System.Drawing.Size(740, 450), Dock = DockStyle.Fill, SplitterDistance = 200 };
 			split.Panel1.Controls.Add(dictList);
 			split.Panel1.Controls.Add(listButtons);
 			split.Panel2.Controls.Add(grid);
