@@ -25,5 +25,16 @@ namespace CoreSYS
 			value = box.Text;
 			return true;
 		}
+
+		/// <summary>文字的半角长度：全角字符（汉字等）算 2，其余算 1</summary>
+		public static int GetBJLeng(string text)
+		{
+			int n = 0;
+			foreach (char c in text)
+			{
+				n += c > 0xFF ? 2 : 1;
+			}
+			return n;
+		}
 	}
 }

@@ -63,7 +63,7 @@ namespace App.Export
 				string text = building.ParcelObject.Lab.RunScript(StringTable.StringTable.GetStringByToken(27316), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858));
 				BuildingAreaCalculator calculator = building.HouseholdPanel;
 				SkyGe.GisBase.BoundaryPoint z质心最佳点 = building.ParcelObject.ver.z质心最佳点;
-				foreach (AreaReportBuilder item in calculator.Zones.OKmhMUnPWX)
+				foreach (AreaReportBuilder item in calculator.Zones.FloorGroups)
 				{
 					Household household = item.Project;
 					num++;
@@ -73,12 +73,12 @@ namespace App.Export
 						list2.Add(num.ToString());
 						list2.Add(text);
 						list2.Add(household.户号);
-						list2.Add(item2.vUthc9j1xr.rcw9sJwVHQ.en.ObjectId.OldId.ToString());
-						list2.Add(item2.vUthc9j1xr.rcw9sJwVHQ.Lab.RunScript(StringTable.StringTable.GetStringByToken(29810), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
-						list2.Add(item2.vUthc9j1xr.rcw9sJwVHQ.Lab.RunScript(StringTable.StringTable.GetStringByToken(27974), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
+						list2.Add(item2.Building.ObjData.en.ObjectId.OldId.ToString());
+						list2.Add(item2.Building.ObjData.Lab.RunScript(StringTable.StringTable.GetStringByToken(29810), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
+						list2.Add(item2.Building.ObjData.Lab.RunScript(StringTable.StringTable.GetStringByToken(27974), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
 						List<string> list3 = new List<string>();
-						list2.Add(BoundaryBuilder.FormatNumber(item2.vUthc9j1xr.建筑面积));
-						list3.Add(item2.vUthc9j1xr.建筑面积.ToString());
+						list2.Add(BoundaryBuilder.FormatNumber(item2.Building.建筑面积));
+						list3.Add(item2.Building.建筑面积.ToString());
 						list2.Add(BoundaryBuilder.FormatNumber(item2.独有建筑面积));
 						list3.Add(item2.独有建筑面积.ToString());
 						list2.Add(BoundaryBuilder.FormatNumber(item2.分摊建筑面积));
@@ -139,7 +139,7 @@ namespace App.Export
 				string text = building.ParcelObject.Lab.RunScript(StringTable.StringTable.GetStringByToken(27316), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858));
 				BuildingAreaCalculator calculator = building.HouseholdPanel;
 				SkyGe.GisBase.BoundaryPoint z质心最佳点 = building.ParcelObject.ver.z质心最佳点;
-				foreach (AreaReportBuilder item in calculator.Zones.OKmhMUnPWX)
+				foreach (AreaReportBuilder item in calculator.Zones.FloorGroups)
 				{
 					Household household = item.Project;
 					num++;
@@ -151,13 +151,13 @@ namespace App.Export
 							list2.Add(num.ToString());
 							list2.Add(text);
 							list2.Add(household.户号);
-							list2.Add(item2.vUthc9j1xr.rcw9sJwVHQ.en.ObjectId.OldId.ToString());
-							list2.Add(item2.vUthc9j1xr.rcw9sJwVHQ.Lab.RunScript(StringTable.StringTable.GetStringByToken(29810), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
-							list2.Add(item2.vUthc9j1xr.rcw9sJwVHQ.Lab.RunScript(StringTable.StringTable.GetStringByToken(27974), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
-							list2.Add(item3.Space.SXKRLu8O2a.UWMDpvGmem().ToString());
+							list2.Add(item2.Building.ObjData.en.ObjectId.OldId.ToString());
+							list2.Add(item2.Building.ObjData.Lab.RunScript(StringTable.StringTable.GetStringByToken(29810), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
+							list2.Add(item2.Building.ObjData.Lab.RunScript(StringTable.StringTable.GetStringByToken(27974), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
+							list2.Add(item3.Space.Value.ParseCount().ToString());
 							List<string> list3 = new List<string>();
-							list2.Add(BoundaryBuilder.FormatNumber(item3.Info.uVqRRiNx1T(item3.Space.SXKRLu8O2a.UWMDpvGmem())));
-							list3.Add(item3.Info.uVqRRiNx1T(item3.Space.SXKRLu8O2a.UWMDpvGmem()).ToString());
+							list2.Add(BoundaryBuilder.FormatNumber(item3.Info.SumFloorArea(item3.Space.Value.ParseCount())));
+							list3.Add(item3.Info.SumFloorArea(item3.Space.Value.ParseCount()).ToString());
 							list2.Add(BoundaryBuilder.FormatNumber(item3.独有建筑面积));
 							list3.Add(item3.独有建筑面积.ToString());
 							list2.Add(BoundaryBuilder.FormatNumber(item3.分摊建筑面积));
@@ -220,22 +220,22 @@ namespace App.Export
 				foreach (Household item in building.HouseholdPanel.WorkingRoot.Sections)
 				{
 					num++;
-					foreach (FloorAreaSummary item2 in item.recordSet.CN7mV6umux)
+					foreach (FloorAreaSummary item2 in item.recordSet.Groups)
 					{
 						foreach (HouseGroup item3 in item2.Units)
 						{
-							foreach (AreaItem item4 in item3.N8q6Fifvf4)
+							foreach (AreaItem item4 in item3.Items)
 							{
 								List<string> pD2 = new List<string>();
 								pD2.Add(text);
 								pD2.Add(item.户号);
 								pD2.Add(item.姓名);
 								pD2.Add(num.ToString());
-								pD2.Add(item2.FirstUnitDetail().rcw9sJwVHQ.Lab.RunScript(StringTable.StringTable.GetStringByToken(29810), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
+								pD2.Add(item2.FirstUnitDetail().ObjData.Lab.RunScript(StringTable.StringTable.GetStringByToken(29810), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
 								pD2.Add(item4.Profile.Lab.RunScript(StringTable.StringTable.GetStringByToken(39000), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
 								pD2.Add(item4.Profile.Lab.RunScript(StringTable.StringTable.GetStringByToken(38982), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
 								pD2.Add(item4.Profile.Lab.RunScript(StringTable.StringTable.GetStringByToken(38306), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858)));
-								pD2.Add(item3.fNhmEEkCU1().ToString());
+								pD2.Add(item3.FloorIndex().ToString());
 								double num2 = item4.UnitArea + item4.UnitValue;
 								pD2.Add(BoundaryBuilder.FormatNumber(num2));
 								pD2.Add(BoundaryBuilder.FormatNumber(item4.UnitValue));
@@ -288,6 +288,25 @@ namespace App.Export
 			{
 				CoreSYS.Steep.SteepShowhd(CancelButton, StringTable.StringTable.GetStringByToken(56400));
 			}
+		}
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void pPAZQmAMIF(CoreSYS2.AreaReport3 lab)
+		{
+			// 标签浏览：在本窗旁开一个标签浏览窗列出 lab（已开着则换成 lab）
+			BrowseState state = new BrowseState();
+			state.OwnerForm = this;
+			state.Lab = lab;
+			if (BrowseForm == null)
+			{
+				BrowseForm = new LanriNex.CADBase.Tool.ZJDraw.MapForm.LabBrowseForm();
+				BrowseForm.Show(this);
+				BrowseForm.Location = new System.Drawing.Point(Location.X + Width, Location.Y);
+				BrowseForm.Size = new System.Drawing.Size(BrowseForm.Size.Width, Height);
+				BrowseForm.Shown += new EventHandler(state.OnLoad);
+				return;
+			}
+			BrowseForm.labView1.LoadLab(lab);
+			BrowseForm.Focus();
 		}
     }
 }

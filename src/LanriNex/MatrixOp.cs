@@ -30,5 +30,27 @@ namespace LanriNex
 			en.TransformBy(Matrix3d.Displacement(new Vector3d(to.x - from.x, to.y - from.y, 0)));
 			return en;
 		}
+
+		/// <summary>平移图元 (x, y)；copy 同上</summary>
+		public static Entity Move(Entity en, double x, double y, bool copy)
+		{
+			if (copy)
+			{
+				en = SkyGIS.o.CopyEntity_(en);
+			}
+			en.TransformBy(Matrix3d.Displacement(new Vector3d(x, y, 0)));
+			return en;
+		}
+
+		/// <summary>以 center 为基点把图元缩放 scale 倍；copy 同上</summary>
+		public static Entity Zoom(Entity en, BoundaryPoint center, double scale, bool copy)
+		{
+			if (copy)
+			{
+				en = SkyGIS.o.CopyEntity_(en);
+			}
+			en.TransformBy(Matrix3d.Scaling(scale, new Point3d(center.x, center.y, 0)));
+			return en;
+		}
 	}
 }

@@ -34,7 +34,7 @@ namespace App.Export
                     md5.Add(CoreSYS.MD5Op.GetMD5HashFromFile(dataPath));
                 }
             }
-			LWFileServer.Models.ZipOp.ZipFiles(verpack,dataPaths);
+			CoreSYS.ZipOp.ZipFiles(verpack,dataPaths);
 			
 			foreach(var zd in ZdSelect)
 			{
@@ -131,7 +131,7 @@ namespace App.Export
 				ss5 = StringTable.StringTable.GetStringByToken(55348);
 				RalvoDor.cad.sc  (ss5);
 				this.statusLabel.Text = ss5;
-				ExportAdditionalLayer(folder+StringTable.StringTable.GetStringByToken(24874)+outname+StringTable.StringTable.GetStringByToken(55380),gdb路径, list,wp);
+				ExportBoundaryLines(folder+StringTable.StringTable.GetStringByToken(24874)+outname+StringTable.StringTable.GetStringByToken(55380),gdb路径, list,wp);
 				this.statusLabel.Value++; this.statusLabel.Refresh();
 				ss5 = StringTable.StringTable.GetStringByToken(55404);
 				RalvoDor.cad.sc  (ss5);
@@ -347,7 +347,7 @@ namespace App.Export
                     ls.Add(zdn.GetCachedValue());
                 }
 
-                ls.Add(item.LabOp().RunScript(StringTable.StringTable.GetStringByToken(39566),StringTable.StringTable.GetStringByToken(1858),true, StringTable.StringTable.GetStringByToken(1858)));
+                ls.Add(item.LabOp.RunScript(StringTable.StringTable.GetStringByToken(39566),StringTable.StringTable.GetStringByToken(1858),true, StringTable.StringTable.GetStringByToken(1858)));
 
 
                 SkyGe.GisVer.VerObj vo = new SkyGe.GisVer.VerObj(Lay, new List<SkyGe.GisBase.BoundaryPoint>() { item.TagLine.p1, item.TagLine.p2 }, ls);

@@ -218,9 +218,10 @@ namespace SkyGIS
 			DoEvents(0);
 		}
 
-		public static void OutText(string text)
+		public static string OutText(string text)
 		{
 			e.sel.OutMsg(text);
+			return text;
 		}
 	}
 }

@@ -343,7 +343,7 @@ namespace TemplateExport
 					fileHashes.Add(CoreSYS.MD5Op.GetMD5HashFromFile(file));
 				}
 
-				if (ZipOp.ZipFiles(zip, files.ToArray()) == "")
+				if (CoreSYS.ZipOp.ZipFiles(zip, files.ToArray()) == "")
 				{
 					zips.Add(zip);
 				}
@@ -358,7 +358,7 @@ namespace TemplateExport
 
 			uploader.okZip = CoreSYS.OSEnvironment.RunPath_Dir() + StringTable.StringTable.GetStringByToken(52950) + zipName;
 			CoreSYS.OSEnvironment.CreateDirectory(CoreSYS.OSEnvironment.GetDir(uploader.okZip));
-			string result = ZipOp.ZipFiles(uploader.okZip, packageFiles.ToArray());
+			string result = CoreSYS.ZipOp.ZipFiles(uploader.okZip, packageFiles.ToArray());
 
 			foreach (string zip in zips)
 			{
@@ -415,7 +415,7 @@ namespace TemplateExport
 
 		void RunToolButton_Click(object sender, EventArgs e)
 		{
-			CoreSYS.OSEnvironment.OpenCmd(RalvoDor.AppHost.PluginPaths.平台目录 + StringTable.StringTable.GetStringByToken(52842), "");
+			CoreSYS.OSEnvironment.OpenCmd(RalvoDor.AppHost.PluginPaths.插件目录 + StringTable.StringTable.GetStringByToken(52842), "");
 		}
 
 		void LinkButton1_Click(object sender, EventArgs e)

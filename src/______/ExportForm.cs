@@ -164,7 +164,7 @@ namespace App.Export
                 return;
             }
 
-            if (GetEntryCount(PromptHelper.TopologyCheckForm.Instance.Results.Summary.Entries) <= 0)
+            if (GetEntryCount(PromptHelper.TopologyCheckForm.Instance.Results.ObjectCollector.Parcels) <= 0)
             {
                 MessageBox.Show(StringTable.StringTable.GetStringByToken(47238));
                 RalvoDor.UiHelper.qpk气泡框(ShowConfigCheckBox, StringTable.StringTable.GetStringByToken(54784));
@@ -175,8 +175,8 @@ namespace App.Export
 
             if (((RalvoDor.记忆)GetAppData()).zbx_弹出配置界面)
             {
-                s2poWlrSRTes2mq5Smi.ConfigDialog f = new s2poWlrSRTes2mq5Smi.ConfigDialog();
-                f.LoadLists(PromptHelper.TopologyCheckForm.Instance.Results.Layers, PromptHelper.TopologyCheckForm.Instance.Results.Boundaries, PromptHelper.TopologyCheckForm.Instance.Results.Lines);
+                s2poWlrSRTes2mq5Smi.rZiVeorLiJhpLm2Oggn f = new s2poWlrSRTes2mq5Smi.rZiVeorLiJhpLm2Oggn();
+                f.LoadLists(PromptHelper.TopologyCheckForm.Instance.Results.PendingObjects, PromptHelper.TopologyCheckForm.Instance.Results.Zones, PromptHelper.TopologyCheckForm.Instance.Results.Buildings);
                 f.ShowDialog();
                 if (!f.isOK)
                 {

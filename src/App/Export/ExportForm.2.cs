@@ -67,8 +67,8 @@ namespace App.Export
 						string str建筑占地面积 = BoundaryBuilder.FormatNumber(建筑占地面积);
 						double 建筑面积 = yongdiinfo.SumFloorArea(k);
 						string str建筑面积 = BoundaryBuilder.FormatNumber(建筑面积);
-						double 覆土容积率 = yongdiinfo.Marker.HouseholdPanel.CalFuTuRongJiLv(yongdiinfo, k);
-						double 机电个数 = yongdiinfo.Marker.HouseholdPanel.CalJiDianGeShu(yongdiinfo, k);
+						double 覆土容积率 = yongdiinfo.Marker.HouseholdPanel.SumSharedAreaByFloor(yongdiinfo, k);
+						double 机电个数 = yongdiinfo.Marker.HouseholdPanel.SumExclusiveAreaByFloor(yongdiinfo, k);
 						
 						strs.Add(str建筑占地面积);
 						strs.Add(str建筑面积);
@@ -171,7 +171,7 @@ namespace App.Export
 							int 覆土占规 = 0;
 							if (yongdiinfo.Parent != null)
 							{
-								AreaItem jd = yongdiinfo.Parent.FindAreaItem(l, zikuai.BuildingObject);
+								AreaItem jd = yongdiinfo.Parent.FindEntryForObject(l, zikuai.BuildingObject);
 								
 								if (jd != null)
 								{
@@ -250,7 +250,7 @@ namespace App.Export
 								int 覆土占规 = 0;
 								if (yongdiinfo.Parent != null)
 								{
-									AreaItem jd = yongdiinfo.Parent.FindAreaItem(l, ds.SourceObj);
+									AreaItem jd = yongdiinfo.Parent.FindEntryForObject(l, ds.SourceObj);
 									
 									if (jd != null)
 									{
@@ -287,7 +287,7 @@ namespace App.Export
 								
 								strs.Add(bSan ? Strings.GetStringByToken(4636) : Strings.GetStringByToken(4630));
 								
-								strs.Add(ds.GetFloorSetSize().ToString());
+								strs.Add(ds.GetItemCount().ToString());
 								strs.Add(b半地下 ? Strings.GetStringByToken(4636) : Strings.GetStringByToken(4630));
 								strs.Add(ds.GetFloorCode(l));
 								

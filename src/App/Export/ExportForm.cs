@@ -55,7 +55,7 @@ namespace App.Export
                     DataFieldItem jt = rm.Fields[j];
                     attribute.Add(jt.GetCachedValue());
                 }
-                attribute.Add(rm.LabOp().RunScript(StringTable.StringTable.GetStringByToken(39566), "", true, StringTable.StringTable.GetStringByToken(1858)));
+                attribute.Add(rm.LabOp.RunScript(StringTable.StringTable.GetStringByToken(39566), "", true, StringTable.StringTable.GetStringByToken(1858)));
                 GisVer.VerObj obj2 = new GisVer.VerObj(lay, new List<BoundaryPoint>(new BoundaryPoint[] { rm.TagPoint }), attribute);
                 lay.verOp.AddVerObj(obj2, false);
             }
@@ -98,7 +98,7 @@ namespace App.Export
                     iiObj.Context = ihObj;
                     iiObj.ObjectSource = iiObj.Context.Script.Buildings[j];
                     iiObj.RowCounter = 1;
-                    iiObj.ObjectSource.ObjectData.ForBody(new ObjDat.bodyFunction(iiObj.BuildLineRows));
+                    iiObj.ObjectSource.ObjData.ForBody(new ObjDat.bodyFunction(iiObj.BuildLineRows));
                 }
             }
             this.progressBar.Value = this.progressBar.Maximum;
@@ -179,7 +179,7 @@ namespace App.Export
                 string layerName = parcel.ParcelObject.Lab.RunScript(StringTable.StringTable.GetStringByToken(27316), "", true, StringTable.StringTable.GetStringByToken(1858));
                 BuildingAreaCalculator fy = parcel.HouseholdPanel;
                 BoundaryPoint position = parcel.ParcelObject.ver.z质心最佳点;
-                foreach (AreaReportBuilder ut in fy.Zones.Reports)
+                foreach (AreaReportBuilder ut in fy.Zones.FloorGroups)
                 {
                     Household bydcm = ut.Project;
                     List<string> lSNumber = bydcm.Keys.ToList<string>();

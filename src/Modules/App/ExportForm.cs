@@ -7,7 +7,6 @@ namespace App.Export {
     internal partial class ExportForm : CoreUI.TitleCenForm {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void BuildLayout() {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(System.Type.GetTypeFromHandle(ResourceHandles.TypeHandleResolver.ResolveHandle(33554807)));
             mainPanel = new CoreUI.SkyPanel();
             CancelButton = new System.Windows.Forms.Button();
             GroupTextBox = new System.Windows.Forms.TextBox();
@@ -65,7 +64,6 @@ namespace App.Export {
             infoBox.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
             infoBox.Size = new System.Drawing.Size(789, 264);
             infoBox.TabIndex = 27;
-            infoBox.Text = resources.GetString("richTextBox1.Text");
             SetControlAnchor(ExportButton, System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             ExportButton.Location = new System.Drawing.Point(724, 498);
             SetControlName(ExportButton, "button3");
@@ -244,5 +242,47 @@ namespace App.Export {
         internal static bool IsVoidDirectory(object path) {
             return CoreSYS.OSEnvironment.GetDirectIsVoid((string)path);
         }
+
+        internal static bool GetChecked(object checkBox) { return ((CheckBox)checkBox).Checked; }
+        internal static void InvokeSave(object settings) { ((RalvoDor.序列化支持)settings).保存(); }
+        internal static void CollectGarbage() { GC.Collect(); }
+        internal static object GetDialogText(object dialog) { return ((Control)dialog).Text; }
+        internal static void SetControlText(object control, object text) { ((Control)control).Text = (string)text; }
+        internal static void OpenFileBrowser(object path) { CoreSYS.OSEnvironment.OpenFileBrow((string)path); }
+        internal static void ProcessMessages(int ms) { CoreSYS.OS.DoEvents(ms); }
+        internal static void WriteCommandLine(object text, object[] args) { RalvoDor.cad.sc((string)text, args); }
+        internal static void SetControlEnabled(object control, bool value) { ((Control)control).Enabled = value; }
+        internal static void CloseForm(object form) { ((Form)form).Close(); }
+        internal static int GetEntryCount(object list) { return ((System.Collections.ICollection)list).Count; }
+        internal static void AddCheckStateChanged(object checkBox, EventHandler handler) { ((CheckBox)checkBox).CheckStateChanged += handler; }
+        internal static void RemoveCheckStateChanged(object checkBox, EventHandler handler) { ((CheckBox)checkBox).CheckStateChanged -= handler; }
+
+        internal static void AddControl(object controls, object control) { ((Control.ControlCollection)controls).Add((Control)control); }
+        internal static object GetControlControls(object control) { return ((Control)control).Controls; }
+        internal static object GetControlChildren(object control) { return ((Control)control).Controls; }
+        internal static void SetChildIndex8(object controls, object control, int index) { ((Control.ControlCollection)controls).SetChildIndex((Control)control, index); }
+        internal static void SetControlLocation(object control, Point value) { ((Control)control).Location = value; }
+        internal static void SetControlSize(object control, Size value) { ((Control)control).Size = value; }
+        internal static void SetControlName(object control, object name) { ((Control)control).Name = (string)name; }
+        internal static void SetControlTabIndex(object control, int value) { ((Control)control).TabIndex = value; }
+        internal static void SetControlAutoSize(object control, bool value) { ((Control)control).AutoSize = value; }
+        internal static void SetControlAnchor(object control, AnchorStyles value) { ((Control)control).Anchor = value; }
+        internal static void SetControlForeColor(object control, Color value) { ((Control)control).ForeColor = value; }
+        internal static void SetControlBackColor(object control, Color value) { ((Control)control).BackColor = value; }
+        internal static Color MakeColorFromArgb(int red, int green, int blue) { return Color.FromArgb(red, green, blue); }
+        internal static Color GetWhiteColor() { return Color.White; }
+        internal static void SetUseVisualStyleBackColor(object button, bool value) { ((ButtonBase)button).UseVisualStyleBackColor = value; }
+        internal static void SetTextBoxReadOnly(object textBox, bool value) { ((TextBoxBase)textBox).ReadOnly = value; }
+        internal static void SetPanelBackColor(object panel, Color value) { ((CoreUI.SkyPanel)panel).ColorBK = value; }
+        internal static void SetPanelContent(object panel, object control) { ((CoreUI.SkyTitlePanel)panel).AllCon = (Control)control; }
+        internal static void SetTextColor(object bar, Color value) { ((CoreUI.ProgressBarControl)bar).TextColor = value; }
+        internal static void SetTextFont(object bar, Font value) { ((CoreUI.ProgressBarControl)bar).TextFont = value; }
+        internal static void SetDefaultName(object dialog, object name) { ((CoreUI.Cons.baseCon.SkyFileDialog)dialog).DefName = (string)name; }
+        internal static void SetAutoScaleMode(object form, AutoScaleMode value) { ((ContainerControl)form).AutoScaleMode = value; }
+        internal static void SetFormClientSize(object form, Size value) { ((Form)form).ClientSize = value; }
+        internal static void SetFormTitle(object form, object title) { ((CoreUI.TitleCenForm)form).Title = (string)title; }
+        internal static void AddLoadHandler(object form, EventHandler handler) { ((Form)form).Load += handler; }
+        internal static void ApplyResumeLayout(object control, bool performLayout) { ((Control)control).ResumeLayout(performLayout); }
+        internal static void ApplyPerformLayout(object control) { ((Control)control).PerformLayout(); }
     }
 }

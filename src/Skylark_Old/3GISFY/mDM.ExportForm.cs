@@ -24,11 +24,11 @@ namespace App.Export {
             public List<string> md5s;
 
             internal void ExportObjects() {
-                if (PromptHelper.TopologyCheckForm.Instance.Results.E3ecI6g7BY.RUJNhi2Hor(true, true) == null) {
+                if (PromptHelper.TopologyCheckForm.Instance.Results.ObjectCollector.ProcessParcels(true, true) == null) {
                     return;
                 }
 
-                List<LandParcels.ParcelBuilding> a = PromptHelper.TopologyCheckForm.Instance.Results.E3ecI6g7BY.B2mNnP1Ui9;
+                List<LandParcels.ParcelBuilding> a = PromptHelper.TopologyCheckForm.Instance.Results.ObjectCollector.Parcels;
                 List<Entity> entities = new List<Entity>();
                 PolygonGrouping.PolygonGroupService.ObjectsById = new Dictionary<string, SkyGIS.Engine.CadDatOp.ObjDat>();
                 for (int i = 0; i < a.Count; i++){
@@ -54,7 +54,7 @@ namespace App.Export {
                     a.Add(t.tag4 as LandParcels.ParcelBuilding);
                 }
 
-                Owner.PackageProject(saveDir, name, PromptHelper.TopologyCheckForm.Instance.Results.E3ecI6g7BY.B2mNnP1Ui9, ((RalvoDor.记忆)RalvoDor.AppHost.AppContext).zbx_按村输出, RalvoDor.AppHost.AppContext.zbx_按宗输出, ref md5s);
+                Owner.PackageProject(saveDir, name, PromptHelper.TopologyCheckForm.Instance.Results.ObjectCollector.Parcels, ((RalvoDor.记忆)RalvoDor.AppHost.AppContext).zbx_按村输出, RalvoDor.AppHost.AppContext.zbx_按宗输出, ref md5s);
             }
         }
 

@@ -48,6 +48,44 @@ namespace TDQQ.aTool.InImage
         public double xSize;
         public double ySize;
 
+        /// <summary>
+        /// 读取影像的TFW文件(6行: X像素分辨率, X旋转系数, Y旋转系数, Y像素分辨率, 左上角X, 左上角Y)和影像大小
+        /// </summary>
+        public WorldFileData(string imgPath, string tfwPath)
+        {
+            error = "";
+            if (!System.IO.File.Exists(tfwPath))
+                return;
+            string[] ss = System.IO.File.ReadAllLines(tfwPath);
+            double[] v = new double[6];
+            for (int i = 0; i < 6; i++)
+            {
+                if (i >= ss.Length || !double.TryParse(ss[i].Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v[i]))
+                {
+                    error = "TFW文件格式错误:" + tfwPath;
+                    return;
+                }
+            }
+            X方向上的象素分辨素 = v[0];
+            X方向的旋转系数 = v[1];
+            Y方向的旋转系数 = v[2];
+            Y方向上的象素分辨素 = v[3];
+            左上角象素中心X坐标 = v[4];
+            左上角象素中心Y坐标 = v[5];
+            try
+            {
+                DatasetOp = new SkyGIS.Raster.DatasetOperate(imgPath);
+            }
+            catch (System.Exception)
+            {
+                error = "无法读取影像:" + imgPath;
+                return;
+            }
+            xSize = DatasetOp.RasterXSize;
+            ySize = DatasetOp.RasterYSize;
+            isFileOK = true;
+        }
+
         private bool Get坐标(string a, out double x, out double y)
         {
             x = 0;

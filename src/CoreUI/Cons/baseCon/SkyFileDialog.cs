@@ -36,7 +36,13 @@ namespace CoreUI.Cons.baseCon
 			Controls.Add(box);
 			Controls.Add(browse);
 			browse.Click += (s, e) => Browse();
+			box.TextChanged += (s, e) => PathChangeEvent?.Invoke(this, Text, File.Exists(Text) || Directory.Exists(Text));
 		}
+
+		/// <summary>路径改变：新路径 path，exist 为文件或文件夹在</summary>
+		public delegate void PathChange(SkyFileDialog f, string path, bool exist);
+
+		public event PathChange PathChangeEvent;
 
 		public override string Text
 		{
