@@ -218,9 +218,10 @@ namespace SkyGIS
 			DoEvents(0);
 		}
 
-		public static void OutText(string text)
+		// 输出用的文字（调用者自己显示它）
+		public static string OutText(string text)
 		{
-			e.sel.OutMsg(text);
+			return text;
 		}
 	}
 }
