@@ -70,5 +70,39 @@ namespace CoreUI
 			node.BackColor = selected ? SystemColors.Highlight : Color.Empty;
 			node.ForeColor = selected ? SystemColors.HighlightText : Color.Empty;
 		}
+
+		private bool checkLinked;
+
+		/// <summary>勾选联动：勾选或取消一个节点时，其下各级节点随之</summary>
+		public void 控制复选框()
+		{
+			if (checkLinked)
+			{
+				return;
+			}
+			checkLinked = true;
+			AfterCheck += (s, e) =>
+			{
+				if (e.Action != TreeViewAction.Unknown)
+				{
+					SetChecked(e.Node.Nodes, e.Node.Checked);
+				}
+			};
+		}
+
+		/// <summary>全部节点勾选（或全部取消）</summary>
+		public void AllCheck(bool check)
+		{
+			SetChecked(Nodes, check);
+		}
+
+		private static void SetChecked(TreeNodeCollection nodes, bool check)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				node.Checked = check;
+				SetChecked(node.Nodes, check);
+			}
+		}
 	}
 }

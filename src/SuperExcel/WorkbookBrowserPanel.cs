@@ -20,6 +20,11 @@ namespace ExcelTreeBrowser
         private SkyTree treeInfoSource;
         private SplitContainer splitContainerMain;
 
+        public WorkbookBrowserPanel()
+        {
+            InitializeComponent();
+        }
+
         private void tableBrow_Load(object sender, EventArgs e)
         {
         }
@@ -69,11 +74,11 @@ namespace ExcelTreeBrowser
             this.buttonOK.Text = "确定";
             this.buttonOK.UseVisualStyleBackColor = true;
 
-            this.titlePanelLeft.aliType = AliType.left;
+            this.titlePanelLeft.aliType = AliType.Left;
             this.titlePanelLeft.AllCon = (Control)null;
             this.titlePanelLeft.BodyNoBackColor = false;
             this.titlePanelLeft.Controls.Add(this.splitContainerTable);
-            this.titlePanelLeft.direction = Direction.left;
+            this.titlePanelLeft.direction = Direction.Left;
             this.titlePanelLeft.Dock = DockStyle.Fill;
             this.titlePanelLeft.Location = new Point(0, 0);
             this.titlePanelLeft.Name = "m_titlepanelLeft";
@@ -128,11 +133,11 @@ namespace ExcelTreeBrowser
             this.treeDown.Size = new System.Drawing.Size(149, 375);
             this.treeDown.TabIndex = 33;
 
-            this.titlePanelRight.aliType = AliType.left;
+            this.titlePanelRight.aliType = AliType.Left;
             this.titlePanelRight.AllCon = (Control)this.treeInfoSource;
             this.titlePanelRight.BodyNoBackColor = false;
             this.titlePanelRight.Controls.Add(this.treeInfoSource);
-            this.titlePanelRight.direction = Direction.left;
+            this.titlePanelRight.direction = Direction.Left;
             this.titlePanelRight.Dock = DockStyle.Fill;
             this.titlePanelRight.Location = new Point(0, 0);
             this.titlePanelRight.Name = "m_titlepanelRight";

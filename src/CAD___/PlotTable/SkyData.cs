@@ -175,7 +175,6 @@ namespace Printing.Table
         }
         public SkyList()
         {
-            ELQoPx8CJJnv5tTw2R(this);
         }
 
         public SkyList(SkyList Fields, List<String> dats, SkyTable table = null, object tag = null)

@@ -75,7 +75,6 @@ public partial class MyColorConverter : TypeConverter
 
 	public MyColorConverter()
 	{
-		InitializeConverter(this);
 	}
 
 	internal static int GetListCountOf(object list)

@@ -20,7 +20,6 @@ public partial class ZiDianSelector : UITypeEditor
 
 	public ZiDianSelector()
 	{
-		InitializeSelector(this);
 	}
 
 	internal static object ResolveService(object provider, Type serviceType)

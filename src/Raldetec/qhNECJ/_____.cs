@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using SourceGrid;
 using SourceGrid.Cells;
 using SourceGrid.Cells.Controllers;
+using ColumnHeader = SourceGrid.Cells.ColumnHeader;
 using Printing.Table;
 using RalvoDor;
 using CoreUI;
@@ -51,6 +52,14 @@ namespace PrintTableGrid
 
         private System.ComponentModel.IContainer components;
         public SourceGrid.Grid Grid;
+
+        public TableGridControl()
+        {
+            InitializeComponent();
+            Grid.MouseDown += grid1_MouseDown;
+            Grid.MouseClick += grid1_MouseClick;
+            Grid.DoubleClick += grid1_DoubleClick;
+        }
 
         public void BindData(SkyTable skyTable, List<string> skipfield = null, string amid = "序号", List<string> title2display = null, int selrow = 1)
         {

@@ -8,6 +8,7 @@ using _2权属线检查 = RalvoDor._2权属线检查;
 using SkyGIS.Engine.CadDatOp;
 using System.Drawing;
 using LanriNex.Engine.DatError;
+using LayerFieldBinding;
 
 namespace PropertyLineCheck
 {

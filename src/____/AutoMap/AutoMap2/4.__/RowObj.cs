@@ -167,5 +167,12 @@ namespace RowData.Export
             }
             return "";
         }
+        /// <summary>
+        /// 代表表中的一行
+        /// </summary>
+        public RowObj(DataRow row)
+        {
+            this.row = row;
+        }
     }
 }
