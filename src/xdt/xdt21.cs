@@ -61,7 +61,7 @@ namespace App.DatCheck
 
             if (LanriNex.EngineContext.d.z使用宗地编号 == false)
             {
-                LanriNex.EngineContext.DoEvents(1);
+                SkyGIS.o.DoEvents(1);
                 int counter = 0;
                 foreach (var v in LayerObjects)
                 {
@@ -288,7 +288,7 @@ namespace App.DatCheck
 
             if (LanriNex.EngineContext.d.z使用宗地编号 == false && LabText == "")
             {
-                LanriNex.EngineContext.DoEvents(1);
+                SkyGIS.o.DoEvents(1);
                 int counter = 0;
                 foreach (var v in LayerObjects)
                 {

@@ -22,12 +22,12 @@ namespace CadLayerFilter
 			List<string> list = RalvoDor.AppHost.AppContext.layer_qs.ToList<string>();
 			List<string> list2 = CadLayerCheck.LayerCheckForm.ExpandWithVariants(((RalvoDor.记忆)GetLayerMemory()).layer_fw.ToList<string>(), false);
 			List<string> list3 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.FirstLayerSuffix);
-			List<string> list4 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.MXaKdRBOpt);
+			List<string> list4 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.SecondLayerSuffix);
 			list2.AddRange(list4);
 			list2.AddRange(list3);
 			if (a)
 			{
-				RoomAreaTools.RoomAreaSettingsForm settingsForm = new RoomAreaTools.RoomAreaSettingsForm();
+				LayerSelection4.LayerSelectForm settingsForm = new LayerSelection4.LayerSelectForm();
 				ShowFormModal(settingsForm);
 				if (!settingsForm.isOK)
 				{
@@ -36,7 +36,7 @@ namespace CadLayerFilter
 				list = RalvoDor.AppHost.AppContext.layer_qs.ToList<string>();
 				list2 = CadLayerCheck.LayerCheckForm.ExpandWithVariants(RalvoDor.AppHost.AppContext.layer_fw.ToList<string>(), false);
 				list3 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.FirstLayerSuffix);
-				list4 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.MXaKdRBOpt);
+				list4 = CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.SecondLayerSuffix);
 				list2.AddRange(list4);
 				list2.AddRange(list3);
 				if (settingsForm.IsConfirmed)
@@ -103,7 +103,7 @@ namespace CadLayerFilter
 			}
 			LanriNex.Engine.DatError.ViewCon.errorList.Clear();
 			this.errorNodes = new List<LanriNex.Engine.DatError.NodeItem>();
-			this.errorNodes.AddRange(this.boundaryChecker.Linker.YFTsonetXm());
+			this.errorNodes.AddRange(this.boundaryChecker.Linker.BuildNodeItems());
 			LanriNex.Engine.DatError.ViewCon.errorList.AddRange(this.errorNodes);
 			LanriNex.Engine.DatError.ViewCon.isShowMsg = !((RalvoDor.记忆)GetLayerMemory()).fw1_不弹出汇总提示框;
 			LanriNex.Engine.DatError.ViewCon.MsgText = string.Format(StringTable.StringTable.GetStringByToken(14974), list5.Count);
@@ -122,7 +122,7 @@ namespace CadLayerFilter
 			this.refreshButton.Width = 64;
 			this.refreshButton.Text = StringTable.StringTable.GetStringByToken(19606);
 			this.refreshButton.Click += new EventHandler(this.OnRefreshButtonClick);
-			this.resultView = LanriNex.Engine.DatError.ViewCon.Show((string)ConcatStrings(new RoomAreaTools.RoomAreaSettingsForm().Text, StringTable.StringTable.GetStringByToken(15144)), new Control[]
+			this.resultView = LanriNex.Engine.DatError.ViewCon.Show((string)ConcatStrings(new LayerSelection4.LayerSelectForm().Text, StringTable.StringTable.GetStringByToken(15144)), new Control[]
 			{
 				this.refreshButton,
 				this.drawButton
@@ -163,7 +163,7 @@ namespace CadLayerFilter
 			this.drawButton.Enabled = false;
 			this.drawButton.Text = StringTable.StringTable.GetStringByToken(79442);
 			int num = 0;
-			List<List<ObjDat>> groups = this.boundaryChecker.Linker.P5GsESLE0d(out num).Where(LayerFilterCommand.CachedPredicates.nonEmptyPredicate ?? (LayerFilterCommand.CachedPredicates.nonEmptyPredicate = new Func<List<ObjDat>, bool>(LayerFilterCommand.CachedPredicates.Instance.HasEntries))).ToList<List<ObjDat>>();
+			List<List<ObjDat>> groups = this.boundaryChecker.Linker.DrawBoundaries(out num).Where(LayerFilterCommand.CachedPredicates.nonEmptyPredicate ?? (LayerFilterCommand.CachedPredicates.nonEmptyPredicate = new Func<List<ObjDat>, bool>(LayerFilterCommand.CachedPredicates.Instance.HasEntries))).ToList<List<ObjDat>>();
 			int count = groups.Count;
 			string text = "";
 			if (groups.Count != 0)
@@ -204,7 +204,7 @@ namespace CadLayerFilter
 			list.Add(((RalvoDor.记忆)GetDrawLayerSettings()).zrz绘制图层);
 			list.Add(string.Concat(RalvoDor.AppHost.AppContext.zrz绘制图层, "_z"));
 			list.AddRange(CadLayerCheck.LayerCheckForm.AppendSuffix(RalvoDor.AppHost.AppContext.layer_fw, CadLayerCheck.LayerCheckForm.FirstLayerSuffix));
-			list.AddRange(CadLayerCheck.LayerCheckForm.AppendSuffix(((RalvoDor.记忆)GetLayerMemory()).layer_fw, CadLayerCheck.LayerCheckForm.MXaKdRBOpt));
+			list.AddRange(CadLayerCheck.LayerCheckForm.AppendSuffix(((RalvoDor.记忆)GetLayerMemory()).layer_fw, CadLayerCheck.LayerCheckForm.SecondLayerSuffix));
 			RalvoDor.cad.图层.隐藏(RalvoDor.cad.图层.名称集.ToArray<string>());
 			RalvoDor.cad.图层.显示(list.ToArray());
 			SetControlText(this.drawButton, "准备绘制多面");
@@ -432,7 +432,6 @@ namespace CadLayerFilter
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public EntityLayerFilter()
 			{
-				ECyfQ0QBxKWixETecmnS(this);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

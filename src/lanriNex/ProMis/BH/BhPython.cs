@@ -9,6 +9,12 @@ namespace App.DatCheck
 		public ObjDat obj;
 		public string SortText;
 		public long intSort { get { return YZ.TextToNum(SortText); } }
+
+		public SortEntry(ObjDat obj, string sortText)
+		{
+			this.obj = obj;
+			SortText = sortText;
+		}
 	}
 	public class SortIndex
 	{
