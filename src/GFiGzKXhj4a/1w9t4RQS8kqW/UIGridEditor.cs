@@ -11,7 +11,7 @@ namespace RalvoDor;
 
 public class UIGridEditor : UITypeEditor
 {
-	private TableGridControl gridControl;
+	private TableGridControl gridControl = new TableGridControl();
 
 	private object selectedValue;
 

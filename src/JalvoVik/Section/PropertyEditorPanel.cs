@@ -32,6 +32,11 @@ namespace Section
 
         private TableGridControl tableGrid;
 
+        public PropertyEditorPanel()
+        {
+            InitializeComponent();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
@@ -71,7 +76,6 @@ namespace Section
             splitContainer.SplitterDistance = 395;
             splitContainer.TabIndex = 0;
 
-            toolStrip.BackgroundImage = (Image)componentResourceManager.GetObject(StringTable.StringTable.GetStringByToken(66566));
             toolStrip.GripStyle = ToolStripGripStyle.Hidden;
             toolStrip.Items.AddRange(new ToolStripItem[] { toolButton1, toolButton2, toolButton3, toolButton4, toolButton5 });
             toolStrip.Location = new System.Drawing.Point(0, 0);
@@ -82,35 +86,30 @@ namespace Section
             toolStrip.Text = StringTable.StringTable.GetStringByToken(60262);
 
             toolButton1.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            toolButton1.Image = (Image)componentResourceManager.GetObject(StringTable.StringTable.GetStringByToken(60388));
             toolButton1.ImageTransparentColor = Color.Magenta;
             toolButton1.Name = StringTable.StringTable.GetStringByToken(60436);
             toolButton1.Size = new Size(36, 22);
             toolButton1.Text = StringTable.StringTable.GetStringByToken(66622);
 
             toolButton2.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            toolButton2.Image = (Image)componentResourceManager.GetObject(StringTable.StringTable.GetStringByToken(59574));
             toolButton2.ImageTransparentColor = Color.Magenta;
             toolButton2.Name = StringTable.StringTable.GetStringByToken(61986);
             toolButton2.Size = new Size(36, 22);
             toolButton2.Text = StringTable.StringTable.GetStringByToken(66630);
 
             toolButton3.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            toolButton3.Image = (Image)componentResourceManager.GetObject(StringTable.StringTable.GetStringByToken(60286));
             toolButton3.ImageTransparentColor = Color.Magenta;
             toolButton3.Name = StringTable.StringTable.GetStringByToken(60334);
             toolButton3.Size = new Size(36, 22);
             toolButton3.Text = StringTable.StringTable.GetStringByToken(49476);
 
             toolButton4.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            toolButton4.Image = (Image)componentResourceManager.GetObject(StringTable.StringTable.GetStringByToken(62064));
             toolButton4.ImageTransparentColor = Color.Magenta;
             toolButton4.Name = StringTable.StringTable.GetStringByToken(62112);
             toolButton4.Size = new Size(36, 22);
             toolButton4.Text = StringTable.StringTable.GetStringByToken(66638);
 
             toolButton5.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            toolButton5.Image = (Image)componentResourceManager.GetObject(StringTable.StringTable.GetStringByToken(61182));
             toolButton5.ImageTransparentColor = Color.Magenta;
             toolButton5.Name = StringTable.StringTable.GetStringByToken(61230);
             toolButton5.Size = new Size(36, 22);

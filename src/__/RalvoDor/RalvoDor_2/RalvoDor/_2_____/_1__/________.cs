@@ -694,7 +694,7 @@ namespace AttachmentCheck
             // 
             // imageList
             // 
-            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("hFtBlqlnrx.ImageStream")));
+            for (int i = 0; i < 13; i++) this.imageList.Images.Add(new System.Drawing.Bitmap(16, 16)); // the .resx with the images is lost: blank placeholders
             this.imageList.TransparentColor = System.Drawing.Color.Black;
             this.imageList.Images.SetKeyName(0, "判断结果.png");
             this.imageList.Images.SetKeyName(1, "ok_32.png");
