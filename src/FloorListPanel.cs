@@ -101,8 +101,8 @@ namespace FloorEditing
             }
 
             SelectedItem = null;
-            Owner.HostPanel.SetGridEnabled(false);
-            Grid grid = Owner.HostPanel.FloorGrid;
+            Owner.HostPanel.SetMirrorGridTracking(false);
+            Grid grid = Owner.HostPanel.MirrorGrid;
             grid.BorderStyle = BorderStyle.FixedSingle;
             grid.FixedRows = 1;
             grid.FixedColumns = 1;
@@ -124,16 +124,16 @@ namespace FloorEditing
             grid[0, 2] = valueHeader;
 
             SourceGrid.Cells.Editors.TextBox editor = new SourceGrid.Cells.Editors.TextBox(
-                Type.GetTypeFromHandle(ResourceHandles.TypeHandleResolver.ResolveHandle(16777226)));
+                typeof(string));
             editor.Validated += new CellContextEventHandler(OnEditorValidated);
 
             if (Items.Count == 0)
             {
-                Owner.HostPanel.EmptyHint.Visible = true;
+                Owner.HostPanel.TotalLabel.Visible = true;
             }
             else
             {
-                Owner.HostPanel.EmptyHint.Visible = false;
+                Owner.HostPanel.TotalLabel.Visible = false;
             }
             for (int i = 0; i < Items.Count; i++)
             {
@@ -147,7 +147,7 @@ namespace FloorEditing
                     );
                 floorCell.Value = floorText;
 
-                SourceGrid.Cells.Cell valueCell = new SourceGrid.Cells.Cell(Items[i].Value);
+                SourceGrid.Cells.Cell valueCell = new SourceGrid.Cells.Cell(Items[i].RawAmount);
                 CheckValueCell(valueCell);
                 floorCell.Editor = editor;
                 valueCell.Editor = editor;
@@ -170,28 +170,28 @@ namespace FloorEditing
                 grid.Selection.SelectRow(1, true);
             }
 
-            Owner.HostPanel.SetGridEnabled(true);
+            Owner.HostPanel.SetMirrorGridTracking(true);
 
             if (Items.Count != 0)
             {
-                Owner.HostPanel.DetailSplit.Panel2Collapsed = false;
+                Owner.HostPanel.PreviewSplit.Panel2Collapsed = false;
                 OnSelectionChanged(null, null);
                 return;
             }
 
-            Owner.HostPanel.DetailSplit.Panel2Collapsed = true;
+            Owner.HostPanel.PreviewSplit.Panel2Collapsed = true;
         }
 
         public void OnSelectionChanged(object a, SourceGrid.RangeRegionChangedEventArgs b)
         {
             SourceGrid.Cells.ICell headerCell;
-            object tag = GetSelectedTag(Owner.HostPanel.FloorGrid, out headerCell);
+            object tag = GetSelectedTag(Owner.HostPanel.MirrorGrid, out headerCell);
             if (tag == null)
             {
                 return;
             }
             SelectedItem = tag as App.Allocation.AllocationSettings;
-            SelectedItem.Record.ShowDetails(Owner, reading, SelectedItem);
+            SelectedItem.Record.Attach(Owner, reading, SelectedItem);
         }
 
         private void OnEditorValidated(object a, CellContextEventArgs b)
@@ -205,13 +205,13 @@ namespace FloorEditing
         /// </summary>
         private void ApplyGridValues()
         {
-            SourceGrid.Grid grid = Owner.HostPanel.FloorGrid;
+            SourceGrid.Grid grid = Owner.HostPanel.MirrorGrid;
             for (int i = 1; i < grid.Rows.Count; i++)
             {
                 App.Allocation.AllocationSettings item = grid[i, 0].Tag as App.Allocation.AllocationSettings;
                 item.RawCount = ToText(grid[i, 1].Value);
 
-                item.Value = ToText(grid[i, 2].Value);
+                item.RawAmount = ToText(grid[i, 2].Value);
                 SourceGrid.Cells.Cell floorCell = grid[i, 1] as SourceGrid.Cells.Cell;
                 string floorText = "";
                 floorCell.View = GetFloorView(
@@ -220,7 +220,7 @@ namespace FloorEditing
                 floorCell.Value = floorText;
                 CheckValueCell(grid[i, 2] as SourceGrid.Cells.Cell);
             }
-            Owner.CurrentTarget.Editor().IsLoaded = true;
+            Owner.CurrentTarget.Editor.IsLoaded = true;
         }
         string ToText(object a)
         {
@@ -255,9 +255,9 @@ namespace FloorEditing
                 {
                     App.Allocation.AllocationSettings item = new App.Allocation.AllocationSettings();
                     item.RawCount = matcher.FloorNumber.ToString();
-                    item.Value = StringTable.StringTable.GetStringByToken(3556);
+                    item.RawAmount = StringTable.StringTable.GetStringByToken(3556);
                     Items.Add(item);
-                    ((PropertyAreas.BuildingAreaCalculator)Owner.CurrentTarget.Editor()).IsLoaded = true;
+                    ((PropertyAreas.BuildingAreaCalculator)Owner.CurrentTarget.Editor).IsLoaded = true;
                     RebuildGrid(item);
                     return;
                 }
@@ -266,7 +266,7 @@ namespace FloorEditing
 
         public void RemoveSelectedFloors()
         {
-            SourceGrid.Grid grid = Owner.HostPanel.FloorGrid;
+            SourceGrid.Grid grid = Owner.HostPanel.MirrorGrid;
             SourceGrid.Cells.ICell headerCell;
             var tag = GetSelectedTag(grid, out headerCell);
             if (tag == null)
@@ -279,7 +279,7 @@ namespace FloorEditing
                 Items.Remove(item);
                 int rowIndex = headerCell.Row.Index;
 
-                Owner.CurrentTarget.Editor().IsLoaded = true;
+                Owner.CurrentTarget.Editor.IsLoaded = true;
                 RebuildGrid(null);
                 if (rowIndex >= grid.RowsCount)
                 {
@@ -330,7 +330,7 @@ namespace FloorEditing
                 {
                     separator = "";
                 }
-                result += (string.Format(string.Format(StringTable.StringTable.GetStringByToken(24364), a.Items[i].RawCount, FieldSeparator, a.Items[i].Value, FieldSeparator, a.Items[i].GetRecordValue(), separator), new object[] { }));
+                result += (string.Format(string.Format(StringTable.StringTable.GetStringByToken(24364), a.Items[i].RawCount, FieldSeparator, a.Items[i].RawAmount, FieldSeparator, a.Items[i].GetRecordValue(), separator), new object[] { }));
             }
             return result;
         }
@@ -348,7 +348,7 @@ namespace FloorEditing
                 }
                 App.Allocation.AllocationSettings item = new App.Allocation.AllocationSettings();
                 item.RawCount = fields[0];
-                item.Value = fields[1];
+                item.RawAmount = fields[1];
                 if (fields.Length >= 3)
                 {
                     item.LoadRecord(fields[2]);

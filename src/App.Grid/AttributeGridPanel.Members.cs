@@ -66,5 +66,16 @@ namespace App.Grid
         static void SetFontColor(CoreUI.SkyTitlePanel p, Color c) => p.字体颜色 = c;
         static void SetTitleFillColor(CoreUI.SkyTitlePanel p, Color c) => p.标题填充颜色 = c;
         static void SetBorderColor(CoreUI.SkyTitlePanel p, Color c) => p.边框颜色 = c;
+
+        // the household side panel's toolbars: pick buildings into the household / drop them, add / drop a floor,
+        // pick objects into the floor's records / drop one; and the building grid's selection handed to its editor
+        static void StartRefresh(CadLayerPanel.LayerPanelView view) => view.ScheduleCadUpdate();
+        static void StopRefresh(CadLayerPanel.LayerPanelView view) => view.FlushSelectedNode();
+        static void NotifyRangeChanged(ObjectGrid.TagGridEditor store, object sender, SourceGrid.RangeRegionChangedEventArgs e)
+            => store.OnSelectionChanged(sender, e);
+        static void ActivateItem(FloorEditing.FloorListPanel floors) => floors.AddFloor();
+        static void BeginSession(CadLayerGrid.LayerGridPanel records) => records.ApplyLayerVisibility();
+        static void EndSession(CadLayerGrid.LayerGridPanel records) => records.DeleteSelectedRow();
+        static object GetProvidedValue(BuildingFloors.BuildingModel2 building) => building.ResolveScriptValue();
     }
 }

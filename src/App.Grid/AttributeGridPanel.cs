@@ -75,7 +75,7 @@ namespace App.Grid
 				SkyGIS.o.ForTime(this.LoadFunction, StringTable.StringTable.GetStringByToken(54816), StringTable.StringTable.GetStringByToken(84330));
                 if (PromptHelper.TopologyCheckForm.Instance != null && PromptHelper.TopologyCheckForm.Instance.Results != null)
                 {
-                    ParcelLabeling.BoundaryBuilder builder = PromptHelper.TopologyCheckForm.Instance.Results.Builder;
+                    ParcelLabeling.BoundaryBuilder builder = PromptHelper.TopologyCheckForm.Instance.Results.ObjectCollector;
                     if (builder != null)
                     {
                         RalvoDor.cad.sc(string.Format(StringTable.StringTable.GetStringByToken(84348), builder.GroupCount(), builder.TotalObjectCount(), builder.TotalEntryCount()), new object[0]);
@@ -234,7 +234,7 @@ namespace App.Grid
                     if (matches.Count != 0)
                     {
                         FieldData.DataFieldItem field = matches[0];
-                        this.InvokeAction(field, rowObj[matcher.Config.名称]);
+                        InvokeAction(field, rowObj[matcher.Config.名称]);
                         field.RefreshCachedValue();
                         if (this.xssok == null)
                         {

@@ -168,7 +168,7 @@ namespace App.Grid
             highlightedRow = -1;
             anchorRow = -1;
             ActiveTool.ApplySelection(false);
-            if (GetCellListCount(ActiveTool.CurrentTarget.Editor.zn0WBKlTOW.O515VrUcdt) != 0) return;
+            if (GetCellListCount(ActiveTool.CurrentTarget.Editor.WorkingRoot.Sections) != 0) return;
 
             BottomSplit.Panel2Collapsed = true;
             DetailGrid.AutoSizeCells();
@@ -292,7 +292,7 @@ namespace App.Grid
                 if (pivotRow != -1)
                     BottomGrid[pivotRow, 0].Value = pivotRow.ToString();
                 if (ActiveTool.SelectedNode != null)
-                    NotifyRangeChanged(ActiveTool.SelectedNode.xch59YZpTO, sender, e);
+                    NotifyRangeChanged(ActiveTool.SelectedNode.Store, sender, e);
             }
 
             if (!(pivotRow == row && pivotColumn == column || pivotRow == -1))
@@ -304,12 +304,12 @@ namespace App.Grid
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnFieldEditorChanged(object sender, EventArgs e) {
-            ActivateItem(ActiveTool.SelectedNode.xch59YZpTO.Q1E5UCTff5.p427BAnPSU);
+            ActivateItem(ActiveTool.SelectedNode.Store.SelectedItem.Value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnFieldEditorCommit(object sender, EventArgs e) {
-            ActiveTool.SelectedNode.xch59YZpTO.Q1E5UCTff5.p427BAnPSU.JNlDFomB6p();
+            ActiveTool.SelectedNode.Store.SelectedItem.Value.RemoveSelectedFloors();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

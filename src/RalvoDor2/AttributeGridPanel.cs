@@ -110,13 +110,13 @@ namespace App.Grid
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool MatchesSelectedName(BuildingModel2 a)
         {
-            return (string)a.ResolveScriptValue() == (string)ActiveTool.SelectedNode.Data.CurrentReading.Label;
+            return (string)a.ResolveScriptValue() == (string)ActiveTool.SelectedNode.Store.SelectedItem.Label;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ReportDatErrors()
         {
             {
-                if (GetCellListCount(ActiveTool.CurrentTarget.Editor.Content.Cells) > 1)
+                if (GetCellListCount(ActiveTool.CurrentTarget.Editor.WorkingRoot.Sections) > 1)
                 {
                     var building = ActiveTool.CurrentTarget.Source as ParcelBuilding;
                     List<ObjDat> objs = new List<ObjDat>();
@@ -124,7 +124,7 @@ namespace App.Grid
                     {
                         KeyMatcher matcher = new KeyMatcher();
                         matcher.obj = item;
-                        if (Enumerable.Count<SensorReading>(Enumerable.Where<SensorReading>(ActiveTool.SelectedNode.Data.Readings, matcher.MatchesKey)) == 0) { continue; }
+                        if (Enumerable.Count<SensorReading>(Enumerable.Where<SensorReading>(ActiveTool.SelectedNode.Store.Items, matcher.MatchesKey)) == 0) { continue; }
                         objs.Add(matcher.obj.ObjData);
                     }
                     if (objs.Count > 0)
@@ -149,7 +149,7 @@ namespace App.Grid
         private void ReportMatchingErrors()
         {
             {
-                if (ActiveTool.SelectedNode.Data.CurrentReading == null) { return; }
+                if (ActiveTool.SelectedNode.Store.SelectedItem == null) { return; }
                 var sender2 = ActiveTool.CurrentTarget.Source as ParcelBuilding;
                 List<ObjDat> objs;
                 {
@@ -167,7 +167,7 @@ namespace App.Grid
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool HasMatchingName(BuildingModel2 a)
         {
-            return (string)GetProvidedValue(a) == ActiveTool.SelectedNode.Data.CurrentReading.Label;
+            return (string)GetProvidedValue(a) == ActiveTool.SelectedNode.Store.SelectedItem.Label;
         }
     }
 }

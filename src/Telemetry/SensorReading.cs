@@ -32,7 +32,6 @@ namespace Telemetry
             this.Label = "";
             this.RawValue = "";
             this.Value = new FloorListPanel();
-            AttachInstance(this);
         }
 
         static SensorReading()

@@ -26,6 +26,13 @@ namespace CadLayerPanel
         CadLabeling.CadLabelTag lastTarget;//上次选中图层
 
         public CadLabeling.CadLabelTag CurrentTarget;
+
+        public LayerPanelView(AttributeGridPanel host)
+        {
+            HostPanel = host;
+            LayerListGrid = host.Grid;
+            DetailGrid = host.DetailGrid;
+        }
         /// <summary>
         /// 获取属性表中选中的单元格
         /// </summary>
@@ -78,7 +85,7 @@ namespace CadLayerPanel
 
             bool p = HostPanel.BottomSplit.Panel2Collapsed;
 
-            if (CurrentTarget.Editor().WorkingRoot.Sections.Count <= 1)
+            if (CurrentTarget.Editor.WorkingRoot.Sections.Count <= 1)
             {
                 HostPanel.BottomSplit.Panel2Collapsed = true;
             }
@@ -120,7 +127,7 @@ namespace CadLayerPanel
 
             c2.Control.ReadOnly = true;
 
-            var model = CurrentTarget.Editor();
+            var model = CurrentTarget.Editor;
             if (editableView == null)
             {
                 editableView = new SourceGrid.Cells.Views.Cell();
@@ -231,7 +238,7 @@ namespace CadLayerPanel
         /// </summary>
         private void WriteBackGridValues()
         {
-            CurrentTarget.Editor().IsLoaded = true;
+            CurrentTarget.Editor.IsLoaded = true;
             for (int i = 1; i < DetailGrid.RowsCount; i++)
             {
                 List<string> anay;
@@ -273,9 +280,9 @@ namespace CadLayerPanel
                     continue;
                 }
                 CurrentTarget = LayerListGrid[i, 0].Tag as CadLabelTag;
-                if (CurrentTarget.Editor().WorkingRoot == null | a)
+                if (CurrentTarget.Editor.WorkingRoot == null | a)
                 {
-                    this.CurrentTarget.Editor().RebuildTable();
+                    this.CurrentTarget.Editor.RebuildTable();
                 }
                 target = i;
                 break;
@@ -318,17 +325,17 @@ namespace CadLayerPanel
         public void AddLayerRow()
         {
             List<string> items = new List<string>();
-            for (int i = 0; i < CurrentTarget.Editor().FieldTable.dats.Count; i++)
+            for (int i = 0; i < CurrentTarget.Editor.FieldTable.dats.Count; i++)
             {
-                if (CurrentTarget.Editor().FieldTable.dats[i].字段名 == "Code")
+                if (CurrentTarget.Editor.FieldTable.dats[i].字段名 == "Code")
                 {
                     items.Add("label");
                     continue;
                 }
                 items.Add("");
             }
-            CurrentTarget.Editor().WorkingRoot.Sections.Add(new Household(items));
-            CurrentTarget.Editor().WorkingRoot.FillEmptyCells(true);
+            CurrentTarget.Editor.WorkingRoot.Sections.Add(new Household(items));
+            CurrentTarget.Editor.WorkingRoot.FillEmptyCells(true);
             RebuildGrid(items);
         }
 
@@ -353,11 +360,11 @@ namespace CadLayerPanel
             }
             List<string> liss = new List<string>();
 
-            for (int j = 0; j < CurrentTarget.Editor().FieldTable.dats.Count; j++)
+            for (int j = 0; j < CurrentTarget.Editor.FieldTable.dats.Count; j++)
             {
                 liss.Add("");
             }
-            item.Tpq5LADWiM(liss);
+            item.Keys = liss;
             RebuildGrid(liss);
         }
         /// <summary>
@@ -398,13 +405,13 @@ namespace CadLayerPanel
             }
             else
             {
-                if (CurrentTarget.Editor().WorkingRoot.Sections.Count == 1)
+                if (CurrentTarget.Editor.WorkingRoot.Sections.Count == 1)
                 {
                     RalvoDor.UiHelper.qpk气泡框(DetailGrid, "至少保留一条属性记录。");
                     DetailGrid.Selection.SelectRange(new SourceGrid.Range(1, 1, 1, DetailGrid.ColumnsCount - 1), true);
                     return;
                 }
-                CurrentTarget.Editor().WorkingRoot.Sections.Remove(item);
+                CurrentTarget.Editor.WorkingRoot.Sections.Remove(item);
             }
 
             int selRow = GetSelectedRowIndex();

@@ -26,7 +26,7 @@ namespace App.Grid
 			string label = changedItem.Label;
 			foreach (FieldData.DataFieldItem item in cellTags)
 			{
-				if (item.mlipWxGmma.DisplayName != label)
+				if (item.displayName.DisplayName != label)
 				{
 					continue;
 				}
@@ -53,7 +53,7 @@ namespace App.Grid
 			}
 			foreach (FieldData.DataFieldItem item in cellTags)
 			{
-				if (item.mlipWxGmma.DisplayName != selectedItem.Label)
+				if (item.displayName.DisplayName != selectedItem.Label)
 				{
 					continue;
 				}

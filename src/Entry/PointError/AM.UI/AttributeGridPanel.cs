@@ -51,7 +51,7 @@ namespace App.Grid
                     {
                         MirrorGrid[filterColumn, 0].Value = filterColumn.ToString();
                     }
-                    ActiveTool.SelectedNode.xch59YZpTO.Q1E5UCTff5.p427BAnPSU.EWZpgM2wL6(sender, e);
+                    ActiveTool.SelectedNode.Store.SelectedItem.Value.OnSelectionChanged(sender, e);
                     if ((filterColumn != -1))
                     {
                         OnScheduleRun(null, null);
@@ -123,7 +123,7 @@ namespace App.Grid
                 return;
             }
             SkyGIS.Engine.CadDatOp.ObjDat rowObj = this.PreviewGrid[tRow, 2].Tag as SkyGIS.Engine.CadDatOp.ObjDat;
-            if ((ActiveTool.SelectedNode.xch59YZpTO.Q1E5UCTff5 != null))
+            if ((ActiveTool.SelectedNode.Store.SelectedItem != null))
             {
                 LandParcels.ParcelBuilding n = ActiveTool.CurrentTarget.Source as LandParcels.ParcelBuilding;
                 this.ResetState();
@@ -158,12 +158,12 @@ namespace App.Grid
 
         private void OnSourceChanged(object sender, System.EventArgs e)
         {
-            BeginSession(ActiveTool.SelectedNode.xch59YZpTO.Q1E5UCTff5.p427BAnPSU.oZCD387Lpk.wKoDrp165J);
+            BeginSession(ActiveTool.SelectedNode.Store.SelectedItem.Value.SelectedItem.Record);
         }
 
         private void OnSourceRefresh(object sender, System.EventArgs e)
         {
-            EndSession(ActiveTool.SelectedNode.xch59YZpTO.Q1E5UCTff5.p427BAnPSU.oZCD387Lpk.wKoDrp165J);
+            EndSession(ActiveTool.SelectedNode.Store.SelectedItem.Value.SelectedItem.Record);
         }
 
         private void ScheduleFirstRun(object sender, System.EventArgs e)

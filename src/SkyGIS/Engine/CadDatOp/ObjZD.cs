@@ -117,9 +117,11 @@ namespace SkyGIS.Engine.CadDatOp
 			return string.Join("\r\n", xdat.Select(t => t.name + "：" + t.value));
 		}
 
-		public void SaveObjZD_()
+		// 写回图元；写成返回 true
+		public bool SaveObjZD_()
 		{
 			SaveObjZD_forDB(db);
+			return true;
 		}
 
 		// 把字段和编码写到另一个图元

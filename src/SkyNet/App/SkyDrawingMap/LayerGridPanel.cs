@@ -44,7 +44,7 @@ namespace CadLayerGrid
         {
             SourceGrid.Grid grid;
 
-            Form.HostPanel.k6a0X1H6w5(true);
+            Form.HostPanel.SetRightGridEvents(true);
 
             if (viewinput == null)
             {
@@ -55,7 +55,7 @@ namespace CadLayerGrid
                 viewreadonly.BackColor = System.Drawing.Color.LightPink;
             }
 
-            grid = Form.HostPanel.B4jJrfKM3v;
+            grid = Form.HostPanel.PreviewGrid;
             grid.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 
             grid.FixedRows = 1;
@@ -84,11 +84,11 @@ namespace CadLayerGrid
 
             if (Entries.Count != 0)
             {
-                Form.HostPanel.l6AJX0wcVc.Visible = false;
+                Form.HostPanel.SelectionLabel.Visible = false;
             }
             else
             {
-                Form.HostPanel.l6AJX0wcVc.Visible = true;
+                Form.HostPanel.SelectionLabel.Visible = true;
             }
 
             BuildingModel2 zObj;
@@ -183,7 +183,7 @@ namespace CadLayerGrid
         {
             SourceGrid.Grid grid;
 
-            grid = Form.HostPanel.B4jJrfKM3v;
+            grid = Form.HostPanel.PreviewGrid;
 
             for (int i = 1; i < grid.Rows.Count; ++i)
             {
@@ -192,7 +192,7 @@ namespace CadLayerGrid
                 val.AmountText = ToText(grid[i, 2].Value);
             }
 
-            ((BuildingAreaCalculator)Form.CurrentTarget.Editor()).IsLoaded = true;
+            ((BuildingAreaCalculator)Form.CurrentTarget.Editor).IsLoaded = true;
         }
 
         private string ToText(object value)
@@ -218,7 +218,7 @@ namespace CadLayerGrid
 
         public void ApplyLayerVisibility()
         {
-            ((BuildingAreaCalculator)Form.CurrentTarget.Editor()).IsLoaded = true;
+            ((BuildingAreaCalculator)Form.CurrentTarget.Editor).IsLoaded = true;
 
             BuildingModel2 zObj = 定制图库获取当前理维数据();
 
@@ -250,7 +250,7 @@ namespace CadLayerGrid
 
                 foreach (BuildingGroup k in zObj.Entries)
                 {
-                    if (k.MainBuilding.pU3942NIEN(Session.ParseCount())
+                    if (k.MainBuilding.IsFloorWithinCounts(Session.ParseCount())
                         && !k.MainBuilding.GetOrCreateFloorSet().GetFormula(Session.ParseCount()).是否镂空)
                     {
                         foreach (ObjDat entity in k.MainBuilding.BuildingObject.body.GetObjRef("图层").objs)
@@ -405,7 +405,7 @@ namespace CadLayerGrid
 
         public void DeleteSelectedRow()
         {
-            SourceGrid.Grid grid = Form.HostPanel.B4jJrfKM3v;
+            SourceGrid.Grid grid = Form.HostPanel.PreviewGrid;
             SourceGrid.Cells.ICell cell;
 
             object selected = GetSelectedCell(grid, out cell);
@@ -426,7 +426,7 @@ namespace CadLayerGrid
 
             int row = cell.Row.Index;
 
-            ((BuildingAreaCalculator)Form.CurrentTarget.Editor()).IsLoaded = true;
+            ((BuildingAreaCalculator)Form.CurrentTarget.Editor).IsLoaded = true;
 
             RebuildGrid(null);
 

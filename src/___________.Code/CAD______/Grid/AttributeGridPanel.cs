@@ -137,7 +137,7 @@ namespace App.Grid
             bj实例化数据.地上层数 = f.firstOperand;
 
             bj实例化数据.地下层数 = f.secondOperand;
-            bj实例化数据.总层数 = f.cudg9ju0E1;
+            bj实例化数据.总层数 = f.sum;
 
             SkyGIS.o.LockCAD_t(new SkyGIS.o.ObjMangFunction(bj实例化数据.UpdateFloors), true, true);
         }

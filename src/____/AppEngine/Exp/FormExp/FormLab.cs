@@ -8,7 +8,7 @@ internal static int GetRowCount(object a) { return ((SourceGrid.RowsBase)a).Coun
 internal static void InvokeCellFormat(object a, object b, object c) {((AttributeGridPanel.CellFormatHandler)a).Invoke((SourceGrid.Cells.Cell)b, (FieldData.DataFieldItem)c);}
         
    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-internal static object LookupByName(object a, object b) { return ((FieldData.DataFieldItem)a).FindByName((string)b);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+internal static object LookupByName(object a, object b) { return ((FieldData.DataFieldItem)a).调用脚本((string)b);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static object GetHostData(object a) { return ((FieldData.DataFieldItem)a).BuildDatLabOp();}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static object GetHostInfo(object a) { return ((FieldData.DataFieldItem)a).GetCachedValue();}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void SetCellValue(object a, object b) {((SourceGrid.Cells.Cell)a).Value = b;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -71,7 +71,7 @@ internal static object GetResourceObject(object a, object b) { return ((System.R
 internal static bool CloseTabByName(object a, object b) { return ((CoreUI.TabMenu.TabConX)a).CloseTab((string)b);}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void SetItemImage(object a, object b) {((System.Windows.Forms.ToolStripItem)a).Image = (System.Drawing.Image)b;}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void CloseDatErrorView(object a) {((LanriNex.Engine.DatError.ViewCon)a).Close();}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-internal static void RunStartupAction(object a) {((CadLayerPanel.LayerPanelView)a).Startup();}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+internal static void RunStartupAction(object a) {((CadLayerPanel.LayerPanelView)a).DeleteSelectedRow();}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void RunFinishAction(object a) {((CadLayerPanel.LayerPanelView)a).ReadGridValues();}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void RunCloseAction(object a) {((CadLayerPanel.LayerPanelView)a).EditSelectedRow();}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 internal static void RunSaveAction(object a) {((CadLayerPanel.LayerPanelView)a).ReloadTargetData();}[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

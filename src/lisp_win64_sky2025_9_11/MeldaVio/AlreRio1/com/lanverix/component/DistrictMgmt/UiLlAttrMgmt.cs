@@ -63,7 +63,6 @@ namespace ObjectGrid
             Bootstrap2.Bootstrapper.Flush();
 
             Items = new List<SensorReading>();
-            InitializeInstance(this);
         }
         /// <summary>
         /// 视图:按实体编号查找图层名
@@ -75,7 +74,7 @@ namespace ObjectGrid
         {
             var result = false;
             layerName = "";
-            var entMapper = Host.CurrentTarget.RQ1pAqe7yj as LandParcels.ParcelBuilding;
+            var entMapper = Host.CurrentTarget.Source as LandParcels.ParcelBuilding;
             foreach (var ent in entMapper.Buildings)
             {
                 var id = GetObjectId(ent.ObjData.en);
@@ -103,7 +102,7 @@ namespace ObjectGrid
             var result = false;
             newLayerName = "";
             curLayerName = "";
-            var entMapper = Host.CurrentTarget.RQ1pAqe7yj as LandParcels.ParcelBuilding;
+            var entMapper = Host.CurrentTarget.Source as LandParcels.ParcelBuilding;
 
             foreach (var ent in entMapper.Buildings)
             {
@@ -174,8 +173,8 @@ namespace ObjectGrid
             }
 
             SelectedItem = null;
-            Host.HostPanel.Lps0Sc8dXy(false);
-            var sg_AttrView = Host.HostPanel.qXbJha7uXk;
+            Host.HostPanel.SetSecondaryGridTracking(false);
+            var sg_AttrView = Host.HostPanel.BottomGrid;
             sg_AttrView.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             sg_AttrView.FixedRows = 1;
             sg_AttrView.FixedColumns = 1;
@@ -196,7 +195,7 @@ namespace ObjectGrid
             #endregion
 
             #region 主体
-            var editor = new SourceGrid.Cells.Editors.TextBox(System.Type.GetTypeFromHandle(ResourceHandles.TypeHandleResolver.ResolveHandle(16777226)));
+            var editor = new SourceGrid.Cells.Editors.TextBox(typeof(string));
             editor.Validated += OnEditorValidated;
             var nIndex = 0;
             for (int i = 0; i < Items.Count; i++)
@@ -240,22 +239,22 @@ namespace ObjectGrid
             {
                 sg_AttrView.Selection.SelectRow(1, true);
             }
-            Host.HostPanel.Lps0Sc8dXy(true);
-            Host.HostPanel.vJ402FZlR1(null, null);
-            var oldCollapsed = Host.HostPanel.fR0Jbg7SqF.Panel2Collapsed;
+            Host.HostPanel.SetSecondaryGridTracking(true);
+            Host.HostPanel.OnSecondarySelectionChanged(null, null);
+            var oldCollapsed = Host.HostPanel.FilterSplit.Panel2Collapsed;
             if (Items.Count == 0)
             {
-                Host.HostPanel.fR0Jbg7SqF.Panel2Collapsed = true;
-                Host.HostPanel.ouUJvO21D7.Panel2Collapsed = true;
+                Host.HostPanel.FilterSplit.Panel2Collapsed = true;
+                Host.HostPanel.PreviewSplit.Panel2Collapsed = true;
             }
             else
             {
-                Host.HostPanel.fR0Jbg7SqF.Panel2Collapsed = false;
+                Host.HostPanel.FilterSplit.Panel2Collapsed = false;
                 OnSelectionChanged(null, null);
             }
-            if (oldCollapsed != Host.HostPanel.fR0Jbg7SqF.Panel2Collapsed)
+            if (oldCollapsed != Host.HostPanel.FilterSplit.Panel2Collapsed)
             {
-                Host.HostPanel.M9f0zFyY9H();
+                Host.HostPanel.LayoutSplitters();
             }
         }
 
@@ -266,7 +265,7 @@ namespace ObjectGrid
         /// <param name="e"></param>
         public void OnSelectionChanged(object sender, RangeRegionChangedEventArgs e)
         {
-            var selectedLayer = GetSelectedTag(Host.HostPanel.qXbJha7uXk, out ICell c1);
+            var selectedLayer = GetSelectedTag(Host.HostPanel.BottomGrid, out ICell c1);
             if (selectedLayer == null)
             {
                 return;
@@ -285,7 +284,7 @@ namespace ObjectGrid
         }
         private void ApplyGridEdits()
         {
-            var sgLayerMap = Host.HostPanel.qXbJha7uXk;
+            var sgLayerMap = Host.HostPanel.BottomGrid;
             for (int nRow = 1; nRow < sgLayerMap.Rows.Count; nRow++)
             {
                 var map = sgLayerMap[nRow, 0].Tag as SensorReading;
@@ -309,7 +308,7 @@ namespace ObjectGrid
                 map.RawValue = ToText(sgLayerMap[nRow, 2].Value);
                 UpdateValueCellView(sgLayerMap[nRow, 2] as SourceGrid.Cells.Cell);
             }
-            Host.CurrentTarget.N0vp0cxpIa().EUl7YPHehQ = true;
+            Host.CurrentTarget.Editor.IsLoaded = true;
 
         }
         private string ToText(object obj)
@@ -341,7 +340,7 @@ namespace ObjectGrid
                     addedItems.Add(id2);
                 }
             }
-            Host.CurrentTarget.N0vp0cxpIa().EUl7YPHehQ = true;
+            Host.CurrentTarget.Editor.IsLoaded = true;
             RebuildGrid(addedItems);
         }
         /// <summary>
@@ -378,7 +377,7 @@ namespace ObjectGrid
         public void DeleteSelectedRows()
         {
             //如果选中了行，则删除
-            var sg_LayerMap = Host.HostPanel.qXbJha7uXk;
+            var sg_LayerMap = Host.HostPanel.BottomGrid;
             var selectedLayer = GetSelectedTag(sg_LayerMap, out ICell c1);
             if (selectedLayer == null)
             {
@@ -390,7 +389,7 @@ namespace ObjectGrid
             }
             var selectedId = selectedLayer as SensorReading;
             Items.Remove(selectedId);
-            Host.CurrentTarget.N0vp0cxpIa().EUl7YPHehQ = true;
+            Host.CurrentTarget.Editor.IsLoaded = true;
             var curRowIdx = c1.Row.Index;
 
             RebuildGrid();
@@ -506,7 +505,7 @@ namespace ObjectGrid
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static internal object GetDataObject(object a)
         {
-            return ((LanveRix.Engine.CadDatOp.ObjDat)a).en;
+            return ((SkyGIS.Engine.CadDatOp.ObjDat)a).en;
         }
         /// <summary>
         /// Effect：对象cell的值赋值
@@ -547,7 +546,7 @@ namespace ObjectGrid
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static internal void InvokeChangeHandler(object a, object b, object c)
         {
-            ((EcxpCaInlwkbrenapUf.FloorListPanel)a).BindSelection((LayerPanelView)b, (SensorReading)c);
+            ((FloorEditing.FloorListPanel)a).BindSelection((LayerPanelView)b, (SensorReading)c);
         }
         /// <summary>
         /// Effect：访问对象sgLayerMap的某个位置元素
