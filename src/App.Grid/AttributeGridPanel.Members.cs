@@ -79,3 +79,52 @@ namespace App.Grid
         static object GetProvidedValue(BuildingFloors.BuildingModel2 building) => building.ResolveScriptValue();
     }
 }
+
+namespace RalvoDor
+{
+    // Written here, not in a file of its own: its only caller (AttributeGridPanel.EntityValueWriter) and its dialog
+    // (App.CadTextLabel.TextLabelForm) come into the build together with this part.
+    internal static class 矢量化
+    {
+        /// <summary>
+        /// 自定义面积系数：给图上这些建筑物选或填一个面积系数（TextLabelForm 把它注记在各建筑物内，与建筑物的
+        /// 建筑类型的面积系数相同时删去注记）；返回所填的面积系数，没有确定时为 null。
+        /// </summary>
+        public static string CustomBuildingArea_(List<Autodesk.AutoCAD.DatabaseServices.ObjectId> ids)
+        {
+            string key = StringTable.StringTable.GetStringByToken(20556);
+            List<SkyGIS.Engine.CadDatOp.ObjDat> objs = new List<SkyGIS.Engine.CadDatOp.ObjDat>();
+            List<string> texts = new List<string>();
+            foreach (Autodesk.AutoCAD.DatabaseServices.ObjectId id in ids)
+            {
+                Autodesk.AutoCAD.DatabaseServices.Entity en = SkyGIS.o.GetEn_(id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+                if (en == null)
+                {
+                    continue;
+                }
+                SkyGIS.Engine.CadDatOp.ObjDat obj = new SkyGIS.Engine.CadDatOp.ObjDat(en, true, true);
+                // 已有的注记：注记图层（建筑物图层加后缀，同 TextLabelForm）上、落在建筑物内的文字
+                string layer = en.Layer + StringTable.StringTable.GetStringByToken(3380) + CadLayerCheck.LayerCheckForm.FirstLayerSuffix;
+                foreach (SkyGIS.Engine.CadDatOp.ObjDat text in SkyGIS.o.GetAllObjs_(layer))
+                {
+                    if (text.en is Autodesk.AutoCAD.DatabaseServices.DBText && obj.ver.点是否在多边形内(text.ver.box.CenV3d))
+                    {
+                        obj.body.Add(key, text);
+                        texts.Add(((Autodesk.AutoCAD.DatabaseServices.DBText)text.en).TextString);
+                        break;
+                    }
+                }
+                objs.Add(obj);
+            }
+            if (objs.Count == 0)
+            {
+                return null;
+            }
+            // 各建筑物已注记的面积系数都相同时，从它查起
+            texts = DatServices.sc删除重复<string>(texts, t => t);
+            App.CadTextLabel.TextLabelForm form = new App.CadTextLabel.TextLabelForm(texts.Count == 1 ? texts[0] : "", objs);
+            form.ShowDialog();
+            return form.ResultText;
+        }
+    }
+}

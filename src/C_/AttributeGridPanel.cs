@@ -304,7 +304,7 @@ namespace App.Grid
             System.GC.Collect();
             if (ResolveCadLayer() == null) { return; }
             ActiveSession = new PropertyLineCheck.AttachChecker();//避免进行频繁的修改导致数据混乱的情况发生，清空上一次的数据
-            ActiveSession.CesfhNU3dY = ResolveCadLayer();
+            ActiveSession.AttachConfig = ResolveCadLayer();
             SkyGIS.o.RunCmdT_One(new LanriNex.CmdFun(LockSelectedRows)); ActiveSession.NextAction = new RalvoDor._2权属线检查._1挂接.FunNext(EditConfiguration);
         }
 

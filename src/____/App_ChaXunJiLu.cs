@@ -373,9 +373,9 @@ namespace App.Grid
                 ActiveSession.ErrorView = null;
             }
 
-            if (ActiveSession.PaletteHost != null && !ActiveSession.PaletteHost.qBxBAE22Jl && ActiveSession.PaletteHost.O2wBJMDwHI != null)
+            if (ActiveSession.PaletteHost != null && !ActiveSession.PaletteHost.isClosing && ActiveSession.PaletteHost.palette != null)
             {
-                ActiveSession.PaletteHost.dhPB6MVlXR();
+                ActiveSession.PaletteHost.HidePalette();
                 ActiveSession.PaletteHost = null;
             }
 
@@ -384,7 +384,7 @@ namespace App.Grid
 
         void OnRefreshClick(object sender, EventArgs e)
         {
-            F3TSjDAunh(null, null);
+            OnSelectRowClick(null, null);
         }
 
         void ShowSteepHelp(object sender, EventArgs e)

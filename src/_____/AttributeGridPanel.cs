@@ -188,10 +188,10 @@ namespace App.Grid
 			((记忆)GetAppInstance()).gj户信息 = form.LinkSettings;
 			((序列化支持)AppHost.AppContext).保存();
 			ActiveSession = new AttachChecker();
-			ActiveSession.CesfhNU3dY = ((记忆)GetAppInstance()).gj户信息.GetGJdat();
+			ActiveSession.AttachConfig = ((记忆)GetAppInstance()).gj户信息.GetGJdat();
 			ActiveSession.CadDocument = AppHost.AppContext.gj户信息;
 			SkyGIS.o.RunCmdT_One(new CmdFun(UnlockSelectedRows));
-			ActiveSession.NextAction = new _2权属线检查._1挂接.FunNext(EditObjectConfig);
+			ActiveSession.NextAction = new RalvoDor._2权属线检查._1挂接.FunNext(EditObjectConfig);
 		}
 
 		private List<string> MergeValues(List<string> values, List<string> overrides)

@@ -319,7 +319,7 @@ namespace App.Grid
 
             if (input.IsConfirmed)
             {
-                ApplyTextToSelection(input.SavedText, input.votCogrngt, false, false);
+                ApplyTextToSelection(input.SavedText, input.禁用新建, false, false);
             }
 
         }

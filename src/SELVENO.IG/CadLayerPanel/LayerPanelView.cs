@@ -303,7 +303,7 @@ namespace CadLayerPanel
             {
                 if (lastTarget != null && lastTarget.editor != null && lastTarget.editor.IsLoaded)
                 {
-                    lastTarget.editor.GlU74jVBKU();
+                    lastTarget.editor.SaveTable();
                 }
                 this.RebuildGrid();
             }

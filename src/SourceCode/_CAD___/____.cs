@@ -100,7 +100,7 @@ namespace App.Grid
                 tag.Editor.RebuildTable();
                 tag.Editor.IsLoaded = true;
                 var doc = new ReportDocument();
-                doc.TRA5BTMAAS = tag.Editor.WorkingRoot.TRA5BTMAAS;
+                doc.ColumnNames = tag.Editor.WorkingRoot.ColumnNames;
                 bool hasValue = false;
 
                 foreach (var bundle in bundles)
@@ -110,7 +110,7 @@ namespace App.Grid
                     {
                         if (i == 0)
                         {
-                            foreach (var key in doc.TRA5BTMAAS)
+                            foreach (var key in doc.ColumnNames)
                             {
                                 var item = new GroupItem();
                                 item.ExpectedValue = key;
@@ -136,7 +136,7 @@ namespace App.Grid
                         {
                             var member = new HouseholdMember(household, new List<string>());
                             member.Row = bundle.refObjs[i];
-                            foreach (var key in doc.TRA5BTMAAS)
+                            foreach (var key in doc.ColumnNames)
                             {
                                 var matcher = new ExactValueMatcher();
                                 matcher.ExpectedValue = key;

@@ -16,5 +16,11 @@ namespace LanriNex.Engine.Exp
 		{
 			get { return objs.Select(t => (object)NameOf(t)).ToArray(); }
 		}
+
+		// 名称为 name 的对象；没有时为 null
+		public T GetObj(string name)
+		{
+			return objs.FirstOrDefault(t => NameOf(t) == name);
+		}
 	}
 }

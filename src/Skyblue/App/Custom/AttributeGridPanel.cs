@@ -43,7 +43,7 @@ namespace App.Grid
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static bool SaveZdData(object a) { return ((ObjZD)a).SaveObjZD_(); }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static bool DeleteObject(object a) { return ((ObjDat)a).Del(); }
+            internal static void DeleteObject(object a) { ((ObjDat)a).Del(); }
             [MethodImpl(MethodImplOptions.NoInlining)]
             internal static object GetEntity(object a) { return ((ObjDat)a).en; }
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -187,7 +187,7 @@ namespace App.Grid
                         {
                             Panel.RefreshCellOnUi(rt.DefaultObject as Cell, true);
                         }
-                        ObjDat dat = gwj建筑物.MainBuilding.pbXrhsjJWg;
+                        ObjDat dat = gwj建筑物.MainBuilding.BuildingObject;
                         Entity en_ = SkyGIS.o.GetEn_(dat.zd.db.ObjectId, OpenMode.ForWrite);
                         if (en_ != null)
                         {
