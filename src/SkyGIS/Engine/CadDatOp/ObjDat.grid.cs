@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace SkyGIS.Engine.CadDatOp
 {
-	// 两个成员与别组写的相同（body_ 同 ObjDat.attach.cs，GetBodyDat 同 ObjDat.boundary.cs），合并时留一份
 	public partial class ObjDat
 	{
 		// 与非图形数据（如挂接到的表格行 RowObj）按名称记的关系
