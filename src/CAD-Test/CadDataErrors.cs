@@ -207,7 +207,6 @@ namespace CadDataErrors
             btnFix = new Button();
             btnRefresh = new Button();
             btnCheckAll = new Button();
-            jrr1F8XernBf8o7wlF2(this);
         }
 
         void OnColorEvent()

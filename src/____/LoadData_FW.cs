@@ -22,6 +22,7 @@ using CadLayerCheck;
 using CadProximity;
 using CadAnnotations;
 using App.LayerSettings;
+using XvugkiNS1exproGBCb;
 
 //检查-房屋
 
@@ -62,9 +63,9 @@ namespace TopologyCheck
             if (selectedIds != null)
             {
                 if (recordColors) colorBackups = new List<EntityBinding>();
-                foreach (ObjectId id in selectedIds)
+                foreach (ObjectId objId in selectedIds)
                 {
-                    Entity en = SkyGIS.o.GetEn_(id, OpenMode.ForWrite);
+                    Entity en = SkyGIS.o.GetEn_(objId, OpenMode.ForWrite);
                     if (en == null || lsC图层.Where(t => t == en.Layer).Count() == 0) continue;
 
                     var obj = new ObjDat(en, false, true);
@@ -137,9 +138,9 @@ namespace TopologyCheck
             };
             ObjListExtensions.ForEachWithProgress(objs, StringTable.StringTable.GetStringByToken(14612), classify, 100, true);
 
-            NodeItem decorationNode = CadCheckRules.CreateNode(zsw装饰物, StringTable.StringTable.GetStringByToken(14632), null);
-            NodeItem countedAreaNode = CadCheckRules.CreateNode(smj未闭合, StringTable.StringTable.GetStringByToken(14762), null);
-            NodeItem uncountedAreaNode = CadCheckRules.CreateNode(bsmj未闭合, StringTable.StringTable.GetStringByToken(14788), null);
+            NodeItem decorationNode = CadCheckRules.GroupErrorsByCode(zsw装饰物, StringTable.StringTable.GetStringByToken(14632), null);
+            NodeItem countedAreaNode = CadCheckRules.GroupErrorsByCode(smj未闭合, StringTable.StringTable.GetStringByToken(14762), null);
+            NodeItem uncountedAreaNode = CadCheckRules.GroupErrorsByCode(bsmj未闭合, StringTable.StringTable.GetStringByToken(14788), null);
             countedAreaNode.isError = true;
             countedAreaNode.isOK = false;
             uncountedAreaNode.isError = true;
@@ -147,7 +148,7 @@ namespace TopologyCheck
 
             ObjListExtensions.MarkOverlappingBoxes(ddx闭合, ddx闭合, StringTable.StringTable.GetStringByToken(14816), 100, 0.01, true);
             List<ObjDat> polygons;
-            NodeItem closedNode = CadCheckRules.CheckClosedPolylines(ddx闭合, out polygons, true);
+            NodeItem closedNode = CadCheckRules.CheckSelfIntersections(ddx闭合, out polygons, true);
             NodeItem spacingNode = CadCheckRules.CheckPointSpacing(all多段线, AppHost.AppContext.tp拓扑.zdjl最短距离, AppHost.AppContext.tp拓扑.tprc拓扑容差);
             NodeItem closeNode1, closeNode2;
             CadCheckRules.CheckTooCloseFeatures(all多段线, AppHost.AppContext.tp拓扑.zdjl最短距离, AppHost.AppContext.tp拓扑.tprc拓扑容差, out closeNode1, out closeNode2, new string[] { StringTable.StringTable.GetStringByToken(14816) });

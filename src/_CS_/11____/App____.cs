@@ -126,7 +126,7 @@ namespace PromptHelper
 			allLayers.AddRange(fwLength3);
 
 			Results = new Ck.ParcelAreaChecker();
-			Results.RangeLayerNames = fwLayers;
+			Results.SourceLayerNames = fwLayers;
 			Results.ExtraLayerNames = qsLayers;
 			Results.ExcludedLayerNames = zrzLayers;
 
@@ -145,18 +145,18 @@ namespace PromptHelper
 						Results.Buildings.Add(obj);
 					}else if (zrzLayers.Contains(layer)){
 						matched = true;
-						Results.ExcludedObjects.Add(obj);
+						Results.Zones.Add(obj);
 					}else if (fwLength0.Contains(layer)){
 						matched = true;
 						Results.MergedParts.Add(obj);
 					}else if (qsLength.Contains(layer)){
 						matched = true;
-						Results.SuffixedObjects.Add(obj);
+						Results.OwnershipExtras.Add(obj);
 					}else if (zrzLength.Contains(layer)){
 						matched = true;
 						Results.DiffObjects.Add(obj);
 					}
-					if (matched) Results.MatchedObjects.Add(obj);
+					if (matched) Results.OverlapCandidates.Add(obj);
 				}
 				else if (obj.type.typeCAD == CadObjType.Line){
 					if (fwLength.Contains(layer)){
@@ -236,12 +236,12 @@ namespace PromptHelper
 				return true;
 			}
 
-			resultView = ViewCon.Show(new LayerSelectForm().Text + StringTable.StringTable.GetStringByToken(15144), checkDescription, new Control[]{refreshButton, fixButton});
+			resultView = ViewCon.Show(new LayerSelectForm("", "", "").Text + StringTable.StringTable.GetStringByToken(15144), checkDescription, new Control[]{refreshButton, fixButton});
 			return true;
 		}
 
 		void ShowResultView(){
-			resultView = ViewCon.Show(new LayerSelectForm().Text + StringTable.StringTable.GetStringByToken(15144), checkDescription, new Control[]{refreshButton, fixButton});
+			resultView = ViewCon.Show(new LayerSelectForm("", "", "").Text + StringTable.StringTable.GetStringByToken(15144), checkDescription, new Control[]{refreshButton, fixButton});
 		}
 
 		void OnConfirmClick(object a,EventArgs b){

@@ -78,8 +78,8 @@ namespace CadObjectErrorCheck
 
             NodeItem isc_封闭 = CadCheckRules.CheckCrossingLines(fws, lines_fss, true, StringTable.StringTable.GetStringByToken(46100));
             NodeItem isc = CadCheckRules.CheckCrossingLines(qsx, lines_fss, false, StringTable.StringTable.GetStringByToken(46130));
-            NodeItem isc_封闭不足 = CadCheckRules.VmethTy0mG(fws, lines_fss, string.Format(StringTable.StringTable.GetStringByToken(46162), AppHost.AppContext.fw不到位延长距离));
-            NodeItem isc_不足 = CadCheckRules.VmethTy0mG(qsx, lines_fss, string.Format(StringTable.StringTable.GetStringByToken(46202), AppHost.AppContext.fw不到位延长距离));
+            NodeItem isc_封闭不足 = CadCheckRules.CheckUndershoots(fws, lines_fss, string.Format(StringTable.StringTable.GetStringByToken(46162), AppHost.AppContext.fw不到位延长距离));
+            NodeItem isc_不足 = CadCheckRules.CheckUndershoots(qsx, lines_fss, string.Format(StringTable.StringTable.GetStringByToken(46202), AppHost.AppContext.fw不到位延长距离));
 
             ViewCon.errorList.Clear();
             var rst = new List<NodeItem>() { isc_封闭, isc, isc_封闭不足, isc_不足 };

@@ -75,7 +75,7 @@ namespace Cad.Sky.Forms
             {
                 ObjListExtensions.ForEachWithProgress(qq.tagObjs, StringTable.StringTable.GetStringByToken(15170), GisGeometryHelper.SecondaryGisHelper ?? (GisGeometryHelper.SecondaryGisHelper = new ObjListExtensions.ObjAction(GisGeometryHelper.Instance.MergeObject)), 100, true);
             }
-            OutMessage(SkyGIS.o.e.sel, StringTable.StringTable.GetStringByToken(15188));
+            SkyGIS.o.e.sel.OutMsg(StringTable.StringTable.GetStringByToken(15188));
             runButton.Click -= OnRunClick;
             CloseWindow(viewCon.Winx);
             Lfi31B837l(false);
@@ -136,9 +136,9 @@ namespace Cad.Sky.Forms
             return ((List<ObjDat>)a).Count;
         }
 
-        internal static object OutText(object a)
+        internal static void OutText(object a)
         {
-            return SkyGIS.o.OutText((string)a);
+            SkyGIS.o.OutText((string)a);
         }
 
         internal static void SendCommand(object a, object b)
@@ -229,11 +229,6 @@ namespace Cad.Sky.Forms
         internal static void RunNode(object a)
         {
             ((NodeItem)a).RunXF();
-        }
-
-        internal static object OutMessage(object a, object b)
-        {
-            return ((Select)a).OutMsg((string)b);
         }
 
         private sealed class EntitySorter

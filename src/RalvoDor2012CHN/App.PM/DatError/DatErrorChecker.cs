@@ -143,7 +143,7 @@ namespace CadDatValidation
                     for (int i = 0; i < text2.Length; i++)
                     {
                         char c = text2[i];
-                        if (!(BoxSelection.isABC(c) || (BoxSelection.isNum(c) || BoxSelection.isHZ(c))))
+                        if (!(YZ.isABC(c) || (YZ.isNum(c) || YZ.isHZ(c))))
                         {
                             str = text2;
                             break;
@@ -167,13 +167,13 @@ namespace CadDatValidation
             List<ObjDat> list4 = (from t in this.Points
                 where t.tagText != null
                 select t).ToList<ObjDat>();
-            LinqExp.SortSky<ObjDat>(list4, (x, y) => BoxSelection.GetNum(x.tagText) > BoxSelection.GetNum(y.tagText));
+            LinqExp.SortSky<ObjDat>(list4, (x, y) => YZ.TextToNum(x.tagText) > YZ.TextToNum(y.tagText));
             for (int j = 1; j < list4.Count; j++)
             {
                 ObjDat dat11 = list4[j - 1];
                 ObjDat dat12 = list4[j];
-                long num2 = BoxSelection.GetNum(dat11.tagText);
-                long num3 = BoxSelection.GetNum(dat12.tagText);
+                long num2 = YZ.TextToNum(dat11.tagText);
+                long num3 = YZ.TextToNum(dat12.tagText);
                 if (((num2 != -1L) && (num3 != -1L)) && ((num3 - num2) > 1L))
                 {
                     NodeItem item11 = new NodeItem(new List<ObjDat> { dat11, dat12 }, item10, string.Format(StringTable.StringTable.GetStringByToken(0x10A2C), new object[] { dat11.tagText, dat12.tagText, ((num3 - num2) - 1L) }), true) {

@@ -83,9 +83,9 @@ namespace Cad.Sky.Forms
                 return ((List<BoundaryPoint>)a).Count;
             }
 
-            internal static bool DeleteEntity(object a)
+            internal static void DeleteEntity(object a)
             {
-                return SkyGIS.o.DelEn_((Entity)a);
+                SkyGIS.o.DelEn_((Entity)a);
             }
         }
     }

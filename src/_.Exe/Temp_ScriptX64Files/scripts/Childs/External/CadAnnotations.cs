@@ -8,5 +8,11 @@ namespace CadAnnotations
     {
         public ObjectId TargetId;
         public int Ordinal;
+
+        public EntityBinding(ObjectId targetId, int ordinal)
+        {
+            TargetId = targetId;
+            Ordinal = ordinal;
+        }
     }
 }
