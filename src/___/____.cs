@@ -11,7 +11,6 @@ namespace RalvoDor
     {
         public 测试功能()
         {
-            UIRibbon1.RemoveToolByGUID("站点范围查询");
         }
     }
 }

@@ -16,6 +16,8 @@ using CadAnnotations;
 using Autodesk.AutoCAD.Windows;
 
 using DatErrorSelection;
+using LanriNex.Engine.CadDatOp;
+using XvugkiNS1exproGBCb;
 using StringTable;
 
 namespace Cad.Sky.Forms
@@ -29,6 +31,142 @@ namespace Cad.Sky.Forms
         Button runButton;
         Button auxButton;
         List<NodeItem> nodes;
+
+        // 权属线与房屋检查：first 为真时先出图层设置框、再让用户选对象（不选则查图层上的全部对象）
+        void Lfi31B837l(bool first)
+        {
+            if (first)
+            {
+                LayerSelection.LayerSelectForm dlg = new LayerSelection.LayerSelectForm("", "", StringTable.StringTable.GetStringByToken(13074));
+                ShowFormDialog(dlg);
+                if (!dlg.isOK) return;
+                SkyGIS.o.docGetFocus();
+                cad.图层.隐藏(cad.图层.名称集.ToArray());
+                ShowLayers(cad.图层, AppHost.AppContext.layer_qs.Concat(AppHost.AppContext.layer_fw).ToArray());
+                objectIds = SkyGIS.o.e.sel.SelectObjs(StringTable.StringTable.GetStringByToken(14588));
+            }
+            List<string> qsLayers = AppHost.AppContext.layer_qs.ToList();
+            List<string> fwLayers = AppHost.AppContext.layer_fw.ToList();
+
+            List<ObjDat> qsObjs = new List<ObjDat>(), fwObjs = new List<ObjDat>();
+            if (objectIds != null && objectIds.Count != 0)
+            {
+                bool record = bindings == null;
+                if (record) bindings = new List<EntityBinding>();
+                foreach (ObjectId id in objectIds)
+                {
+                    Entity en = (Entity)GetEntity(id, OpenMode.ForWrite);
+                    if (en == null) continue;
+                    LayerFilter filter = new LayerFilter { TargetEntity = en };
+                    bool isQs = qsLayers.Any(filter.IsOnLayer), isFw = fwLayers.Any(filter.IsOnLayerName);
+                    if (!isQs && !isFw) continue;
+                    ObjDat obj = new ObjDat(en, false, true);
+                    if (record)
+                    {
+                        bindings.Add(new EntityBinding(GetObjectId(en), GetColorIndex(en)));
+                        SetColorIndex(en, LanriNex.CADColorIndex.绿);
+                    }
+                    if (isQs) qsObjs.Add(obj);
+                    if (isFw) fwObjs.Add(obj);
+                }
+            }
+            else
+            {
+                qsObjs = SkyGIS.o.GetAllObjs_((string[])ToArray3(qsLayers));
+                fwObjs = SkyGIS.o.GetAllObjs_((string[])ToArray3(fwLayers));
+            }
+
+            EntitySorter sorter = new EntitySorter
+            {
+                Owner = this,
+                qsx闭合 = new List<ObjDat>(), qsx未闭合 = new List<ObjDat>(), allqsxPolyline = new List<ObjDat>(), zsw装饰物 = new List<ObjDat>(),
+                fw闭合 = new List<ObjDat>(), fw未闭合 = new List<ObjDat>(), fw全部非闭合包含直线 = new List<ObjDat>(), fw全部 = new List<ObjDat>(),
+                fw全部包含直线 = new List<ObjDat>(), allfwPolyline = new List<ObjDat>(), fw文本 = new List<ObjDat>()
+            };
+            ObjListExtensions.ForEachWithProgress(qsObjs, StringTable.StringTable.GetStringByToken(23720), sorter.SortPolygon, 100, true);
+            ObjListExtensions.ForEachWithProgress(fwObjs, StringTable.StringTable.GetStringByToken(14612), sorter.SortFrame, 100, true);
+
+            // 房屋内的文字挂到房屋下，修复后的注记随房屋走
+            ObjListExtensions.MarkOverlappingBoxes(sorter.fw闭合, sorter.fw文本, StringTable.StringTable.GetStringByToken(23770), 100, 0.01, true);
+            ObjListExtensions.ForEachWithProgress(sorter.fw闭合, StringTable.StringTable.GetStringByToken(23770), GisGeometryHelper.PrimaryGisHelper ?? (GisGeometryHelper.PrimaryGisHelper = new ObjListExtensions.ObjAction(GisGeometryHelper.Instance.AddContainedObjects)), 100, true);
+
+            NodeItem decorationNode = CadCheckRules.GroupErrorsByCode(sorter.zsw装饰物, StringTable.StringTable.GetStringByToken(14632), null);
+            NodeItem openQsNode = CadCheckRules.GroupErrorsByCode(sorter.qsx未闭合, "未闭合的权属线", null);
+            NodeItem openFwNode = CadCheckRules.GroupErrorsByCode(sorter.fw未闭合, "未闭合的房屋线", null);
+
+            NodeItem fwCrossNode = CadCheckRules.CheckCrossingLines(sorter.fw闭合, sorter.fw全部非闭合包含直线, true, StringTable.StringTable.GetStringByToken(46100));
+            NodeItem qsCrossNode = CadCheckRules.CheckCrossingLines(sorter.allqsxPolyline, sorter.fw全部非闭合包含直线, false, StringTable.StringTable.GetStringByToken(46130));
+            NodeItem fwShortNode = CadCheckRules.CheckUndershoots(sorter.fw闭合, sorter.fw全部非闭合包含直线, string.Format(StringTable.StringTable.GetStringByToken(46162), AppHost.AppContext.fw不到位延长距离));
+            NodeItem qsShortNode = CadCheckRules.CheckUndershoots(sorter.allqsxPolyline, sorter.fw全部非闭合包含直线, string.Format(StringTable.StringTable.GetStringByToken(46202), AppHost.AppContext.fw不到位延长距离));
+
+            List<ObjDat> allPolylines = new List<ObjDat>();
+            allPolylines.AddRange(sorter.allqsxPolyline);
+            allPolylines.AddRange(sorter.allfwPolyline);
+            ObjListExtensions.MarkOverlappingBoxes(allPolylines, allPolylines, StringTable.StringTable.GetStringByToken(14816), 100, 0.01, true);
+            NodeItem spacingNode = CadCheckRules.CheckPointSpacing(allPolylines, AppHost.AppContext.tp拓扑.zdjl最短距离, AppHost.AppContext.tp拓扑.tprc拓扑容差);
+            NodeItem closeNode1, closeNode2;
+            CadCheckRules.CheckTooCloseFeatures(allPolylines, AppHost.AppContext.tp拓扑.zdjl最短距离, AppHost.AppContext.tp拓扑.tprc拓扑容差, out closeNode1, out closeNode2, new string[] { StringTable.StringTable.GetStringByToken(14816) });
+
+            List<ObjDat> polygons;
+            NodeItem selfCrossNode = CadCheckRules.CheckSelfIntersections(sorter.fw闭合, out polygons, true);
+            NodeItem polyNode1 = null, polyNode2 = null, polyNode3 = null, polyNode4 = null, polyNode5 = null, polyNode6 = null, polyNode7 = null;
+            if (!AppHost.AppContext.fw1_禁用重叠检查)
+            {
+                List<ObjDat> outO3;
+                List<ObjDat> pols = PolsOp.ToPols_(polygons, out outO3, false);
+                ObjListExtensions.MarkOverlappingBoxes(pols, pols, StringTable.StringTable.GetStringByToken(14826), 100, 0.01, true);
+                CadCheckRules.CheckPolygonErrors(pols, true, outO3, AppHost.AppContext.tp拓扑.tprc拓扑容差, out polyNode1, out polyNode2, out polyNode3, out polyNode4, out polyNode5, out polyNode6, out polyNode7, new string[] { StringTable.StringTable.GetStringByToken(14826) });
+            }
+            NodeItem smallAreaNode = CadCheckRules.CollectSmallAreaErrors(polygons, AppHost.AppContext.tp拓扑.zxmj最小面积);
+
+            // 房屋的内部点不在任何闭合权属线内
+            NodeItem outsideNode = new NodeItem("不在权属线内的房屋", true, false, false);
+            foreach (ObjDat fw in polygons)
+            {
+                BoundaryPoint p = fw.ver.z质心最佳点;
+                if (!sorter.qsx闭合.Any(q => PointInGeometry(p, q.ver.ps.ToArray())))
+                {
+                    new NodeItem(fw, outsideNode, AppHost.AppContext.jz建筑.Get建筑物描述(fw.zd.CASS码_完整), true);
+                }
+            }
+
+            rootNode = new NodeItem(string.Format(StringTable.StringTable.GetStringByToken(14952), AppHost.AppContext.tp拓扑.tprc拓扑容差), false, true, true);
+            rootNode.tagObjs = allPolylines;
+            rootNode.XFcode2 = GisGeometryHelper.ProcessCallback ?? (GisGeometryHelper.ProcessCallback = new NodeItem.delegateXF2(GisGeometryHelper.Instance.CleanTopology));
+
+            ClearNodes(ViewCon.errorList);
+            nodes = new List<NodeItem>() { decorationNode, openQsNode, openFwNode, fwCrossNode, qsCrossNode, fwShortNode, qsShortNode, spacingNode, closeNode1, closeNode2
+                , selfCrossNode, polyNode1, polyNode2, polyNode3, polyNode4, polyNode5, polyNode6, polyNode7, smallAreaNode, outsideNode, rootNode }.Where(n => n != null).ToList();
+            ViewCon.errorList.AddRange(nodes);
+            ViewCon.isShowMsg = !AppHost.AppContext.fw1_不弹出汇总提示框;
+            ViewCon.MsgText = (string)FormatString(StringTable.StringTable.GetStringByToken(14974), GetCount(qsObjs) + GetCount(fwObjs));
+            cad.图层.隐藏(cad.图层.名称集.ToArray());
+            ShowLayers(cad.图层, qsLayers.Concat(fwLayers).ToArray());
+
+            auxButton = new Button();
+            SetWidth(auxButton, 64);
+            auxButton.Text = StringTable.StringTable.GetStringByToken(3332);
+            auxButton.Click += new EventHandler(OnCloseClick);
+
+            runButton = new Button();
+            SetWidth(runButton, 64);
+            runButton.Text = StringTable.StringTable.GetStringByToken(15004);
+            runButton.Click += new EventHandler(OnRunClick);
+            ResetButton(runButton);
+
+            string tip = (string)FormatArgs(StringTable.StringTable.GetStringByToken(15016), new object[] { CoreSYS.ListHelper.ListToText(qsLayers.Concat(fwLayers).ToList(), StringTable.StringTable.GetStringByToken(3448), "", new int[0]),
+                AppHost.AppContext.tp拓扑.zxmj最小面积, AppHost.AppContext.tp拓扑.zdjl最短距离, AppHost.AppContext.tp拓扑.tprc拓扑容差,
+                AppHost.AppContext.tp拓扑.zddj最大钝角, AppHost.AppContext.tp拓扑.zxrj最小锐角, AppHost.AppContext.tp拓扑.jjrc夹角容差 });
+            viewCon = ViewCon.Show((string)GetText(new LayerSelection.LayerSelectForm("", "", "")) + StringTable.StringTable.GetStringByToken(15144), tip, new Control[] { auxButton, runButton });
+            if (bindings != null) viewCon.ColorEvent += new ViewCon.voidPar0(sorter.RunEntityCommand);
+
+            string names;
+            if (NodeSelectionForm.CountErrors(nodes, out names) > 0)
+            {
+                SetBackColor(runButton, GetForestGreen());
+                SetForeColor(runButton, Color.White);
+            }
+        }
         void OnCloseClick(object a, EventArgs b)
         {
             RunCommand(new LanriNex.CmdFun(CloseCommand));
