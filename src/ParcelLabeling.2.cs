@@ -67,7 +67,7 @@ namespace ParcelLabeling
                 floorAreas.Add(max);
             }
             double totalArea = System.Linq.Enumerable.Sum<double>((IEnumerable<double>)floorAreas, DelegateCache.SquareRoot ?? (DelegateCache.SquareRoot = new System.Func<double, double>(DelegateCache.Instance.Identity)));
-            parcel.HouseholdPanel.cqw7ka4tV0();
+            parcel.HouseholdPanel.InitializeZones();
 
             double sumFirst = 0d;
             double sumSecond = 0d;
@@ -83,9 +83,9 @@ namespace ParcelLabeling
             }
             WriteAreaFields(parcel, parcelObject, maxAbove, maxBelow, maxTotal, totalArea, CoreSYS.ListHelper.ListToText<double>(floorAreas, StringTable.StringTable.GetStringByToken(1858), "", new int[0]), sumFirst, sumSecond);
 
-            parcel.HouseholdPanel.zn0WBKlTOW.OSYhlPqLSb();
+            parcel.HouseholdPanel.WorkingRoot.BuildOperations();
             ((CoreSYS2.AreaReport3)GetLab(parcelObject)).name = StringTable.StringTable.GetStringByToken(464);
-            foreach (Households.Household household in parcel.HouseholdPanel.zn0WBKlTOW.O515VrUcdt)
+            foreach (Households.Household household in parcel.HouseholdPanel.WorkingRoot.Sections)
             {
                 household.DataLabel.name = StringTable.StringTable.GetStringByToken(2472);
                 household.DataLabel.bodys = new List<CoreSYS2.AreaReport3>();
@@ -95,7 +95,7 @@ namespace ParcelLabeling
                     household.DataLabel.bodys.Add(member.DataLabel);
                 }
                 parcelObject.DatLab.bodys.Add(household.DataLabel);
-                AreaReporting2.AreaReportBuilder report = parcel.HouseholdPanel.NlSWjcZvrZ.xR2hVjSI2x(household);
+                AreaReporting2.AreaReportBuilder report = parcel.HouseholdPanel.Zones.FindGroup(household);
                 household.DataLabel.bodys.Add((CoreSYS2.AreaReport3)GetHouseholdArea(report));
             }
 
@@ -132,6 +132,40 @@ namespace ParcelLabeling
                     }
                 }
             }
+        }
+
+        // 宗地内各自然幢的逻辑幢按设置（zrzSort）排好
+        private void ArrangeUnits(LandParcels.ParcelBuilding parcel)
+        {
+            foreach (BuildingFloors.BuildingModel2 unit in parcel.Buildings)
+            {
+                unit.SortEntries();
+            }
+        }
+
+        // 自然幢的独有、分摊建筑面积（按宗地的分户面积）写入标签集；exclusive、shared 为这两项，供宗地合计
+        private List<string> BuildUnitReport(BuildingFloors.BuildingModel2 unit, SkyGIS.Engine.CadDatOp.ObjDat dat, int index, out double exclusive, out double shared)
+        {
+            PropertyAreas.BuildingAreaCalculator areas = unit.Marker.HouseholdPanel;
+            exclusive = areas.SumExclusiveArea(unit);
+            shared = areas.SumSharedArea(unit);
+            string separator = StringTable.StringTable.GetStringByToken(1858);
+            List<string> labels = new List<string>();
+            AddDatLabel(dat, "独有建筑面积", FormatNumber(exclusive), ref labels);
+            AddDatLabel(dat, "分摊建筑面积", FormatNumber(shared), ref labels);
+            AddDatLabel(dat, "总建筑面积", FormatNumber(exclusive + shared), ref labels);
+            AddDatLabel(dat, "各独有建筑面积", CoreSYS.ListHelper.ListToText<double>(areas.ListExclusiveAreas(unit), separator, "", new int[0]), ref labels);
+            AddDatLabel(dat, "各分摊建筑面积", CoreSYS.ListHelper.ListToText<double>(areas.ListSharedAreas(unit), separator, "", new int[0]), ref labels);
+            for (int floor = -unit.MaxBelowGround(); floor <= unit.MaxAboveGround(); floor++)
+            {
+                if (floor == 0)
+                {
+                    continue;
+                }
+                AddDatLabel(dat, floor + "层独有建筑面积", FormatNumber(areas.SumExclusiveAreaByFloor(unit, floor)), ref labels);
+                AddDatLabel(dat, floor + "层分摊建筑面积", FormatNumber(areas.SumSharedAreaByFloor(unit, floor)), ref labels);
+            }
+            return labels;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

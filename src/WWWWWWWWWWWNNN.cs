@@ -351,7 +351,7 @@ namespace CadAreaCheck
                 t2.ReadZD_(false);
             }
 
-            ObjDatClassifier.ainsFLgBgA(mtk, trtk, MergedParts, AuxiliaryObjects, 0.1, false, false, false);
+            ObjDatClassifier.LinkAndClassify(mtk, trtk, MergedParts, AuxiliaryObjects, 0.1, false, false, false);
         }
 
         internal static void CollectGarbage()

@@ -218,9 +218,11 @@ namespace SkyGIS
 			DoEvents(0);
 		}
 
-		public static void OutText(string text)
+		// 在命令行显示文本，并把它交回（调用处接着拿它作消息或命令）
+		public static string OutText(string text)
 		{
 			e.sel.OutMsg(text);
+			return text;
 		}
 	}
 }

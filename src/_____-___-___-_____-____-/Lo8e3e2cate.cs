@@ -143,5 +143,36 @@ namespace SegmentIndexing
         internal static object GetObjectRecord(object a, object b, bool c) => ((ObjZD)a).GetZDdat((string)b, c);
 
         internal static object ReplaceText(object a, object b, object c) => ((string)a).Replace((string)b, (string)c);
+
+        // 宗地字段里记下的界址线（ThirdKey）、界址点（SecondKey）：每行“文字:(x,y)->(x,y)…”；
+        // 界址线记四点（起点、终点、前一段起点、后一段终点），界址点记三点（点、前一点、后一点）；查到时得到该文字
+        public SegmentIndex(ObjDat a)
+        {
+            QuadSegments = ReadSegments(a, ThirdKey, true);
+            TriangleSegments = ReadSegments(a, SecondKey, false);
+        }
+
+        private List<SegmentCandidate> ReadSegments(ObjDat a, string key, bool quad)
+        {
+            List<SegmentCandidate> list = new List<SegmentCandidate>();
+            foreach (string line in ConcatAttributeValues(a, key).Split('\n'))
+            {
+                int i = line.LastIndexOf(':');
+                if (i < 0)
+                {
+                    continue;
+                }
+                string coords = (string)ReplaceText(ReplaceText(ReplaceText(line.Substring(i + 1), "->", ","), "(", ""), ")", "");
+                SegmentCandidate item = new SegmentCandidate();
+                if (quad ? !TryParseFourPoints(coords, out item.VertexA, out item.VertexB, out item.VertexC, out item.VertexD)
+                    : !TryParseThreePoints(coords, out item.VertexA, out item.VertexC, out item.VertexD))
+                {
+                    continue;
+                }
+                item.Results = new List<ZDdat> { new ZDdat(key, CADCode.CODE_扩展数据, line.Substring(0, i), 0) };
+                list.Add(item);
+            }
+            return list;
+        }
     }
 }

@@ -20,8 +20,8 @@ namespace ParcelLabeling {
         private System.Collections.Generic.List<string> WriteBuildingFields(FloorAreaReport report, ObjDat dat, int floorIndex, int partNumber) {
             System.Collections.Generic.List<string> labels = new System.Collections.Generic.List<string>();
             AddDatLabel(dat, StringTable.GetStringByToken(25946), dat.en.ObjectId.OldId.ToString(), ref labels);
-            AddDatLabel(dat, StringTable.GetStringByToken(29796), report.ReportContext.c4q9P8t4RQ.ObjData.Lab.RunScript(StringTable.GetStringByToken(29810), "", true, StringTable.GetStringByToken(1858)) + StringTable.GetStringByToken(3380) + (floorIndex + 1).ToString() + StringTable.GetStringByToken(3380) + partNumber.ToString(), ref labels);
-            AddDatLabel(dat, StringTable.GetStringByToken(29830), report.ReportContext.c4q9P8t4RQ.ObjData.Lab.RunScript(StringTable.GetStringByToken(29810), "", true, StringTable.GetStringByToken(1858)) + StringTable.GetStringByToken(3380) + (floorIndex + 1).ToString(), ref labels);
+            AddDatLabel(dat, StringTable.GetStringByToken(29796), report.ReportContext.Anchor.ObjData.Lab.RunScript(StringTable.GetStringByToken(29810), "", true, StringTable.GetStringByToken(1858)) + StringTable.GetStringByToken(3380) + (floorIndex + 1).ToString() + StringTable.GetStringByToken(3380) + partNumber.ToString(), ref labels);
+            AddDatLabel(dat, StringTable.GetStringByToken(29830), report.ReportContext.Anchor.ObjData.Lab.RunScript(StringTable.GetStringByToken(29810), "", true, StringTable.GetStringByToken(1858)) + StringTable.GetStringByToken(3380) + (floorIndex + 1).ToString(), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(29844), report.面积系数, ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(29858), FormatNumber(report.图形面积), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(29872), report.图形面积.ToString(), ref labels);
@@ -33,9 +33,9 @@ namespace ParcelLabeling {
             AddDatLabel(dat, StringTable.GetStringByToken(29962), report.SourceObj.tagDouble2.ToString(), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(29978), report.部件名称, ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(29992), report.JoinComponentNames(), ref labels);
-            AddDatLabel(dat, StringTable.GetStringByToken(30008), report.ReportContext.CM09652IA8().Count.ToString(), ref labels);
+            AddDatLabel(dat, StringTable.GetStringByToken(30008), report.ReportContext.GetAllObjects().Count.ToString(), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30020), StringTable.GetStringByToken(21622), ref labels);
-            AddDatLabel(dat, StringTable.GetStringByToken(30034), report.ReportContext.SmG9NouqZF.vqq9lK2uhc().建筑结构, ref labels);
+            AddDatLabel(dat, StringTable.GetStringByToken(30034), report.ReportContext.MainBuilding.GetBuildingRecord().建筑结构, ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(25992), report.GetBuildingRecord().dm代码, ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30114), report.GetBuildingRecord().zjwb注记文本, ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30048), report.GetBuildingRecord().zjwb注记文本, ref labels);
@@ -43,7 +43,7 @@ namespace ParcelLabeling {
             AddDatLabel(dat, StringTable.GetStringByToken(26008), report.地上层数.ToString(), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(26022), report.地下层数.ToString(), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(26036), report.总层数.ToString(), ref labels);
-            AddDatLabel(dat, StringTable.GetStringByToken(30084), (report.gterOe3NdU() != 0) ? StringTable.GetStringByToken(4636) : StringTable.GetStringByToken(4630), ref labels);
+            AddDatLabel(dat, StringTable.GetStringByToken(30084), (report.GetFloorSetSize() != 0) ? StringTable.GetStringByToken(4636) : StringTable.GetStringByToken(4630), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30100), StringTable.GetStringByToken(4630), ref labels);
             return labels;
         }
@@ -76,7 +76,7 @@ namespace ParcelLabeling {
             AddDatLabel(dat, StringTable.GetStringByToken(30138), featureCode, ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30154), sequence, ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30170), owner, ref labels);
-            AddDatLabel(dat, StringTable.GetStringByToken(30182), dat.ver.box.GetTFH(), ref labels);
+            AddDatLabel(dat, StringTable.GetStringByToken(30182), dat.ver.box.GetTFH(LanriNex.EngineContext.d.TFH颠倒XY, LanriNex.EngineContext.d.TFH分幅大小X, LanriNex.EngineContext.d.TFH小数点位X, LanriNex.EngineContext.d.TFH保留小数点X, LanriNex.EngineContext.d.TFH分幅大小Y, LanriNex.EngineContext.d.TFH小数点位Y, LanriNex.EngineContext.d.TFH保留小数点Y, LanriNex.EngineContext.d.TFH删除X前缀, LanriNex.EngineContext.d.TFH删除Y前缀, LanriNex.EngineContext.d.TFH最大保留数量, StringTable.GetStringByToken(3448)), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30194), parcel.宗地面积.ToString(), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30210), FormatNumber(parcel.宗地面积), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(29948), FormatNumber(parcel.TotalTagValue()), ref labels);
@@ -147,7 +147,7 @@ namespace ParcelLabeling {
             double northLength = parcel.HouseholdPanel.SumAllLandAreaFiltered();
             AddDatLabel(dat, StringTable.GetStringByToken(30596), FormatNumber(northLength), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30616), northLength.ToString(), ref labels);
-            double totalLength = parcel.HouseholdPanel.BMG7lanqZY();
+            double totalLength = parcel.HouseholdPanel.GetTotalLandShare();
             AddDatLabel(dat, StringTable.GetStringByToken(30638), FormatNumber(totalLength), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30660), totalLength.ToString(), ref labels);
             double outerLength = parcel.HouseholdPanel.GetTotalAreaShare();
@@ -187,7 +187,7 @@ namespace ParcelLabeling {
             AddDatLabel(dat, StringTable.GetStringByToken(26022), unit.MaxBelowGround().ToString(), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(26036), unit.SumMaxFloors().ToString(), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30730), unit.TotalFloorValues().ToString(), ref labels);
-            AddDatLabel(dat, StringTable.GetStringByToken(30742), CoreSYS.ListHelper.ListToText<double>(unit.WkoRcyeHo3(), StringTable.GetStringByToken(1858), "", new int[0]), ref labels);
+            AddDatLabel(dat, StringTable.GetStringByToken(30742), CoreSYS.ListHelper.ListToText<double>(unit.GetJZMJMax(), StringTable.GetStringByToken(1858), "", new int[0]), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30084), unit.HasEntriesWithCount() ? StringTable.GetStringByToken(4636) : StringTable.GetStringByToken(4630), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30848), unit.Entries.Count.ToString(), ref labels);
             AddDatLabel(dat, StringTable.GetStringByToken(30862), unit.CollectObjects().Count.ToString(), ref labels);

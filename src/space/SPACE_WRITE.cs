@@ -105,7 +105,7 @@ namespace ParcelLabeling
                 {
                     foreach (var ent in 地物注记)
                     {
-                        if (ent.layerName == filter.obj.layerName && !ent.tagBool && filter.obj.ver.点是否在多边形内(ent))
+                        if (ent.layerName == filter.obj.layerName && !ent.tagBool && filter.obj.ver.点是否在多边形内(ent.ver.box.CenV3d))
                         {
                             filter.obj.tagText = ent.DBTextString;
                             ent.tagBool = true;

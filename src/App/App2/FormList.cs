@@ -93,7 +93,7 @@ namespace ParcelLabeling
                     result.Add(m[h]);
                 }
             }
-            return result.ListToText("；", "");
+            return ListHelper.ListToText(result, "；", "");
 
         }
 
@@ -105,7 +105,7 @@ namespace ParcelLabeling
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetLabelText(ObjDat a)
         {
-            var b = (RalvoDor.AppHost.AppContext as RalvoDor.记忆).jz建筑.Get取建筑物(a.zd);
+            var b = (RalvoDor.AppHost.AppContext as RalvoDor.记忆).jz建筑.Get取建筑物(a.zd.CASS码_前缀);
 
             if (b != null)
             {
@@ -289,7 +289,7 @@ namespace ParcelLabeling
             b.线状地物 = new List<ObjDat>();
             b.地物注记 = new List<ObjDat>();
 
-            var zdc = d.ListToText(",", "");
+            var zdc = ListHelper.ListToText(d, ",", "");
             CadDataOps.ObjListExtensions.ForEachWithProgress(e, "正在分类地物" + zdc + "...", b.ClassifyObject, 500, true);
 
             //获得不需要分析的图层

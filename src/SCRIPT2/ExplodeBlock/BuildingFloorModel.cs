@@ -569,5 +569,14 @@ namespace BuildingFloors2
 		{
 			return Color.Gray;
 		}
+
+		/// <summary>
+		/// 主房屋 buildingObject 的楼层模型；selection 为它所在的逻辑幢组（不在幢内时为 null）
+		/// </summary>
+		public BuildingFloorModel(ObjDat buildingObject, BuildingGroup selection)
+		{
+			BuildingObject = buildingObject;
+			Selection = selection;
+		}
 	}
 }

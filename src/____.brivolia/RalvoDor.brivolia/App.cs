@@ -209,7 +209,7 @@ namespace ParcelLabeling
 
                 if (isNew)
                 {
-                    result.Add(new DataLabel(dat.name, dat.value, dat.isVer));
+                    result.Add(new DataLabel(dat.name, dat.value, dat.图形));
                 }
             }
 
@@ -220,8 +220,8 @@ namespace ParcelLabeling
         {
             List<String> labels = new List<String>();
             AddDatLabel(target, Strings.GetStringByToken(25946), target.en.ObjectId.OldId.ToString(), ref labels);
-            AddDatLabel(target, Strings.GetStringByToken(29796), floor.Selection.Group.Owner.Lab.RunScript(Strings.GetStringByToken(29810), "", true, Strings.GetStringByToken(1858)) + Strings.GetStringByToken(3380) + (index + 1).ToString() + Strings.GetStringByToken(3380) + count.ToString(), ref labels);
-            AddDatLabel(target, Strings.GetStringByToken(29830), floor.Selection.Group.Owner.Lab.RunScript(Strings.GetStringByToken(29810), "", true, Strings.GetStringByToken(1858)) + Strings.GetStringByToken(3380) + (index + 1).ToString(), ref labels);
+            AddDatLabel(target, Strings.GetStringByToken(29796), floor.Selection.Anchor.ObjData.Lab.RunScript(Strings.GetStringByToken(29810), "", true, Strings.GetStringByToken(1858)) + Strings.GetStringByToken(3380) + (index + 1).ToString() + Strings.GetStringByToken(3380) + count.ToString(), ref labels);
+            AddDatLabel(target, Strings.GetStringByToken(29830), floor.Selection.Anchor.ObjData.Lab.RunScript(Strings.GetStringByToken(29810), "", true, Strings.GetStringByToken(1858)) + Strings.GetStringByToken(3380) + (index + 1).ToString(), ref labels);
             AddDatLabel(target, Strings.GetStringByToken(25968), (index + 1).ToString(), ref labels);
             AddDatLabel(target, Strings.GetStringByToken(25980), count.ToString(), ref labels);
             AddDatLabel(target, Strings.GetStringByToken(29844), floor.面积系数, ref labels);
@@ -235,7 +235,7 @@ namespace ParcelLabeling
             AddDatLabel(target, Strings.GetStringByToken(29962), floor.BuildingObject.tagDouble2.ToString(), ref labels);
             AddDatLabel(target, Strings.GetStringByToken(29978), floor.部件名称, ref labels);
             AddDatLabel(target, Strings.GetStringByToken(29992), floor.JoinPartNames(), ref labels);
-            AddDatLabel(target, Strings.GetStringByToken(30008), floor.Selection.GetMembers().Count.ToString(), ref labels);
+            AddDatLabel(target, Strings.GetStringByToken(30008), floor.Selection.GetAllObjects().Count.ToString(), ref labels);
             AddDatLabel(target, Strings.GetStringByToken(30020), Strings.GetStringByToken(21580), ref labels);
             AddDatLabel(target, Strings.GetStringByToken(30034), floor.GetBuildingRecord().建筑结构, ref labels);
             AddDatLabel(target, Strings.GetStringByToken(25992), floor.GetBuildingRecord().dm代码, ref labels);

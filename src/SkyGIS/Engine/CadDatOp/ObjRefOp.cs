@@ -13,6 +13,11 @@ namespace SkyGIS.Engine.CadDatOp
 			GetObjRef(name).objs.Add(obj);
 		}
 
+		public void Adds(string name, IEnumerable<T> objs)
+		{
+			GetObjRef(name).objs.AddRange(objs);
+		}
+
 		// 这些名称下的对象，合在一起
 		public List<T> GetObjRefObjDats(params string[] names)
 		{

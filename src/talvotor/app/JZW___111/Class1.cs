@@ -369,5 +369,26 @@ namespace BuildingFloors
                 i2++;
             }
         }
+        /// <summary>
+        /// 由自然幢对象建幢：幢内每栋主房屋（面积检查归类时挂上，见 CadAreaCheck.ParcelAreaChecker）为一组，连同挂在它下面的附属；
+        /// marker 为所在的“户”，不在宗地内时为 null
+        /// </summary>
+        public BuildingModel2(ObjDat zone, ParcelBuilding marker)
+        {
+            ObjData = zone;
+            Marker = marker;
+            Entries = new List<BuildingGroup>();
+            foreach (ObjDat main in zone.body.GetObjRef(StringTable.StringTable.GetStringByToken(28098)).objs)
+            {
+                BuildingGroup group = new BuildingGroup();
+                group.Anchor = this;
+                group.MainBuilding = new BuildingFloorModel(main, group);
+                foreach (ObjDat annex in main.body.GetObjRef(StringTable.StringTable.GetStringByToken(21334)).objs)
+                {
+                    group.Annexes.Add(new BuildingAreaReports.FloorAreaReport(annex, group));
+                }
+                Entries.Add(group);
+            }
+        }
     }
 }

@@ -112,12 +112,12 @@ namespace ParcelLabeling {
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal double GetBoxValue(ObjDat t) {
-                return this.GetSortBoxHeight(t.ver.box);
+                return t.ver.box.Height;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal bool CompareLineTags(V3dLine a, V3dLine b) {
-                return this.StringEquals((a.tagObj as BoundaryBuilder.LineTag).Remark, (b.tagObj as BoundaryBuilder.LineTag).Remark);
+                return StringEquals((a.tagObj as BoundaryBuilder.LineTag).Remark, (b.tagObj as BoundaryBuilder.LineTag).Remark);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -146,7 +146,7 @@ namespace ParcelLabeling {
                     return;
                 }
                 jzw建筑物 building = AppHost.AppContext.jz建筑.Get取建筑物(m.zd.CASS码_前缀);
-                if (building != null && this.StringNotEquals(building.四至类别.Trim(), "")) {
+                if (building != null && StringNotEquals(building.四至类别.Trim(), "")) {
                     m.tagText = building.四至类别;
                 }
             }
@@ -154,14 +154,14 @@ namespace ParcelLabeling {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void ApplyLayerLabel(ObjDat m) {
                 jzw建筑物 building = AppHost.AppContext.jz建筑.Get取建筑物(m.zd.CASS码_前缀);
-                if (building != null && this.StringNotEquals(building.四至类别.Trim(), "")) {
+                if (building != null && StringNotEquals(building.四至类别.Trim(), "")) {
                     m.tagText = building.四至类别;
                 }
                 if (m.tagText != null) {
                     return;
                 }
                 string layer = m.en.Layer;
-                if (CoreSYS.BoxSelection.isHZ(layer)) {
+                if (layer.Any(CoreSYS.YZ.isHZ)) {
                     m.tagText = layer;
                 }
             }
@@ -193,17 +193,17 @@ namespace ParcelLabeling {
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void LogSelectedMessage(string t) {
-                this.SelectOutMessage(SkyGIS.o.e.sel, t);
+                SkyGIS.o.e.sel.OutMsg(t);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal bool IsLineTypeEnabled(BoundaryBuilder.BoundaryCandidate t) {
-                return ((t.LineType.mc名称 != "") && t.LineType.开启界址线类别运算);
+                return ((t.BuildingInfo.mc名称 != "") && t.BuildingInfo.开启界址线类别运算);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal bool SameLabelGroup(BoundaryBuilder.BoundaryCandidate a, BoundaryBuilder.BoundaryCandidate b) {
-                return (this.StringEquals(a.GetCategory(), this.EvaluateEntity(b)) && (a.TryFixTopology() == b.TryFixTopology()));
+                return (StringEquals(a.GetCategory(), b.GetCategory()) && (a.TryFixTopology() == b.TryFixTopology()));
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -229,7 +229,7 @@ namespace ParcelLabeling {
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal bool IsFourSideEnabled(BoundaryBuilder.BoundaryCandidate t) {
-                return (t.LineType.开启四至运算);
+                return (t.BuildingInfo.开启四至运算);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -255,7 +255,7 @@ namespace ParcelLabeling {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void ApplyBodyLabel(ObjDat bodyObj, ObjDat par) {
                 bodyObj.ver.四至 = bodyObj.ver.Get四至方位2(35.0);
-                this.CreateOwnedExtent(bodyObj.ver.四至);
+                bodyObj.ver.四至.Create所属四至();
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -310,7 +310,7 @@ namespace ParcelLabeling {
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal void LogTextMessage(string t) {
-                this.SelectOutMessage(SkyGIS.o.e.sel, t);
+                SkyGIS.o.e.sel.OutMsg(t);
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -330,22 +330,22 @@ namespace ParcelLabeling {
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal bool CompareBoxValues(BuildingFloors.BuildingModel2 a, BuildingFloors.BuildingModel2 b) {
-                return (this.GetObjectIndex(a) > this.GetObjectIndex(b));
+                return (a.ReadValueAsInt() > b.ReadValueAsInt());
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal bool CompareLabelScripts(LandParcels.ParcelBuilding a, LandParcels.ParcelBuilding b) {
-                return (((CoreSYS2.AreaReport3) this.GetObjectLab(a.ParcelObject)).RunScript(StringTable.StringTable.GetStringByToken(47478), "", true, StringTable.StringTable.GetStringByToken(1858)) == ((string) this.RunLabScript(this.GetObjectLab(b.ParcelObject), StringTable.StringTable.GetStringByToken(47478), "", true, StringTable.StringTable.GetStringByToken(1858))));
+                return (((CoreSYS2.AreaReport3) GetLab(a.ParcelObject)).RunScript(StringTable.StringTable.GetStringByToken(47478), "", true, StringTable.StringTable.GetStringByToken(1858)) == ((string) RunLabScriptWithArgs(GetLab(b.ParcelObject), StringTable.StringTable.GetStringByToken(47478), "", true, StringTable.StringTable.GetStringByToken(1858))));
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal bool CompareLabelScriptsNumeric(LandParcels.ParcelBuilding a, LandParcels.ParcelBuilding b) {
-                return (this.ToDoubleValue(((CoreSYS2.AreaReport3) this.GetObjectLab(a.ParcelObject)).RunScript(StringTable.StringTable.GetStringByToken(83986), "", true, StringTable.StringTable.GetStringByToken(1858))) > DatServices.toDouble((string) this.RunLabScript(this.GetObjectLab(b.ParcelObject), StringTable.StringTable.GetStringByToken(83986), "", true, StringTable.StringTable.GetStringByToken(1858))));
+                return (DatServices.toDouble(((CoreSYS2.AreaReport3) GetLab(a.ParcelObject)).RunScript(StringTable.StringTable.GetStringByToken(83986), "", true, StringTable.StringTable.GetStringByToken(1858))) > DatServices.toDouble((string) RunLabScriptWithArgs(GetLab(b.ParcelObject), StringTable.StringTable.GetStringByToken(83986), "", true, StringTable.StringTable.GetStringByToken(1858))));
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             internal bool IsNonEmptyTextAlt(string t) {
-                return this.StringNotEquals(t, "");
+                return StringNotEquals(t, "");
             }
         }
     }

@@ -303,6 +303,20 @@ namespace ParcelLabeling
             public RalvoDor.jzw建筑物 BuildingInfo;
             private bool isChecked;
             private bool hasCrossing;
+            // 四至分析的一个候选：从界址线 source 边上的 start 探出，在地物 target 上交于 end，距离 length；
+            // ratio 为探点在边上的位置（0～1），inside 为交点在宗地内；target 没有建筑物类型时以它的四至标记（tagText）为类别
+            public BoundaryCandidate(double length, SkyGIS.Engine.CadDatOp.ObjDat target, SkyGIS.Engine.CadDatOp.ObjDat source, bool inside, double ratio, SkyGe.GisBase.BoundaryPoint start, SkyGe.GisBase.BoundaryPoint end)
+            {
+                this.Length = length;
+                this.TargetObject = target;
+                this.SourceObject = source;
+                this.Index = inside ? 1 : 0;
+                this.Weight = ratio;
+                this.StartPoint = start;
+                this.EndPoint = end;
+                this.BuildingInfo = (RalvoDor.jzw建筑物)GetBuilding(((RalvoDor.记忆)GetAppRoot()).jz建筑, target.zd.CASS码_前缀)
+                    ?? new RalvoDor.jzw建筑物(true) { 四至类别 = (target.tagText ?? "").Trim() };
+            }
             public void DrawConnectorLine()
             {
                 SkyGIS.Engine.CadDatOp.ObjDat.CreatePolyline_(LanriNex.CADColorIndex.黄, new SkyGe.GisBase.BoundaryPoint[] { this.StartPoint, this.EndPoint });

@@ -503,5 +503,44 @@ namespace LandParcels
             this.AuxText = (string)this.ParcelObject.Lab.RunScript("通知书编号", "", true, "，");
             this.DetailText = (string)this.ParcelObject.Lab.RunScript("关联登记日期", "", true, "，");
         }
+
+        public ParcelBuilding()
+        {
+        }
+
+        /// <summary>
+        /// 由宗地对象建“户”：宗地下挂的自然幢（面积检查时挂上，见 CadAreaCheck.ParcelAreaChecker）各为一幢
+        /// </summary>
+        public ParcelBuilding(ObjDat parcelObject)
+        {
+            this.ParcelObject = parcelObject;
+            this.Buildings = new List<BuildingFloors.BuildingModel2>();
+            foreach (ObjDat zone in parcelObject.body.GetObjRef(StringTable.StringTable.GetStringByToken(27930)).objs)
+            {
+                this.Buildings.Add(new BuildingFloors.BuildingModel2(zone, this));
+            }
+        }
+
+        /// <summary>
+        /// 超出宗地的自然幢数（tagDouble2 为超出的面积）
+        /// </summary>
+        public int cuoUnit
+        {
+            get
+            {
+                return this.Buildings.Count(t => t.ObjData.tagDouble2 > 0);
+            }
+        }
+
+        /// <summary>
+        /// 超出宗地的房屋数
+        /// </summary>
+        public int checkunusual
+        {
+            get
+            {
+                return this.GetAllNestedObjects().Count(t => t.tagDouble2 > 0);
+            }
+        }
     }
 }
