@@ -56,6 +56,23 @@ namespace CadAreaCheck
 
         #region 方法定义
 
+        // 各组对象、报告节点先为空，由调用处按图层分好放进来，RunAreaCheck 再加上检查结果
+        public ParcelAreaChecker()
+        {
+            Buildings = new List<ObjDat>();
+            MergedParts = new List<ObjDat>();
+            AuxiliaryObjects = new List<ObjDat>();
+            ParcelObjects = new List<ObjDat>();
+            Zones = new List<ObjDat>();
+            OwnershipExtras = new List<ObjDat>();
+            DiffObjects = new List<ObjDat>();
+            PendingObjects = new List<ObjDat>();
+            ClippedObjects = new List<ObjDat>();
+            OverlapCandidates = new List<ObjDat>();
+            ReportNodes = new List<NodeItem>();
+            CheckNodes = new List<NodeItem>();
+        }
+
         public int ErrorCount()
         {
             var count = 0;
