@@ -124,6 +124,24 @@ namespace BuildingAreaReports
 			return areaCalculator;
 		}
 		
+		/// <summary>
+		/// 面积系数的项数（同 BuildingFloorModel.GetFloorSetSize）
+		/// </summary>
+		public int GetFloorSetSize()
+		{
+			return GetAreaCalculator().GetItemCount();
+		}
+		
+		/// <summary>
+		/// 顶面层所在的楼层；没有顶面层为 0
+		/// </summary>
+		public int MainFloorIndex()
+		{
+			List<FloorInfo> floors = GetAreaCalculator().Floors;
+			if (floors.Count == 0 || !floors[floors.Count - 1].公式.是否顶面层) return 0;
+			return floors[floors.Count - 1].楼层;
+		}
+		
 		public bool IsExistingFloor(int floor)
 		{
 			//只有地上和地下层才判断
@@ -311,8 +329,8 @@ namespace BuildingAreaReports
 	            }
 	            NodeItem ndtif = new LanriNex.Engine.DatError.NodeItem(SourceObj, ndt, 部件名称 + msgdsc, true);
 	
-	            if (ReportContext.Anchor.LinkedItem != null) ndtif.flyObjs = new System.Collections.Generic.List<ObjDat>() { ReportContext.Anchor.LinkedItem.TargetObj };
-	            else ndtif.flyObjs = new System.Collections.Generic.List<ObjDat>() { ReportContext.Anchor.BaseObj };
+	            if (ReportContext.Anchor.Marker != null) ndtif.flyObjs = new System.Collections.Generic.List<ObjDat>() { ReportContext.Anchor.Marker.ParcelObject };
+	            else ndtif.flyObjs = new System.Collections.Generic.List<ObjDat>() { ReportContext.Anchor.ObjData };
 	            if (SourceObj.tagDouble2 > 0)
 	            {
 	                ndtif.SetFontColor(System.Drawing.Color.DarkOrange);

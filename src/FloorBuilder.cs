@@ -52,7 +52,7 @@ namespace FloorLayout
 
                     AllocationRecord record = new AllocationRecord();
                     record.Allocator = binding.Key;
-                    record.AmountText = binding.Value.ValueText;
+                    record.AmountText = binding.Value.RawAmount;
 
                     records.Add(record);
 
@@ -148,7 +148,7 @@ namespace FloorLayout
 
 
                             settings.RawCount = level.ToString();
-                            settings.ValueText = unit.Target.RawValue;
+                            settings.RawAmount = unit.Target.RawValue;
 
                             snapshot.Bindings.Add(new Binding(unit.Anchor, settings));
                         }
@@ -177,7 +177,7 @@ namespace FloorLayout
                     snapshot.Scale = snapshot.Bindings.Sum(t => t.Value.ParseAmount());
                     foreach (Binding binding in snapshot.Bindings)
                     {
-                        binding.Value.LevelTotal = snapshot.Scale;
+                        binding.Value.TotalAmount = snapshot.Scale;
                     }
 
                     building.Annotations.Add(snapshot);
@@ -219,7 +219,7 @@ namespace FloorLayout
                     List<Snapshot> levels = new List<Snapshot>();
                     foreach (Snapshot snapshot in building.Annotations)
                     {
-                        levels.Add(snapshot.FilterFor(household));
+                        levels.Add(snapshot.ForHousehold(household));
                     }
                     if (levels.Count != 0)
                     {

@@ -6,20 +6,20 @@ namespace AreaReporting
 		public System.Collections.Generic.List<HouseAreaCalc.HouseGroup> Units;
 		public BuildingFloors.BuildingModel2 FirstUnitDetail()
 		{
-			return Units[0].N8q6Fifvf4[0].SourceEntity;
+			return Units[0].Items[0].SourceEntity;
 		}
 		public bool IsFirstUnitFlagged()
 		{
-			return Units[0].O6Tmz10Ei9;
+			return Units[0].NeedShared;
 		}
 		public AreaReport.AreaItem FindEntryForObject(int unitKey, SkyGIS.Engine.CadDatOp.ObjDat target)
 		{
 			AreaReport.AreaItem match = default(AreaReport.AreaItem);
 			foreach (HouseAreaCalc.HouseGroup unit in Units)
 			{
-				if (unit.fNhmEEkCU1() == unitKey)
+				if (unit.FloorIndex() == unitKey)
 				{
-					foreach (AreaReport.AreaItem item in unit.N8q6Fifvf4)
+					foreach (AreaReport.AreaItem item in unit.Items)
 					{
 						if (item.Profile != target)
 						{
@@ -41,7 +41,7 @@ namespace AreaReporting
 		}
 		public double TotalCountedArea()
 		{
-			return System.Linq.Enumerable.Sum(Units, t => t.x9mm4xLQpB());
+			return System.Linq.Enumerable.Sum(Units, t => t.TotalBuildingArea());
 		}
 		public double 分摊面积_单层
 		{
@@ -52,7 +52,7 @@ namespace AreaReporting
 		}
 		public double TotalAllocatedArea()
 		{
-			return System.Linq.Enumerable.Sum(Units, t => t.KOfmCGWtpR());
+			return System.Linq.Enumerable.Sum(Units, t => t.TotalSharedArea());
 		}
 		public double 独有面积_单层
 		{
@@ -63,12 +63,12 @@ namespace AreaReporting
 		}
 		public double TotalMeasuredArea()
 		{
-			return System.Linq.Enumerable.Sum(Units, t => t.wOam0HI1vX());
+			return System.Linq.Enumerable.Sum(Units, t => t.TotalUniqueArea());
 		}
 		public string BuildSummaryText()
 		{
 			string header = FirstUnitDetail().ReadDisplayValue() + StringTable.StringTable.GetStringByToken(21224);
-			double baseValue = Project.ProjectInfo.w4pIlN8FY1();
+			double baseValue = Project.ProjectInfo.TotalParcelMetric();
 			string shareSummary = (string)LandParcels2.Parcel2.FormatShareSummary(TotalMeasuredArea() + TotalAllocatedArea(), TotalMeasuredArea(), TotalAllocatedArea(), baseValue);
 			return header + StringTable.StringTable.GetStringByToken(1350) + shareSummary;
 		}

@@ -7,5 +7,11 @@ namespace References
 	{
 		public Household Anchor;
 		public SensorReading Target;
+
+		public ItemReference(Household household, SensorReading reading)
+		{
+			Anchor = household;
+			Target = reading;
+		}
 	}
 }

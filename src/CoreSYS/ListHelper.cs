@@ -63,5 +63,8 @@ namespace CoreSYS
 		{
 			return (short)random.Next(1, 最大);
 		}
+	
+		// 属性表单元格显示文字前加的标记（比较、取值时去掉）
+		public const string 字符_属性前缀 = "◆";
 	}
 }

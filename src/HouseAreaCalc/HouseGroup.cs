@@ -26,7 +26,7 @@ namespace HouseAreaCalc
             NeedShared = needShared;
         }
 
-        public List<string> 房屋结构 => DatServices.sc删除重复((from t in Items where t.IsMain == true select t.SourceEntity.GetBuildingInfo().建筑结构).ToList(), t => t);
+        public List<string> 房屋结构 => DatServices.sc删除重复((from t in Items where t.IsMain == true select t.SourceEntity.GetFirstBuildingInfo().建筑结构).ToList(), t => t);
         public double 建筑面积_单层 => Items.Sum(t => t.BaseArea);
         public double TotalBuildingArea() => Items.Sum(t => t.BaseArea) * Floors.Count;
         public double 分摊面积_单层 => Items.Sum(t => t.UnitArea);
@@ -104,6 +104,15 @@ namespace HouseAreaCalc
             DatServices.sc删除重复((from t in Items where t.IsMain == true select t.Prefix).ToList(), t => t); // 房屋编号      公共设施排除
         public List<string> FacilityNumbers() =>
             DatServices.sc删除重复((from t in Items where t.IsMain == false select t.Prefix).ToList(), t => t); // 公共设施编号
+        public List<string> GetUnitNames() =>
+            DatServices.sc删除重复((from t in Items select t.SourceEntity.ReadDisplayValue()).ToList(), t => t); // 自然幢
+        public List<string> GetUseTypes() =>
+            DatServices.sc删除重复((from t in Items select t.Label).ToList(), t => t); // 层的代码
+        public int GetStartFloor() => Floors.Min();
+        public int GetEndFloor() => Floors.Max();
+        public int GetFloorSpan() => GetEndFloor() - GetStartFloor() + 1;
+        public int GetLevel() => FloorIndex();
+        public int GetTotalFloors() => Items[0].SourceEntity.总层数;
         public string FormatFloors(string a = "层")
         {
             var ranges = FloorAreaReport.GroupConsecutive(Floors); List<string> parts = new List<string>();

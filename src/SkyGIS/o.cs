@@ -218,9 +218,11 @@ namespace SkyGIS
 			DoEvents(0);
 		}
 
-		public static void OutText(string text)
+		// 输出到命令行，返回这段文字（调用处接着用它提示）
+		public static string OutText(string text)
 		{
 			e.sel.OutMsg(text);
+			return text;
 		}
 	}
 }

@@ -103,7 +103,7 @@ namespace BuildingModel
         [MethodImpl(MethodImplOptions.NoInlining)]
         public double GetTotalVolume()
         {
-            return this.MainBuilding.GetTotalFloorArea() + this.Annexes.Sum((FloorAreaReport t) => t.WBurgntDwr());
+            return this.MainBuilding.GetTotalFloorArea() + this.Annexes.Sum((FloorAreaReport t) => t.GetFootprintArea());
         }
 
         public double 建筑占地面积
@@ -119,7 +119,7 @@ namespace BuildingModel
             NodeItem node = new NodeItem(this.GetAllObjects(), parentNode, string.Format("{0} {1}", this.MainBuilding.部件名称, this.MainBuilding.FormatFloorLabel()), true);
             if (this.Anchor.Marker != null)
             {
-                node.flyObjs = new List<ObjDat> { this.Anchor.Marker.IGpRVM3gY0 };
+                node.flyObjs = new List<ObjDat> { this.Anchor.Marker.ParcelObject };
             }
             else
             {

@@ -120,7 +120,7 @@ namespace OwnershipBoundaryCheck
                 grouper.RootObject = null;
                 foreach (ObjDat item in unlinked)
                 {
-                    grouper.s9NLMHfrdo(item);
+                    grouper.AddNode(item);
                 }
                 Linker.OtherGroup = grouper;
             }
@@ -134,7 +134,7 @@ namespace OwnershipBoundaryCheck
             b = string.Empty;
             for (c = a.Length - 1; c >= 0; c--)
             {
-                if (!BoxSelection.isNum(a[c]))
+                if (!CoreSYS.YZ.isNum(a[c]))
                 {
                     break;
                 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -52,6 +53,18 @@ namespace CoreUI.TabMenu
 			TabPages.RemoveAt(i);
 			page.Dispose();
 			return true;
+		}
+
+		/// <summary>选到某页时（序号、页）</summary>
+		public event Action<int, TabPar> SelectTabEvent;
+
+		protected override void OnSelectedIndexChanged(EventArgs e)
+		{
+			base.OnSelectedIndexChanged(e);
+			if (SelectTabEvent != null && SelectedIndex >= 0 && SelectedIndex < TabList.Count)
+			{
+				SelectTabEvent(SelectedIndex, TabList[SelectedIndex]);
+			}
 		}
 	}
 }

@@ -19,7 +19,7 @@ using XvugkiNS1exproGBCb;
 
 namespace CadTopologyTools
 {
-    using Geometry = NetTopologySuite.Geometries.Geometry; // the product's namespace Geometry (CoordinatePair, Polygons) would hide NTS's type
+    using Geometry = OSGeo.OGR.Geometry; // the product's namespace Geometry (CoordinatePair, Polygons) would hide OGR's type
     class PolylineGrouper
     {
         /// <summary>
@@ -37,7 +37,7 @@ namespace CadTopologyTools
             int k = 1;
             foreach (NodeGrouper o in Groups)
             {
-                o.Validate();//有效性
+                o.BuildGroups();//有效性
                 var hh1 = o.RootObject.zd.GetZDvalue("3012", "", CADCode.ExtendedDataAsciiString);
                 var hh2 = o.RootObject.zd.GetZDvalue("3030", "", CADCode.ExtendedDataAsciiString);
                 string ff = o.RootObject.en.ObjectId.OldId.ToString();
@@ -58,13 +58,13 @@ namespace CadTopologyTools
                     + "个,户" + o.Nodes.Sum(t1 => t1.Objects.Count).ToString() + "个,对象" + ff,
                     o.RootObject);
                 k++;
-                o.BuildChildNodes(t);
+                o.CreateNodeItems(t);
                 r.Add(t);
             }
             if (OtherGroup != null)
             {
-                OtherGroup.Validate();
-                var e = OtherGroup.BuildChildNodes(null);
+                OtherGroup.BuildGroups();
+                var e = OtherGroup.CreateNodeItems(null);
                 foreach (var t1 in e)
                 {
                     t1.isOK = true;
@@ -227,7 +227,7 @@ namespace CadTopologyTools
                 }
             }
 
-            if (!mm && TopologyCheckForm.Instance.Results.Model.ObjectsByName.TryGetValue(zdname, out ObjDat admx) &&
+            if (!mm && TopologyCheckForm.Instance.Results.ObjectCollector.ObjectsByName.TryGetValue(zdname, out ObjDat admx) &&
                 (SkyGIS.o.GetEn_(admx.en.ObjectId, OpenMode.ForWrite) != null))
             {
                 //先找匹配的模型线取
@@ -317,7 +317,7 @@ namespace CadTopologyTools
             group.RootObject = ab;
             foreach (var obj in ab.body.GetObjRef("匹配").objs)
             {
-                group.AddObject(obj);
+                group.AddNode(obj);
             }
             Groups.Add(group);
         }

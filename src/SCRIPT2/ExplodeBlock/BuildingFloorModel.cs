@@ -429,13 +429,13 @@ namespace BuildingFloors2
 				adjustment += String.Format("面积调整[{0}-{1}={2}]", BuildingObject.ver.g.Area, BuildingObject.ver.g.Area - BuildingObject.tagDouble2, BuildingObject.tagDouble2);
 			}
 			NodeItem node = new NodeItem(BuildingObject, parent, (String)ConcatText(StringTable.StringTable.GetStringByToken(21580), adjustment), true);
-			if (Selection.Anchor.HLV93tfEM0 != null)
+			if (Selection.Anchor.Marker != null)
 			{
-				node.flyObjs = new List<ObjDat>() {Selection.Anchor.HLV93tfEM0.IGpRVM3gY0};
+				node.flyObjs = new List<ObjDat>() {Selection.Anchor.Marker.ParcelObject};
 			}
 			else
 			{
-				node.flyObjs = new List<ObjDat>() {Selection.Anchor.rcw9sJwVHQ};
+				node.flyObjs = new List<ObjDat>() {Selection.Anchor.ObjData};
 			}
 			if (BuildingObject.tagDouble2 > 0)
 			{

@@ -51,5 +51,31 @@ namespace SkyGIS.MainUI
 		{
 			tabConX1.CloseTab(name);
 		}
+
+		/// <summary>选到放着 con 的页</summary>
+		public bool SelectTab(Control con)
+		{
+			TabPar tab = tabConX1.TabList.Find(t => t.con == con);
+			return tab != null && tabConX1.SelectTab(tab.name);
+		}
+
+		/// <summary>关掉放着 con 的页</summary>
+		public void CloseTab(Control con)
+		{
+			TabPar tab = tabConX1.TabList.Find(t => t.con == con);
+			if (tab != null)
+			{
+				tabConX1.CloseTab(tab.name);
+			}
+		}
+
+		/// <summary>关掉所有页</summary>
+		public void CloseTabAll()
+		{
+			while (tabConX1.TabList.Count > 0)
+			{
+				tabConX1.CloseTab(tabConX1.TabList[0].name);
+			}
+		}
 	}
 }

@@ -16,6 +16,7 @@ using LandParcels;
 using BuildingFloors;
 using PromptHelper;
 using s2poWlrSRTes2mq5Smi;
+using MainUI = SkyGIS.MainUI;
 
 namespace Cadastre.Parcel
 {
@@ -52,27 +53,27 @@ namespace Cadastre.Parcel
 				if (是否弹出图层选择界面)
 				{
 					rZiVeorLiJhpLm2Oggn dlg = new rZiVeorLiJhpLm2Oggn();
-					dlg.LoadLists(	TopologyCheckForm.Instance.Results.oXhcWuBUpt,
-									TopologyCheckForm.Instance.Results.Heuch6Kmr2,
-									TopologyCheckForm.Instance.Results.OLacLaHCPn);
+					dlg.LoadLists(	TopologyCheckForm.Instance.Results.PendingObjects,
+									TopologyCheckForm.Instance.Results.Zones,
+									TopologyCheckForm.Instance.Results.Buildings);
 					dlg.ShowDialog();
 					if (!dlg.isOK) { cad.sc("您取消了绘制操作。"); return null; }			
 				}
 			}
-			if (TopologyCheckForm.Instance == null || TopologyCheckForm.Instance.Results == null || TopologyCheckForm.Instance.Results.E3ecI6g7BY == null)
+			if (TopologyCheckForm.Instance == null || TopologyCheckForm.Instance.Results == null || TopologyCheckForm.Instance.Results.ObjectCollector == null)
 			{
 				cad.sc("当前图形中不存在宗地数据！");
 				return null;
 			}
 			
 			//2.宗地权属线过滤
-			if (权属线s==null)权属线s = TopologyCheckForm.Instance.Results.E3ecI6g7BY.B2mNnP1Ui9;
+			if (权属线s==null)权属线s = TopologyCheckForm.Instance.Results.ObjectCollector.Parcels;
 			if (TopologyCheckForm.DrawingPath != SkyGIS.o.e.sv.File) return null;
 
 			objs = new List<CadLabeling.CadLabelTag>();
 			SkyGIS.o.ForTime(() =>
 				{
-					if (是否重读数据 && TopologyCheckForm.Instance.Results.E3ecI6g7BY.RUJNhi2Hor(false, true) == null)
+					if (是否重读数据 && TopologyCheckForm.Instance.Results.ObjectCollector.ProcessParcels(false, true) == null)
 					{
 						objs = null;
 						return;
@@ -206,7 +207,7 @@ namespace Cadastre.Parcel
 						CadLabeling.CadLabelTag objo = new CadLabeling.CadLabelTag();							 
 						objo.Context = obj;
 						objo.Source = fundat.UserData;
-						objo.Dat = fundat.stcaAD1FmL;
+						objo.Dat = fundat.ObjData;
 						objo.TagLine = fundat.TagAsLine();
 						objo.TagPoint = fundat.TagAsPoint();
 						objo.Dat.tag2 = objo;
@@ -250,7 +251,7 @@ namespace Cadastre.Parcel
 			{
 				if (TopologyCheckForm.Instance != null)
 				{
-					con = new AttributeGridPanel((是否重读数据, 是否弹出图层选择界面) => LoadParcelObjects(zd, TopologyCheckForm.Instance.Results.E3ecI6g7BY.B2mNnP1Ui9, 是否重读数据, 是否弹出图层选择界面), name, AppHost.zd字典, zd, 是否刷新zd, params_s);
+					con = new AttributeGridPanel((是否重读数据, 是否弹出图层选择界面) => LoadParcelObjects(zd, TopologyCheckForm.Instance.Results.ObjectCollector.Parcels, 是否重读数据, 是否弹出图层选择界面), name, AppHost.zd字典, zd, 是否刷新zd, params_s);
 				}
 				else
 				{

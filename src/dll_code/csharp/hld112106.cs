@@ -48,6 +48,51 @@ namespace PropertyAreas
             Context = context;
         }
 
+        /// <summary>
+        /// 属性表里的宗地：户信息取自它的字段，户主名取自表里 sz权利人 所引用的字段
+        /// </summary>
+        public BuildingAreaCalculator(RalvoDor.字段表 fieldTable, CadLabeling.CadLabelTag owners, App.Grid.AttributeGridPanel host)
+            : this(fieldTable, (LandParcels.ParcelBuilding)owners.Source)
+        {
+            Owners = owners;
+            gridPanel = host;
+        }
+
+        /// <summary>
+        /// 户信息写回宗地对象的字段（只改内存，由调用处 SaveObjZD_）：表来自缓存文件的，写回那个文件，
+        /// 字段仍记文件名；否则按段放进几个同名的 户信息 字段，RebuildTable 把它们连起来读回
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SaveTable()
+        {
+            string name = Strings.GetStringByToken(518);
+            string text = (string)CopyNodeDeep(WorkingRoot);
+            if (LastRunKey != null)
+            {
+                string cachedFile = (string)ConcatParts(new string[]
+                {
+                    CoreSYS.OSEnvironment.GetDir(SkyGIS.o.e.sv.FileCache),
+                    Strings.GetStringByToken(24874),
+                    (string)GetCacheDirectory(SkyGIS.o.e.sv.FileCache),
+                    Strings.GetStringByToken(24874),
+                    LastRunKey,
+                    Strings.GetStringByToken(24880)
+                });
+                if (FileExists(cachedFile))
+                    DeleteFile(cachedFile);
+                File.WriteAllText(cachedFile, text, Encoding.UTF8);
+                text = LastRunKey;
+            }
+
+            ObjectData.zd.xdat.RemoveAll(t => StringEquals(t.name, name));
+            const int part = 250;
+            for (int i = 0; i == 0 || i < GetTextLength(text); i += part)
+            {
+                string piece = (string)SubstringOf(text, i, Math.Min(part, GetTextLength(text) - i));
+                ObjectData.zd.xdat.Add(new SkyGIS.Engine.CadDatOp.ZDdat(name, SkyGIS.Engine.CadDatOp.CADCode.ExtendedDataAsciiString, piece, ObjectData.zd.xdat.Count));
+            }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void RebuildTable()
         {
@@ -230,7 +275,7 @@ namespace PropertyAreas
                     continue;
                 foreach (UnitAreas.Unit unit in report.Units)
                 {
-                    if (unit.Space.Allocation.RawCount == floor.ToString())
+                    if (unit.Space.Value.RawCount == floor.ToString())
                         total += unit.独有建筑面积;
                 }
             }
@@ -249,7 +294,7 @@ namespace PropertyAreas
                     continue;
                 foreach (UnitAreas.Unit unit in report.Units)
                 {
-                    if (StringEquals(unit.Space.Allocation.RawCount, floor.ToString()))
+                    if (StringEquals(unit.Space.Value.RawCount, floor.ToString()))
                         total += unit.分摊建筑面积;
                 }
             }
@@ -479,12 +524,6 @@ namespace PropertyAreas
         internal static int GetTextLength(object a)
         {
             return ((string)a).Length;
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ToCoreString(object a)
-        {
-            return (CoreSYS.TextValue)(string)a;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

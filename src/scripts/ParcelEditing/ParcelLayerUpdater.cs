@@ -45,14 +45,14 @@ namespace ParcelEditing
 				SkyGIS.o.d.layer.GetLayer(StringTable.StringTable.GetStringByToken(31752)).Clear_();
 			}
 
-			areaChecker.ObjectCollector.xuRcnosiyo();
+			areaChecker.ObjectCollector.ProcessParcels();
 			int count = 1;
-			for (int i = 0; i < areaChecker.ObjectCollector.B2mNnP1Ui9.Count; i++)
+			for (int i = 0; i < areaChecker.ObjectCollector.Parcels.Count; i++)
 			{
-				LandParcels.ParcelBuilding parcel = areaChecker.ObjectCollector.B2mNnP1Ui9[i];
+				LandParcels.ParcelBuilding parcel = areaChecker.ObjectCollector.Parcels[i];
 				if (count % 10 == 0)
 				{
-					SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(31764), count, areaChecker.ObjectCollector.B2mNnP1Ui9.Count));
+					SkyGIS.o.e.sel.OutMsg(string.Format(StringTable.StringTable.GetStringByToken(31764), count, areaChecker.ObjectCollector.Parcels.Count));
 					CoreSYS.OS.DoEvents(0);
 				}
 				count++;
@@ -65,7 +65,7 @@ namespace ParcelEditing
 						{
 							report.SourceObj.zd.SaveObjZD_();
 						}
-						group.MainBuilding.pbXrhsjJWg.zd.SaveObjZD_();
+						group.MainBuilding.BuildingObject.zd.SaveObjZD_();
 					}
 					ClearBuildingFields(building);
 				}

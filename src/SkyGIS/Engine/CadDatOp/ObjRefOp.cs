@@ -29,6 +29,12 @@ namespace SkyGIS.Engine.CadDatOp
 			}
 			return r;
 		}
+
+		// 名称下加一批对象
+		public void Adds(string name, IEnumerable<T> objs)
+		{
+			GetObjRef(name).objs.AddRange(objs);
+		}
 	}
 
 	public class ObjRef<T>

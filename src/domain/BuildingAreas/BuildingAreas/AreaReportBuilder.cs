@@ -19,6 +19,11 @@ namespace AreaReporting2
         public double GrossArea;//架空层、公共部位目标分摊
         public double UsableArea;//地下室目标分摊
         public double ServiceArea;//公共屋面目标分摊
+        public AreaReportBuilder(Household household, PropertyAreas.BuildingAreaCalculator calculator, LandParcels.ParcelBuilding parcel)
+        {
+            Project = household;
+            buildings = new List<BuildingReport>();
+        }
         public CoreSYS2.AreaReport3 户面积
         {
             get
@@ -44,7 +49,7 @@ namespace AreaReporting2
         {
             foreach (var item in buildings)
             {
-                if (a == item.vUthc9j1xr)
+                if (a == item.Building)
                 {
                     return item;
                 }
@@ -57,7 +62,7 @@ namespace AreaReporting2
         public void CollectBuildingShares(BuildingModel2 a, List<Snapshot> snapshots)
         {
             var e0 = new BuildingReport();
-            e0.vUthc9j1xr = a;
+            e0.Building = a;
             e0.Units = new List<Unit>();
             foreach (var item in snapshots)
             {

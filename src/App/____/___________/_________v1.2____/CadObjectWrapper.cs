@@ -8,6 +8,12 @@ class CadObjectWrapper
     public object UserData;
     public SkyGIS.Engine.CadDatOp.ObjDat ObjData;
 
+    public CadObjectWrapper(object userData, SkyGIS.Engine.CadDatOp.ObjDat objData)
+    {
+        UserData = userData;
+        ObjData = objData;
+    }
+
     public SkyGe.GisBase.V3dLine TagAsLine()
     {
         if (ObjData.tag is SkyGe.GisBase.V3dLine)

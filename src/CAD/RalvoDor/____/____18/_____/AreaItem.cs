@@ -41,6 +41,10 @@ namespace AreaReport
         public bool IsRoot;
         public bool IsMain;
         public bool IsPrimary;
+        /// <summary>
+        /// 本户在该层没有分到份额。
+        /// </summary>
+        public bool IsUnallocated;
 
         /// <summary>
         /// 选择一个具体分公式。
@@ -288,6 +292,27 @@ namespace AreaReport
             this.Formula = report.FindFloorRecord(index);
             this.Length = report.GetFloorHeight(index);
             this.Profile = report.SourceObj;
+        }
+
+        /// <summary>
+        /// 主体房屋（逻辑幢）的一层。
+        /// </summary>
+        public AreaItem(BuildingFloors.BuildingModel2 entity, BuildingFloors2.BuildingFloorModel model, int index, bool isRoot, bool isPrimary)
+        {
+            this.Ratio = 1d;
+            this.IsPrimary = isPrimary;
+            this.IsRoot = isRoot;
+            this.IsMain = true;
+            this.SourceEntity = entity;
+            this.Layer = model.Selection;
+            this.Provider = model;
+            this.Index = index;
+            this.BaseArea = model.GetFloorArea(index, isPrimary);
+            this.Prefix = model.GetFloorName(index);
+            this.Label = model.GetFloorCode(index);
+            this.Formula = model.FindFloorEntry(index);
+            this.Length = model.GetFloorHeight(index);
+            this.Profile = model.BuildingObject;
         }
     }
 

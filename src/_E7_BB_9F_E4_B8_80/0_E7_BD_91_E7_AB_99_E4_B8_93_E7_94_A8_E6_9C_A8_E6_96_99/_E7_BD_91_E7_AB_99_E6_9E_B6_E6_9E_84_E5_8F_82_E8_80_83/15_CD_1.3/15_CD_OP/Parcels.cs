@@ -143,15 +143,15 @@ namespace LandParcels2
             }
             else
             {
-                name = house.Describe();
+                name = house.FloorText();
             }
             labels.Insert(0, new DataLabel(Strings.GetStringByToken(25264), name, false));
-            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25276), house.Describe(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25276), house.FloorText(), false));
             labels.Insert(0, new DataLabel(Strings.GetStringByToken(25288), house.层高.ToString(), false));
-            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25304), house.CountValues.Count.ToString(), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25304), house.Floors.Count.ToString(), false));
             labels.Insert(0, new DataLabel(Strings.GetStringByToken(25316), CoreSYS.Z.ListToTextDelVoid<string>(house.GetUnitNames(), separator, "", new int[0]), false));
             labels.Insert(0, new DataLabel(Strings.GetStringByToken(25328), CoreSYS.Z.ListToTextDelVoid<string>(house.GetUseTypes(), separator, "", new int[0]), false));
-            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25346), CoreSYS.Z.ListToTextDelVoid<string>(house.GetFloorNames(), separator, "", new int[0]), false));
+            labels.Insert(0, new DataLabel(Strings.GetStringByToken(25346), CoreSYS.Z.ListToTextDelVoid<string>(house.HouseNumbers(), separator, "", new int[0]), false));
             labels.Insert(0, new DataLabel(Strings.GetStringByToken(25364), CoreSYS.Z.ListToTextDelVoid<string>(house.房屋结构, separator, "", new int[0]), false));
             labels.Insert(0, new DataLabel(Strings.GetStringByToken(25376), house.建筑面积_单层.ToString(), false));
             labels.Insert(0, new DataLabel(Strings.GetStringByToken(25394), house.分摊面积_单层.ToString(), false));
@@ -542,7 +542,7 @@ namespace LandParcels2
                 {
                     ObjDat outline = ProjectInfo.ParcelObject.CloneObjDat();
                     outline.ver = new ObjVer(outline.ver.GetShpVers());
-                    ((ObjBase)outline.ver).obj = outline;
+                    outline.ver.obj = outline;
                     outline.layerName_虚拟 = Strings.GetStringByToken(26048);
                     AreaReport3 outlineLabels = new AreaReport3();
                     outlineLabels.dats = outline.DatLab.dats.ToList();
@@ -812,9 +812,9 @@ namespace LandParcels2
         {
             ProjectInfo = building;
             List<AreaReportBuilder> builders = new List<AreaReportBuilder>();
-            foreach (Household household in building.HouseholdPanel.Registry.Households)
+            foreach (Household household in building.HouseholdPanel.WorkingRoot.Sections)
             {
-                builders.Add(building.HouseholdPanel.Builder.FindGroup(household));
+                builders.Add(building.HouseholdPanel.Zones.FindGroup(household));
             }
             for (int floor = 0 - ProjectInfo.地下层数; floor <= ProjectInfo.地上层数; floor++)
             {
@@ -843,7 +843,7 @@ namespace LandParcels2
                         {
                             include = true;
                         }
-                        else if (entry.MainBuilding.ContainsFloor(floor) && floor != entry.MainBuilding.GetFloorSetSize())
+                        else if (entry.MainBuilding.IsFloorWithinCounts(floor) && floor != entry.MainBuilding.GetFloorSetSize())
                         {
                             include = true;
                             topFloor = false;
@@ -906,9 +906,9 @@ namespace LandParcels2
             Buildings = CreateHouseGroups(levelGroups);
             foreach (HouseGroup house in Buildings)
             {
-                house.CountValues.Add(house.GetCountValue());
+                house.Floors.Add(house.FloorIndex());
             }
-            MergedBuildings = HouseGroup.Merge(CreateHouseGroups(levelGroups));
+            MergedBuildings = HouseGroup.MergeDuplicates(CreateHouseGroups(levelGroups));
 
             List<List<AreaItem>> sourceGroups = RalvoDor.DatServices.fz分组<AreaItem>(Units, (x, y) => x.SourceEntity == y.SourceEntity);
             CoreSYS.LinqExp.SortSky<List<AreaItem>>(sourceGroups, (x, y) => x[0].SourceEntity.ReadValueAsInt() > y[0].SourceEntity.ReadValueAsInt());
@@ -917,7 +917,7 @@ namespace LandParcels2
             {
                 foreach (HouseGroup house in summary.Units)
                 {
-                    house.CountValues.Add(house.GetCountValue());
+                    house.Floors.Add(house.FloorIndex());
                 }
             }
             foreach (FloorAreaSummary summary in Groups)
@@ -927,7 +927,7 @@ namespace LandParcels2
             foreach (FloorAreaSummary summary in CreateFloorSummaries(sourceGroups))
             {
                 FloorAreaSummary mergedSummary = new FloorAreaSummary();
-                mergedSummary.Units = HouseGroup.Merge(summary.Units);
+                mergedSummary.Units = HouseGroup.MergeDuplicates(summary.Units);
                 MergedGroups.Add(mergedSummary);
             }
         }
@@ -937,11 +937,11 @@ namespace LandParcels2
             ProjectInfo = building;
             MainOwner = owner;
             List<AreaReportBuilder> builders = new List<AreaReportBuilder>();
-            foreach (Household household in building.HouseholdPanel.Registry.Households)
+            foreach (Household household in building.HouseholdPanel.WorkingRoot.Sections)
             {
-                builders.Add(building.HouseholdPanel.Builder.FindGroup(household));
+                builders.Add(building.HouseholdPanel.Zones.FindGroup(household));
             }
-            AreaReportBuilder ownerBuilder = building.HouseholdPanel.Builder.FindGroup(owner);
+            AreaReportBuilder ownerBuilder = building.HouseholdPanel.Zones.FindGroup(owner);
             for (int floor = 0 - ProjectInfo.地下层数; floor <= ProjectInfo.地上层数; floor++)
             {
                 if (floor == 0) continue;
@@ -975,7 +975,7 @@ namespace LandParcels2
                         {
                             include = true;
                         }
-                        else if (entry.MainBuilding.ContainsFloor(floor) && floor != entry.MainBuilding.GetFloorSetSize())
+                        else if (entry.MainBuilding.IsFloorWithinCounts(floor) && floor != entry.MainBuilding.GetFloorSetSize())
                         {
                             include = true;
                             topFloor = false;
@@ -1075,9 +1075,9 @@ namespace LandParcels2
             Buildings = CreateHouseGroups(levelGroups);
             foreach (HouseGroup house in Buildings)
             {
-                house.CountValues.Add(house.GetCountValue());
+                house.Floors.Add(house.FloorIndex());
             }
-            MergedBuildings = HouseGroup.Merge(CreateHouseGroups(levelGroups));
+            MergedBuildings = HouseGroup.MergeDuplicates(CreateHouseGroups(levelGroups));
 
             List<List<AreaItem>> sourceGroups = RalvoDor.DatServices.fz分组<AreaItem>(Units, (x, y) => x.SourceEntity == y.SourceEntity);
             CoreSYS.LinqExp.SortSky<List<AreaItem>>(sourceGroups, (x, y) => x[0].SourceEntity.ReadValueAsInt() > y[0].SourceEntity.ReadValueAsInt());
@@ -1086,13 +1086,13 @@ namespace LandParcels2
             {
                 foreach (HouseGroup house in summary.Units)
                 {
-                    house.CountValues.Add(house.GetCountValue());
+                    house.Floors.Add(house.FloorIndex());
                 }
             }
             foreach (FloorAreaSummary summary in CreateFloorSummaries(sourceGroups))
             {
                 FloorAreaSummary mergedSummary = new FloorAreaSummary();
-                mergedSummary.Units = HouseGroup.Merge(summary.Units);
+                mergedSummary.Units = HouseGroup.MergeDuplicates(summary.Units);
                 MergedGroups.Add(mergedSummary);
             }
         }

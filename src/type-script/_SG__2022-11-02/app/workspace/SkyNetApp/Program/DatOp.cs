@@ -199,7 +199,7 @@ namespace CadLabeling
 
                         if (editor != null && Editor.IsLoaded)
                         {
-                                Editor.GlU74jVBKU();
+                                Editor.SaveTable();
                                 rf = true;
                         }
                         if (Dat.zd != null && rf)
