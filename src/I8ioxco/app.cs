@@ -31,7 +31,7 @@ namespace Obfuscated.Root
                   var fwlays = LayerCheckForm.ExpandWithVariants(AppHost.AppContext.layer_fw.ToList(), true);
                   if(selectLayers)
                   {
-                        var frm1 = new LayerSelectForm();
+                        var frm1 = new LayerSelection4.LayerSelectForm();
                         frm1.ShowDialog();
                         if(frm1.isOK==false)
                             return;

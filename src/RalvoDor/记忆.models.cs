@@ -18,6 +18,10 @@ namespace RalvoDor
 		public bool zrz房屋楼层相同 = true;
 		/// <summary>不计算面积的房屋不参与自然幢</summary>
 		public bool zrz忽略不算面积的 = true;
+		/// <summary>镂空的附属物不归入自然幢</summary>
+		public bool zrz忽略镂空附属物 = true;
+		/// <summary>不计算面积的附属物不归入自然幢</summary>
+		public bool zrz忽略不算面积附属物 = true;
 		/// <summary>自然幢归组用的字段属性标签（脚本）</summary>
 		public string zrz字段属性标签 = "";
 		/// <summary>一幢由多个分离的面组成时，绘制成多个面</summary>

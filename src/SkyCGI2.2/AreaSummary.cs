@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SkyGIS.Engine.CadDatOp;
 using LanriNex.Engine.DatError;
+using RalvoDor;
 
 namespace AreaReport2
 {

@@ -200,7 +200,7 @@ namespace CadLayerCheck
 
 			var rootNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(19510), false, true, false);
 			var rootCheckNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(7012), rootNode, null, true);
-			CadDataOps.ObjListExtensions.BuildGroupedNodeItems(CadDataOps.ObjListExtensions.GroupByName(classifier.xiDsrec81R), rootCheckNode, CadDataOps.ObjListExtensions.NodeKind.Error, null, null);
+			CadDataOps.ObjListExtensions.BuildGroupedNodeItems(CadDataOps.ObjListExtensions.GroupByName(classifier.CalcAreaObjects), rootCheckNode, CadDataOps.ObjListExtensions.NodeKind.Error, null, null);
 			var rootCodeNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(7020), rootNode, null, true);
 			CadDataOps.ObjListExtensions.BuildGroupedNodeItems(CadDataOps.ObjListExtensions.GroupByName(classifier.HouseObjects), rootCodeNode, CadDataOps.ObjListExtensions.NodeKind.Error, null, null);
 
@@ -253,14 +253,14 @@ namespace CadLayerCheck
 
 		private void ApplyZdItems(SkyGIS.Engine.CadDatOp.ObjDat obj)
 		{
-			List<Ve1ulhrW7rDvggmiDUN.OJudSArcg3rb4utxibc.ZdItem> items = obj.tag as List<Ve1ulhrW7rDvggmiDUN.OJudSArcg3rb4utxibc.ZdItem>;
+			List<SkyGIS.Engine.CadDatOp.ZDdat> items = obj.tag as List<SkyGIS.Engine.CadDatOp.ZDdat>;
 			if (items == null)
 			{
 				return;
 			}
 			foreach (var item in items)
 			{
-				obj.zd.SetZDvalue(item.jMueELipgm(), item.DlGeYDMC4o(), true, false, SkyGIS.Engine.CadDatOp.CADCode.无效无法确定);
+				obj.zd.SetZDvalue(item.name, item.value, true, false, SkyGIS.Engine.CadDatOp.CADCode.无效无法确定);
 			}
 			obj.zd.SaveObjZD_();
 		}

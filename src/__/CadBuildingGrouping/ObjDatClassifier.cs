@@ -18,7 +18,6 @@ using CadDataOps;
 using OwnershipBoundaryCheck;
 using ParcelLabeling;
 using CadLayerCheck;
-using Cad = RalvoDor.cad;
 using Strings = StringTable.StringTable;
 namespace CadBuildingGrouping
 {
@@ -217,7 +216,7 @@ namespace CadBuildingGrouping
                     BoundaryPoint ownCentroid = target.ver.z质心最佳点;
                     if (candidates.Count >= 2 && isDraw)
                     {
-                        ObjDat line = CreateSegment(centroid, ownCentroid, candidate.en.Layer + Strings.GetStringByToken(3380) + LayerCheckForm.LayerSuffix);
+                        ObjDat line = CreateSegment(centroid, ownCentroid, candidate.en.Layer + Strings.GetStringByToken(3380) + LayerCheckForm.SecondLayerSuffix);
                         target.body.Add(Strings.GetStringByToken(20334), line);
                         candidate.body.Add(Strings.GetStringByToken(83546), line);
                         line.body.Add(Strings.GetStringByToken(83568), target);
@@ -698,7 +697,7 @@ namespace CadBuildingGrouping
             if (zjjb == 1)
             {
                 string c = Strings.GetStringByToken(16654);
-                Cad.sc(c);
+                RalvoDor.cad.sc(c);
                 CoreSYS.Steep.SteepShow(c);
                 return false;
             }
@@ -707,7 +706,7 @@ namespace CadBuildingGrouping
         }
         private void ClassifyObject(ObjDat a)
         {
-            if (a.en.Layer.Contains(Strings.GetStringByToken(3380) + LayerCheckForm.LayerSuffix))
+            if (a.en.Layer.Contains(Strings.GetStringByToken(3380) + LayerCheckForm.SecondLayerSuffix))
             {
                 if (a.type.typeCAD == CadObjType.Polyline)
                 {

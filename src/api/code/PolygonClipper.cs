@@ -104,6 +104,12 @@ namespace PolygonClipping
 
 			public int OtherIndex;
 
+			public IntersectionPoint(BoundaryPoint point, int polygonIndex, int otherIndex)
+			{
+				Point = point;
+				PolygonIndex = polygonIndex;
+				OtherIndex = otherIndex;
+			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public List<BoundaryPoint> GetLeadingPath(List<BoundaryPoint> polygon)

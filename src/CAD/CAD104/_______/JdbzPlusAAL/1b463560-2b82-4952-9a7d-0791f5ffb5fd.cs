@@ -479,11 +479,11 @@ namespace LandParcels
             LanriNex.Engine.DatError.NodeItem node = null;
             if (this.ParcelObject.PolDat != null)
             {
-                node = new LanriNex.Engine.DatError.NodeItem(this.ParcelObject.PolDat.dats, parent, level + "户" + BuildCountText());
+                node = new LanriNex.Engine.DatError.NodeItem(this.ParcelObject.PolDat.dats, parent, level + "户" + BuildCountText(), true);
             }
             else
             {
-                node = new LanriNex.Engine.DatError.NodeItem(this.ParcelObject, parent, level + "户" + BuildCountText());
+                node = new LanriNex.Engine.DatError.NodeItem(this.ParcelObject, parent, level + "户" + BuildCountText(), true);
             }
             int i = 1;
             foreach (var t in this.Buildings)
