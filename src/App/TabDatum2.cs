@@ -19,7 +19,7 @@ namespace TreeNavigation
             {
                 building
             });
-            this.treeView.Nodes.AddRange(builder.CreateGroupNodes(false, false, null, true, true, false).ToArray());
+            this.treeView.Nodes.AddRange(builder.BuildParcelNodes(null, null, true).ToArray());
             if (this.treeView.Nodes.Count > 0)
             {
                 this.treeView.Nodes[0].ExpandAll();

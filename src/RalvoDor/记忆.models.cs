@@ -24,8 +24,6 @@ namespace RalvoDor
 		public bool zrz忽略不算面积附属物 = true;
 		/// <summary>自然幢归组用的字段属性标签（脚本）</summary>
 		public string zrz字段属性标签 = "";
-		/// <summary>一幢由多个分离的面组成时，绘制成多个面</summary>
-		public bool zrz绘制多面 = true;
 
 		// 逻辑幢合并（分层分户）
 		public bool fct_合并逻辑幢;

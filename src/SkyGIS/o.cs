@@ -218,10 +218,9 @@ namespace SkyGIS
 			DoEvents(0);
 		}
 
-		// 输出到命令行，返回这段文字（调用处接着用它提示）
+		// 输出用的文字（调用者自己显示它）
 		public static string OutText(string text)
 		{
-			e.sel.OutMsg(text);
 			return text;
 		}
 	}

@@ -13,6 +13,11 @@ namespace SkyGIS.Engine.CadDatOp
 			GetObjRef(name).objs.Add(obj);
 		}
 
+		public void Adds(string name, IEnumerable<T> objs)
+		{
+			GetObjRef(name).objs.AddRange(objs);
+		}
+
 		// 这些名称下的对象，合在一起
 		public List<T> GetObjRefObjDats(params string[] names)
 		{
@@ -28,12 +33,6 @@ namespace SkyGIS.Engine.CadDatOp
 				ObjItem.Add(r = new ObjRef<T> { name = name });
 			}
 			return r;
-		}
-
-		// 名称下加一批对象
-		public void Adds(string name, IEnumerable<T> objs)
-		{
-			GetObjRef(name).objs.AddRange(objs);
 		}
 	}
 

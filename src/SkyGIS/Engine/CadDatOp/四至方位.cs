@@ -27,7 +27,6 @@ namespace SkyGIS.Engine.CadDatOp
 		{
 			this.ver = ver;
 			this.角度 = 角度;
-			lines = ver.ReadJZX(true);
 		}
 
 		// 折点从最靠包围盒左上角的拐角起重排（走向不变，末尾再放首点）；没有拐角时为空
@@ -53,8 +52,5 @@ namespace SkyGIS.Engine.CadDatOp
 			r.Add(new BoundaryPoint(r[0].x, r[0].y));
 			return r;
 		}
-
-		// 对象的各段界址线（相邻折点连成），各段的界址线对象、界址点对象由调用处挂上（jzx、jzd）
-		public List<V3dLine> lines;
 	}
 }
