@@ -30,6 +30,7 @@ namespace Snapshots
 			{
 				var copyGroup = new DrawingGroup();
 				copyGroup.CadData = group.CadData;
+				copyGroup.Children = new List<Allocation.AllocationRecord>();
 				foreach (var record in group.Children)
 				{
 					if (record.Allocator != household)
