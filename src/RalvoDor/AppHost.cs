@@ -40,6 +40,7 @@ namespace RalvoDor
 		{
 			读取记忆();
 			读取字典();
+			读取字段();
 			foreach (Type type in typeof(AppHost).Assembly.GetTypes().Where(t => t.IsDefined(typeof(功能组Attribute), false)))
 			{
 				object group = Activator.CreateInstance(type);
