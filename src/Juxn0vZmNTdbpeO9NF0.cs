@@ -37,14 +37,14 @@ namespace App.CadDatErrors
                 string tagKey = StringTable.StringTable.GetStringByToken(27190);
                 if (!PolygonGroupService.RequestConfirmation(csEntitys, tagKey))
                 {
-                    RunCadCommand(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
+                    RunCadCommand(StringTable.StringTable.GetStringByToken(19290), new object[0]);
                     return;
                 }
 
                 List<ObjDat> work = PolygonGroupService.QueryObjDatsByIds(csEntitys, tagKey);
                 if (listObj.Count != GetEntityCount(csEntitys))
                 {
-                    ShowMessage(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19054)));
+                    ShowMessage(StringTable.StringTable.GetStringByToken(19054));
                     return;
                 }
 

@@ -47,23 +47,23 @@ namespace App.CadDatErrors
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RemoveEntityFromCache(ObjDat a)
         {
-            if (Catalog.PrimaryFilter.FirstLayers.Contains((string)GetLayerName(a)))
+            if (Catalog.PrimaryFilter.SourceLayerNames.Contains((string)GetLayerName(a)))
             {
-                if (a.en is Polyline && !Catalog.PrimaryFilter.FirstKeptIds.ContainsKey(
+                if (a.en is Polyline && !Catalog.PrimaryFilter.SourceObjectsByOldId.ContainsKey(
                      ((DBObject)a.en).ObjectId.OldId))
                     SkyGIS.o.DelEn_(a.en);
                 return;
             }
-            if (Catalog.PrimaryFilter.SecondLayers.Contains(a.layerName))
+            if (Catalog.PrimaryFilter.ExtraLayerNames.Contains(a.layerName))
             {
-                if (a.en is Polyline && !Catalog.PrimaryFilter.SecondKeptIds.ContainsKey(
+                if (a.en is Polyline && !Catalog.PrimaryFilter.TargetObjectsByOldId.ContainsKey(
                      GetObjectId(a.en).OldId))
                     SkyGIS.o.DelEn_((Entity)GetEntity(a));
                 return;
             }
-            if (!Catalog.PrimaryFilter.ThirdLayers.Contains((string)GetLayerName(a))) return;
+            if (!Catalog.PrimaryFilter.ExcludedLayerNames.Contains((string)GetLayerName(a))) return;
             if (!(GetEntity(a) is Polyline)) return;
-            if (Catalog.PrimaryFilter.ThirdKeptIds.ContainsKey(GetObjectId(a.en).OldId)) return;
+            if (Catalog.PrimaryFilter.ExtraObjectsByOldId.ContainsKey(GetObjectId(a.en).OldId)) return;
             SkyGIS.o.DelEn_(a.en);
         }
 

@@ -21,6 +21,7 @@ using System.Windows.Forms;
 using CoreSYS2;
 using SkyGIS.Engine;
 using LanriNex.Engine.DatError;
+using ZDTConfig = App.Config.ZDTConfig;
 namespace App.CadDatErrors
 {
     partial class CuttingPanel : UserControl
@@ -254,14 +255,14 @@ namespace App.CadDatErrors
                 if (owner.TrySelectObjects(name, false))
                 {
                     List<ObjDat> sss = owner.BuildResultObjects();
-                    nextFun = owner.CreateLinkedResult(owner.objectIds, owner.selectedObject, owner.currentObject, owner.middleObjs, owner.pickPoint, name, sss, owner.Catalog.ri58BB5PUa, owner.Catalog.IRc8FNwBfj);
+                    nextFun = owner.CreateLinkedResult(owner.objectIds, owner.selectedObject, owner.currentObject, owner.middleObjs, owner.pickPoint, name, sss, owner.Catalog.ObjectsByCode, owner.Catalog.ObjectsByHandle);
                 }
             }
         }
         partial class EntityProcessor
         {
             public string name;
-            public ExportOptionsForm ownerFunction;
+            public BuildingExportUI.ExportOptionsForm ownerFunction;
             public CuttingPanel Owner;
             public bool isFenHu;
             public ParcelSelection all;

@@ -260,7 +260,7 @@ namespace App.Config
             DrawHelper.DrawRectangle(X1, Y1, X2, Y2, a, xxkColor);
 
             // 缩略图框
-            if (!((LanriNex.Config)EngineContext.d).zdt禁用缩略图)
+            if (!EngineContext.d.zdt禁用缩略图)
             {
                 double sX1 = Width * ((sBox.TopLeft.X - zbox.TopLeft.X) / zbox.Width);
                 double sX2 = Width * ((sBox.TopRight.X - zbox.TopLeft.X) / zbox.Width);

@@ -11,9 +11,9 @@ namespace App.CadDatErrors
         {
             internal void ProcessEntity(ObjDat t)
             {
-                if (Owner.Catalog.pYRNeqN9FQ.r19cMIN4JB.Contains(t.layerName))
+                if (Owner.Catalog.PrimaryFilter.SourceLayerNames.Contains(t.layerName))
                 {
-                    if (t.en is Polyline && !Owner.Catalog.pYRNeqN9FQ.vMFcHofj1r.ContainsKey(((DBObject)t.en).ObjectId.OldId))
+                    if (t.en is Polyline && !Owner.Catalog.PrimaryFilter.SourceObjectsByOldId.ContainsKey(((DBObject)t.en).ObjectId.OldId))
                     {
                         ObjZD zd = new ObjZD((DBObject)t.en);
                         zd.SetZDvalue(StringTable.StringTable.GetStringByToken(84046), StringTable.StringTable.GetStringByToken(84046), true, false, CADCode.ZD);
@@ -22,9 +22,9 @@ namespace App.CadDatErrors
                     return;
                 }
 
-                if (Owner.Catalog.pYRNeqN9FQ.PQPcKEjsvY.Contains(t.layerName))
+                if (Owner.Catalog.PrimaryFilter.ExtraLayerNames.Contains(t.layerName))
                 {
-                    if (t.en is Polyline && !Owner.Catalog.pYRNeqN9FQ.uPRcsYIa4g.ContainsKey(((DBObject)t.en).ObjectId.OldId))
+                    if (t.en is Polyline && !Owner.Catalog.PrimaryFilter.TargetObjectsByOldId.ContainsKey(((DBObject)t.en).ObjectId.OldId))
                     {
                         ObjZD zd = new ObjZD((DBObject)t.en);
                         zd.SetZDvalue(StringTable.StringTable.GetStringByToken(84046), StringTable.StringTable.GetStringByToken(84046), true, false, CADCode.ZD);
@@ -33,9 +33,9 @@ namespace App.CadDatErrors
                     return;
                 }
 
-                if (Owner.Catalog.pYRNeqN9FQ.vZ3ctjGXiN.Contains(t.layerName) && t.en is Polyline)
+                if (Owner.Catalog.PrimaryFilter.ExcludedLayerNames.Contains(t.layerName) && t.en is Polyline)
                 {
-                    if (!Owner.Catalog.pYRNeqN9FQ.vvYcQL2pVW.ContainsKey(((DBObject)t.en).ObjectId.OldId))
+                    if (!Owner.Catalog.PrimaryFilter.ExtraObjectsByOldId.ContainsKey(((DBObject)t.en).ObjectId.OldId))
                     {
                         ObjZD zd = new ObjZD((DBObject)t.en);
                         zd.SetZDvalue(StringTable.StringTable.GetStringByToken(84046), StringTable.StringTable.GetStringByToken(84046), true, false, CADCode.ZD);
@@ -94,7 +94,7 @@ namespace App.CadDatErrors
                 bool splitPages = !RalvoDor.AppHost.AppContext.fct_一幢一图 && !RalvoDor.AppHost.AppContext.fct_按宗成图;
 
                 SkyGIS.o.tFor_(Context.objFunction ?? (Context.objFunction = new SkyGIS.o.ObjMangFunctionObj(Context.ProcessEntity)), OpenMode.ForWrite);
-                nextFun = Context.Owner.RunCutting(Context.Owner.objectIds, Context.Owner.selectedObject, Context.Owner.currentObject, Context.Owner.middleObjs, Context.Owner.pickPoint, name, floors, null, Context.Owner.Catalog.IRc8FNwBfj, Context.Owner.CurrentItems.Count, true, splitPages, true);
+                nextFun = Context.Owner.RunCutting(Context.Owner.objectIds, Context.Owner.selectedObject, Context.Owner.currentObject, Context.Owner.middleObjs, Context.Owner.pickPoint, name, floors, null, Context.Owner.Catalog.ObjectsByHandle, Context.Owner.CurrentItems.Count, true, splitPages, true);
             }
         }
 

@@ -20,6 +20,7 @@ namespace App.CadDatErrors
     using SkyGe.GisBase;
     using RalvoDor;
     using RalvoDor._3输出.导航.MapForm;
+    using App.Config.ZDTConfig;
 
     internal partial class CuttingPanel : UserControl
     {
@@ -168,7 +169,7 @@ namespace App.CadDatErrors
 
         private void BuildLabelDraws(ObjDat bv, SkyEngin.ZJConf conf)
         {
-            var z2 = new TDQQ.s9.ZDTConfig.CurDatConf();
+            var z2 = new CurDatConf();
             z2.外图框 = new ObjDat(bv.ver.box.GetPs());
             z2.内图框 = new ObjDat(bv.ver.box.GetPs());
             z2.版面区 = bv.ver.box;

@@ -10,7 +10,6 @@ namespace App.CadDatErrors
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CuttingPanel));
             System.Windows.Forms.TreeNode treeNode1 = new System.Windows.Forms.TreeNode(StringTable.StringTable.GetStringByToken(41004));
             System.Windows.Forms.TreeNode treeNode2 = new System.Windows.Forms.TreeNode(StringTable.StringTable.GetStringByToken(48846));
             System.Windows.Forms.TreeNode treeNode3 = new System.Windows.Forms.TreeNode(StringTable.StringTable.GetStringByToken(41044), new System.Windows.Forms.TreeNode[] {
@@ -65,18 +64,7 @@ namespace App.CadDatErrors
             //
             // iconList
             //
-            this.iconList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(StringTable.StringTable.GetStringByToken(2854))));
             this.iconList.TransparentColor = System.Drawing.Color.Transparent;
-            this.iconList.Images.SetKeyName(0, StringTable.StringTable.GetStringByToken(41520));
-            this.iconList.Images.SetKeyName(1, StringTable.StringTable.GetStringByToken(46670));
-            this.iconList.Images.SetKeyName(2, StringTable.StringTable.GetStringByToken(48856));
-            this.iconList.Images.SetKeyName(3, StringTable.StringTable.GetStringByToken(48870));
-            this.iconList.Images.SetKeyName(4, StringTable.StringTable.GetStringByToken(48890));
-            this.iconList.Images.SetKeyName(5, StringTable.StringTable.GetStringByToken(48914));
-            this.iconList.Images.SetKeyName(6, StringTable.StringTable.GetStringByToken(48934));
-            this.iconList.Images.SetKeyName(7, StringTable.StringTable.GetStringByToken(48952));
-            this.iconList.Images.SetKeyName(8, StringTable.StringTable.GetStringByToken(48968));
-            this.iconList.Images.SetKeyName(9, StringTable.StringTable.GetStringByToken(5004));
             //
             // NodeContextMenu
             //

@@ -23,6 +23,14 @@ namespace CuttingConfig
         SortBox firstSortBox, secondSortBox;
         public bool CloseRequested;
         public CuttingMainDat CuttingData;
+        public CuttingConfigForm(string mapname, SortBox box, SortBox box2, int total)
+        {
+            InitializeComponent();
+            this.Text = mapname;
+            firstSortBox = box;
+            secondSortBox = box2;
+            this.hintLabel.Text = this.hintLabel.Text + " 共" + total + "幅";
+        }
         public string UserFilePath()
         {
             return AppHost.PluginPaths.插件目录 + "\\数据库连接配置文件" +this.Text +  ".DAT";

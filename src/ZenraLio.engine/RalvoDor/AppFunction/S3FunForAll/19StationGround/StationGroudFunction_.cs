@@ -123,7 +123,7 @@ namespace App.CadDatErrors
                 MessageBox.Show(Strings.GetStringByToken(47786) + ex.ToString());
             }
             RunCadCommand(FormatText2(Strings.GetStringByToken(47932), state.name), new object[0]);
-            SkyGIS.o.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(DelegateCache.Instance.OnCommandDone), 100);
+            SkyGIS.o.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(DelegateCache.Instance.ayw), 100);
         }
 
         private void ShowSelectionForm(string name, bool isFenHu)
@@ -198,7 +198,7 @@ namespace App.CadDatErrors
         private void ScheduleDelayedRun()
         {
             SkyGIS.o.tFor_(new SkyGIS.o.ObjMangFunctionObj(RemoveEntityFromCache), OpenMode.ForWrite);
-            SkyGIS.o.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(DelegateCache.Instance.OnScheduledRun), 100);
+            SkyGIS.o.e.eve.sRun.AddFunOne(new LanriNex.Engine.Exp.SleepRun.RunFun(DelegateCache.Instance.ayx), 100);
         }
 
         /// <summary>
