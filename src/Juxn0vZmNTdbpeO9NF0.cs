@@ -18,7 +18,7 @@ namespace App.CadDatErrors
         {
             internal void ShowCuttingPanel()
             {
-                var builder = PromptHelper.TopologyCheckForm.Instance.Results.E3ecI6g7BY.ProcessParcels(true, false);
+                var builder = PromptHelper.TopologyCheckForm.Instance.Results.ObjectCollector.ProcessParcels(true, false);
                 if (builder == null) return;
 
                 builder.IndexObjects();
@@ -80,7 +80,7 @@ namespace App.CadDatErrors
 
             internal bool ayl(ParcelBuilding t)
             {
-                return t.HouseholdPanel.zn0WBKlTOW.O515VrUcdt.Count >= 2;
+                return t.HouseholdPanel.WorkingRoot.Sections.Count >= 2;
             }
 
             internal bool aym(ParcelBuilding a, ParcelBuilding b)

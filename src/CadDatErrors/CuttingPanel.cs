@@ -189,12 +189,6 @@ namespace App.CadDatErrors
         internal static object GetChildNodes(object a) { return ((TreeNode)a).Nodes; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetLabelMenu(object a, int b, int c, object d)
-        {
-            return ((AreaReport3)a).GetLabel(b, c, (ContextMenuStrip)d);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool IsChecked(object a) { return ((CheckBox)a).Checked; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -334,12 +328,6 @@ namespace App.CadDatErrors
         internal static object GetZdValue(object a, object b, object c, CADCode d)
         {
             return ((ObjZD)a).GetZDvalue((string)b, (string)c, d);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetOutMessage(object a, object b)
-        {
-            return ((SkyGIS.Engine.Select)a).OutMsg((string)b);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -44,5 +44,7 @@ namespace LanriNex
 	public enum curType
 	{
 		拓扑拆分后的面,
+		/// <summary>裁剪范围本身（出图的边界对象）</summary>
+		Boundary,
 	}
 }

@@ -140,7 +140,7 @@ namespace App.CadDatErrors
             internal void FlyNodeObject()
             {
                 BuildingGroup a = node.Tag as BuildingGroup;
-                new NodeItem(a.MainBuilding.pbXrhsjJWg)
+                new NodeItem(a.MainBuilding.BuildingObject)
                 {
                     flyObjs = new List<ObjDat>() { a.Anchor.Marker.ParcelObject }
                 }.fly(60, true);
@@ -177,7 +177,7 @@ namespace App.CadDatErrors
             public Household owner;
             internal void ProcessGroups()
             {
-                if (obj.HouseholdPanel.zn0WBKlTOW.O515VrUcdt.Count <= 1)
+                if (obj.HouseholdPanel.WorkingRoot.Sections.Count <= 1)
                 {
                     if (obj.GetBuildingObjects().Count == 0)
                     {
@@ -192,7 +192,7 @@ namespace App.CadDatErrors
                 foreach (BuildingModel2 g in a.Buildings)
                 {
                     var gg = g;
-                    if (owner.Store.FL55ybVQ43.Where(t => t.Label == gg.ResolveScriptValue()).Count() != 0)
+                    if (owner.Store.Items.Where(t => t.Label == gg.ResolveScriptValue()).Count() != 0)
                     {
                         objs.Add(g.ObjData);
                     }

@@ -101,7 +101,7 @@ namespace App.CadDatErrors
                 }
                 NewHead = BH2;
             }
-            List<List<LandParcels.ParcelBuilding>> list_list = RalvoDor.DatServices.fz分组<LandParcels.ParcelBuilding>(NewHead, d => d.ParcelObject.en.根.GetProperty("业主名称").ToString());
+            List<List<LandParcels.ParcelBuilding>> list_list = RalvoDor.DatServices.fz分组<LandParcels.ParcelBuilding>(NewHead, d => d.ParcelObject.Lab.RunScript("业主名称", "", false));
             foreach (List<LandParcels.ParcelBuilding> head_i in list_list)
             {
                 head_i.SortSky(d => d.ParcelObject.fQILYNpRcgV);

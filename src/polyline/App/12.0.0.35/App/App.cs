@@ -77,7 +77,10 @@ namespace App.CadDatErrors
         {
             InitializeComponent();
             layerTree.isSels = true;
-            layerTree.AfterSelect += (s, e) => ProcessSelectedNode();
+            layerTree.AfterSelect += (s, e) =>
+            {
+                if (IsChecked(FilterCheck)) ProcessSelectedNode();
+            };
             BindMouseDown(layerTree, new MouseEventHandler(OnMouseDownReset));
             FilterCheck.Checked = RalvoDor.AppHost.AppContext.is预览_开启定位;
             BindCheckedChanged(FilterCheck, new EventHandler(SaveLocateSettings));

@@ -253,7 +253,7 @@ namespace App.CadDatErrors
             }
             if (withMiddle && middle.Count == 0)
             {
-                GetOutMessage(SkyGIS.o.e.sel, Strings.GetStringByToken(48346));
+                SkyGIS.o.e.sel.OutMsg(Strings.GetStringByToken(48346));
             }
 
             if (start == null || end == null)
