@@ -50,6 +50,14 @@ namespace SkyEngin
 		/// </summary>
 		public void DrawTK(CuttingConf.AnchorLayerOp anchor, bool 隐藏主裁剪图层, bool 合页输出, bool 合页跳行, bool 预览)
 		{
+			int pages = 0;
+			SkyGIS.o.t(x => pages = Draw(anchor, 隐藏主裁剪图层, 合页输出, 合页跳行, 预览));
+			SkyGIS.o.e.sel.OutMsg("出图 " + pages + " 幅");
+		}
+
+		// 在当前事务里画各幅，返回幅数
+		int Draw(CuttingConf.AnchorLayerOp anchor, bool 隐藏主裁剪图层, bool 合页输出, bool 合页跳行, bool 预览)
+		{
 			SortBox outer = wtk.ver.box;
 			SortBox inner = ntk.ver.box;
 			double gapX = outer.Width * (合页输出 ? 1.0 : 1.2);
@@ -107,10 +115,10 @@ namespace SkyEngin
 					{
 						continue;
 					}
-					SkyGIS.o.CopyEntity_(obj.en).TransformBy(m);
+					SkyGIS.o.CopyEntity_(obj.en.ObjectId).TransformBy(m);
 				}
 			}
-			SkyGIS.o.e.sel.OutMsg("出图 " + page + " 幅");
+			return page;
 		}
 	}
 }

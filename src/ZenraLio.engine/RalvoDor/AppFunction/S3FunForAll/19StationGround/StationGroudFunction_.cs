@@ -353,8 +353,6 @@ namespace BuildingExportUI
         /// <summary>图名后缀（出图命令名的后一段）</summary>
         public string GTjGLANYYh = "";
 
-        readonly JnySEytFCOid0k52mNH.ParcelSelection all;
-        readonly bool isFenHu;
         readonly TextBox nameBox = new TextBox();
         readonly CheckBox 按宗成图 = new CheckBox();
         readonly CheckBox 一幢一图 = new CheckBox();
@@ -368,8 +366,6 @@ namespace BuildingExportUI
 
         public ExportOptionsForm(string title, JnySEytFCOid0k52mNH.ParcelSelection all, bool isFenHu)
         {
-            this.all = all;
-            this.isFenHu = isFenHu;
             Title = title;
             Text = title;
             ClientSize = new System.Drawing.Size(360, 420);
