@@ -37,14 +37,14 @@ namespace App.CadDatErrors
                 string tagKey = StringTable.StringTable.GetStringByToken(27190);
                 if (!PolygonGroupService.RequestConfirmation(csEntitys, tagKey))
                 {
-                    RunCadCommand(StringTable.StringTable.GetStringByToken(19290), new object[0]);
+                    RunCadCommand(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19290)), new object[0]);
                     return;
                 }
 
                 List<ObjDat> work = PolygonGroupService.QueryObjDatsByIds(csEntitys, tagKey);
                 if (listObj.Count != GetEntityCount(csEntitys))
                 {
-                    ShowMessage(StringTable.StringTable.GetStringByToken(19054));
+                    ShowMessage(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19054)));
                     return;
                 }
 

@@ -89,6 +89,22 @@ namespace SkyGIS.Engine.CadDatOp
 			get { return new BoundaryPoint(minX, minY); }
 		}
 
+		// 角点（CAD 点）
+		public Autodesk.AutoCAD.Geometry.Point3d TopLeft
+		{
+			get { return new Autodesk.AutoCAD.Geometry.Point3d(minX, maxY, 0); }
+		}
+
+		public Autodesk.AutoCAD.Geometry.Point3d TopRight
+		{
+			get { return new Autodesk.AutoCAD.Geometry.Point3d(maxX, maxY, 0); }
+		}
+
+		public Autodesk.AutoCAD.Geometry.Point3d BotLeft
+		{
+			get { return new Autodesk.AutoCAD.Geometry.Point3d(minX, minY, 0); }
+		}
+
 		// 四角，从左上起顺时针
 		public List<BoundaryPoint> GetPs()
 		{
@@ -120,22 +136,6 @@ namespace SkyGIS.Engine.CadDatOp
 		{
 			return box.minX <= maxX + tolerance && box.maxX >= minX - tolerance
 				&& box.minY <= maxY + tolerance && box.maxY >= minY - tolerance;
-		}
-
-		// 角点（CAD 点）
-		public Autodesk.AutoCAD.Geometry.Point3d TopLeft
-		{
-			get { return new Autodesk.AutoCAD.Geometry.Point3d(minX, maxY, 0); }
-		}
-
-		public Autodesk.AutoCAD.Geometry.Point3d TopRight
-		{
-			get { return new Autodesk.AutoCAD.Geometry.Point3d(maxX, maxY, 0); }
-		}
-
-		public Autodesk.AutoCAD.Geometry.Point3d BotLeft
-		{
-			get { return new Autodesk.AutoCAD.Geometry.Point3d(minX, minY, 0); }
 		}
 	}
 }

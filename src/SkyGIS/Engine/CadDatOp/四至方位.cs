@@ -52,9 +52,5 @@ namespace SkyGIS.Engine.CadDatOp
 			r.Add(new BoundaryPoint(r[0].x, r[0].y));
 			return r;
 		}
-
-		// 四至里各段界址线挂的界址线对象、界址点对象（按 lines 的顺序收集）
-		public List<ObjDat> jzxs = new List<ObjDat>();
-		public List<ObjDat> jzds = new List<ObjDat>();
 	}
 }
