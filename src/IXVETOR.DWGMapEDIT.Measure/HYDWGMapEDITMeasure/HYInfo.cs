@@ -21,6 +21,7 @@ using System.Windows.Forms;
 using CoreSYS2;
 using SkyGIS.Engine;
 using LanriNex.Engine.DatError;
+using ZDTConfig = App.Config.ZDTConfig;
 namespace App.CadDatErrors
 {
     partial class CuttingPanel : UserControl
@@ -139,7 +140,7 @@ namespace App.CadDatErrors
             internal void FlyNodeObject()
             {
                 BuildingGroup a = node.Tag as BuildingGroup;
-                new NodeItem(a.MainBuilding.pbXrhsjJWg)
+                new NodeItem(a.MainBuilding.BuildingObject)
                 {
                     flyObjs = new List<ObjDat>() { a.Anchor.Marker.ParcelObject }
                 }.fly(60, true);
@@ -176,7 +177,7 @@ namespace App.CadDatErrors
             public Household owner;
             internal void ProcessGroups()
             {
-                if (obj.HouseholdPanel.zn0WBKlTOW.O515VrUcdt.Count <= 1)
+                if (obj.HouseholdPanel.WorkingRoot.Sections.Count <= 1)
                 {
                     if (obj.GetBuildingObjects().Count == 0)
                     {
@@ -191,7 +192,7 @@ namespace App.CadDatErrors
                 foreach (BuildingModel2 g in a.Buildings)
                 {
                     var gg = g;
-                    if (owner.Store.FL55ybVQ43.Where(t => t.Label == gg.ResolveScriptValue()).Count() != 0)
+                    if (owner.Store.Items.Where(t => t.Label == gg.ResolveScriptValue()).Count() != 0)
                     {
                         objs.Add(g.ObjData);
                     }
@@ -254,14 +255,14 @@ namespace App.CadDatErrors
                 if (owner.TrySelectObjects(name, false))
                 {
                     List<ObjDat> sss = owner.BuildResultObjects();
-                    nextFun = owner.CreateLinkedResult(owner.objectIds, owner.selectedObject, owner.currentObject, owner.middleObjs, owner.pickPoint, name, sss, owner.Catalog.ri58BB5PUa, owner.Catalog.IRc8FNwBfj);
+                    nextFun = owner.CreateLinkedResult(owner.objectIds, owner.selectedObject, owner.currentObject, owner.middleObjs, owner.pickPoint, name, sss, owner.Catalog.ObjectsByCode, owner.Catalog.ObjectsByHandle);
                 }
             }
         }
         partial class EntityProcessor
         {
             public string name;
-            public ExportOptionsForm ownerFunction;
+            public BuildingExportUI.ExportOptionsForm ownerFunction;
             public CuttingPanel Owner;
             public bool isFenHu;
             public ParcelSelection all;
