@@ -23,6 +23,7 @@ public class FieldTableTests
 	public void TheSettingsGoOutToAZipAndComeBack()
 	{
 		Cad.Start();
+		AppHost.读取记忆(); // other tests put a 记忆 of their own in its place
 		string zip = Path.Combine(Path.GetTempPath(), "配置-" + System.Guid.NewGuid().ToString("N") + ".zip");
 		AppHost.zd字段.宗地.说明 = "导出时";
 		Cad.Run("x1", zip);

@@ -43,6 +43,13 @@ namespace CoreSYS
 			}
 			catch (Exception) { return false; }
 		}
+
+		/// <summary>写到 file（以后的 Save 也写到它）</summary>
+		public bool Save(string file)
+		{
+			XmlFile = file;
+			return Save();
+		}
 	}
 
 	/// <summary>XML 读写器</summary>
