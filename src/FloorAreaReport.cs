@@ -57,11 +57,11 @@ namespace BuildingAreaReports
 		}
 		public int 地下层数
 		{
-			get{return areaCalculator.GetFloorCount(false);}
+			get{return GetAreaCalculator().GetFloorCount(false);}
 		}
 		public int 地上层数
 		{
-			get{return areaCalculator.GetFloorCount(true);}
+			get{return GetAreaCalculator().GetFloorCount(true);}
 		}
 		public int 总层数
 		{
@@ -79,7 +79,7 @@ namespace BuildingAreaReports
 		/// <returns></returns>
 		public int GetLowestFloor()
 		{
-			return areaCalculator.GetFloorLimit(false);
+			return GetAreaCalculator().GetFloorLimit(false);
 		}
 		/// <summary>
 		/// 返回地上层楼层范围上限
@@ -87,12 +87,12 @@ namespace BuildingAreaReports
 		/// <returns></returns>
 		public int GetHighestFloor()
 		{
-			return areaCalculator.GetFloorLimit(true);
+			return GetAreaCalculator().GetFloorLimit(true);
 		}
 		
 		public int GetItemCount()
 		{
-			return areaCalculator.GetItemCount();
+			return GetAreaCalculator().GetItemCount();
 		}
 		
 		public string 面积系数
@@ -175,7 +175,7 @@ namespace BuildingAreaReports
 				double rslt;
 
 				//镂空层没有建筑占地面积
-				if(areaCalculator.GetFormula(1).是否镂空)
+				if(GetAreaCalculator().GetFormula(1).是否镂空)
 					return 0;
 				
 				rslt = SourceObj.ver.g.Area - SourceObj.tagDouble2;
@@ -296,7 +296,7 @@ namespace BuildingAreaReports
 		public string JoinComponentNames()
 		{
 			List<string> objs = new List<string>();
-			foreach(var mj in this.areaCalculator.Formulas)
+			foreach(var mj in GetAreaCalculator().Formulas)
 				objs.Add(mj.取部件名称(部件名称));
 			
 			objs = DatServices.sc删除重复(objs, t => t);
@@ -308,7 +308,7 @@ namespace BuildingAreaReports
 		public List<string> GetComponentNames()
 		{
 			List<string> rslt = new List<string>();
-			foreach(var mj in this.areaCalculator.Formulas)
+			foreach(var mj in GetAreaCalculator().Formulas)
 				rslt.Add(mj.取部件名称(部件名称));
 			
 			rslt = DatServices.sc删除重复(rslt, t => t);
@@ -352,7 +352,7 @@ namespace BuildingAreaReports
 			for (int i = -地下层数; i <= 地上层数; i++)
 			{
 				if (i == 0) continue;
-				MJdat mj = (MJdat)areaCalculator.GetFormula(i);
+				MJdat mj = (MJdat)GetAreaCalculator().GetFormula(i);
 				App.Startup2.Bootstrap2 x = new App.Startup2.Bootstrap2();
 				x.Index = i;
 				x.Title = mj.name;

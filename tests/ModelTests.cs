@@ -13,23 +13,61 @@ using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 /// </summary>
 public class ModelTests
 {
-	// A closed square on the current space carrying the given SKYZD fields.
-	static ObjDat Record(params string[] fields)
+	static string T(int token) => StringTable.StringTable.GetStringByToken(token);
+
+	static void Add(Database db, Entity en)
 	{
-		Database db = AcadApp.DocumentManager.Add(null).Database;
+		using (Transaction tr = db.TransactionManager.StartTransaction())
+		{
+			var apps = (RegAppTable)tr.GetObject(db.RegAppTableId, OpenMode.ForWrite);
+			foreach (string app in new[] { "SOUTH", "SKYZD" }.Where(a => !apps.Has(a)))
+			{
+				apps.Add(new RegAppTableRecord { Name = app });
+			}
+			((BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite)).AppendEntity(en);
+			tr.Commit();
+		}
+	}
+
+	// A closed w x h rectangle carrying the given SKYZD fields (and a CASS code with floors, when given).
+	static ObjDat Record(Database db, double w, double h, string cass, int floors, params string[] fields)
+	{
 		var pl = new Polyline { Closed = true };
-		foreach (var (x, y) in new[] { (0, 0), (10, 0), (10, 10), (0, 10) })
+		foreach (var (x, y) in new[] { (0, 0), (w, 0), (w, h), (0, h) })
 		{
 			pl.AddVertexAt(pl.NumberOfVertices, new Point2d(x, y), 0, 0, 0);
 		}
-		using (Transaction tr = db.TransactionManager.StartTransaction())
+		Add(db, pl);
+		if (cass != null)
 		{
-			((RegAppTable)tr.GetObject(db.RegAppTableId, OpenMode.ForWrite)).Add(new RegAppTableRecord { Name = "SKYZD" });
-			((BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite)).AppendEntity(pl);
-			tr.Commit();
+			pl.XData = new ResultBuffer(new TypedValue(1001, "SOUTH"), new TypedValue(1000, cass), new TypedValue(1071, floors));
 		}
 		pl.XData = new ResultBuffer(new[] { new TypedValue(1001, "SKYZD") }.Concat(fields.Select(f => new TypedValue(1000, f))).ToArray());
 		return new ObjDat(pl, true, true);
+	}
+
+	static ObjDat Record(params string[] fields) => Record(AcadApp.DocumentManager.Add(null).Database, 10, 10, null, 0, fields);
+
+	// A house of w x h with its area-coefficient text as a note, in a natural building of its own.
+	static ObjDat Zone(Database db, double w, double h, int floors, string coefficient)
+	{
+		ObjDat zone = Record(db, w, h, null, 0);
+		ObjDat house = Record(db, w, h, "141101", floors);
+		var note = new DBText { TextString = coefficient, Position = new Point3d(1, 1, 0) };
+		Add(db, note);
+		house.body.Add("FQtbkEKHCPv1iOWL8M3u", new ObjDat(note, true, true));
+		zone.body.Add(T(28098), house);
+		return zone;
+	}
+
+	static LandParcels.ParcelBuilding Parcel(Database db, params ObjDat[] zones)
+	{
+		ObjDat parcel = Record(db, 20, 20, null, 0, "权利人", "张三、李四");
+		foreach (ObjDat zone in zones)
+		{
+			parcel.body.Add(T(27930), zone);
+		}
+		return new LandParcels.ParcelBuilding(parcel);
 	}
 
 	[Fact]
@@ -46,5 +84,17 @@ public class ModelTests
 		List<CadLabeling.CadLabelTag> tags = ParcelDataLoader.Instance.CollectFromSource(table, () => new List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> { new ndUHAUXXECybaI7b0OT.CadObjectWrapper(null, dat) });
 
 		Assert.Equal(new[] { "张三", "张三的宗地（100平方米）" }, tags.Single().Fields.Select(f => f.GetCachedValue()));
+	}
+
+	[Fact]
+	public void AHouseholdsFloorsAndAreasComeFromItsBuildingsCoefficients()
+	{
+		Cad.Start();
+		Database db = AcadApp.DocumentManager.Add(null).Database;
+		var household = Parcel(db, Zone(db, 10, 10, 3, "1;0.5@3"), Zone(db, 5, 4, 2, "1"));
+
+		Assert.Equal(3, household.地上层数);
+		Assert.Equal(100 * 2.5 + 20 * 2, household.建筑面积, 6);
+		Assert.Equal(new[] { 100.0, 100, 50 }, household.Buildings[0].幢层面积.Select(l => double.Parse(l.RunScript(T(20062)))));
 	}
 }

@@ -119,7 +119,7 @@ namespace BuildingFloors2
 
 		public int GetFloorSetSize()
 		{
-			return CountFloorSetItems(floorSet);
+			return CountFloorSetItems(GetOrCreateFloorSet());
 		}
 
 		public string GetFloorCode(int floor)
@@ -155,7 +155,7 @@ namespace BuildingFloors2
 				{
 					continue;
 				}
-				MJdat formula = floorSet.GetFormula(floor);
+				MJdat formula = GetOrCreateFloorSet().GetFormula(floor);
 				Bootstrap2 part = new Bootstrap2();
 				part.Index = floor;
 				part.Title = formula.name;
@@ -197,7 +197,7 @@ namespace BuildingFloors2
 		public string JoinPartNames()
 		{
 			List<String> names = new List<String>();
-			foreach (MJdat formula in floorSet.Formulas)
+			foreach (MJdat formula in GetOrCreateFloorSet().Formulas)
 			{
 				names.Add((string)GetPartNameOf(formula, 部件名称));
 			}
@@ -208,7 +208,7 @@ namespace BuildingFloors2
 
 		public List<String> GetDistinctPartNames()
 		{
-			List<String> names = floorSet.Formulas.ConvertAll<String>((MJdat t) =>
+			List<String> names = GetOrCreateFloorSet().Formulas.ConvertAll<String>((MJdat t) =>
 			{
 				return t.取部件名称(部件名称);
 			});
@@ -279,7 +279,7 @@ namespace BuildingFloors2
 		{
 			get
 			{
-				return CountFloors(floorSet, false);
+				return CountFloors(GetOrCreateFloorSet(), false);
 			}
 		}
 
@@ -287,18 +287,18 @@ namespace BuildingFloors2
 		{
 			get
 			{
-				return CountFloors(floorSet, true);
+				return CountFloors(GetOrCreateFloorSet(), true);
 			}
 		}
 
 		public int CountBasementLevels()
 		{
-			return floorSet.GetFloorLimit(false);
+			return GetOrCreateFloorSet().GetFloorLimit(false);
 		}
 
 		public int CountAboveGroundLevels()
 		{
-			return CountFloorsFrom(floorSet, true);
+			return CountFloorsFrom(GetOrCreateFloorSet(), true);
 		}
 
 		public int 总层数
