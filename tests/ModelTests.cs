@@ -97,4 +97,41 @@ public class ModelTests
 		Assert.Equal(100 * 2.5 + 20 * 2, household.建筑面积, 6);
 		Assert.Equal(new[] { 100.0, 100, 50 }, household.Buildings[0].幢层面积.Select(l => double.Parse(l.RunScript(T(20062)))));
 	}
+
+	[Fact]
+	public void TheHouseholdTableStartsOneHouseholdPerOwnerAndReadsBackWhatWasSaved()
+	{
+		Cad.Start();
+		字段表 kept = AppHost.zd字段.户信息;
+		string owner = AppHost.AppContext.sz权利人;
+		try
+		{
+			AppHost.zd字段.户信息 = new 字段表 { 名称 = "户信息", 说明 = "" };
+			foreach (string name in new[] { "户号", "姓名", "分摊比例" })
+			{
+				AppHost.zd字段.户信息.dats.Add(new 字段项("户", name, "", "", "", autoType.挂接修改字段, ""));
+			}
+			AppHost.AppContext.sz权利人 = "权利人";
+			Database db = AcadApp.DocumentManager.Add(null).Database;
+			LandParcels.ParcelBuilding parcel = Parcel(db);
+
+			parcel.OpenHouseholdPanel();
+			List<Households.Household> households = parcel.HouseholdPanel.WorkingRoot.Sections;
+			Assert.Equal(new[] { "张三", "李四" }, households.Select(h => h.姓名));
+			Assert.Equal(new[] { 1.0, 1.0 }, households.Select(h => h.分摊比例));
+
+			households[1].Keys[2] = "0.4";
+			parcel.HouseholdPanel.SaveTable();
+			parcel.ParcelObject.zd.SaveObjZD_();
+			var again = new LandParcels.ParcelBuilding(new ObjDat(parcel.ParcelObject.en, true, true));
+			again.OpenHouseholdPanel();
+			Assert.Equal(new[] { "张三", "李四" }, again.HouseholdPanel.WorkingRoot.Sections.Select(h => h.姓名));
+			Assert.Equal(new[] { 1.0, 0.4 }, again.HouseholdPanel.WorkingRoot.Sections.Select(h => h.分摊比例));
+		}
+		finally
+		{
+			AppHost.zd字段.户信息 = kept;
+			AppHost.AppContext.sz权利人 = owner;
+		}
+	}
 }
