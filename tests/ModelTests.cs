@@ -134,4 +134,52 @@ public class ModelTests
 			AppHost.AppContext.sz权利人 = owner;
 		}
 	}
+
+	[Fact]
+	public void AFloorIsSharedByItsHouseholdsInProportionAndOwnedByASoleOne()
+	{
+		Cad.Start();
+		字段表 kept = AppHost.zd字段.户信息;
+		string owner = AppHost.AppContext.sz权利人;
+		try
+		{
+			AppHost.zd字段.户信息 = new 字段表 { 名称 = "户信息", 说明 = "" };
+			AppHost.zd字段.户信息.dats.Add(new 字段项("户", "姓名", "", "", "", autoType.挂接修改字段, ""));
+			AppHost.AppContext.sz权利人 = "权利人";
+			Database db = AcadApp.DocumentManager.Add(null).Database;
+			LandParcels.ParcelBuilding parcel = Parcel(db, Zone(db, 10, 10, 2, "1"));
+			parcel.OpenHouseholdPanel();
+			parcel.HouseholdPanel.InitializeZones();
+			var building = parcel.Buildings[0];
+			Assert.Equal((0, 200), (parcel.HouseholdPanel.SumExclusiveArea(building), parcel.HouseholdPanel.SumSharedArea(building)));
+
+			// 张三 holds 3 parts of floor 1, 李四 1 part of floor 1 and all of floor 2; saved and read back as the panel does
+			var shares = new[] { new[] { ("1", "3") }, new[] { ("1", "1"), ("2", "1") } };
+			for (int h = 0; h < 2; h++)
+			{
+				var reading = new Telemetry.SensorReading { Label = building.ResolveScriptValue(), RawValue = "1" };
+				foreach (var (floor, amount) in shares[h])
+				{
+					reading.Value.Items.Add(new App.Allocation.AllocationSettings { RawCount = floor, RawAmount = amount });
+				}
+				parcel.HouseholdPanel.WorkingRoot.Sections[h].Store.Items.Add(reading);
+			}
+			parcel.HouseholdPanel.SaveTable();
+			parcel.ParcelObject.zd.SaveObjZD_();
+			parcel.ParcelObject.ReadZD_(true);
+			var again = new LandParcels.ParcelBuilding(parcel.ParcelObject);
+			again.OpenHouseholdPanel();
+			again.HouseholdPanel.InitializeZones();
+
+			var areas = again.HouseholdPanel.Zones.FloorGroups.Select(g => g.buildings.Single().Units.Select(u => (u.Space.Value.RawCount, u.独有建筑面积, u.分摊建筑面积)));
+			Assert.Equal(new[] { ("1", 0.0, 75.0) }, areas.First());
+			Assert.Equal(new[] { ("1", 0.0, 25.0), ("2", 100.0, 0.0) }, areas.Last());
+			Assert.Equal((100, 100), (again.HouseholdPanel.SumExclusiveArea(again.Buildings[0]), again.HouseholdPanel.SumSharedArea(again.Buildings[0])));
+		}
+		finally
+		{
+			AppHost.zd字段.户信息 = kept;
+			AppHost.AppContext.sz权利人 = owner;
+		}
+	}
 }
