@@ -123,10 +123,13 @@ public class ModelTests
 			households[1].Keys[2] = "0.4";
 			parcel.HouseholdPanel.SaveTable();
 			parcel.ParcelObject.zd.SaveObjZD_();
+			// the fields were reordered and one added since (x3): the saved values follow their field names
+			AppHost.zd字段.户信息.dats.Reverse();
+			AppHost.zd字段.户信息.dats.Insert(1, new 字段项("户", "备注", "", "", "", autoType.挂接修改字段, ""));
 			var again = new LandParcels.ParcelBuilding(new ObjDat(parcel.ParcelObject.en, true, true));
 			again.OpenHouseholdPanel();
 			Assert.Equal(new[] { "张三", "李四" }, again.HouseholdPanel.WorkingRoot.Sections.Select(h => h.姓名));
-			Assert.Equal(new[] { 1.0, 0.4 }, again.HouseholdPanel.WorkingRoot.Sections.Select(h => h.分摊比例));
+			Assert.Equal(new[] { "0.4", "", "李四", "" }, again.HouseholdPanel.WorkingRoot.Sections[1].Keys);
 		}
 		finally
 		{
