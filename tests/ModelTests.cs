@@ -48,14 +48,25 @@ public class ModelTests
 
 	static ObjDat Record(params string[] fields) => Record(AcadApp.DocumentManager.Add(null).Database, 10, 10, null, 0, fields);
 
-	// A house of w x h with its area-coefficient text as a note, in a natural building of its own.
-	static ObjDat Zone(Database db, double w, double h, int floors, string coefficient)
+	static ObjDat Note(Database db, string text)
+	{
+		var note = new DBText { TextString = text, Position = new Point3d(1, 1, 0) };
+		Add(db, note);
+		return new ObjDat(note, true, true);
+	}
+
+	// A house of w x h with its area-coefficient text as a note (and a 2 x 5 annex with its own), in a natural building of its own.
+	static ObjDat Zone(Database db, double w, double h, int floors, string coefficient, string annexCoefficient = null)
 	{
 		ObjDat zone = Record(db, w, h, null, 0);
 		ObjDat house = Record(db, w, h, "141101", floors);
-		var note = new DBText { TextString = coefficient, Position = new Point3d(1, 1, 0) };
-		Add(db, note);
-		house.body.Add("FQtbkEKHCPv1iOWL8M3u", new ObjDat(note, true, true));
+		house.body.Add("FQtbkEKHCPv1iOWL8M3u", Note(db, coefficient));
+		if (annexCoefficient != null)
+		{
+			ObjDat annex = Record(db, 2, 5, "141161", 0);
+			annex.body.Add("flyObjs", Note(db, annexCoefficient));
+			house.body.Add(T(21334), annex);
+		}
 		zone.body.Add(T(28098), house);
 		return zone;
 	}
@@ -87,15 +98,15 @@ public class ModelTests
 	}
 
 	[Fact]
-	public void AHouseholdsFloorsAndAreasComeFromItsBuildingsCoefficients()
+	public void AHouseholdsFloorsAndAreasComeFromItsHousesAndAnnexesCoefficients()
 	{
 		Cad.Start();
 		Database db = AcadApp.DocumentManager.Add(null).Database;
-		var household = Parcel(db, Zone(db, 10, 10, 3, "1;0.5@3"), Zone(db, 5, 4, 2, "1"));
+		var household = Parcel(db, Zone(db, 10, 10, 3, "1;0.5@3", "0.5@1-2"), Zone(db, 5, 4, 2, "1"));
 
 		Assert.Equal(3, household.地上层数);
-		Assert.Equal(100 * 2.5 + 20 * 2, household.建筑面积, 6);
-		Assert.Equal(new[] { 100.0, 100, 50 }, household.Buildings[0].幢层面积.Select(l => double.Parse(l.RunScript(T(20062)))));
+		Assert.Equal(100 * 2.5 + 5 * 2 + 20 * 2, household.建筑面积, 6);
+		Assert.Equal(new[] { 105.0, 105, 50 }, household.Buildings[0].幢层面积.Select(l => double.Parse(l.RunScript(T(20062)))));
 	}
 
 	[Fact]
