@@ -110,7 +110,7 @@ public class ModelTests
 	}
 
 	[Fact]
-	public void TheHouseholdTableStartsOneHouseholdPerOwnerAndReadsBackWhatWasSaved()
+	public void TheHouseholdTableStartsOneHouseholdPerOwnerAndReadsBackWhatWasSavedUnderTheFieldsNames()
 	{
 		Cad.Start();
 		字段表 kept = AppHost.zd字段.户信息;
@@ -132,6 +132,7 @@ public class ModelTests
 			Assert.Equal(new[] { 1.0, 1.0 }, households.Select(h => h.分摊比例));
 
 			households[1].Keys[2] = "0.4";
+			households[1].AddMember(new List<string> { "", "李小四", "" });
 			parcel.HouseholdPanel.SaveTable();
 			parcel.ParcelObject.zd.SaveObjZD_();
 			// the fields were reordered and one added since (x3): the saved values follow their field names
@@ -140,7 +141,10 @@ public class ModelTests
 			var again = new LandParcels.ParcelBuilding(new ObjDat(parcel.ParcelObject.en, true, true));
 			again.OpenHouseholdPanel();
 			Assert.Equal(new[] { "张三", "李四" }, again.HouseholdPanel.WorkingRoot.Sections.Select(h => h.姓名));
-			Assert.Equal(new[] { "0.4", "", "李四", "" }, again.HouseholdPanel.WorkingRoot.Sections[1].Keys);
+			Households.Household li = again.HouseholdPanel.WorkingRoot.Sections[1];
+			Assert.Equal(new[] { "0.4", "", "李四", "" }, li.Keys);
+			Assert.Equal(new[] { "", "", "李小四", "" }, li.Members.Single().Values);
+			Assert.Same(li, li.Members.Single().GetOwner());
 		}
 		finally
 		{
