@@ -200,4 +200,19 @@ public class ModelTests
 			AppHost.AppContext.sz权利人 = owner;
 		}
 	}
+
+	[Fact]
+	public void AFieldTableArchiveLoadsBackWithEveryFieldsHookAndRules()
+	{
+		var archived = new 总表();
+		var field = new 字段项("基本信息", "权利人", "", "", "", autoType.挂接修改字段, "") { 引用字段 = "QLR", 不允许重复 = true, 检查规则 = "非空" };
+		archived.宗地.dats.Add(field);
+		string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "档案-" + System.Guid.NewGuid().ToString("N") + ".tdyz");
+		Assert.True(FileHelper.dxdwj对象到文件(archived, file)); // x3 保存档案
+
+		var project = new 总表();
+		project.CopyTo(FileHelper.wjddx文件到对象<总表>(file)); // x3 载入档案
+		字段项 loaded = project.宗地.dats.Single();
+		Assert.Equal(("QLR", true, "非空"), (loaded.引用字段, loaded.不允许重复, loaded.检查规则));
+	}
 }

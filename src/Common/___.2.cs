@@ -116,7 +116,7 @@ namespace RalvoDor
         /// <returns></returns>
         public 字段项 Copy()
         {
-            return new 字段项() { 组名 = this.组名,字段名 = this.字段名,字段别名 = this.字段别名,说明 = this.说明,类型 = this.类型,字段值 = this.字段值,默认值 = this.默认值,字典 = this.字典,检查规则 = this.检查规则,是否创建 = this.是否创建 };
+            return new 字段项() { 组名 = this.组名,字段名 = this.字段名,字段别名 = this.字段别名,说明 = this.说明,类型 = this.类型,字段值 = this.字段值,默认值 = this.默认值,字典 = this.字典,检查规则 = this.检查规则,是否创建 = this.是否创建,引用字段 = this.引用字段,不允许重复 = this.不允许重复 };
         }
 
         /// <summary>
