@@ -193,6 +193,8 @@ public class ModelTests
 			Assert.Equal(new[] { ("1", 0.0, 75.0) }, areas.First());
 			Assert.Equal(new[] { ("1", 0.0, 25.0), ("2", 100.0, 0.0) }, areas.Last());
 			Assert.Equal((100, 100), (again.HouseholdPanel.SumExclusiveArea(again.Buildings[0]), again.HouseholdPanel.SumSharedArea(again.Buildings[0])));
+			// the households' area labels (户面积, with 户幢面积 below) that the parcel labels run their scripts on
+			Assert.Equal(new[] { "75 1", "125 1~2" }, again.HouseholdPanel.Zones.FloorGroups.Select(g => g.户面积.RunScript("%户合建_合计建面% %所在层%")));
 		}
 		finally
 		{
