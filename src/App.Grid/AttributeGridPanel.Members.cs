@@ -37,6 +37,7 @@ namespace App.Grid
             Grid.KeyDown += input.OnKeyDown;
             Grid.MouseDown += input.OnMouseDown;
             Grid.MouseUp += input.OnMouseUp;
+            CreateHandle();   // BuildGrid refreshes the cells through Invoke, which needs the panel's window
             RefreshData();
         }
 

@@ -293,13 +293,11 @@ namespace App.Grid
             IsAlternateIcon = !IsAlternateIcon;
             if (IsAlternateIcon)
             {
-                NextButton.Image = (Image)resources.GetObject(StringTable.StringTable.GetStringByToken(59574));
                 StatusText = "";
                 HandleMainSelectionChanged(null, null);
             }
             else
             {
-                NextButton.Image = (Image)resources.GetObject(StringTable.StringTable.GetStringByToken(59622));
                 CloseTabByName(SkyGIS.MainUI.TabOpRight.tabView.tabConX1, fieldTable.名称);
             }
         }
@@ -339,7 +337,6 @@ namespace App.Grid
         {
             ComponentResourceManager resources;
             resources = new ComponentResourceManager(typeof(AttributeGridPanel));
-            NextButton.Image = (Image)resources.GetObject(StringTable.StringTable.GetStringByToken(59622));
             IsAlternateIcon = false;
 
             if (ActiveViewState == null && !ConfirmOnExit)

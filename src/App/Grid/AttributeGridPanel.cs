@@ -164,7 +164,6 @@ namespace App.Grid
 
             this.ExportButton3.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.ExportButton3.Enabled = false;
-            this.ExportButton3.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(60286));
             this.ExportButton3.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.ExportButton3.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.ExportButton3.Name = Strings.GetStringByToken(60334);
@@ -174,7 +173,6 @@ namespace App.Grid
             this.ExportButton3.Click += new System.EventHandler(this.OnInitializeExport);
 
             this.UndoButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.UndoButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(60388));
             this.UndoButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.UndoButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.UndoButton.Name = Strings.GetStringByToken(60436);
@@ -184,7 +182,6 @@ namespace App.Grid
 
             this.ViewSplitButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.ViewSplitButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.ViewSelectedMenuItem, this.ViewAllMenuItem });
-            this.ViewSplitButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(60490));
             this.ViewSplitButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.ViewSplitButton.Name = Strings.GetStringByToken(60548);
             this.ViewSplitButton.Size = new System.Drawing.Size(32, 28);
@@ -203,7 +200,6 @@ namespace App.Grid
             this.ViewAllMenuItem.Click += new System.EventHandler(this.OnExportClick);
 
             this.RedoButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.RedoButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(60860));
             this.RedoButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.RedoButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.RedoButton.Name = Strings.GetStringByToken(60910);
@@ -213,7 +209,6 @@ namespace App.Grid
 
             this.DeleteButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.DeleteButton.Enabled = false;
-            this.DeleteButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(60948));
             this.DeleteButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.DeleteButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.DeleteButton.Name = Strings.GetStringByToken(60996);
@@ -226,7 +221,6 @@ namespace App.Grid
 
             this.FirstButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.FirstButton.Enabled = false;
-            this.FirstButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(61098));
             this.FirstButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.FirstButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.FirstButton.Name = Strings.GetStringByToken(61146);
@@ -236,7 +230,6 @@ namespace App.Grid
 
             this.RefreshButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.RefreshButton.Enabled = false;
-            this.RefreshButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(61182));
             this.RefreshButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.RefreshButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.RefreshButton.Name = Strings.GetStringByToken(61230);
@@ -247,7 +240,6 @@ namespace App.Grid
 
             this.PreviousButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.PreviousButton.Enabled = false;
-            this.PreviousButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(61284));
             this.PreviousButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.PreviousButton.Name = Strings.GetStringByToken(61334);
             this.PreviousButton.Size = new System.Drawing.Size(23, 28);
@@ -259,7 +251,6 @@ namespace App.Grid
 
             this.ConfirmButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.ConfirmButton.Enabled = false;
-            this.ConfirmButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(61414));
             this.ConfirmButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.ConfirmButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.ConfirmButton.Name = Strings.GetStringByToken(61462);
@@ -269,7 +260,6 @@ namespace App.Grid
 
             this.AddButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.AddButton.Enabled = false;
-            this.AddButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(61510));
             this.AddButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.AddButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.AddButton.Name = Strings.GetStringByToken(61558);
@@ -282,7 +272,6 @@ namespace App.Grid
 
             this.ExportButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.ExportButton.Enabled = false;
-            this.ExportButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(61656));
             this.ExportButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.ExportButton.Name = Strings.GetStringByToken(61706);
             this.ExportButton.Size = new System.Drawing.Size(23, 28);
@@ -291,7 +280,6 @@ namespace App.Grid
 
             this.ToggleButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.ToggleButton.Enabled = false;
-            this.ToggleButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(61764));
             this.ToggleButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.ToggleButton.Name = Strings.GetStringByToken(61814);
             this.ToggleButton.Size = new System.Drawing.Size(23, 28);
@@ -303,7 +291,6 @@ namespace App.Grid
 
             this.NextButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.NextButton.Enabled = false;
-            this.NextButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(59622));
             this.NextButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.NextButton.Name = Strings.GetStringByToken(61920);
             this.NextButton.Size = new System.Drawing.Size(23, 28);
@@ -311,7 +298,6 @@ namespace App.Grid
             this.NextButton.Click += new System.EventHandler(this.LoadButtonIcons);
 
             this.LastButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.LastButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(59574));
             this.LastButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.LastButton.Name = Strings.GetStringByToken(61986);
             this.LastButton.Size = new System.Drawing.Size(23, 28);
@@ -323,7 +309,6 @@ namespace App.Grid
 
             this.PageButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.PageButton.Enabled = false;
-            this.PageButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(62064));
             this.PageButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.PageButton.Name = Strings.GetStringByToken(62112);
             this.PageButton.Size = new System.Drawing.Size(23, 28);
@@ -538,7 +523,6 @@ namespace App.Grid
             this.DetailToolStrip.Text = Strings.GetStringByToken(63330);
 
             this.DetailAddButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.DetailAddButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(63354));
             this.DetailAddButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.DetailAddButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.DetailAddButton.Name = Strings.GetStringByToken(63404);
@@ -549,7 +533,6 @@ namespace App.Grid
             this.DetailAddButton.Click += new System.EventHandler(this.OnReloadClicked);
 
             this.DetailMoveDownButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.DetailMoveDownButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(63442));
             this.DetailMoveDownButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.DetailMoveDownButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.DetailMoveDownButton.Name = Strings.GetStringByToken(63492);
@@ -560,7 +543,6 @@ namespace App.Grid
             this.DetailSeparator.Name = Strings.GetStringByToken(63538);
             this.DetailSeparator.Size = new System.Drawing.Size(6, 31);
 
-            this.DetailRemoveButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(63580));
             this.DetailRemoveButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.DetailRemoveButton.ImageTransparentColor = System.Drawing.Color.Maroon;
             this.DetailRemoveButton.Name = Strings.GetStringByToken(63630);
@@ -568,7 +550,6 @@ namespace App.Grid
             this.DetailRemoveButton.Text = Strings.GetStringByToken(63668);
             this.DetailRemoveButton.Click += new System.EventHandler(this.OnRefreshClicked);
 
-            this.DetailMoveUpButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(63678));
             this.DetailMoveUpButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.DetailMoveUpButton.ImageTransparentColor = System.Drawing.Color.Maroon;
             this.DetailMoveUpButton.Name = Strings.GetStringByToken(63728);
@@ -576,7 +557,6 @@ namespace App.Grid
             this.DetailMoveUpButton.Text = Strings.GetStringByToken(63766);
             this.DetailMoveUpButton.Click += new System.EventHandler(this.OnSyncClicked);
 
-            this.DetailEditButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(63778));
             this.DetailEditButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.DetailEditButton.Name = Strings.GetStringByToken(63828);
             this.DetailEditButton.Size = new System.Drawing.Size(23, 28);
@@ -586,7 +566,6 @@ namespace App.Grid
             this.ExportSeparator.Size = new System.Drawing.Size(6, 31);
 
             this.ExportTableButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.ExportTableButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(63908));
             this.ExportTableButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.ExportTableButton.Name = Strings.GetStringByToken(63958);
             this.ExportTableButton.Size = new System.Drawing.Size(23, 28);
@@ -594,7 +573,6 @@ namespace App.Grid
             this.ExportTableButton.Click += new System.EventHandler(this.ExportTable);
 
             this.ExportButton2.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.ExportButton2.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(63996));
             this.ExportButton2.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.ExportButton2.Name = Strings.GetStringByToken(64046);
             this.ExportButton2.Size = new System.Drawing.Size(23, 28);
@@ -605,7 +583,6 @@ namespace App.Grid
             this.FooterSeparator.Size = new System.Drawing.Size(6, 31);
 
             this.PreviewPrintButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.PreviewPrintButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(64126));
             this.PreviewPrintButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.PreviewPrintButton.Name = Strings.GetStringByToken(64176);
             this.PreviewPrintButton.Size = new System.Drawing.Size(23, 28);
@@ -613,7 +590,6 @@ namespace App.Grid
             this.PreviewPrintButton.Visible = false;
             this.PreviewPrintButton.Click += new System.EventHandler(this.ScheduleFirstRun);
 
-            this.HelpButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(60212));
             this.HelpButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.HelpButton.Name = Strings.GetStringByToken(64214);
             this.HelpButton.Size = new System.Drawing.Size(88, 28);
@@ -661,7 +637,6 @@ namespace App.Grid
             this.BottomToolStrip.TabIndex = 6;
             this.BottomToolStrip.Text = Strings.GetStringByToken(64348);
 
-            this.BottomAddButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(64372));
             this.BottomAddButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.BottomAddButton.ImageTransparentColor = System.Drawing.Color.Maroon;
             this.BottomAddButton.Name = Strings.GetStringByToken(64422);
@@ -669,14 +644,12 @@ namespace App.Grid
             this.BottomAddButton.Text = Strings.GetStringByToken(64460);
             this.BottomAddButton.Click += new System.EventHandler(this.OnSelectionModelClick);
 
-            this.BottomEditButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(64470));
             this.BottomEditButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.BottomEditButton.Name = Strings.GetStringByToken(64520);
             this.BottomEditButton.Size = new System.Drawing.Size(23, 28);
             this.BottomEditButton.Click += new System.EventHandler(this.OnSelectionModelActivated);
 
             this.BottomDeleteButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.BottomDeleteButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(64558));
             this.BottomDeleteButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.BottomDeleteButton.Name = Strings.GetStringByToken(64608);
             this.BottomDeleteButton.Size = new System.Drawing.Size(23, 28);
@@ -713,7 +686,6 @@ namespace App.Grid
             this.SideToolStrip.TabIndex = 11;
             this.SideToolStrip.Text = Strings.GetStringByToken(64844);
 
-            this.SideAddButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(64868));
             this.SideAddButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.SideAddButton.ImageTransparentColor = System.Drawing.Color.Maroon;
             this.SideAddButton.Name = Strings.GetStringByToken(64918);
@@ -721,14 +693,12 @@ namespace App.Grid
             this.SideAddButton.Text = Strings.GetStringByToken(64956);
             this.SideAddButton.Click += new System.EventHandler(this.OnFieldEditorChanged);
 
-            this.SideEditButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(64966));
             this.SideEditButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.SideEditButton.Name = Strings.GetStringByToken(65016);
             this.SideEditButton.Size = new System.Drawing.Size(23, 28);
             this.SideEditButton.Click += new System.EventHandler(this.OnFieldEditorCommit);
 
             this.SideDeleteButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.SideDeleteButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(65054));
             this.SideDeleteButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.SideDeleteButton.Name = Strings.GetStringByToken(65104);
             this.SideDeleteButton.Size = new System.Drawing.Size(23, 28);
@@ -764,7 +734,6 @@ namespace App.Grid
             this.PreviewToolStrip.TabIndex = 13;
             this.PreviewToolStrip.Text = Strings.GetStringByToken(65260);
 
-            this.PreviewZoomButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(65284));
             this.PreviewZoomButton.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.PreviewZoomButton.ImageTransparentColor = System.Drawing.Color.Maroon;
             this.PreviewZoomButton.Name = Strings.GetStringByToken(65334);
@@ -773,14 +742,12 @@ namespace App.Grid
             this.PreviewZoomButton.ToolTipText = Strings.GetStringByToken(65384);
             this.PreviewZoomButton.Click += new System.EventHandler(this.OnSourceChanged);
 
-            this.PreviewPanButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(65412));
             this.PreviewPanButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.PreviewPanButton.Name = Strings.GetStringByToken(65462);
             this.PreviewPanButton.Size = new System.Drawing.Size(23, 28);
             this.PreviewPanButton.Click += new System.EventHandler(this.OnSourceRefresh);
 
             this.PreviewSaveButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.PreviewSaveButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(65500));
             this.PreviewSaveButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.PreviewSaveButton.Name = Strings.GetStringByToken(65550);
             this.PreviewSaveButton.Size = new System.Drawing.Size(23, 20);
@@ -789,7 +756,6 @@ namespace App.Grid
             this.PreviewSaveButton.Click += new System.EventHandler(this.OnEmptyEvent);
 
             this.PreviewResetButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.PreviewResetButton.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(65588));
             this.PreviewResetButton.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.PreviewResetButton.Name = Strings.GetStringByToken(65638);
             this.PreviewResetButton.Size = new System.Drawing.Size(23, 28);
@@ -881,10 +847,7 @@ namespace App.Grid
             this.LayerTree.Size = new System.Drawing.Size(197, 676);
             this.LayerTree.TabIndex = 1;
 
-            this.TreeImages.ImageStream = (System.Windows.Forms.ImageListStreamer)resources.GetObject(Strings.GetStringByToken(2854));
             this.TreeImages.TransparentColor = System.Drawing.Color.Transparent;
-            this.TreeImages.Images.SetKeyName(0, Strings.GetStringByToken(41520));
-            this.TreeImages.Images.SetKeyName(1, Strings.GetStringByToken(57774));
 
             this.CloseButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.CloseButton.BackColor = System.Drawing.Color.FromArgb(250, 250, 250);
@@ -921,7 +884,6 @@ namespace App.Grid
             this.StatusBar.TabIndex = 10;
             this.StatusBar.Text = Strings.GetStringByToken(65948);
 
-            this.StatusLabel.Image = (System.Drawing.Image)resources.GetObject(Strings.GetStringByToken(65976));
             this.StatusLabel.Name = Strings.GetStringByToken(66034);
             this.StatusLabel.Size = new System.Drawing.Size(28, 17);
             this.StatusLabel.Text = Strings.GetStringByToken(1350);

@@ -241,12 +241,10 @@ namespace App.Grid
             isCollapsed = !isCollapsed;
             if ((isCollapsed))
             {
-                HelpButton.Image = (System.Drawing.Image)(resources.GetObject(StringTable.StringTable.GetStringByToken(60200)));
                 ResetState();
             }
             else
             {
-                HelpButton.Image = (System.Drawing.Image)(resources.GetObject(StringTable.StringTable.GetStringByToken(60212)));
             }
         }
     }
