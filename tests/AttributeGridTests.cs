@@ -244,4 +244,22 @@ public class AttributeGridTests
 			Close();
 		}
 	}
+
+	[Fact]
+	public void PickingObjectsInTheDrawingKeepsOnlyTheirRows()
+	{
+		Drawing("张三", "李四", "王五");
+		var panel = Open();
+		try
+		{
+			AcadApp.Input = new StringReader("W 19,-1 31,11\n");
+			panel.RefreshButton.PerformClick();
+			Assert.Equal(new[] { false, true, false }, Enumerable.Range(1, 3).Select(r => panel.Grid.Rows[r].Visible));
+			Assert.True(panel.ConfirmButton.Enabled);
+		}
+		finally
+		{
+			Close();
+		}
+	}
 }
