@@ -89,6 +89,7 @@ namespace CadAreaCheck
 
         public void RunAreaCheck()
         {
+            HasPendingChanges = true;
             CollectGarbage();
             foreach (var item in OverlapCandidates)
             {

@@ -30,7 +30,7 @@ namespace App.Export
 			
 			//打开矢量文件
 			GisVerOp verOp = GisVerOp.CreateVerFile(szFileShp, Strings.GetStringByToken(55638));
-			GisVer.Lay lay = verOp.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(szFileShp), GisVer.GisType.vecPolygon, szProjection);
+			GisVer.Lay lay = verOp.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(szFileShp), GisVer.GisType.矢量点, szProjection);
 			
 			//创建表头
 			EnsureLayerFields(new List<string>(new string[]{Strings.GetStringByToken(34766), Strings.GetStringByToken(24700), Strings.GetStringByToken(26838), Strings.GetStringByToken(36800), Strings.GetStringByToken(24290), Strings.GetStringByToken(56088), Strings.GetStringByToken(36830), Strings.GetStringByToken(20062), Strings.GetStringByToken(56096), Strings.GetStringByToken(55920), Strings.GetStringByToken(56108), Strings.GetStringByToken(56120), Strings.GetStringByToken(56134), Strings.GetStringByToken(56148), Strings.GetStringByToken(56008), Strings.GetStringByToken(56162)}), lay);
@@ -112,7 +112,7 @@ namespace App.Export
 			
 			//打开矢量文件
 			GisVerOp verOp = GisVerOp.CreateVerFile(szFileShp, Strings.GetStringByToken(55638));
-			GisVer.Lay lay = verOp.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(szFileShp), GisVer.GisType.vecPolygon, szProjection);
+			GisVer.Lay lay = verOp.ls.CreateLayer(OSEnvironment.GetDirNameNoKZM(szFileShp), GisVer.GisType.矢量点, szProjection);
 			
 			//创建表头
 			EnsureLayerFields(new List<string>(new string[]{Strings.GetStringByToken(34766), Strings.GetStringByToken(24700), Strings.GetStringByToken(26838), Strings.GetStringByToken(26860), Strings.GetStringByToken(26848), Strings.GetStringByToken(36800), Strings.GetStringByToken(24290), Strings.GetStringByToken(56088), Strings.GetStringByToken(56176), Strings.GetStringByToken(56188), 

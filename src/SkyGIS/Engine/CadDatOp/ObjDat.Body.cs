@@ -4,15 +4,12 @@ namespace SkyGIS.Engine.CadDatOp
 	{
 		public delegate void bodyFunction(ObjDat body, ObjDat par);
 
-		// 对每个下级对象（body 的各组）调用 fun(下级, 本对象)
+		// 对组成对象的每一面（GetBodyDat）调用 fun(面, 本对象)
 		public void ForBody(bodyFunction fun)
 		{
-			foreach (ObjRef<ObjDat> r in body.ObjItem.ToArray())
+			foreach (ObjDat b in GetBodyDat().ToArray())
 			{
-				foreach (ObjDat b in r.objs.ToArray())
-				{
-					fun(b, this);
-				}
+				fun(b, this);
 			}
 		}
 	}

@@ -9,7 +9,7 @@ namespace UnitAreas
     {
         public BuildingFloors.BuildingModel2 Info;
         public Bindings.Binding Space;
-        public System.Collections.Generic.List<BuildingAreaReport.BuildingAreaSummary> Parts;
+        public System.Collections.Generic.List<BuildingAreaReport.BuildingAreaSummary> Parts = new System.Collections.Generic.List<BuildingAreaReport.BuildingAreaSummary>();
 
         //通过obj获取item
         public BuildingAreaReport.BuildingAreaSummary FindPart(SkyGIS.Engine.CadDatOp.ObjDat o)

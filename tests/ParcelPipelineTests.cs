@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using LandParcels;
+using LicenceServer;
+using ParcelLabeling;
+using RalvoDor;
+using SkyGe.GisBase;
+using SkyGIS;
+using SkyGIS.Engine.CadDatOp;
+using Xunit;
+using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
+using S = StringTable.StringTable;
+
+/// <summary>
+/// The parcel pipeline (issue #10). The loader, the export dialog and the cutting palette run up to the licence gate and
+/// stop at its refusal. Behind the gate (the steps the code takes after a confirmation, run as it runs them): the
+/// boundary points and lines of a parcel, its labels and unit figures, and the export package.
+/// </summary>
+public class ParcelPipelineTests
+{
+	static string FreeAddress()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return "tcp://127.0.0.1:" + port;
+	}
+
+	// Two 20x20 parcels (权属, drawn clockwise) side by side at x = 0 and 20; in the western one a 10x10 自然幢 and its
+	// house (房屋, a type counted whole on each floor) of two floors. Fresh settings point 记忆.zmq服务器 at the given address.
+	static void Drawing(string address)
+	{
+		Cad.Start();
+		AcadApp.DocumentManager.Add(null);
+		o.d.layer.CreateLayer_("权属", "房屋", "自然幢");
+		AppHost.AppContext = new 记忆 { 保存路径 = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) };
+		AppHost.AppContext.layer_qs.Add("权属");
+		AppHost.AppContext.layer_fw.Add("房屋");
+		AppHost.AppContext.zrzLayers.Add("自然幢");
+		AppHost.AppContext.zmq服务器 = address;
+		AppHost.AppContext.zmq等待毫秒 = 5000;
+		AppHost.AppContext.sz禁用多线程 = true;
+		AppHost.AppContext.jz建筑.qb全部.Add(new jzw建筑物 { dm代码 = "141101", mc名称 = "砖房", lx类型 = "房屋", mjxs面积系数 = "1" });
+		o.t(t =>
+		{
+			foreach (var (layer, x0, y0, x1, y1) in new[] { ("权属", 0.0, 20.0, 20.0, 0.0), ("权属", 20.0, 20.0, 40.0, 0.0), ("自然幢", 2.0, 12.0, 12.0, 2.0), ("房屋", 2.0, 12.0, 12.0, 2.0) })
+			{
+				var pl = new Polyline { Closed = true, Layer = layer };
+				foreach (var (x, y) in new[] { (x0, y0), (x1, y0), (x1, y1), (x0, y1) })
+				{
+					pl.AddVertexAt(pl.NumberOfVertices, new Point2d(x, y), 0, 0, 0);
+				}
+				o.AddEn_(pl);
+				if (layer == "房屋")
+				{
+					var dat = new ObjDat(pl, false, true);
+					dat.zd.CASS码_完整 = "141101";
+					dat.zd.CASS码楼层 = "2";
+					dat.zd.SaveObjZD_();
+				}
+			}
+		});
+	}
+
+	static object Call(object target, string name, params object[] args) =>
+		target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(target, args);
+
+	// The topology check up to its gate (refused), then the part of RunAreaCheck after a confirmation that builds the collector.
+	static BoundaryBuilder Collector()
+	{
+		var check = new PromptHelper.TopologyCheckForm();
+		Assert.False(check.RunTopologyCheck(false, "x", "", "", true, true));
+		CadAreaCheck.ParcelAreaChecker r = check.Results;
+		r.HasPendingChanges = false;
+		r.Zones = LanriNex.Engine.CadDatOp.PolsOp.ToPols_(r.Zones, out var _, false);
+		OwnershipBoundaryCheck.BoundaryChecker.BuildOwnershipNode(r.PendingObjects, r.Zones, S.GetStringByToken(27930), S.GetStringByToken(28430), S.GetStringByToken(28452), r.OwnershipExtras, LanriNex.CADColorIndex.白);
+		OwnershipBoundaryCheck.BoundaryChecker.BuildOwnershipNode(r.Zones, r.Buildings, S.GetStringByToken(28478), S.GetStringByToken(28498), S.GetStringByToken(28518), r.DiffObjects, LanriNex.CADColorIndex.绿);
+		r.Zones.ForEach(z => Call(r, "ClassifyZoneObjects", z));
+		r.ObjectCollector = new BoundaryBuilder { ExtraSource = r };
+		r.PendingObjects.ForEach(r.ObjectCollector.AddGroup);
+		r.ObjectCollector.UpdateOverlapWeights();
+		r.ObjectCollector.AddUngroupedObjects(r.Zones);
+		return r.ObjectCollector;
+	}
+
+	// ProcessParcels up to its gate (refused), then its steps after a confirmation, as if the server gave every parcel back in order.
+	static BoundaryBuilder Processed()
+	{
+		BoundaryBuilder b = Collector();
+		Assert.Null(b.ProcessParcels(true, true));
+		b.Parcels.Clear();
+		b.Parcels.AddRange(PolygonGrouping.PolygonGroupService.ObjectsById.Values.Select(p => (ParcelBuilding)p.tag4));
+		for (int i = 0; i < b.Parcels.Count; i++)
+		{
+			b.Parcels[i].ParcelObject.Lab.dats.Add(new CoreSYS2.DataLabel(S.GetStringByToken(29530), CoreSYS.ListHelper.AddZer(i + 1, 5), false));
+		}
+		b.Parcels.ForEach(p => Call(b, "ProcessWorkItem", p));
+		b.Parcels.ForEach(p => Call(b, "RefreshWorkItem", p));
+		Call(b, "GroupAndSortParcels");
+		Call(b, "ProcessGroups");
+		b.Parcels.ForEach(p => Call(b, "ApplyWorkItemFlags", p));
+		b.Parcels.ForEach(p => Call(b, "ReleaseEntity", p));
+		b.Parcels.ForEach(p => Call(b, "DispatchEntity", p));
+		return b;
+	}
+
+	static string Label(ObjDat dat, string name) => dat.Lab.dats.Last(d => d.name == name).value;
+
+	static string Label(ObjDat dat, int token) => Label(dat, S.GetStringByToken(token));
+
+	[Fact]
+	public void TheLoaderStopsAtTheRefusal()
+	{
+		string address = FreeAddress();
+		Drawing(address);
+		int shown = Cad.Messages.Count;
+		using (var server = new RefusingLicenceServer(address))
+		{
+			Assert.Null(Cadastre.Parcel.ParcelDataLoader.Instance.LoadParcelObjects(AppHost.zd字段.宗地, null, true, false));
+			Assert.Equal(1, server.Requests);
+		}
+		Assert.Equal(new[] { RefusingLicenceServer.Refusal }, Cad.Messages.Skip(shown));
+		Assert.True(PromptHelper.TopologyCheckForm.Instance.Results.HasPendingChanges);
+		Assert.Null(PromptHelper.TopologyCheckForm.Instance.Results.ObjectCollector);
+	}
+
+	[Fact]
+	public void TheExportDialogStopsAtTheRefusal()
+	{
+		string address = FreeAddress();
+		Drawing(address);
+		string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		Directory.CreateDirectory(folder);
+		int shown = Cad.Messages.Count;
+		using (var server = new RefusingLicenceServer(address))
+		using (var form = new App.Export.ExportForm())
+		{
+			form.Show();
+			form.OutputDialog.Text = folder;
+			form.ExportButton.PerformClick();
+			Assert.Equal(1, server.Requests);
+			Assert.True(form.ExportButton.Enabled);
+		}
+		Assert.Equal(new[] { RefusingLicenceServer.Refusal }, Cad.Messages.Skip(shown));
+		Assert.Empty(Directory.GetFileSystemEntries(folder));
+	}
+
+	[Fact]
+	public void TheCuttingPanelStopsAtTheRefusal()
+	{
+		string address = FreeAddress();
+		Drawing(address);
+		using (var server = new RefusingLicenceServer(address))
+		{
+			BoundaryBuilder b = Collector();
+			int shown = Cad.Messages.Count;
+			Type cache = typeof(App.CadDatErrors.CuttingPanel).GetNestedType("DelegateCache", BindingFlags.NonPublic);
+			Call(System.Activator.CreateInstance(cache, true), "ShowCuttingPanel");
+			Assert.Equal(2, server.Requests);
+			Assert.Equal(new[] { RefusingLicenceServer.Refusal }, Cad.Messages.Skip(shown));
+		}
+		Assert.Empty(Application.OpenForms.Cast<Form>().Where(f => f.Controls.OfType<App.CadDatErrors.CuttingPanel>().Any()));
+	}
+
+	[Fact]
+	public void BoundaryPointsAndLinesGoClockwiseFromTheNorthWestCorner()
+	{
+		string address = FreeAddress();
+		Drawing(address);
+		using (new RefusingLicenceServer(address))
+		{
+			BoundaryBuilder b = Processed();
+			List<V3dLine>[] lines = b.Parcels.Select(p => p.ParcelObject.ver.四至.lines).ToArray();
+			Assert.Equal(new[] { "0,20", "20,20", "20,0", "0,0" }, lines[0].Select(l => l.p1.x + "," + l.p1.y));
+			Assert.Equal(new[] { "20,20", "20,0", "0,0", "0,20" }, lines[0].Select(l => l.p2.x + "," + l.p2.y));
+			// 界址点: numbered from the north-west corner; a point two parcels share keeps its number and is a 双界址点;
+			// X is the northing, Y the easting.
+			ObjDat[] west = lines[0].Select(l => (ObjDat)l.jzd).ToArray();
+			ObjDat[] east = lines[1].Select(l => (ObjDat)l.jzd).ToArray();
+			Assert.Equal(new[] { "1", "2", "3", "4" }, west.Select(p => Label(p, "JZDH")));
+			Assert.Equal(new[] { "2", "5", "6", "3" }, east.Select(p => Label(p, "JZDH")));
+			Assert.Equal(new[] { "单界址点", "双界址点", "双界址点", "单界址点" }, west.Select(p => Label(p, "界址点类型")));
+			Assert.Equal(new[] { "20", "0" }, new[] { Label(west[0], "X"), Label(west[0], "Y") });
+			// 界址线: one per side, each with its own label set
+			Assert.All(lines.SelectMany(l => l), l => Assert.NotNull(l.jzx as ObjDat));
+			Assert.Equal(4, lines[0].Select(l => l.jzx).Distinct().Count());
+		}
+	}
+
+	[Fact]
+	public void ParcelLabelsAndUnitFiguresComeFromTheDrawing()
+	{
+		string address = FreeAddress();
+		Drawing(address);
+		using (new RefusingLicenceServer(address))
+		{
+			BoundaryBuilder b = Processed();
+			ObjDat west = b.Parcels[0].ParcelObject, east = b.Parcels[1].ParcelObject;
+			Assert.Equal(new[] { "00001", "00002" }, new[] { Label(west, 29530), Label(east, 29530) });
+			Assert.Equal(new[] { "400.00", "4" }, new[] { Label(west, 30210), Label(west, 27278) });
+			// building footprint 100 on 400 (0.25), floor area 2 x 100 on 400 (0.50)
+			Assert.Equal(new[] { "100.00", "200.00", "0.25", "0.50" }, new[] { Label(west, 30274), Label(west, 29918), Label(west, 30328), Label(west, 30312) });
+			Assert.Equal(new[] { "0.00", "0.00", "0.00" }, new[] { Label(east, 30274), Label(east, 29918), Label(east, 30312) });
+			// the unit (自然幢) report: its own area and the exclusive + shared figures adding up
+			ObjDat unit = b.Parcels[0].Buildings.Single().ObjData;
+			Assert.Equal("0001", Label(unit, 30788));
+			double exclusive = double.Parse(Label(unit, "独有建筑面积")), shared = double.Parse(Label(unit, "分摊建筑面积"));
+			Assert.Equal((exclusive + shared).ToString("0.00"), Label(unit, "总建筑面积"));
+			Assert.Empty(b.Parcels[1].Buildings);
+		}
+	}
+}
