@@ -97,6 +97,7 @@ namespace ParcelLabeling
                 parcelObject.DatLab.bodys.Add(household.DataLabel);
                 AreaReporting2.AreaReportBuilder report = parcel.HouseholdPanel.Zones.FindGroup(household);
                 household.DataLabel.bodys.Add((CoreSYS2.AreaReport3)GetHouseholdArea(report));
+                household.recordSet = new LandParcels2.Parcel2(parcel, household);
             }
 
             CoreSYS.LinqExp.SortSky<BuildingFloors.BuildingModel2>(parcel.Buildings, DelegateCache.BoxValueComparison ?? (DelegateCache.BoxValueComparison = new CoreSYS.LinqExp.CachedSortComparison<BuildingFloors.BuildingModel2>(DelegateCache.Instance.CompareBoxValues)));

@@ -3,7 +3,7 @@ namespace AreaReporting
 	internal class FloorAreaSummary
 	{
 		public LandParcels2.Parcel2 Project;
-		public System.Collections.Generic.List<HouseAreaCalc.HouseGroup> Units;
+		public System.Collections.Generic.List<HouseAreaCalc.HouseGroup> Units = new System.Collections.Generic.List<HouseAreaCalc.HouseGroup>();
 		public BuildingFloors.BuildingModel2 FirstUnitDetail()
 		{
 			return Units[0].Items[0].SourceEntity;

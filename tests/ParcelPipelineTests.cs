@@ -218,4 +218,71 @@ public class ParcelPipelineTests
 			Assert.Empty(b.Parcels[1].Buildings);
 		}
 	}
+
+	// The layer PackageProject writes under the given token, as the shapefile stand-in keeps it (a folder of that name).
+	static OSGeo.OGR.Layer Layer(string folder, int token)
+	{
+		string name = S.GetStringByToken(24874) + S.GetStringByToken(token);
+		return OSGeo.OGR.Ogr.Open(Path.Combine(folder, name, name + ".shp"), 0).GetLayerByIndex(0);
+	}
+
+	[Fact]
+	public void TheExportPackageHoldsTheDataFilesAndTheParcelLayers()
+	{
+		string address = FreeAddress();
+		Drawing(address);
+		using (new RefusingLicenceServer(address))
+		{
+			BoundaryBuilder b = Processed();
+			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + "/";
+			var md5 = new List<string>();
+			using (var form = new App.Export.ExportForm())
+			{
+				form.PackageProject(folder, "", b.Parcels, false, false, ref md5);
+			}
+			// the plug-in's data files, zipped, with their MD5s
+			string[] data = Directory.GetFiles(AppHost.PluginPaths.插件目录 + "/数据");
+			using (var zip = System.IO.Compression.ZipFile.OpenRead(Directory.GetFiles(folder).Single()))
+			{
+				Assert.Equal(data.Select(Path.GetFileName).OrderBy(n => n), zip.Entries.Select(e => e.FullName).OrderBy(n => n));
+			}
+			Assert.Equal(data.Select(CoreSYS.MD5Op.GetMD5HashFromFile).OrderBy(h => h), md5.OrderBy(h => h));
+			// 13 layers: 宗地 (2 parcels), 自然幢 (1), 界址线 (4 a parcel), 界址点 (4 a parcel), ...
+			Assert.Equal(13, Directory.GetDirectories(folder).Length);
+			Assert.Equal(new long[] { 2, 1, 8, 8 }, new[] { 54970, 55016, 55112, 55160 }.Select(t => Layer(folder, t).GetFeatureCount(1)));
+			Assert.Equal(new[] { OSGeo.OGR.wkbGeometryType.wkbPolygon, OSGeo.OGR.wkbGeometryType.wkbLineString, OSGeo.OGR.wkbGeometryType.wkbPoint }, new[] { 54970, 55112, 55160 }.Select(t => Layer(folder, t).GetGeomType()).ToArray());
+		}
+	}
+
+	[Fact]
+	public void TheTemplateExportPackagesTheParcelsAndStopsAtTheLicenceRefusal()
+	{
+		string address = FreeAddress();
+		Drawing(address);
+		string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), output = Path.Combine(root, "out");
+		// a template folder: one project file and one template, named as the form looks for them
+		AppHost.AppContext.out模板文件夹 = Path.Combine(root, "模板");
+		Directory.CreateDirectory(AppHost.AppContext.out模板文件夹);
+		File.WriteAllText(Path.Combine(AppHost.AppContext.out模板文件夹, S.GetStringByToken(52388)), "");
+		File.WriteAllText(Path.Combine(AppHost.AppContext.out模板文件夹, S.GetStringByToken(52410)), "");
+		using (var server = new RefusingLicenceServer(address))
+		{
+			BoundaryBuilder b = Processed();
+			int asked = server.Requests, shown = Cad.Messages.Count;
+			using (var form = new TemplateExport.TemplateExportForm(b.Parcels))
+			{
+				form.Show();
+				var tree = (TreeView)form.GetType().GetField("templateTree", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+				Assert.Equal(1, tree.Nodes.Count);
+				((Control)form.GetType().GetField("outputDirDialog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text = output;
+				((Button)form.GetType().GetField("exportButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).PerformClick();
+			}
+			Assert.Equal(asked + 1, server.Requests);
+			Assert.Equal(new[] { S.GetStringByToken(52884) }, Cad.Messages.Skip(shown));
+		}
+		// the parcels were packaged (the data zip and the layers), but no task file was written for the output tool
+		string data = output + S.GetStringByToken(52756);
+		Assert.Single(Directory.GetFiles(root, Path.GetFileName(data) + S.GetStringByToken(54870) + "*"));
+		Assert.False(File.Exists(data + S.GetStringByToken(52810)));
+	}
 }

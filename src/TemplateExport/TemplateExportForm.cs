@@ -696,17 +696,7 @@ namespace TemplateExport
 			// 
 			// imageList
 			// 
-			this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(StringTable.StringTable.GetStringByToken(2854))));
 			this.imageList.TransparentColor = System.Drawing.Color.Transparent;
-			this.imageList.Images.SetKeyName(0, StringTable.StringTable.GetStringByToken(41520));
-			this.imageList.Images.SetKeyName(1, StringTable.StringTable.GetStringByToken(53450));
-			this.imageList.Images.SetKeyName(2, StringTable.StringTable.GetStringByToken(53468));
-			this.imageList.Images.SetKeyName(3, StringTable.StringTable.GetStringByToken(53482));
-			this.imageList.Images.SetKeyName(4, StringTable.StringTable.GetStringByToken(53496));
-			this.imageList.Images.SetKeyName(5, StringTable.StringTable.GetStringByToken(53526));
-			this.imageList.Images.SetKeyName(6, StringTable.StringTable.GetStringByToken(53544));
-			this.imageList.Images.SetKeyName(7, StringTable.StringTable.GetStringByToken(53558));
-			this.imageList.Images.SetKeyName(8, StringTable.StringTable.GetStringByToken(53572));
 			// 
 			// exportButton
 			// 

@@ -7,7 +7,7 @@ namespace RalvoDor._3输出.导航
     public class TaskDat
     {
         public string projectFile;
-        public List<string> templateFile;
+        public List<string> templateFile = new List<string>();
         public string datFile;
         public string saveDir;
     }

@@ -35,6 +35,14 @@ namespace LandParcels2
         public Household MainOwner;
         public List<Household> Owners;
 
+        // 宗地 building 里户 owner 的不动产（各层面积项），见 BoundaryBuilder.BuildHierarchy
+        public Parcel2(ParcelBuilding building, Household owner)
+        {
+            Units = new List<AreaItem>();
+            MergedGroups = new List<FloorAreaSummary>();
+            BuildForOwner(building, owner);
+        }
+
         private static readonly int[] NonSummedLabelTokens = { 24300, 25886, 25902, 25914, 25928, 25946, 25968, 25980, 25992, 26008, 26022, 26036 };
 
         #region  属性 ---------------  
