@@ -161,7 +161,7 @@ public class ParcelPipelineTests
 		Drawing(address);
 		using (var server = new RefusingLicenceServer(address))
 		{
-			BoundaryBuilder b = Collector();
+			Collector();
 			int shown = Cad.Messages.Count;
 			Type cache = typeof(App.CadDatErrors.CuttingPanel).GetNestedType("DelegateCache", BindingFlags.NonPublic);
 			Call(System.Activator.CreateInstance(cache, true), "ShowCuttingPanel");
@@ -284,5 +284,28 @@ public class ParcelPipelineTests
 		string data = output + S.GetStringByToken(52756);
 		Assert.Single(Directory.GetFiles(root, Path.GetFileName(data) + S.GetStringByToken(54870) + "*"));
 		Assert.False(File.Exists(data + S.GetStringByToken(52810)));
+	}
+
+	[Fact]
+	public void ThePaletteTreeGroupsTheParcelsByOwner()
+	{
+		string address = FreeAddress();
+		Drawing(address);
+		using (new RefusingLicenceServer(address))
+		{
+			BoundaryBuilder b = Processed();
+			b.Parcels[0].ParcelObject.Lab.dats.Add(new CoreSYS2.DataLabel("业主名称", "张三", false));
+			// ShowCuttingPanel's steps after the confirmation: the panel on the collector, its layer cache and tree
+			var panel = new App.CadDatErrors.CuttingPanel();
+			b.PrimaryFilter = PromptHelper.TopologyCheckForm.Instance.Results;
+			panel.Catalog = b;
+			Call(panel, "RebuildLayerCache");
+			panel.RebuildTree();
+			var tree = (TreeView)typeof(App.CadDatErrors.CuttingPanel).GetField("layerTree", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+			// one node for each owner (业主名称) holding its parcels; under a parcel its 自然幢
+			Assert.Equal(new[] { b.Parcels[0] }, (List<ParcelBuilding>)tree.Nodes[0].Tag);
+			Assert.Equal(new[] { b.Parcels[1] }, (List<ParcelBuilding>)tree.Nodes[1].Tag);
+			Assert.Equal(new[] { 1, 0 }, tree.Nodes.Cast<TreeNode>().Select(n => n.Nodes.Cast<TreeNode>().Single().Nodes.Count));
+		}
 	}
 }
