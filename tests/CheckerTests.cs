@@ -1,0 +1,149 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using LanriNex.Engine.DatError;
+using OwnershipBoundaryCheck;
+using RalvoDor;
+using SkyGIS;
+using SkyGIS.Engine.CadDatOp;
+using Xunit;
+using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
+
+/// <summary>
+/// The checkers the program reaches, each on a small drawing: the ownership check of ParcelAreaChecker
+/// (BoundaryChecker), the 权属挂接 check of the attribute grid (AttachChecker with DatErrorChecker).
+/// </summary>
+public class CheckerTests
+{
+	// A new drawing with the settings fresh; squares (layer, x, y, size, 宗地编号 or null) as ObjDat.
+	static List<ObjDat> Draw(params (string layer, double x, double y, double s, string number)[] squares)
+	{
+		Cad.Start();
+		AcadApp.DocumentManager.Add(null);
+		AppHost.AppContext = new 记忆 { 保存路径 = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) };
+		AppHost.AppContext.layer_qs.Add("权属");
+		o.d.layer.CreateLayer_(squares.Select(q => q.layer).Distinct().ToArray());
+		var objs = new List<ObjDat>();
+		o.t(t =>
+		{
+			foreach (var q in squares)
+			{
+				var pl = new Polyline { Closed = true, Layer = q.layer };
+				foreach (var (dx, dy) in new[] { (0.0, 0.0), (q.s, 0.0), (q.s, q.s), (0.0, q.s) })
+				{
+					pl.AddVertexAt(pl.NumberOfVertices, new Point2d(q.x + dx, q.y + dy), 0, 0, 0);
+				}
+				o.AddEn_(pl);
+				var dat = new ObjDat(pl, true, true);
+				if (q.number != null)
+				{
+					dat.zd.SetZDvalue("宗地编号", q.number);
+					dat.zd.SaveObjZD_();
+				}
+				objs.Add(dat);
+			}
+		});
+		return objs;
+	}
+
+	[Fact]
+	public void OwnershipCheckLinksContainedBuildingsAndReportsOnesCrossingTheParcel()
+	{
+		List<ObjDat> objs = Draw(("权属", 0, 0, 20, null), ("房屋", 2, 2, 5, null), ("房屋", 18, 10, 5, null), ("房屋", 40, 0, 5, null));
+		List<ObjDat> zones = objs.Take(1).ToList(), buildings = objs.Skip(1).ToList();
+
+		NodeItem node = BoundaryChecker.BuildOwnershipNode(zones, buildings, "宗地", "房屋", "房屋权属", new List<ObjDat>(), 3);
+		Assert.Equal(new[] { buildings[0], buildings[1] }, zones[0].body.GetObjRefObjDats("宗地"));
+		Assert.Empty(buildings[2].par.GetObjRefObjDats("房屋"));
+		NodeItem crossing = Assert.Single(node.body);
+		Assert.Equal(buildings[1], Assert.Single(crossing.objs));
+		Assert.Equal(15.0, (double)crossing.tag, 3);
+	}
+
+	[Fact]
+	public void OverlapCheckFindsOverlappingParcelsAndPassesCleanOnes()
+	{
+		AppHost.AppContext.tp拓扑.tprc拓扑容差 = 0.001;
+		List<ObjDat> overlapping = Draw(("权属", 0, 0, 10, null), ("权属", 5, 5, 10, null));
+		Assert.NotEmpty(BoundaryChecker.CheckOverlaps(overlapping, new List<ObjDat>(), false).body);
+		Assert.True(BoundaryChecker.IntersectsBoundary(overlapping[0], overlapping[1]));
+
+		List<ObjDat> apart = Draw(("权属", 0, 0, 10, null), ("权属", 10, 0, 10, null));
+		Assert.Empty(BoundaryChecker.CheckOverlaps(apart, new List<ObjDat>(), false).body);
+		Assert.False(BoundaryChecker.IntersectsBoundary(apart[0], apart[1]));
+	}
+
+	// The 权属挂接 check over the parcels of 权属, numbers read by the field script.
+	static PropertyLineCheck.AttachChecker AttachCheck(params string[] numbers)
+	{
+		Draw(numbers.Select((n, i) => ("权属", 20.0 * i, 0.0, 10.0, n)).ToArray());
+		var checker = new PropertyLineCheck.AttachChecker { AttachConfig = new GJdat { gj挂接方案 = 2, gj挂接字段 = "宗地编号" } };
+		checker.RunCheck(new List<string> { "权属" }, false);
+		return checker;
+	}
+
+	static T Field<T>(object obj, string name) => (T)obj.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(obj);
+
+	[Fact]
+	public void AttachCheckFindsMissingDuplicateIllegalAndSkippedNumbers()
+	{
+		var checker = AttachCheck("1", "1", "", "5", "6-1");
+		Assert.Equal(new[] { 1, 1, 1, 1 }, ViewCon.errorList.Select(n => n.body.Count));
+		Field<Button>(checker, "attachButton").PerformClick();
+		Assert.Null(checker.PaletteHost);
+		checker.ErrorView.Close();
+
+		checker = AttachCheck("1", "2", "3");
+		Assert.All(ViewCon.errorList, n => Assert.Empty(n.body));
+		checker.ErrorView.Close();
+	}
+
+	// 挂接修一修 after a clean check of parcels with these numbers, the households read from a sheet of rows
+	// (宗地编号, 关系); the palette's trees: rows without household or parcel, parcels without or with rows.
+	static int[] AttachPanel(string[] numbers, params string[] rows)
+	{
+		string xlsx = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
+		var book = new NPOI.XSSF.UserModel.XSSFWorkbook();
+		var sheet = book.CreateSheet("户");
+		string[] lines = new[] { "宗地编号,关系" }.Concat(rows).ToArray();
+		for (int r = 0; r < lines.Length; r++)
+		{
+			string[] cells = lines[r].Split(',');
+			var row = sheet.CreateRow(r);
+			for (int c = 0; c < cells.Length; c++)
+			{
+				row.CreateCell(c).SetCellValue(cells[c]);
+			}
+		}
+		using (var file = File.Create(xlsx))
+		{
+			book.Write(file);
+		}
+		Draw(numbers.Select((n, i) => ("权属", 20.0 * i, 0.0, 10.0, n)).ToArray());
+		var source = new ExcelAttachSource { Excel文件 = xlsx, CAD关联字段 = "宗地编号", Excel关联字段 = "宗地编号", Excel成员关系字段 = "关系" };
+		var checker = new PropertyLineCheck.AttachChecker { AttachConfig = source.GetGJdat(), CadDocument = source };
+		checker.RunCheck(new List<string> { "权属" }, false);
+		Field<Button>(checker, "attachButton").PerformClick();
+		AttachmentCheck.AttachmentCheckPanel panel = checker.PaletteHost;
+		try
+		{
+			return Field<TreeView>(panel, "treeRows").Nodes.Cast<TreeNode>().Concat(Field<TreeView>(panel, "treeError").Nodes.Cast<TreeNode>())
+				.Select(n => n.Nodes.Count).ToArray();
+		}
+		finally
+		{
+			panel.HidePalette();
+		}
+	}
+
+	[Fact]
+	public void AttachPanelMatchesParcelsToHouseholdsAndListsTheRest()
+	{
+		Assert.Equal(new[] { 1, 1, 1, 1 }, AttachPanel(new[] { "1", "2" }, "1,子", "1,户主", "1,子", "9,户主"));
+		Assert.Equal(new[] { 0, 0, 0, 2 }, AttachPanel(new[] { "1", "9" }, "1,户主", "1,子", "9,"));
+	}
+}
