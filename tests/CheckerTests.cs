@@ -77,6 +77,28 @@ public class CheckerTests
 		Assert.False(BoundaryChecker.IntersectsBoundary(apart[0], apart[1]));
 	}
 
+	[Fact]
+	public void AnnexesGoToTheBuildingTheyShareAnEdgeWithOrAreConnectedTo()
+	{
+		string connector = "房屋" + StringTable.StringTable.GetStringByToken(21246);
+		List<ObjDat> objs = Draw(("房屋", 0, 0, 10, null), ("房屋", 60, 0, 10, null), ("房屋", 10, 0, 4, null), ("房屋", 30, 0, 4, null), ("房屋", 50, 0, 4, null));
+		o.d.layer.CreateLayer_(connector);
+		var line = new Polyline { Layer = connector };
+		o.t(t =>
+		{
+			line.AddVertexAt(0, new Point2d(52, 2), 0, 0, 0);
+			line.AddVertexAt(1, new Point2d(65, 5), 0, 0, 0);
+			o.AddEn_(line);
+		});
+		List<ObjDat> buildings = objs.Take(2).ToList(), annexes = objs.Skip(2).ToList();
+
+		CadBuildingGrouping.ObjDatClassifier.LinkAndClassify(buildings, annexes, new List<ObjDat> { new ObjDat(line, true, true) }, new List<ObjDat>(), 0.1, false);
+		string owner = StringTable.StringTable.GetStringByToken(20314);
+		Assert.Equal(new[] { buildings[0] }, annexes[0].body.GetObjRefObjDats(owner));
+		Assert.Empty(annexes[1].body.GetObjRefObjDats(owner));
+		Assert.Equal(new[] { buildings[1] }, annexes[2].body.GetObjRefObjDats(owner));
+	}
+
 	// The 权属挂接 check over the parcels of 权属, numbers read by the field script.
 	static PropertyLineCheck.AttachChecker AttachCheck(params string[] numbers)
 	{
