@@ -124,9 +124,10 @@ public class CheckerTests
 		checker.ErrorView.Close();
 	}
 
-	// 挂接修一修 after a clean check of parcels with these numbers, the households read from a sheet of rows
-	// (宗地编号, 关系); the palette's trees: rows without household or parcel, parcels without or with rows.
-	static int[] AttachPanel(string[] numbers, params string[] rows)
+	// 挂接修一修 after a clean check of parcels with these numbers, the sheet's rows (宗地编号[,关系]) read as households
+	// (the grid's 户信息 setting) or, through the import dialog, as plain rows. Returns the counts of the palette's
+	// trees (rows, then parcels) and whether 确认挂接 handed the parcels on.
+	static (int[] trees, bool handedOn) AttachPanel(bool households, string[] numbers, params string[] rows)
 	{
 		string xlsx = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
 		var book = new NPOI.XSSF.UserModel.XSSFWorkbook();
@@ -146,15 +147,28 @@ public class CheckerTests
 			book.Write(file);
 		}
 		Draw(numbers.Select((n, i) => ("权属", 20.0 * i, 0.0, 10.0, n)).ToArray());
-		var source = new ExcelAttachSource { Excel文件 = xlsx, CAD关联字段 = "宗地编号", Excel关联字段 = "宗地编号", Excel成员关系字段 = "关系" };
-		var checker = new PropertyLineCheck.AttachChecker { AttachConfig = source.GetGJdat(), CadDocument = source };
+		var checker = new PropertyLineCheck.AttachChecker();
+		if (households)
+		{
+			checker.CadDocument = new ExcelAttachSource { Excel文件 = xlsx, CAD关联字段 = "宗地编号", Excel关联字段 = "宗地编号", Excel成员关系字段 = "关系" };
+			checker.AttachConfig = checker.CadDocument.GetGJdat();
+		}
+		else
+		{
+			checker.AttachConfig = new GJdat { gj挂接方案 = 2, gj挂接字段 = "宗地编号", gjExcel = xlsx, gjExcelZD = "宗地编号" };
+			Cad.OnDialog<ExcelImportForms.ExcelImportDialog>(f => ((Button)f.AcceptButton).PerformClick());
+		}
+		bool handedOn = false;
+		checker.NextAction = objs => handedOn = objs.Count == numbers.Length;
 		checker.RunCheck(new List<string> { "权属" }, false);
 		Field<Button>(checker, "attachButton").PerformClick();
 		AttachmentCheck.AttachmentCheckPanel panel = checker.PaletteHost;
 		try
 		{
-			return Field<TreeView>(panel, "treeRows").Nodes.Cast<TreeNode>().Concat(Field<TreeView>(panel, "treeError").Nodes.Cast<TreeNode>())
+			int[] trees = Field<TreeView>(panel, "treeRows").Nodes.Cast<TreeNode>().Concat(Field<TreeView>(panel, "treeError").Nodes.Cast<TreeNode>())
 				.Select(n => n.Nodes.Count).ToArray();
+			Field<Button>(panel, "btnAttach").PerformClick();
+			return (trees, handedOn);
 		}
 		finally
 		{
@@ -165,7 +179,22 @@ public class CheckerTests
 	[Fact]
 	public void AttachPanelMatchesParcelsToHouseholdsAndListsTheRest()
 	{
-		Assert.Equal(new[] { 1, 1, 1, 1 }, AttachPanel(new[] { "1", "2" }, "1,子", "1,户主", "1,子", "9,户主"));
-		Assert.Equal(new[] { 0, 0, 0, 2 }, AttachPanel(new[] { "1", "9" }, "1,户主", "1,子", "9,"));
+		var (trees, handedOn) = AttachPanel(true, new[] { "1", "2" }, "1,子", "1,户主", "1,子", "9,户主");
+		Assert.Equal(new[] { 1, 1, 1, 1 }, trees);
+		Assert.True(handedOn);
+		(trees, handedOn) = AttachPanel(true, new[] { "1", "9" }, "1,户主", "1,子", "9,");
+		Assert.Equal(new[] { 0, 0, 0, 2 }, trees);
+		Assert.True(handedOn);
+	}
+
+	[Fact]
+	public void AttachPanelMatchesParcelsToSheetRowsAndHoldsBackDuplicates()
+	{
+		var (trees, handedOn) = AttachPanel(false, new[] { "1", "2", "3" }, "1", "1", "3", "8");
+		Assert.Equal(new[] { 1, 1, 1, 1, 1 }, trees);
+		Assert.False(handedOn);
+		(trees, handedOn) = AttachPanel(false, new[] { "1", "2" }, "1", "2");
+		Assert.Equal(new[] { 0, 0, 0, 0, 2 }, trees);
+		Assert.True(handedOn);
 	}
 }
