@@ -14,8 +14,9 @@ using Xunit;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 /// <summary>
-/// The checkers the program reaches, each on a small drawing: the ownership check of ParcelAreaChecker
-/// (BoundaryChecker), the 权属挂接 check of the attribute grid (AttachChecker with DatErrorChecker).
+/// The checkers the program reaches, each on a small drawing: the ownership checks and the annex linking of
+/// ParcelAreaChecker (BoundaryChecker, ObjDatClassifier), the 权属挂接 check of the attribute grid (AttachChecker with
+/// DatErrorChecker) and its 挂接修一修 palette (AttachmentCheckPanel on an Excel sheet).
 /// </summary>
 public class CheckerTests
 {
@@ -99,12 +100,15 @@ public class CheckerTests
 		Assert.Equal(new[] { buildings[1] }, annexes[2].body.GetObjRefObjDats(owner));
 	}
 
-	// The 权属挂接 check over the parcels of 权属, numbers read by the field script.
+	// Parcels on 权属 with these numbers, as the attribute grid hands its loaded rows on.
+	static List<CadLabeling.CadLabelTag> Parcels(string[] numbers) =>
+		Draw(numbers.Select((n, i) => ("权属", 20.0 * i, 0.0, 10.0, n)).ToArray()).Select(d => new CadLabeling.CadLabelTag { Dat = d }).ToList();
+
+	// The 权属挂接 check over the grid's parcels (the grid's 挂接 run), numbers read by the field script.
 	static PropertyLineCheck.AttachChecker AttachCheck(params string[] numbers)
 	{
-		Draw(numbers.Select((n, i) => ("权属", 20.0 * i, 0.0, 10.0, n)).ToArray());
 		var checker = new PropertyLineCheck.AttachChecker { AttachConfig = new GJdat { gj挂接方案 = 2, gj挂接字段 = "宗地编号" } };
-		checker.RunCheck(new List<string> { "权属" }, false);
+		checker.RunCheckFromItems(Parcels(numbers), false);
 		return checker;
 	}
 
@@ -146,7 +150,7 @@ public class CheckerTests
 		{
 			book.Write(file);
 		}
-		Draw(numbers.Select((n, i) => ("权属", 20.0 * i, 0.0, 10.0, n)).ToArray());
+		List<CadLabeling.CadLabelTag> parcels = Parcels(numbers);
 		var checker = new PropertyLineCheck.AttachChecker();
 		if (households)
 		{
@@ -160,7 +164,7 @@ public class CheckerTests
 		}
 		bool handedOn = false;
 		checker.NextAction = objs => handedOn = objs.Count == numbers.Length;
-		checker.RunCheck(new List<string> { "权属" }, false);
+		checker.RunCheckFromItems(parcels, false);
 		Field<Button>(checker, "attachButton").PerformClick();
 		AttachmentCheck.AttachmentCheckPanel panel = checker.PaletteHost;
 		try
