@@ -12,7 +12,6 @@ namespace App.FieldEditing
         private void InitializeComponent()
         {
             components = new Container();
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(FieldEditorControl));
             TreeNode treeNode1 = new TreeNode(StringTable.StringTable.GetStringByToken(40994));
             TreeNode treeNode2 = new TreeNode(StringTable.StringTable.GetStringByToken(41004));
             TreeNode treeNode3 = new TreeNode(StringTable.StringTable.GetStringByToken(2682), new TreeNode[] { treeNode1, treeNode2 });
@@ -207,10 +206,8 @@ namespace App.FieldEditing
             // expressionHelpButton
             // 
             expressionHelpButton.BackColor = Color.FromArgb(250, 250, 250);
-            SetControlBackgroundImage(expressionHelpButton, (Image)resources.GetObject(StringTable.StringTable.GetStringByToken(12484)));
             expressionHelpButton.Cursor = Cursors.Hand;
             expressionHelpButton.HelpCon = expressionBox;
-            expressionHelpButton.HelpText = resources.GetString(StringTable.StringTable.GetStringByToken(41356));
             expressionHelpButton.Location = new Point(3, 3);
             expressionHelpButton.Name = StringTable.StringTable.GetStringByToken(7878);
             expressionHelpButton.Size = new Size(24, 24);
@@ -374,10 +371,7 @@ namespace App.FieldEditing
             // 
             // iconList
             // 
-            iconList.ImageStream = (ImageListStreamer)resources.GetObject(StringTable.StringTable.GetStringByToken(2854));
             iconList.TransparentColor = Color.Transparent;
-            iconList.Images.SetKeyName(0, StringTable.StringTable.GetStringByToken(41520));
-            iconList.Images.SetKeyName(1, StringTable.StringTable.GetStringByToken(5004));
             // 
             // rightPanel
             // 

@@ -153,7 +153,6 @@ namespace CadastreEditor
 
 		private void InitializeComponent()
 		{
-			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(ParcelEditForm));
 			this.btnLoad = new System.Windows.Forms.Button();
 			this.btnSave = new System.Windows.Forms.Button();
 			this.btnRefresh = new System.Windows.Forms.Button();
@@ -327,7 +326,6 @@ namespace CadastreEditor
 			base.Controls.Add(this.btnRefresh);
 			base.Controls.Add(this.btnLoad);
 			base.Controls.Add(this.btnSave);
-			base.Icon = ((System.Drawing.Icon)componentResourceManager.GetObject("$this.Icon"));
 			base.Name = "frm界址表";
 			this.Text = "归档";
 			this.Title = "归档";
