@@ -103,6 +103,8 @@ public class EngineTests
 		AppHost.zd字典.保存();
 		AppHost.读取字典();
 		Assert.Equal("城镇住宅用地", AppHost.zd字典.GetObj("土地用途").dats[0].名称);
+		AppHost.zd字典.dats.RemoveAll(d => d.名称 == "土地用途");
+		AppHost.zd字典.保存();
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@
 // then run the commands typed on standard input (prompts are answered from the same input).
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
@@ -26,6 +27,18 @@ static class Program
 			Application.DocumentManager.Open(Path.GetFullPath(args[1]));
 		}
 		TextWriter output = Application.Output;
+		if (Console.IsInputRedirected)
+		{
+			// Piped input can't click: a message box (Mono's MessageBoxForm) is written to the command line and closed.
+			System.Windows.Forms.Application.Idle += (s, e) =>
+			{
+				foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList())
+				{
+					output.WriteLine("[" + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box) + "]");
+					box.Close();
+				}
+			};
+		}
 		string line;
 		output.Write("命令: ");
 		while ((line = Application.Input.ReadLine()) != null)
