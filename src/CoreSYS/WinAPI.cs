@@ -1,3 +1,4 @@
+// 鼠标操作；其中 mouse_event 是 Windows user32 的替身（stand-in）：Mono/Linux 下没有 user32，点击在本进程的窗体内完成。
 using System;
 using System.Drawing;
 using System.Reflection;
