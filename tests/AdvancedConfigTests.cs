@@ -146,10 +146,7 @@ public class AdvancedConfigTests
 	public void CfcfStopsAtTheServersRefusal()
 	{
 		Cad.Start();
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		string address = "tcp://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
+		string address = Cad.FreeAddress();
 		string keepAddress = AppHost.AppContext.zmq服务器;
 		int keepWait = AppHost.AppContext.zmq等待毫秒;
 		AppHost.AppContext.zmq服务器 = address;

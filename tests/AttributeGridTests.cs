@@ -205,10 +205,7 @@ public class AttributeGridTests
 	{
 		Drawing("张三", "李四");
 		var panel = Open();
-		var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		listener.Start();
-		string address = "tcp://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
+		string address = Cad.FreeAddress();
 		using (var server = new LicenceServer.RefusingLicenceServer(address))
 		{
 			AppHost.AppContext.zmq服务器 = address;

@@ -74,6 +74,16 @@ static class Cad
 		return output.ToString();
 	}
 
+	/// <summary>A free port on this machine, as a ZeroMQ address (for a licence server stand-in).</summary>
+	public static string FreeAddress()
+	{
+		var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return "tcp://127.0.0.1:" + port;
+	}
+
 	/// <summary>The lines the stand-in opener got from the last command.</summary>
 	public static string[] LastOpened()
 	{

@@ -21,15 +21,6 @@ using Xunit;
 /// </summary>
 public class LicenceTests
 {
-	static string FreeAddress()
-	{
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		return "tcp://127.0.0.1:" + port;
-	}
-
 	/// <summary>Sends as PolygonGroupService.RequestConfirmation does and waits as its loop does.</summary>
 	static string Ask(object request, RequestType type, string address, int wait)
 	{
@@ -74,7 +65,7 @@ public class LicenceTests
 	[Fact]
 	public void TheStandInRefusesEveryRequestAndNothingPasses()
 	{
-		string address = FreeAddress();
+		string address = Cad.FreeAddress();
 		using (var server = new RefusingLicenceServer(address))
 		{
 			// RequestConfirmation / QueryObjDatsByIds, the activation (ActivationForm), cfcf, the upload (TemplateExportForm).
@@ -106,7 +97,7 @@ public class LicenceTests
 	public void WithNoServerTheWaitEnds()
 	{
 		Stopwatch sw = Stopwatch.StartNew();
-		string reply = Ask(Identity("key", "3556"), RequestType.选择检查, FreeAddress(), 300);
+		string reply = Ask(Identity("key", "3556"), RequestType.选择检查, Cad.FreeAddress(), 300);
 		Assert.Null(reply);
 		Assert.InRange(sw.ElapsedMilliseconds, 250, 5000);
 	}
@@ -137,7 +128,7 @@ public class LicenceTests
 	[Fact]
 	public void RequestConfirmationIsRefusedByTheStandIn()
 	{
-		string address = FreeAddress();
+		string address = Cad.FreeAddress();
 		using (var server = new RefusingLicenceServer(address))
 		{
 			Assert.False(Confirm(address, 5000));
@@ -150,7 +141,7 @@ public class LicenceTests
 	public void RequestConfirmationWithNoServerEnds()
 	{
 		Stopwatch sw = Stopwatch.StartNew();
-		Assert.False(Confirm(FreeAddress(), 300));
+		Assert.False(Confirm(Cad.FreeAddress(), 300));
 		Assert.InRange(sw.ElapsedMilliseconds, 250, 10000);
 	}
 }

@@ -26,15 +26,6 @@ using S = StringTable.StringTable;
 /// </summary>
 public class ParcelPipelineTests
 {
-	static string FreeAddress()
-	{
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		return "tcp://127.0.0.1:" + port;
-	}
-
 	// Two 20x20 parcels (权属, drawn clockwise) side by side at x = 0 and 20; in the western one a 10x10 自然幢 and its
 	// house (房屋, a type counted whole on each floor) of two floors. Fresh settings point 记忆.zmq服务器 at the given address.
 	static void Drawing(string address)
@@ -120,7 +111,7 @@ public class ParcelPipelineTests
 	[Fact]
 	public void TheLoaderStopsAtTheRefusal()
 	{
-		string address = FreeAddress();
+		string address = Cad.FreeAddress();
 		Drawing(address);
 		int shown = Cad.Messages.Count;
 		using (var server = new RefusingLicenceServer(address))
@@ -136,7 +127,7 @@ public class ParcelPipelineTests
 	[Fact]
 	public void TheExportDialogStopsAtTheRefusal()
 	{
-		string address = FreeAddress();
+		string address = Cad.FreeAddress();
 		Drawing(address);
 		string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		Directory.CreateDirectory(folder);
@@ -157,7 +148,7 @@ public class ParcelPipelineTests
 	[Fact]
 	public void TheCuttingPanelStopsAtTheRefusal()
 	{
-		string address = FreeAddress();
+		string address = Cad.FreeAddress();
 		Drawing(address);
 		using (var server = new RefusingLicenceServer(address))
 		{
@@ -174,7 +165,7 @@ public class ParcelPipelineTests
 	[Fact]
 	public void BoundaryPointsAndLinesGoClockwiseFromTheNorthWestCorner()
 	{
-		string address = FreeAddress();
+		string address = Cad.FreeAddress();
 		Drawing(address);
 		using (new RefusingLicenceServer(address))
 		{
@@ -199,7 +190,7 @@ public class ParcelPipelineTests
 	[Fact]
 	public void ParcelLabelsAndUnitFiguresComeFromTheDrawing()
 	{
-		string address = FreeAddress();
+		string address = Cad.FreeAddress();
 		Drawing(address);
 		using (new RefusingLicenceServer(address))
 		{
@@ -229,7 +220,7 @@ public class ParcelPipelineTests
 	[Fact]
 	public void TheExportPackageHoldsTheDataFilesAndTheParcelLayers()
 	{
-		string address = FreeAddress();
+		string address = Cad.FreeAddress();
 		Drawing(address);
 		using (new RefusingLicenceServer(address))
 		{
@@ -257,7 +248,7 @@ public class ParcelPipelineTests
 	[Fact]
 	public void TheTemplateExportPackagesTheParcelsAndStopsAtTheLicenceRefusal()
 	{
-		string address = FreeAddress();
+		string address = Cad.FreeAddress();
 		Drawing(address);
 		string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), output = Path.Combine(root, "out");
 		// a template folder: one project file and one template, named as the form looks for them
@@ -289,7 +280,7 @@ public class ParcelPipelineTests
 	[Fact]
 	public void ThePaletteTreeGroupsTheParcelsByOwner()
 	{
-		string address = FreeAddress();
+		string address = Cad.FreeAddress();
 		Drawing(address);
 		using (new RefusingLicenceServer(address))
 		{
