@@ -3,6 +3,7 @@ using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using LanriNex.Engine.DatError;
+using SkyGe.GisBase;
 using SkyGIS.Engine.CadDatOp;
 using XvugkiNS1exproGBCb;
 using Xunit;
@@ -105,5 +106,57 @@ public class CheckRuleTests
 		List<ObjDat> faulty = Draw(true, new[] { 0, 0, 10, 0, 10, 0.0001, 10, 10, 0, 10 });
 		Assert.True(faulty.CollectDistanceErrors(0.001).body.Count > 0);
 		Assert.Empty(Draw(true, Square(0, 0, 10)).CollectDistanceErrors(0.001).body);
+	}
+
+	[Fact]
+	public void UndershootGapIsMeasuredFromTheLineEndAtEitherEnd()
+	{
+		List<ObjDat> square = Draw(true, Square(0, 0, 10));
+		NodeItem atStart = square.CheckUndershoots(Draw(false, new[] { 10.3, 5, 15.0, 5 }));
+		Assert.Equal(0.3, ((BoundaryPoint)Assert.Single(atStart.body).tag).tagDis, 6);
+		NodeItem atEnd = square.CheckUndershoots(Draw(false, new[] { 15.0, 5, 10.3, 5 }));
+		Assert.Equal(0.3, ((BoundaryPoint)Assert.Single(atEnd.body).tag).tagDis, 6);
+		Assert.Empty(square.CheckUndershoots(Draw(false, new[] { 10.0, 5, 15, 5 })).body);
+	}
+
+	[Fact]
+	public void AVertexNearASegmentIsFiledAsLineToLine()
+	{
+		Linked(Draw(true, Square(0, 0, 10), Square(10.02, 2, 10))).CheckTooCloseFeatures(0.05, 0, out NodeItem vertices, out NodeItem segments, "邻");
+		Assert.Empty(vertices.body);
+		Assert.NotEmpty(segments.body);
+	}
+
+	[Fact]
+	public void WindingErrorsFollowTheClockwiseSetting()
+	{
+		bool clockwise = RalvoDor.AppHost.AppContext.fw重构为顺时针;
+		try
+		{
+			RalvoDor.AppHost.AppContext.fw重构为顺时针 = true;
+			List<ObjDat> ccw = Draw(true, Square(0, 0, 10));
+			NodeItem root = ccw.CollectWindingErrors();
+			Assert.Single(root.body);
+			Assert.Empty(Draw(true, new[] { 0.0, 10, 10, 10, 10, 0, 0, 0 }).CollectWindingErrors().body);
+			root.RunXF();
+			Assert.Equal(-1, GisMath.GisCalc.ClockWise(ccw[0].ver.ps, ccw[0].ver.z质心最佳点));
+			RalvoDor.AppHost.AppContext.fw重构为顺时针 = false;
+			Assert.Empty(Draw(true, Square(0, 0, 10)).CollectWindingErrors().body);
+		}
+		finally
+		{
+			RalvoDor.AppHost.AppContext.fw重构为顺时针 = clockwise;
+		}
+	}
+
+	[Fact]
+	public void SpikesAreRemovedOnEitherSide()
+	{
+		foreach (double y in new[] { -0.015, 0.015 })
+		{
+			var ps = new List<BoundaryPoint> { new BoundaryPoint(0, 0), new BoundaryPoint(10, 0), new BoundaryPoint(0, y) };
+			CadCheckRules.RemoveSelfIntersections(ps, 0.03, 0.1, out List<List<BoundaryPoint>> removed);
+			Assert.Single(removed);
+		}
 	}
 }

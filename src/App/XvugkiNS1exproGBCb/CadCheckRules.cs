@@ -171,7 +171,7 @@ namespace XvugkiNS1exproGBCb
 				v3d = FindFirstIntersection(points[0], points[1].Extend(points[0], extendLength), targetPoints, source, target, true, tolerance);
 			}
 			BoundaryPoint v3d2 = null;
-			if (points.Count >= 4)
+			if (points.Count >= 2)
 			{
 				v3d2 = FindFirstIntersection(points[points.Count - 1], points[points.Count - 2].Extend(points[points.Count - 1], extendLength), targetPoints, source, target, false, tolerance);
 			}
@@ -197,7 +197,7 @@ namespace XvugkiNS1exproGBCb
 				BoundaryPoint v3d3 = LineMath1.GetLineIntersect(start, end, v3d, v3d2, tolerance);
 				if (v3d3 != null)
 				{
-					double num = end.Distance2(v3d3);
+					double num = start.Distance2(v3d3);
 					if (num > tolerance)
 					{
 						IntersectionTag tag = new IntersectionTag();

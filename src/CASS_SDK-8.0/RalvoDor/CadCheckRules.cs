@@ -713,7 +713,7 @@ internal static partial class CadCheckRules
 
                 double angle = Cal.angle(middle, previous, next).Degrees360;
 
-                if (Math.Abs(angle - 360) < angleTolerance || angle < tolerance)
+                if (Math.Abs(angle - 360) < angleTolerance || angle < angleTolerance)
                 {
                     if (angle > 270)
                     {

@@ -40,7 +40,7 @@ namespace XvugkiNS1exproGBCb
                 if (numberParts.Count != 0)
                 { DeleteEntity(GetEntityById(GetObjectId(numberParts[0].en), Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite)); }
             }
-            target.ver.box = new SkyGIS.Engine.CadDatOp.SortBox(label.ver.ps);
+            label.ver.box = new SkyGIS.Engine.CadDatOp.SortBox(label.ver.ps);
             LanriNex.MatrixOp.MoveToPoint(label.en, (SkyGe.GisBase.BoundaryPoint)GetBoxCenter(label.ver.box), target.ver.z质心最佳点, false);
             CadNoteValidation.BuildingNoteChecker.SplitCompositeText(label);
         }

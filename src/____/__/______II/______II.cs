@@ -63,7 +63,7 @@ internal static partial class CadCheckRules
             {
                 list.AddRange(a.body.GetObjRef(array[i]).objs);
             }
-            DatServices.sc删除重复<ObjDat>(list, DelegateCache.ObjectFilter ?? (DelegateCache.ObjectFilter = new DatServices.一参数<ObjDat>(DelegateCache.Instance.ObjectAsObject)));
+            list = DatServices.sc删除重复<ObjDat>(list, DelegateCache.ObjectFilter ?? (DelegateCache.ObjectFilter = new DatServices.一参数<ObjDat>(DelegateCache.Instance.ObjectAsObject)));
             BoundaryPoint foot = default(BoundaryPoint);
             BoundaryPoint foot2 = default(BoundaryPoint);
             foreach (ObjDat item in list)
@@ -128,7 +128,7 @@ internal static partial class CadCheckRules
                             {
                                 point,
                                 foot2
-                            }, 拐点与拐点距离太近1, string.Format(StringTable.GetStringByToken(83166), distance, AppHost.AppContext.jz建筑.Get建筑物描述(a.zd.CASS码_前缀)), false, true).tag = distance;
+                            }, 线与线距离太近1, string.Format(StringTable.GetStringByToken(83166), distance, AppHost.AppContext.jz建筑.Get建筑物描述(a.zd.CASS码_前缀)), false, true).tag = distance;
                         }
                     }
                 }

@@ -200,7 +200,7 @@ static partial class CadCheckRules
 
         internal void FlyToNode(NodeItem node)
         {
-            Node.fly(80d, true, false);
+            node.fly(80d, true, false);
         }
 
         internal void OnShowClick(object sender, EventArgs e)
