@@ -122,7 +122,6 @@ namespace CadAreaCheck
             CheckNodes.Add(LineTangentNode);
             CheckNodes.Add(WindingNode);
             CheckNodes.Add(DistanceNode);
-            CheckNodes.Add(OverlapNode);
 
             SourceObjectsByOldId = new Dictionary<int, ObjDat>();
             foreach (var item in Buildings)

@@ -100,6 +100,16 @@ public class CheckerTests
 		Assert.Equal(new[] { buildings[1] }, annexes[2].body.GetObjRefObjDats(owner));
 	}
 
+	// The length an annex shares with a building (its run of vertices on the building's edge): two runs parted by one
+	// vertex off the edge count each on its own, not joined across the gap.
+	[Fact]
+	public void SharedEdgeLengthIsTheLongestRunOfVerticesOnTheEdge()
+	{
+		var edge = new List<SkyGe.GisBase.BoundaryPoint> { new SkyGe.GisBase.BoundaryPoint(0, 0), new SkyGe.GisBase.BoundaryPoint(20, 0) };
+		var annex = new[] { (0, 0), (10, 0), (11, 5), (12, 0), (20, 0), (20, 10), (0, 10), (0, 0) }.Select(p => new SkyGe.GisBase.BoundaryPoint(p.Item1, p.Item2)).ToList();
+		Assert.Equal(10, CadBuildingGrouping.ObjDatClassifier.GetMaxInnerSpan(annex, edge, 0.001), 6);
+	}
+
 	// Parcels on 权属 with these numbers, as the attribute grid hands its loaded rows on.
 	static List<CadLabeling.CadLabelTag> Parcels(string[] numbers) =>
 		Draw(numbers.Select((n, i) => ("权属", 20.0 * i, 0.0, 10.0, n)).ToArray()).Select(d => new CadLabeling.CadLabelTag { Dat = d }).ToList();

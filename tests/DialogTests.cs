@@ -237,6 +237,23 @@ public class DialogTests
 	}
 
 	[Fact]
+	public void DrawSettingsDialogShowsTheSheetNumberSettings()
+	{
+		Drawing(new[] { "房屋" }, new[] { "权属" }, new[] { "自然幢" });
+		AppHost.AppContext.TFH分幅大小X = 500;
+		// as the parcel loader opens it: the lists of the checked objects first, then the dialog
+		var none = new System.Collections.Generic.List<SkyGIS.Engine.CadDatOp.ObjDat>();
+		using (var form = new s2poWlrSRTes2mq5Smi.rZiVeorLiJhpLm2Oggn())
+		{
+			form.LoadLists(none, none, none);
+			form.Show();
+			Application.DoEvents();
+			var panel = Field<ConfigPanels.SplitSettingsPanel>(form, "layerSettingsView");
+			Assert.Equal("500", Field<TextBox>(panel, "xSheetSizeTextBox").Text);
+		}
+	}
+
+	[Fact]
 	public void AreaFactorPickerListsEachFormulaAndDeletesTheSelected()
 	{
 		using (var form = new Form())

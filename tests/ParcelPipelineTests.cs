@@ -122,6 +122,9 @@ public class ParcelPipelineTests
 		Assert.Equal(new[] { RefusingLicenceServer.Refusal }, Cad.Messages.Skip(shown));
 		Assert.True(PromptHelper.TopologyCheckForm.Instance.Results.HasPendingChanges);
 		Assert.Null(PromptHelper.TopologyCheckForm.Instance.Results.ObjectCollector);
+		// each check once in the fix dialog's list (its tick decides whether that fix runs)
+		List<LanriNex.Engine.DatError.NodeItem> checks = PromptHelper.TopologyCheckForm.Instance.Results.CheckNodes;
+		Assert.Equal(checks.Distinct(), checks);
 	}
 
 	[Fact]

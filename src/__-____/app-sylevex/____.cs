@@ -47,6 +47,11 @@ namespace ConfigPanels
 		private System.Windows.Forms.TextBox maxCountTextBox;
 		private CoreUI.SkyPanel maxCountPanel;
 
+		public SplitSettingsPanel()
+		{
+			InitializeComponent();
+		}
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void LoadSettings(RalvoDor.记忆 settings)
 		{
@@ -230,7 +235,6 @@ namespace ConfigPanels
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(ResolveType(typeof(SplitSettingsPanel).TypeHandle));
 			resultTitlePanel = new CoreUI.SkyTitlePanel();
 			deleteYPrefixTextBox = new System.Windows.Forms.TextBox();
 			deleteYPrefixLabel = new System.Windows.Forms.Label();
@@ -344,7 +348,6 @@ namespace ConfigPanels
 			splitTitlePanel.标题填充颜色 = MakeColor(230, 230, 230);
 			SetBorderColor(splitTitlePanel, System.Drawing.Color.FromArgb(180, 180, 180));
 			SetBackColor(diagramPictureBox, MakeColor(250, 250, 250));
-			SetImage(diagramPictureBox, (System.Drawing.Image)resources.GetObject(StringTable.StringTable.GetStringByToken(4360)));
 			diagramPictureBox.Location = new System.Drawing.Point(6, 32);
 			diagramPictureBox.Name = StringTable.StringTable.GetStringByToken(4398);
 			SetSize(diagramPictureBox, new System.Drawing.Size(501, 178));

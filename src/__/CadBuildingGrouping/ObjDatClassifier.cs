@@ -174,6 +174,7 @@ namespace CadBuildingGrouping
                     }
                 }
                 part.tagDouble = span;
+                part.tagBool = false;
                 candidates.Add(part);
             }
             CoreSYS.LinqExp.SortSky(candidates, (x, y) => x.tagDouble < y.tagDouble);
@@ -581,6 +582,7 @@ namespace CadBuildingGrouping
                         if (points[i - 1] == chd1[chd1.Count - 1])
                         {
                             chd.Add(chd1);
+                            chd1 = new List<BoundaryPoint>();
                         }
                         else
                         {

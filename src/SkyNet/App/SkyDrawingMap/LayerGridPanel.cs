@@ -78,7 +78,7 @@ namespace CadLayerGrid
             grid[0, 1] = keyHeader;
             grid[0, 2] = valHeader;
 
-            SourceGrid.Cells.Editors.TextBox editorb = new SourceGrid.Cells.Editors.TextBox(typeof(Autodesk.AutoCAD.Geometry.Point3d));
+            SourceGrid.Cells.Editors.TextBox editorb = new SourceGrid.Cells.Editors.TextBox(typeof(string));
 
             editorb.Validated += new SourceGrid.CellContextEventHandler(Editor_Validated);
 

@@ -76,7 +76,7 @@ namespace App.CadTextLabel
                     coefficient = building.mjxs面积系数;
                 }
 
-                if (coefficient == gs)
+                if (string.Equals(coefficient, gs, StringComparison.OrdinalIgnoreCase))
                 {
                     List<ObjDat> oldObjs = a当前物体.body.GetObjRef(StringTable.StringTable.GetStringByToken(20556)).objs;
                     if (oldObjs.Count != 0)
