@@ -272,7 +272,7 @@ namespace App.Grid
 			{
 				if (i % 10 == 0)
 				{
-					cad.sc("已获取面积图层名 %s/%s", i, GetRowCount2(Grid));
+					cad.sc("已获取面积图层名 {0}/{1}", i, GetRowCount2(Grid));
 				}
 				SourceGrid.Cells.Cell cell = GetCellValue(Grid, i, column) as SourceGrid.Cells.Cell;
 				(cell.Tag as DataFieldItem).WriteBackValue();

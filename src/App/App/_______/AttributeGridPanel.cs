@@ -38,11 +38,7 @@ namespace App.Grid
 				}
 				for (int index = 0; index < rowIndexes2.Count; index++)
 				{
-					if (index >= rowIndexes.Count)
-					{
-						continue;
-					}
-					int row = rowIndexes[index];
+					int row = rowIndexes2[index];
 					Cell cell = Grid[row, item.SortIndex] as Cell;
 					RefreshCellOnUi(cell, true);
 				}

@@ -197,7 +197,7 @@ namespace App.Grid
             {
                 RalvoDor.配置项 d = new 配置项(lab.name, "", "", "");
                 List<配置项> kj = ResolveCadLayer().gj对应关系
-                    .Where(v => v.描述 == lab.name)
+                    .Where(v => v.名称 == lab.name)
                     .ToList();
 
                 if (kj.Count >= 1 && d.值 == "")

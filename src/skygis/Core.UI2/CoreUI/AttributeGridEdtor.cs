@@ -91,8 +91,8 @@ namespace App.Grid
             if (p.Row != -1)
             {
                 var selection = Grid.Selection;
-                int rowShift = selection.ActivePosition.Row - target.Row.Index;
-                TryMoveActiveCell(selection, rowShift, Grid.Selection.ActivePosition.Column - target.Column.Index);
+                int rowShift = target.Row.Index - selection.ActivePosition.Row;
+                TryMoveActiveCell(selection, rowShift, target.Column.Index - Grid.Selection.ActivePosition.Column);
             }
             else
             {
