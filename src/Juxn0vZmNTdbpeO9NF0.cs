@@ -42,7 +42,7 @@ namespace App.CadDatErrors
                 }
 
                 List<ObjDat> work = PolygonGroupService.QueryObjDatsByIds(csEntitys, tagKey);
-                if (listObj.Count != GetEntityCount(csEntitys))
+                if (work.Count != GetEntityCount(csEntitys))
                 {
                     ShowMessage(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19054)));
                     return;

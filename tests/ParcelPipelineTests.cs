@@ -299,4 +299,40 @@ public class ParcelPipelineTests
 			Assert.Equal(new[] { 1, 0 }, tree.Nodes.Cast<TreeNode>().Select(n => n.Nodes.Cast<TreeNode>().Single().Nodes.Count));
 		}
 	}
+
+	[Fact]
+	public void AnAnnexsRowsInTheBuildingPartsLayerCarryItsOwnFloorHeight()
+	{
+		string address = Cad.FreeAddress();
+		Drawing(address);
+		// a porch (门廊, 层高 2.2) in the south-east corner of the 自然幢, on the house; the house's own formula has no 层高
+		AppHost.AppContext.jz建筑.qb全部.Add(new jzw建筑物 { dm代码 = "270100", mc名称 = "门廊", lx类型 = "房屋附属设施", mjxs面积系数 = "1,,,2.2" });
+		o.t(t =>
+		{
+			var pl = new Polyline { Closed = true, Layer = "房屋" };
+			foreach (var (x, y) in new[] { (8.0, 6.0), (12.0, 6.0), (12.0, 2.0), (8.0, 2.0) })
+			{
+				pl.AddVertexAt(pl.NumberOfVertices, new Point2d(x, y), 0, 0, 0);
+			}
+			o.AddEn_(pl);
+			var dat = new ObjDat(pl, false, true);
+			dat.zd.CASS码_完整 = "270100";
+			dat.zd.CASS码楼层 = "1";
+			dat.zd.SaveObjZD_();
+		});
+		using (new RefusingLicenceServer(address))
+		{
+			BoundaryBuilder b = Processed();
+			Assert.Single(b.Parcels[0].Buildings.Single().Entries.Single().Annexes);
+			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + "/";
+			var md5 = new List<string>();
+			using (var form = new App.Export.ExportForm())
+			{
+				form.PackageProject(folder, "", b.Parcels, false, false, ref md5);
+			}
+			// the house's two floors, then the porch on the same two (an annex takes the floors of its house); the eighth field is 层高
+			OSGeo.OGR.Layer parts = Layer(folder, 55322);
+			Assert.Equal(new[] { "0", "0", "2.2", "2.2" }, Enumerable.Range(0, (int)parts.GetFeatureCount(1)).Select(i => parts.GetFeature(i).GetFieldAsString(7)));
+		}
+	}
 }

@@ -356,7 +356,7 @@ namespace App.Export
 
 
             this.progressBar.Value = this.progressBar.Maximum;
-                this.progressBar.Text = String.Format(StringTable.StringTable.GetStringByToken(55722), CoreSYS.OSEnvironment.GetDirNameNoKZM(folderpath), zdYaosuDD.Count, zdYaosuDD.Count);
+                this.progressBar.Text = String.Format(StringTable.StringTable.GetStringByToken(55722), CoreSYS.OSEnvironment.GetDirNameNoKZM(folderpath), Items.Count, Items.Count);
 			Lay.Save();
             verop.Save(false);
             verop.Close();

@@ -232,7 +232,7 @@ namespace App.Export
 								strs.Add(ds.SourceObj.Lab.RunScript(Strings.GetStringByToken(38982), "", true, Strings.GetStringByToken(1858)));
 								strs.Add(ds.SourceObj.Lab.RunScript(Strings.GetStringByToken(38306), "", true, Strings.GetStringByToken(1858)));
 								strs.Add(l.ToString());
-								strs.Add(zikuai.GetFloorHeight(l).ToString());
+								strs.Add(ds.GetFloorHeight(l).ToString());
 								strs.Add(ds.GetFloorName(l));
 								strs.Add(BoundaryBuilder.FormatNumber(ds.图形面积));
 								strs.Add(BoundaryBuilder.FormatNumber(ds.建筑占地面积));

@@ -60,7 +60,7 @@ namespace App.Export
                 lay.verOp.AddVerObj(obj2, false);
             }
             this.progressBar.Value = this.progressBar.Maximum;
-            this.progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(lsX), s界址点.Count, s界址点.Count);
+            this.progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(lsX), objs.Count, objs.Count);
             lay.Save();
             op.Save(false);
             op.Close();

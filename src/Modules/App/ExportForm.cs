@@ -157,10 +157,10 @@ namespace App.Export {
             nameTextBox.TabIndex = 0;
             infoLabel.AutoSize = true;
             infoLabel.Location = new System.Drawing.Point(16, 37);
-            SetControlName(infoLabel, "模型样式：");
+            SetControlName(infoLabel, "label2");
             infoLabel.Size = new System.Drawing.Size(47, 12);
             infoLabel.TabIndex = 27;
-            SetControlText(infoLabel, "label2");
+            SetControlText(infoLabel, "模型样式：");
             browseButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             browseButton.Location = new System.Drawing.Point(745, 34);
             SetControlName(browseButton, "浏览");

@@ -39,8 +39,7 @@ namespace LayerSelection
             记忆必加载项目();
 
 		    if (Title != "")
-				this.Text = Title;
-			this.Title = Title;
+				this.Text = this.Title = Title;
 			OkButton.Text = okText;
             rtb简述.Text = 简述;
 		}

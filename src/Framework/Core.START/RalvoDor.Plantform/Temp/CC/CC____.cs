@@ -258,7 +258,7 @@ namespace ParcelLabeling
                 return null;
             }
             List<ObjDat> selected = PolygonGroupService.QueryObjDatsByIds(entities, StringTable.StringTable.GetStringByToken(3550));
-            if (Parcels.Count != entities.Count)
+            if (selected.Count != entities.Count)
             {
                 ShowMessage(SkyGIS.o.OutText(StringTable.StringTable.GetStringByToken(19054))); return null;
             }
