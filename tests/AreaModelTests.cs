@@ -1,4 +1,7 @@
+using System.IO;
+using System.Linq;
 using AreaFormulas;
+using RalvoDor;
 using RalvoDor.标准;
 using Xunit;
 
@@ -34,5 +37,16 @@ public class AreaModelTests
 		Assert.Equal(new[] { 100.0, 8, 8, 50 }, calc.Floors.ConvertAll(f => f.建筑面积));
 		Assert.Equal(166, calc.建筑面积);
 		Assert.Equal("1;0.5@3;固定8@1-2,雨棚", calc.Text);
+	}
+
+	[Fact]
+	public void WithOneNaturalBuildingPerParcelAllUnitsGoIntoOneGroup()
+	{
+		AppHost.AppContext = new 记忆 { 保存路径 = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), zrzType = 4 };
+		var grouper = new Grouping.NodeGrouper();
+		grouper.Nodes.Add(new BuildingArea.BuildingNode());
+		grouper.Nodes.Add(new BuildingArea.BuildingNode());
+		grouper.BuildGroups();
+		Assert.Equal(2, grouper.Groups.Single().Items.Count);
 	}
 }

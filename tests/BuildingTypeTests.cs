@@ -42,6 +42,15 @@ public class BuildingTypeTests
 	}
 
 	[Fact]
+	public void ACassCodeStartingWith32000IsAHouse()
+	{
+		jz建筑.code = new List<Code> { new Code("320001,0,0,简易房屋,1,") };
+		var jz = new jz建筑();
+		jz.初始化();
+		Assert.True(jz.Is是否房屋("320001"));
+	}
+
+	[Fact]
 	public void LibrarySavedAndLoadedBackIsTheSame()
 	{
 		jz建筑 jz = Library();

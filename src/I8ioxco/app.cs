@@ -335,8 +335,8 @@ namespace Obfuscated.Root
                           var shown = new List<string>();
                           shown.AddRange(lays);
                           shown.AddRange(fwlays);
-                          shown = shown.Where(layer => !layer.Contains(Str.GetStringByToken(19044))).ToList();
                           var fwShown = shown.Where(layer => layer.Contains(Str.GetStringByToken(19044))).ToList();
+                          shown = shown.Where(layer => !layer.Contains(Str.GetStringByToken(19044))).ToList();
                           RunButton.Enabled = false;
                           var msg = string.Format(Str.GetStringByToken(84520), moved, CoreSYS.ListHelper.ListToText<string>(fwShown, Str.GetStringByToken(3448), ""));
                           RalvoDor.cad.图层.隐藏(RalvoDor.cad.图层.名称集.ToArray());

@@ -9,7 +9,7 @@ namespace AreaReport2
 {
     class AreaSummary
     {
-        public List<BuildingArea.BuildingNode> Items;
+        public List<BuildingArea.BuildingNode> Items = new List<BuildingArea.BuildingNode>();
 
         /// <summary>
         /// 整个房子占地面积

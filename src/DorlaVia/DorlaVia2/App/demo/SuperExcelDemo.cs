@@ -286,8 +286,8 @@ namespace RalvoDor
             }
 
             var xoo1 = jzw建筑物.GetNodes(isJ_isZh, img, menu);
-            var xoo2 = jzw建筑物.GetNodes(isJ_code, img, menu);
-            var xoo3 = jzw建筑物.GetNodes(notJ_isZh, img, menu);
+            var xoo2 = jzw建筑物.GetNodes(notJ_isZh, img, menu);
+            var xoo3 = jzw建筑物.GetNodes(isJ_code, img, menu);
             var xoo4 = jzw建筑物.GetNodes(notJ_code, img, menu);
             //1000. 四种层级目录
 
@@ -402,7 +402,7 @@ namespace RalvoDor
                     continue;
                 }
 
-                if (DatServices.jq取文本左边(jc.dm代码, 3) == "32000" ||
+                if (DatServices.jq取文本左边(jc.dm代码, 5) == "32000" ||
                     DatServices.jq取文本左边(jc.dm代码, 3) == StringTable.StringTable.GetStringByToken(17560))
                 {
                     jc.lx类型 = jzwType.房屋.ToString();
