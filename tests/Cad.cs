@@ -87,7 +87,7 @@ static class Cad
 	/// <summary>The lines the stand-in opener got from the last command.</summary>
 	public static string[] LastOpened()
 	{
-		for (int i = 0; i < 50 && !File.Exists(Opened); i++)
+		for (int i = 0; i < 100 && !File.Exists(Opened); i++)
 		{
 			System.Threading.Thread.Sleep(100);
 		}

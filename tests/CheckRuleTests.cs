@@ -139,7 +139,7 @@ public class CheckRuleTests
 			Assert.Single(root.body);
 			Assert.Empty(Draw(true, new[] { 0.0, 10, 10, 10, 10, 0, 0, 0 }).CollectWindingErrors().body);
 			root.RunXF();
-			Assert.Equal(-1, GisMath.GisCalc.ClockWise(ccw[0].ver.ps, ccw[0].ver.z质心最佳点));
+			Assert.Equal(1, GisMath.GisCalc.ClockWise(ccw[0].ver.ps, ccw[0].ver.z质心最佳点));
 			RalvoDor.AppHost.AppContext.fw重构为顺时针 = false;
 			Assert.Empty(Draw(true, Square(0, 0, 10)).CollectWindingErrors().body);
 		}

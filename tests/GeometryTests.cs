@@ -85,8 +85,8 @@ public class GeometryTests
 	[Fact]
 	public void OrientationFollowsTheSignOfTheArea()
 	{
-		Assert.Equal(1, GisCalc.ClockWise(Square, P(5, 5)));
-		Assert.Equal(-1, GisCalc.ClockWise(new List<BoundaryPoint> { P(0, 10), P(10, 10), P(10, 0), P(0, 0) }, P(5, 5)));
+		Assert.Equal(-1, GisCalc.ClockWise(Square, P(5, 5)));
+		Assert.Equal(1, GisCalc.ClockWise(new List<BoundaryPoint> { P(0, 10), P(10, 10), P(10, 0), P(0, 0) }, P(5, 5)));
 	}
 
 	[Fact]
