@@ -101,6 +101,19 @@ public class DialogTests
 	}
 
 	[Fact]
+	public void SumInputJoinsThePartsIntoTheFloorCode()
+	{
+		using (var form = Shown(new SumInputDialogs.SumInputForm("1")))
+		{
+			Field<TextBox>(form, "secondTextBox").Text = "2";
+			Assert.Equal("1.2", Field<TextBox>(form, "valueTextBox").Text);
+			Field<Button>(form, "okButton").PerformClick();
+			Assert.True(form.hasChanged);
+			Assert.Equal(new[] { 1, 2, 3 }, new[] { form.firstOperand, form.secondOperand, form.sum });
+		}
+	}
+
+	[Fact]
 	public void TextWrapInsertsAtTheCaret()
 	{
 		using (var form = Shown(new TextWrapper.TextWrapForm("ab")))
@@ -203,6 +216,23 @@ public class DialogTests
 	}
 
 	[Fact]
+	public void HouseLayerSettingsKeepTheSavedOptions()
+	{
+		Drawing(new[] { "自然幢" }, new string[0], new string[0]);
+		AppHost.AppContext.fw1_禁用重叠检查 = true;
+		AppHost.AppContext.fw重构为顺时针 = false;
+		using (var form = Shown(new App.LayerSettings.LayerSettingsForm()))
+		{
+			Assert.False(Field<CheckBox>(form, "ckOverlapCheck").Checked);
+			Field<Button>(form, "btOk").PerformClick();
+			Assert.True(form.isOK);
+			var saved = 序列化支持.读<记忆>(AppHost.AppContext.保存路径);
+			Assert.True(saved.fw1_禁用重叠检查);
+			Assert.False(saved.fw重构为顺时针);
+		}
+	}
+
+	[Fact]
 	public void SummaryLayerDialogRefusesNoLayerAndLoadsTheDefault()
 	{
 		Drawing(new string[0], new string[0], new string[0]);
@@ -289,6 +319,25 @@ public class DialogTests
 			var saved = 序列化支持.读<记忆>(AppHost.AppContext.保存路径).jz建筑;
 			Assert.Equal("新房", saved.Get代码转名称("999999"));
 			Assert.True(saved.Is是否房屋("999999"));
+		}
+	}
+
+	[Fact]
+	public void BuildingManagerMovesATypeDown()
+	{
+		jz建筑 jz = BuildingTypeTests.Library();
+		jzw建筑物 first = jz.qb全部.First(t => t.lx类型 == jzwType.房屋);
+		jzw建筑物 second = first.copy();
+		second.dm代码 = "141102";
+		jz.qb全部.Add(second);
+		using (var form = Shown(new ParcelBuildingEditor.BuildingManagerForm()))
+		{
+			var tree = Field<CoreUI.SkyTree>(form, "natch");
+			form.GetType().GetField("skyTree1", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, tree);
+			tree.SelectedNode = tree.Nodes.Cast<TreeNode>().SelectMany(t => t.Nodes.Cast<TreeNode>())
+				.First(t => t.Tag is System.Collections.Generic.List<jzw建筑物> tag && tag[0] == first);
+			form.GetType().GetMethod("下移ToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, null });
+			Assert.True(jz.qb全部.IndexOf(second) < jz.qb全部.IndexOf(first));
 		}
 	}
 }

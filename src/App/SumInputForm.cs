@@ -89,7 +89,7 @@ namespace SumInputDialogs
                 str2 = secondTextBox.Text;
             }
             if (!(str2 == "")) {
-                str3 = str + "|" + str2;
+                str3 = str + "." + str2;
             } else {
                 str3 = str;
             }

@@ -388,7 +388,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             get
             {
-                if (TextStyleTable == null) { TextStyleTable = new TextStyleTable(); Add(TextStyleTable, 0); TextStyleTable.Add(new TextStyleTableRecord { Name = "Standard" }); }
+                if (TextStyleTable == null || TextStyleTable.IsErased) { TextStyleTable = new TextStyleTable(); Add(TextStyleTable, 0); TextStyleTable.Add(new TextStyleTableRecord { Name = "Standard" }); }
                 return TextStyleTable.ObjectId;
             }
         }

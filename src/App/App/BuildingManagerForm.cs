@@ -587,11 +587,11 @@ namespace ParcelBuildingEditor
         private void 下移ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             var n = (TreeNode)skyTree1.SelectedNode;
-            if (!(n.Tag is jzw建筑物))
+            var jzw = getTag界域(n);
+            if (jzw == null)
             {
                 return;
             }
-            var jzw = n.Tag as jzw建筑物;
 
             var ix = skyTree1.SelectedNode.Index + 1;
 
@@ -613,20 +613,16 @@ namespace ParcelBuildingEditor
             if (skyTree1.SelectedNode.Parent == null)
             {
                 var tn = ((TreeView)skyTree1).Nodes[ix];
-                if (!(tn.Tag is jzw建筑物))
-                {
-                    return;
-                }
-                TmpJzw = tn.Tag as jzw建筑物;
+                TmpJzw = this.getTag界域(tn);
             }
             else
             {
                 var tn = skyTree1.SelectedNode.Parent.Nodes[ix];
-                if (!(tn.Tag is jzw建筑物))
-                {
-                    return;
-                }
-                TmpJzw = tn.Tag as jzw建筑物;
+                TmpJzw = this.getTag界域(tn);
+            }
+            if (TmpJzw == null)
+            {
+                return;
             }
 
             for (var i = 0; i < jz.qb全部.Count; i++)

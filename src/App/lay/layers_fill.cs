@@ -54,9 +54,7 @@ namespace App.LayerSettings
             this.checkBox1.Checked = RalvoDor.AppHost.AppContext.fw重构为顺时针 ;
 
             //记忆
-            this.checkBox1.Checked = true;
             this.ckOverlapCheck.Checked = !RalvoDor.AppHost.AppContext.fw1_禁用重叠检查;
-            this.ckOverlapCheck.Checked = true;
 
         }
 

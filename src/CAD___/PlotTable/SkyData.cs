@@ -254,6 +254,10 @@ namespace Printing.Table
                         ns.Add(node);
                     }
                 }
+                else
+                {
+                    ns.Add(node);
+                }
             }
             return ns;
         }

@@ -127,7 +127,7 @@ namespace CadDataOps
 
         public static void BuildGroupedNodeItems(this List<List<ObjDat>> groups, NodeItem parent, NodeKind kind, TitleFunc title1Fun = null, TitleFunc title2Fun = null)
         {
-            groups.BuildNodeItemsFromGroups(parent, NodeKind.国标, delegate (ObjDat obj)
+            groups.BuildNodeItemsFromGroups(parent, kind, delegate (ObjDat obj)
             {
                 if (title1Fun != null)
                 {

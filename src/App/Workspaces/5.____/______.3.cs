@@ -40,7 +40,7 @@ namespace DrawingExports
 
             for (int i = 0; i < Lines.Count; i++)
             {
-                sb.Append(Lines[i]);
+                sb.Append(Lines[i].DataToSave());
                 if (i == Lines.Count - 1)
                     break;
                 sb.Append(FieldSeparator);
