@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using NPOI.SS.UserModel;
+using System.Linq;
 using RalvoDor;
+using RalvoDor._2权属线检查._1挂接;
 
 namespace CadExcelLink
 {
@@ -90,34 +91,20 @@ namespace CadExcelLink
 			}
 		}
 
-		IWorkbook Open()
-		{
-			if (!File.Exists(file.Text))
-			{
-				return null;
-			}
-			using (var stream = new FileStream(file.Text, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-			{
-				return WorkbookFactory.Create(stream);
-			}
-		}
-
 		// 工作表名称；所选的表不在其中时取第一个
 		void LoadSheets()
 		{
-			IWorkbook book = Open();
 			sheet.Items.Clear();
-			if (book == null)
+			if (!File.Exists(file.Text))
 			{
 				return;
 			}
-			for (int i = 0; i < book.NumberOfSheets; i++)
+			List<string> names = ExcelPar.SheetNames(file.Text);
+			sheet.Items.AddRange(names.ToArray());
+			// 工作表名不分大小写
+			if (!names.Contains(sheet.Text, StringComparer.OrdinalIgnoreCase) && names.Count > 0)
 			{
-				sheet.Items.Add(book.GetSheetName(i));
-			}
-			if (book.GetSheet(sheet.Text) == null && book.NumberOfSheets > 0)
-			{
-				sheet.Text = book.GetSheetName(0);
+				sheet.Text = names[0];
 			}
 			LoadColumns();
 		}
@@ -125,20 +112,7 @@ namespace CadExcelLink
 		// Excel 的字段：所选工作表第一行的文字
 		void LoadColumns()
 		{
-			IWorkbook book = Open();
-			IRow head = book?.GetSheet(sheet.Text)?.GetRow(0);
-			var names = new List<object>();
-			if (head != null)
-			{
-				foreach (ICell cell in head)
-				{
-					string name = cell.ToString().Trim();
-					if (name != "")
-					{
-						names.Add(name);
-					}
-				}
-			}
+			List<string> names = ExcelPar.HeaderNames(file.Text, sheet.Text);
 			foreach (ComboBox box in new[] { excelKey, excelRelation, excelHead })
 			{
 				box.Items.Clear();

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Windows.Forms;
-using NPOI.SS.UserModel;
 using RalvoDor;
 using RalvoDor._2权属线检查._1挂接;
 
@@ -75,24 +75,11 @@ namespace ExcelImportForms
 			}
 		}
 
-		IWorkbook Open()
-		{
-			if (!File.Exists(file.Text))
-				return null;
-			using (var stream = new FileStream(file.Text, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-				return WorkbookFactory.Create(stream);
-		}
-
 		// 工作表名称，选第一个
 		void LoadSheets()
 		{
-			IWorkbook book = Open();
 			sheet.Items.Clear();
-			if (book != null)
-			{
-				for (int i = 0; i < book.NumberOfSheets; i++)
-					sheet.Items.Add(book.GetSheetName(i));
-			}
+			sheet.Items.AddRange(ExcelPar.SheetNames(file.Text).ToArray());
 			if (sheet.Items.Count > 0)
 				sheet.SelectedIndex = 0;
 			LoadColumns();
@@ -101,20 +88,9 @@ namespace ExcelImportForms
 		// 字段：所选工作表第一行的文字
 		void LoadColumns()
 		{
-			IWorkbook book = sheet.SelectedItem == null ? null : Open();
-			IRow head = book?.GetSheet((string)sheet.SelectedItem)?.GetRow(0);
-			var names = new List<object>();
-			if (head != null)
-			{
-				foreach (ICell cell in head)
-				{
-					string name = cell.ToString().Trim();
-					if (name != "" && !names.Contains(name))
-						names.Add(name);
-				}
-			}
 			key.Items.Clear();
-			key.Items.AddRange(names.ToArray());
+			if (sheet.SelectedItem != null)
+				key.Items.AddRange(ExcelPar.HeaderNames(file.Text, (string)sheet.SelectedItem).Distinct().ToArray());
 		}
 
 		void Accept()

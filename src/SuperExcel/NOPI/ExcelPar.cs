@@ -19,10 +19,45 @@ namespace RalvoDor._2权属线检查._1挂接
 		// 读入 Excel 文件
 		public void Open()
 		{
-			using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+			book = Read(path);
+		}
+
+		static IWorkbook Read(string file)
+		{
+			using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 			{
-				book = WorkbookFactory.Create(stream);
+				return WorkbookFactory.Create(stream);
 			}
+		}
+
+		// 文件里各工作表的名称（挂接的选表对话框用）；文件不在时为空
+		public static List<string> SheetNames(string file)
+		{
+			var names = new List<string>();
+			if (File.Exists(file))
+			{
+				IWorkbook book = Read(file);
+				for (int i = 0; i < book.NumberOfSheets; i++)
+					names.Add(book.GetSheetName(i));
+			}
+			return names;
+		}
+
+		// 工作表第一行里不空的文字（去掉两头空白）；文件或工作表不在时为空
+		public static List<string> HeaderNames(string file, string sheetName)
+		{
+			var names = new List<string>();
+			IRow head = File.Exists(file) ? Read(file).GetSheet(sheetName)?.GetRow(0) : null;
+			if (head != null)
+			{
+				foreach (ICell cell in head)
+				{
+					string name = cell.ToString().Trim();
+					if (name != "")
+						names.Add(name);
+				}
+			}
+			return names;
 		}
 
 		// 工作表读成表：字段名所在行的各格为列名（空的列不要，重名的加序号），其下各行为数据（全空的行不要）；
