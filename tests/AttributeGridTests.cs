@@ -17,13 +17,7 @@ public class AttributeGridTests
 	// A new drawing: 10x10 parcels on 权属 at x = 0, 20, ... each with the given value of the 宗地 field 35252 (SKYZD).
 	static List<ObjectId> Drawing(params string[] owners)
 	{
-		Cad.Start();
-		AcadApp.DocumentManager.Add(null);
-		o.d.layer.CreateLayer_("权属", "房屋", "自然幢");
-		AppHost.AppContext = new 记忆 { 保存路径 = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) };
-		AppHost.AppContext.layer_qs.Add("权属");
-		AppHost.AppContext.layer_fw.Add("房屋");
-		AppHost.AppContext.zrzLayers.Add("自然幢");
+		Cad.NewParcelDrawing();
 		var ids = new List<ObjectId>();
 		o.t(t =>
 		{

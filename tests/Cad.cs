@@ -74,6 +74,18 @@ static class Cad
 		return output.ToString();
 	}
 
+	/// <summary>A new drawing with the layers 权属, 房屋 and 自然幢, and fresh settings (saved to a temporary file) that
+	/// name them as the parcel, house and natural-building layers.</summary>
+	public static void NewParcelDrawing()
+	{
+		AcadApp.DocumentManager.Add(null);
+		SkyGIS.o.d.layer.CreateLayer_("权属", "房屋", "自然幢");
+		AppHost.AppContext = new 记忆 { 保存路径 = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) };
+		AppHost.AppContext.layer_qs.Add("权属");
+		AppHost.AppContext.layer_fw.Add("房屋");
+		AppHost.AppContext.zrzLayers.Add("自然幢");
+	}
+
 	/// <summary>A free port on this machine, as a ZeroMQ address (for a licence server stand-in).</summary>
 	public static string FreeAddress()
 	{

@@ -30,13 +30,7 @@ public class ParcelPipelineTests
 	// house (房屋, a type counted whole on each floor) of two floors. Fresh settings point 记忆.zmq服务器 at the given address.
 	static void Drawing(string address)
 	{
-		Cad.Start();
-		AcadApp.DocumentManager.Add(null);
-		o.d.layer.CreateLayer_("权属", "房屋", "自然幢");
-		AppHost.AppContext = new 记忆 { 保存路径 = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) };
-		AppHost.AppContext.layer_qs.Add("权属");
-		AppHost.AppContext.layer_fw.Add("房屋");
-		AppHost.AppContext.zrzLayers.Add("自然幢");
+		Cad.NewParcelDrawing();
 		AppHost.AppContext.zmq服务器 = address;
 		AppHost.AppContext.zmq等待毫秒 = 5000;
 		AppHost.AppContext.sz禁用多线程 = true;
