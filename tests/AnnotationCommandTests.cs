@@ -20,7 +20,7 @@ public class AnnotationCommandTests
 	static T Field<T>(object form, string name) =>
 		(T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
 
-	/// <summary>A new drawing: squares of side 10 on 地块 at x = 0, 10 (sharing an edge), with 编码 001, 002 and 权利人 甲, 乙.</summary>
+	/// <summary>A new drawing: squares of side 10 on 地块 at x = 0, 10 (sharing an edge), with the CASS codes (编码) 001, 002 and the fields 权利人 甲, 乙.</summary>
 	static void Drawing()
 	{
 		Cad.Start();
@@ -39,7 +39,7 @@ public class AnnotationCommandTests
 				}
 				o.AddEn_(pl);
 				var obj = new ObjDat(pl, true, true);
-				obj.zd.SetZDvalue("编码", "00" + (i + 1));
+				obj.zd.CASS码_完整 = "00" + (i + 1);
 				obj.zd.SetZDvalue("权利人", i == 0 ? "甲" : "乙");
 				obj.zd.SaveObjZD_();
 			}

@@ -128,6 +128,10 @@ public class EditCommandTests
 		Cad.Run("jdpy", "10,0", "11,-1");
 		Assert.Equal("0,0 11,-1 10,10 0,10", Xy(pls[0]));
 		Assert.Equal("10,-5 11,-1 10,5", Xy(pls[1]));
+		pls = Drawing(Square(60, 0), Square(70, 0));
+		Assert.Contains("已修改2处", Cad.Run("jdpy", "70,0", "70,-2"));
+		Assert.Equal("60,0 70,-2 70,10 60,10", Xy(pls[0]));
+		Assert.Equal("70,-2 80,0 80,10 70,10", Xy(pls[1]));
 	}
 
 	[Fact]

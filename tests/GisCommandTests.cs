@@ -123,8 +123,14 @@ public class GisCommandTests
 		string outDir = Temp();
 		AppHost.AppContext.m1CodeShp = code;
 		AppHost.AppContext.m1RefShp = reference;
-		AppHost.AppContext.m1outPath = outDir;
-		Cad.OnDialog<App.Overlay.OverlayForm>(f => Private<Button>(f, "okButton").PerformClick());
+		AppHost.AppContext.m1outPath = "";
+		Cad.OnDialog<App.Overlay.OverlayForm>(f =>
+		{
+			Private<Button>(f, "okButton").PerformClick();
+			Assert.True(f.Visible);
+			Private<Control>(f, "outputDirDialog").Text = outDir;
+			Private<Button>(f, "okButton").PerformClick();
+		});
 		Cad.Run("m1");
 		var r = Read(Path.Combine(outDir, "地块.shp"));
 		Assert.Equal((100.0, 1.0, "甲"), r[0]);
@@ -236,6 +242,8 @@ public class GisCommandTests
 		Cad.OnDialog<TDQQ.outShp.OutShpForm>(f =>
 		{
 			f.layers.SetItemChecked(f.layers.Items.IndexOf("地块"), true);
+			f.ok.PerformClick();
+			Assert.False(f.isOK);
 			f.outDir.Text = dir;
 			f.ok.PerformClick();
 		});
@@ -389,6 +397,7 @@ public class GisCommandTests
 		Assert.Equal("2", Field(house, "层数"));
 		view.save.PerformClick();
 		Assert.Equal("3", Field(house, "层数"));
+		view.officeOp1.Focus();
 		Assert.NotSame(view, Sxb("房屋"));
 		Assert.Equal(2, SkyGIS.MainUI.TabOpRight.tabView.tabConX1.TabList.Count);
 	}

@@ -78,6 +78,6 @@ public class LabelScriptTests
 		pl.XData = new ResultBuffer(new TypedValue(1001, "SKYZD"), new TypedValue(1000, "权利人"), new TypedValue(1000, "张三"));
 		var dat = new ObjDat(pl, false, false);
 		Assert.Equal("权利人：张三", dat.Lab.RunScript("权利人：%权利人%", "", true, null));
-		Assert.Equal(new[] { "[权利人]" }, dat.Lab.names_中括号);
+		Assert.Equal(new[] { "[权利人]", "[编码]" }, dat.Lab.names_中括号);
 	}
 }

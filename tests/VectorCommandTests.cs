@@ -236,9 +236,9 @@ public class VectorCommandTests
 	public void ApportionFailsWhenTheSharesExceedTheArea()
 	{
 		string l = Layer();
-		string h = Square(l, 0, 0, 10);
-		Cad.Run("cadftgm", Sel(h, Text(l, "80", 2, 5), Text(l, "30", 7, 5)));
-		Polyline kept = Assert.Single(On(l));
-		Assert.Equal(LanriNex.CADColorIndex.黄, kept.ColorIndex);
+		string h = Square(l, 0, 0, 10), single = Square(l, 20, 0, 10);
+		Assert.Contains("应用完成0个,失败1,零拟合1", Cad.Run("cadftgm", Sel(h, Text(l, "80", 2, 5), Text(l, "30", 7, 5), single, Text(l, "50", 25, 5))));
+		Assert.Equal(2, On(l).Count);
+		Assert.All(On(l), kept => Assert.Equal(LanriNex.CADColorIndex.黄, kept.ColorIndex));
 	}
 }

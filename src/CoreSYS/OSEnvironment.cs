@@ -23,8 +23,13 @@ namespace CoreSYS
 			return result.Status == PromptStatus.OK ? result.StringResult.Trim('"') : "";
 		}
 
+		// 建成或已有返回 true；路径为空时 false
 		public static bool CreateDirectory(string path)
 		{
+			if (string.IsNullOrWhiteSpace(path))
+			{
+				return false;
+			}
 			Directory.CreateDirectory(path);
 			return Directory.Exists(path);
 		}

@@ -797,7 +797,7 @@ namespace RalvoDor
 
                 if (c != 0)
                 {
-                    text = $"应用完成{objs1.Count - c}个,失败{c},零拟合{c2}";
+                    text = $"应用完成{objs1.Count - c - c2}个,失败{c},零拟合{c2}";
                 }
                 else
                 {

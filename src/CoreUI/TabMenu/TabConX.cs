@@ -50,6 +50,12 @@ namespace CoreUI.TabMenu
 			}
 			TabList.RemoveAt(i);
 			TabPage page = TabPages[i];
+			// 活动控件在要关的页中时先移到选项卡上（Mono 关这页时另找活动控件，读到已关的页而出错）
+			ContainerControl container = GetContainerControl() as ContainerControl;
+			if (container != null && page.Contains(container.ActiveControl))
+			{
+				container.ActiveControl = this;
+			}
 			TabPages.RemoveAt(i);
 			page.Dispose();
 			return true;

@@ -169,13 +169,16 @@ namespace RalvoDor
                                 {
                                     obj1.ver.ps[i] = p2;
                                     obj1.ver.SaveVer_();
-                                    count++;
+                                    // 闭合线的首点也是末点，到末边时再计
+                                    if (!obj1.ver.isClosed)
+                                        count++;
                                 }
                                 else if (Cal.Distance(v2, p) < 0.00001)
                                 {
                                     obj1.ver.ps[i + 1] = p2;
                                     obj1.ver.SaveVer_();
                                     count++;
+                                    i++;
                                 }
                                 else
                                 {

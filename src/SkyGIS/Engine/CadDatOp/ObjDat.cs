@@ -128,7 +128,7 @@ namespace SkyGIS.Engine.CadDatOp
 			}
 		}
 
-		// 字段（XData）各为一项，集名为图层名；again：已有也重读（子集、父集留着）
+		// 字段（XData）各为一项，另有"编码"（CASS 编码，字段中没有这一项时），集名为图层名；again：已有也重读（子集、父集留着）
 		public void ReadDatLab(bool again)
 		{
 			if (DatLab != null && !again)
@@ -141,6 +141,10 @@ namespace SkyGIS.Engine.CadDatOp
 				DatLab = new AreaReport3 { name = layerName };
 			}
 			DatLab.dats = zd.xdat.Select(t => new DataLabel(t.name, t.value, false)).ToList();
+			if (!DatLab.dats.Any(t => t.name == "编码"))
+			{
+				DatLab.dats.Add(new DataLabel("编码", zd.CASS码_完整, false));
+			}
 		}
 
 		public void Del()
