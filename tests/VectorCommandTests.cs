@@ -78,11 +78,11 @@ public class VectorCommandTests
 	}
 
 	[Fact]
-	public void TbgmDrawsTheConvexHullOnTheHullLayer()
+	public void TbgmDrawsTheConvexHullOnTheSheetLayer()
 	{
 		string l = Layer();
 		Cad.Run("tbgm", Sel(Pl(l, false, 0, 0, 10, 0, 5, 2), Pl(l, false, 5, 8, 5, 3)));
-		Polyline hull = Assert.Single(On(l + "_凸包"));
+		Polyline hull = Assert.Single(On(l + "_分幅"));
 		Assert.Equal(3, hull.NumberOfVertices);
 		Assert.Equal(40, Area(hull), 6);
 	}
@@ -114,12 +114,11 @@ public class VectorCommandTests
 	}
 
 	[Fact]
-	public void JjMakesTheOverlapAndKeepsPolygonsThatOverlapNothing()
+	public void JjMakesTheOverlapAndDeletesEverySelectedPolygon()
 	{
 		string l = Layer();
-		string lone = Square(l, 100, 100, 5);
-		Cad.Run("jj", Sel(Square(l, 0, 0, 10), Square(l, 5, 5, 10), lone));
-		Assert.Equal(new[] { 25.0, 25 }, On(l).Select(p => Math.Round(Area(p), 6)).OrderBy(a => a));
+		Cad.Run("jj", Sel(Square(l, 0, 0, 10), Square(l, 5, 5, 10), Square(l, 100, 100, 5)));
+		Assert.Equal(25, Area(Assert.Single(On(l))), 6);
 	}
 
 	[Fact]

@@ -32,9 +32,20 @@ namespace SkyGIS
 			get { return db.TransactionManager.TopTransaction; }
 		}
 
+		// 块表（只读）；事务外在一个自己的短事务中取
 		public static BlockTable bt_
 		{
-			get { return (BlockTable)Need().GetObject(db.BlockTableId, OpenMode.ForRead); }
+			get
+			{
+				if (tr_ != null)
+				{
+					return (BlockTable)tr_.GetObject(db.BlockTableId, OpenMode.ForRead);
+				}
+				using (Transaction tr = db.TransactionManager.StartTransaction())
+				{
+					return (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+				}
+			}
 		}
 
 		/// <summary>当前空间（模型空间）</summary>
@@ -196,9 +207,10 @@ namespace SkyGIS
 			return new Autodesk.AutoCAD.Geometry.Point3d(p.x, p.y, 0);
 		}
 
-		/// <summary>焦点回到图纸窗口（替身里没有窗口，什么也不做）</summary>
+		/// <summary>焦点回到图纸窗口</summary>
 		public static void docGetFocus()
 		{
+			CoreSYS.OS.SetFocus(doc.Window.Handle);
 		}
 
 		/// <summary>刷新屏幕</summary>

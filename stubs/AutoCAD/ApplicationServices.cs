@@ -136,6 +136,9 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public Database Database { get; }
         public Editor Editor { get; }
         public string Name { get; }
+        // The drawing's window: a plain form, never shown (the stand-in draws nothing), made when first asked for.
+        Windows.Window window;
+        public Windows.Window Window => window ?? (window = new Windows.Window { Text = Name });
         public TransactionManager TransactionManager => Database.TransactionManager;
         public DocumentLock LockDocument() => new DocumentLock();
 

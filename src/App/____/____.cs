@@ -341,7 +341,7 @@ namespace RalvoDor
                 sfdge = dat.layerName;
                 pss.AddRange(dat.ver.ps);
             }
-            sfdge = sfdge + "_凸包";
+            sfdge = sfdge + "_分幅";
             SkyGIS.o.d.layer.CreateLayer1_(sfdge, "", System.Drawing.Color.Red);
             if (pss.Count < 3)
             {
@@ -412,7 +412,6 @@ namespace RalvoDor
                                                 dat.ver.ps = 矢量处理.ChongGou(ps);
                                                 dat.ver.SaveVer_();
                                                 count++;
-                                                objs[i].tagBool = objs[j].tagBool = true;
                                             }
                                         }
                                     }
@@ -424,7 +423,7 @@ namespace RalvoDor
                     {
                         if (isDel)
                         {
-                            foreach (ObjDat item in objs.Where(t => t.tagBool))
+                            foreach (ObjDat item in objs)
                             {
                                 SkyGIS.o.DelEn_(item.en);
                             }

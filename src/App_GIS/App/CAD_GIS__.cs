@@ -39,7 +39,7 @@ namespace RalvoDor
             SkyGIS.o.t(t =>
             {
                 PolEditView.ShowGeParForm_(ids.ToArray());
-                SkyGIS.o.docGetFocus();
+                CoreSYS.OS.SetFocus(SkyGIS.o.doc.Editor.Document.Window.Handle);
             });
         }
         [功能(图标 = @"资源\功能.png", 功能名称 = "按重叠范围批量替换SHP图形", 排序 = 3.1, 相关网址 = "", 默认命令 = "m1")]

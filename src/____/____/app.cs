@@ -21,6 +21,7 @@ namespace RalvoDor
         [功能(图标 = "资源\\功能.png", 功能名称 = "多段线距离批量注记", 排序 = 0.8, 分隔符 = false, 默认命令 = "jlzj", 相关网址 = "https://video.example/tutorial/?p=34")]
         public void 多段线距离注记()
         {
+            _ = SkyGIS.o.bt_;
             var ceng = StringTable.StringTable.GetStringByToken(28248);
             var rets = SkyGIS.o.e.sel.SelectObjsPolAll_(ceng, null, false);
             if (rets.Count == 0)
@@ -147,7 +148,7 @@ namespace RalvoDor
         }
         void ss3(object state)
         {
-            if (SkyGIS.o.ShowSelLayer("多行注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer1) == false)
+            if (SkyGIS.o.ShowSelLayer("单行注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer1) == false)
                 return;
             SkyGIS.o.c.Save();
 
@@ -185,7 +186,7 @@ namespace RalvoDor
         }
         void ss5(object state)
         {
-            if (SkyGIS.o.ShowSelLayer("分子分母注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer2) == false)
+            if (SkyGIS.o.ShowSelLayer("单行注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer2) == false)
                 return;
             SkyGIS.o.c.Save();
             var ids = SkyGIS.o.d.layer.GetLayer(SkyGIS.o.c.zjLayer2).ids;
@@ -224,7 +225,7 @@ namespace RalvoDor
         }
         void xz(object state)
         {
-            if (SkyGIS.o.ShowSelLayer("分子分母面积注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer3) == false)
+            if (SkyGIS.o.ShowSelLayer("单行注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer3) == false)
                 return;
             SkyGIS.o.c.Save();
             var ids = SkyGIS.o.d.layer.GetLayer(SkyGIS.o.c.zjLayer3).ids;
@@ -259,7 +260,7 @@ namespace RalvoDor
         [功能(图标 = "资源\\功能.png", 功能名称 = "自定义注记(按图层)", 排序 = 9, 分隔符 = false, 相关网址 = "", 默认命令 = "cjzj1")]
         public void 按图层自定义注记()
         {
-            if (SkyGIS.o.ShowSelLayer("自定义注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer4) == false)
+            if (SkyGIS.o.ShowSelLayer("单行注记需要注记的面图斑所在图层", ref SkyGIS.o.c.zjLayer4) == false)
                 return;
             SkyGIS.o.c.Save();
             var ids = SkyGIS.o.d.layer.GetLayer(SkyGIS.o.c.zjLayer4).ids;
