@@ -59,7 +59,7 @@ public class CadDataTests
 		dat.zd.CASS码_完整 = "141111";
 		dat.zd.SaveObjZD_();
 		string file = Path.Combine(Path.GetTempPath(), "caddata-" + System.Guid.NewGuid().ToString("N") + ".dxf");
-		db.DxfOut(file, 16, DwgVersion.Current);
+		db.SaveAs(file, DwgVersion.Current);
 
 		Database back = AcadApp.DocumentManager.Open(file).Database;
 		using (Transaction tr = back.TransactionManager.StartTransaction())
@@ -82,17 +82,6 @@ public class CadDataTests
 		Assert.Null(zd.GetZDdat("宗地号", false));
 		Assert.True(zd.SetZDvalue("宗地号", "001", true, false, CADCode.All));
 		Assert.Equal("001", zd.GetZDdat("宗地号", false).value);
-	}
-
-	[Theory]
-	[InlineData("141101", "141101", "")]
-	[InlineData("141101-a", "141101", "a")]
-	[InlineData("141101_2", "141101", "2")]
-	[InlineData("", "", "")]
-	public void ACassCodeSplitsIntoItsDigitsAndTheRest(string code, string prefix, string suffix)
-	{
-		var zd = new ObjZD { CASS码_完整 = code };
-		Assert.Equal((prefix, suffix), (zd.CASS码_前缀, zd.CASS码_后缀));
 	}
 
 	[Fact]

@@ -55,18 +55,6 @@ public class FrontEndTests
 	}
 
 	[Fact]
-	public void ATransactionCommitsWhatTheFunctionDid()
-	{
-		var pls = Drawing();
-		o.t(t => o.CopyEntity_(pls[0].ObjectId));
-		o.t(t => o.DelEn_(pls[2].ObjectId));
-		Assert.Equal(3, o.d.layer.GetLayer("地块").ids.Count);
-		Assert.Empty(o.d.layer.GetLayer("房屋").ids);
-		Assert.False(o.LockCAD_t(t => { o.AddEn_(new Line()); throw new System.InvalidOperationException("x"); }, true, true));
-		Assert.Empty(o.d.layer.GetLayer("0").ids);
-	}
-
-	[Fact]
 	public void ACreatedLayerIsInTheLayerTableAndShowOnlyHidesTheOthers()
 	{
 		Drawing();

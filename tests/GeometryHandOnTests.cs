@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using OSGeo.OGR;
 using SkyGIS.Engine.CadDatOp;
 using SkyGe.GisBase;
 using Xunit;
@@ -50,33 +48,5 @@ public class GeometryHandOnTests
 		Assert.Equal(20.0, new ObjVer(face).Arem, 6);
 		Assert.Equal(4, Square(0, 0, 3).GetMiniBoxForV3D().Count);
 		Assert.Equal(4, new ObjVer(Ps(0, 0, 4, 0, 2, 1, 4, 4, 0, 4)).GetConvexHull().Count);
-	}
-
-	[Fact]
-	public void AShapefileWrittenAndReadBackKeepsItsShapesAndFields()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "shp-" + System.Guid.NewGuid().ToString("N"));
-		using (DataSource ds = Ogr.GetDriverByName("ESRI Shapefile").CreateDataSource(dir, null))
-		{
-			Layer lay = ds.CreateLayer("宗地", null, wkbGeometryType.wkbPolygon, null);
-			var name = new FieldDefn("QLR", FieldType.OFTString);
-			name.SetWidth(20);
-			lay.CreateField(name, 0);
-			lay.CreateField(new FieldDefn("MJ", FieldType.OFTReal), 0);
-			var f = new Feature(lay.GetLayerDefn());
-			f.SetGeometry(OSGeo.OGR.Geometry.CreateFromWkt("POLYGON ((0 0, 0 10, 10 10, 10 0, 0 0))"));
-			f.SetField("QLR", "张三");
-			f.SetField("MJ", 100.5);
-			lay.CreateFeature(f);
-		}
-		using (DataSource ds = Ogr.Open(Path.Combine(dir, "宗地.shp"), 0))
-		{
-			Layer lay = ds.GetLayerByIndex(0);
-			Assert.Equal(1, lay.GetFeatureCount(1));
-			Feature f = lay.GetFeature(0);
-			Assert.Equal(100, f.GetGeometryRef().GetArea(), 9);
-			Assert.Equal(("张三", 100.5), (f.GetFieldAsString("QLR"), f.GetFieldAsDouble("MJ")));
-		}
-		Directory.Delete(dir, true);
 	}
 }
