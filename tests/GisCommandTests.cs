@@ -139,16 +139,16 @@ public class GisCommandTests
 		Cad.Run("hd", Handles(outer, inner));
 		Group g = Assert.Single(Groups());
 		Assert.Equal("环岛", g.Description);
-		Assert.Equal(2, g.NumEntities);
+		Assert.Equal(2, g.GetAllEntityIds().Length);
 		Assert.Equal(2, Polylines().Count);
 
 		Drawing();
 		outer = Square("地块", 0, 0, 10);
 		inner = Square("地块", 3, 3, 4);
 		Cad.Run("hdd", Handles(outer, inner));
-		Assert.Equal(2, Assert.Single(Groups()).NumEntities);
+		Assert.Equal(2, Assert.Single(Groups()).GetAllEntityIds().Length);
 		Assert.Equal(3, Polylines().Count);
-		Assert.Equal(2, Polylines().Count(p => p.Area == 16));
+		Assert.Equal(2, Polylines().Count(p => new ObjDat(p, true, false).ver.Arem == 16));
 	}
 
 	[Fact]
@@ -160,7 +160,7 @@ public class GisCommandTests
 		Cad.Messages.Clear();
 		Cad.Run("hdd", Handles(outer, Square("地块", 6, 6, 3)));
 		Assert.Contains(Cad.Messages, m => m.Contains("确认继续"));
-		Assert.Equal(2, Assert.Single(Groups()).NumEntities);
+		Assert.Equal(2, Assert.Single(Groups()).GetAllEntityIds().Length);
 		Assert.Equal(3, Polylines().Count);
 	}
 
@@ -173,7 +173,7 @@ public class GisCommandTests
 		Cad.Run("hd", Handles(c, d));
 		Cad.Run("hd", Handles(a, c, Square("地块", 5, 5, 1)));
 		Cad.Run("hd", Handles(a, b));
-		Assert.Equal(new[] { 2, 2 }, Groups().Select(g => g.NumEntities));
+		Assert.Equal(new[] { 2, 2 }, Groups().Select(g => g.GetAllEntityIds().Length));
 	}
 
 	[Fact]
@@ -273,7 +273,7 @@ public class GisCommandTests
 		Assert.Equal(2, pls.Count);
 		Assert.All(pls, p => { Assert.Equal("地块", p.Layer); Assert.True(p.Closed); Assert.Equal(4, p.NumberOfVertices); });
 		Assert.Equal(new[] { "甲", "乙" }, pls.Select(p => Field(p, "名称")));
-		Assert.Equal(100, pls[0].Area, 9);
+		Assert.Equal(100, new ObjDat(pls[0], true, false).ver.Arem, 9);
 	}
 
 	[Fact]

@@ -17,42 +17,13 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static TextReader Input { get; set; } = new CommandLineReader(Console.In);
         public static TextWriter Output { get; set; } = Console.Out;
 
-        static readonly Dictionary<string, object> sysvars = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
-        {
-            ["CMDECHO"] = (short)1, ["FILEDIA"] = (short)1, ["OSMODE"] = (short)0, ["PICKFIRST"] = (short)1,
-            ["LUPREC"] = (short)4, ["AUPREC"] = (short)0, ["DIMZIN"] = (short)8, ["TEXTSIZE"] = 2.5,
-            ["ORTHOMODE"] = (short)0, ["NOMUTT"] = (short)0, ["LWDISPLAY"] = (short)0, ["DYNMODE"] = (short)3,
-            ["VIEWCTR"] = new Autodesk.AutoCAD.Geometry.Point3d(0, 0, 0),
-        };
-
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
         public static object AcadApplication { get; } = new Autodesk.AutoCAD.Interop.AcadApplication();
-        public static void ShowAlertDialog(string message) => Output.WriteLine(message);
-        public static DialogResult ShowModalDialog(Form formToShow) => formToShow.ShowDialog();
-        public static DialogResult ShowModalDialog(IWin32Window owner, Form formToShow) => formToShow.ShowDialog(owner);
-        public static void ShowModelessDialog(Form formToShow) => formToShow.Show();
-        public static void ShowModelessDialog(IWin32Window owner, Form formToShow) => formToShow.Show(owner);
 
-        // Unknown names throw eInvalidInput as in AutoCAD; CLAYER and DWGNAME follow the active drawing.
-        public static object GetSystemVariable(string name)
-        {
-            var doc = DocumentManager.MdiActiveDocument;
-            if (string.Equals(name, "CLAYER", StringComparison.OrdinalIgnoreCase))
-                return ((SymbolTableRecord)doc.Database.Clayer.obj).Name;
-            if (string.Equals(name, "DWGNAME", StringComparison.OrdinalIgnoreCase)) return Path.GetFileName(doc.Name);
-            return sysvars.TryGetValue(name, out var v) ? v : throw new Exception(ErrorStatus.InvalidInput);
-        }
-
-        public static void SetSystemVariable(string name, object value)
-        {
-            if (string.Equals(name, "CLAYER", StringComparison.OrdinalIgnoreCase))
-            {
-                var db = DocumentManager.MdiActiveDocument.Database;
-                db.Clayer = db.LayerTable.Find((string)value)?.ObjectId ?? throw new Exception(ErrorStatus.InvalidInput);
-            }
-            else if (sysvars.TryGetValue(name, out var old)) sysvars[name] = old is short ? Convert.ToInt16(value) : value;
-            else throw new Exception(ErrorStatus.InvalidInput);
-        }
+        // Only VIEWCTR, the one the program reads (the stand-in shows no view: the origin); other names throw
+        // eInvalidInput as in AutoCAD.
+        public static object GetSystemVariable(string name) =>
+            string.Equals(name, "VIEWCTR", StringComparison.OrdinalIgnoreCase) ? new Autodesk.AutoCAD.Geometry.Point3d(0, 0, 0) : throw new Exception(ErrorStatus.InvalidInput);
     }
 
     // Stand-in only: reads the console on a background thread and keeps the windows alive while it waits
@@ -102,7 +73,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
             set => active = value;
         }
 
-        public int Count => docs.Count;
         public Document Add(string templateFileName)
         {
             var doc = new Document(new Database(true, false), "Drawing" + (++untitled) + ".dwg");
@@ -136,7 +106,6 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public Database Database { get; }
         public Editor Editor { get; }
         public string Name { get; }
-        public TransactionManager TransactionManager => Database.TransactionManager;
         public DocumentLock LockDocument() => new DocumentLock();
 
         // The text names a registered command (leading '_' and '.' are dropped as AutoCAD does); the document

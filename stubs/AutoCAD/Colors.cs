@@ -14,9 +14,6 @@ namespace Autodesk.AutoCAD.Colors
         public byte Red { get; private set; }
         public byte Green { get; private set; }
         public byte Blue { get; private set; }
-        public bool IsByLayer => ColorMethod == ColorMethod.ByLayer;
-        public bool IsByBlock => ColorMethod == ColorMethod.ByBlock;
-        public bool IsByAci => ColorMethod == ColorMethod.ByAci;
 
         // For a true colour this is the nearest of the first nine ACI colours (the stand-in keeps no full ACI palette).
         public short ColorIndex => index;

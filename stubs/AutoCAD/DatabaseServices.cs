@@ -24,8 +24,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public bool Equals(Handle h) => Value == h.Value;
         public override bool Equals(object o) => o is Handle h && Equals(h);
         public override int GetHashCode() => Value.GetHashCode();
-        public static bool operator ==(Handle a, Handle b) => a.Value == b.Value;
-        public static bool operator !=(Handle a, Handle b) => a.Value != b.Value;
         public override string ToString() => Value.ToString("X");
     }
 
@@ -57,14 +55,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public class ObjectIdCollection : Collection<ObjectId>
     {
-        public ObjectIdCollection() { }
         public ObjectIdCollection(ObjectId[] ids) { foreach (var id in ids) Add(id); }
     }
 
     public struct Extents3d
     {
         bool set;
-        public Extents3d(Point3d min, Point3d max) { MinPoint = min; MaxPoint = max; set = true; }
         public Point3d MinPoint { get; private set; }
         public Point3d MaxPoint { get; private set; }
         public void AddPoint(Point3d p)
@@ -73,7 +69,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             MinPoint = new Point3d(Math.Min(MinPoint.X, p.X), Math.Min(MinPoint.Y, p.Y), Math.Min(MinPoint.Z, p.Z));
             MaxPoint = new Point3d(Math.Max(MaxPoint.X, p.X), Math.Max(MaxPoint.Y, p.Y), Math.Max(MaxPoint.Z, p.Z));
         }
-        public void AddExtents(Extents3d e) { if (!e.set) return; AddPoint(e.MinPoint); AddPoint(e.MaxPoint); }
         public override string ToString() => "(" + MinPoint + "," + MaxPoint + ")";
     }
 
@@ -90,7 +85,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public struct TypedValue
     {
         public TypedValue(int typeCode, object value) { TypeCode = (short)typeCode; Value = value; }
-        public TypedValue(int typeCode) : this(typeCode, null) { }
         public short TypeCode { get; }
         public object Value { get; }
         public override string ToString() => "(" + TypeCode + "," + Convert.ToString(Value, CultureInfo.InvariantCulture) + ")";
@@ -99,7 +93,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public sealed class ResultBuffer : DisposableWrapper, IEnumerable<TypedValue>
     {
         readonly List<TypedValue> items = new List<TypedValue>();
-        public ResultBuffer() { }
         public ResultBuffer(params TypedValue[] values) { items.AddRange(values); }
         public void Add(TypedValue value) => items.Add(value);
         public TypedValue[] AsArray() => items.ToArray();
@@ -121,7 +114,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Database Database => db;
         public ObjectId OwnerId { get; internal set; }
         public bool IsErased { get; internal set; }
-        public bool IsWriteEnabled { get; internal set; } = true;
         public void Erase() => Erase(true);
         public void Erase(bool erasing) => IsErased = erasing;
         // A copy outside any drawing (XData copied too), as AutoCAD's Clone gives.
@@ -132,22 +124,11 @@ namespace Autodesk.AutoCAD.DatabaseServices
             c.xdata = xdata.Select(g => new KeyValuePair<string, List<TypedValue>>(g.Key, new List<TypedValue>(g.Value))).ToList();
             return c;
         }
-        public void UpgradeOpen() => IsWriteEnabled = true;
-        public void DowngradeOpen() => IsWriteEnabled = false;
+        public void UpgradeOpen() { }
         public override void Dispose() { }
+        // Read back through GetXDataForApplication.
         public ResultBuffer XData
         {
-            get
-            {
-                if (xdata.Count == 0) return null;
-                var rb = new ResultBuffer();
-                foreach (var g in xdata)
-                {
-                    rb.Add(new TypedValue(1001, g.Key));
-                    foreach (var tv in g.Value) rb.Add(tv);
-                }
-                return rb;
-            }
             set
             {
                 if (value == null) return;
@@ -249,7 +230,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             records.FirstOrDefault(r => !r.IsErased && string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
 
         public bool Has(string name) => Find(name) != null;
-        public bool Has(ObjectId id) => records.Any(r => !r.IsErased && r.ObjectId == id);
         public ObjectId this[string name] => (Find(name) ?? throw new Exception(ErrorStatus.KeyNotFound)).ObjectId;
         public ObjectId Add(SymbolTableRecord record) => Add(record, 0);
         internal ObjectId Add(SymbolTableRecord record, long handle)
@@ -269,9 +249,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class DBDictionary : DBObject, IEnumerable<KeyValuePair<string, ObjectId>>
     {
         readonly Dictionary<string, DBObject> entries = new Dictionary<string, DBObject>(StringComparer.OrdinalIgnoreCase);
-        public int Count => entries.Count(e => !e.Value.IsErased);
         public bool Contains(string name) => entries.TryGetValue(name, out var o) && !o.IsErased;
-        public ObjectId GetAt(string name) => Contains(name) ? entries[name].ObjectId : throw new Exception(ErrorStatus.KeyNotFound);
         public ObjectId SetAt(string name, DBObject value)
         {
             if (value.db == null) db.Add(value, 0);
@@ -279,7 +257,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             entries[name] = value;
             return value.ObjectId;
         }
-        public void Remove(string name) => entries.Remove(name);
         public IEnumerator<KeyValuePair<string, ObjectId>> GetEnumerator() =>
             entries.Where(e => !e.Value.IsErased).Select(e => new KeyValuePair<string, ObjectId>(e.Key, e.Value.ObjectId)).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -289,14 +266,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Group : DBObject
     {
         readonly List<ObjectId> ids = new List<ObjectId>();
-        public Group() { }
-        public Group(string description, bool selectable) { Description = description; Selectable = selectable; }
+        public Group(string description, bool selectable) { Description = description; }
         public string Name => OwnerId.obj is DBDictionary d ? d.FirstOrDefault(e => e.Value == ObjectId).Key : null;
         public string Description { get; set; } = "";
-        public bool Selectable { get; set; } = true;
-        public int NumEntities => GetAllEntityIds().Length;
         public void Append(ObjectId id) { if (!ids.Contains(id)) ids.Add(id); }
-        public void Append(ObjectIdCollection ids) { foreach (var id in ids) Append(id); }
         public ObjectId[] GetAllEntityIds() => ids.Where(i => !i.IsErased).ToArray();
     }
 
@@ -307,12 +280,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public static class HostApplicationServices
     {
-        static Database working;
-        public static Database WorkingDatabase
-        {
-            get => working ?? Application.DocumentManager.MdiActiveDocument?.Database;
-            set => working = value;
-        }
+        public static Database WorkingDatabase => Application.DocumentManager.MdiActiveDocument?.Database;
     }
 
     public class Database : IDisposable
@@ -329,7 +297,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal TextStyleTable TextStyleTable;
         public Database(bool buildDefaultDrawing, bool noDocument)
         {
-            TransactionManager = new TransactionManager(this);
+            TransactionManager = new TransactionManager();
             Reset(null);
         }
 
@@ -372,7 +340,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         internal long HandSeed => seed;
-        internal IEnumerable<DBObject> Objects => byHandle.Values;
         public TransactionManager TransactionManager { get; }
         public string Filename { get; internal set; } = "";
         public ObjectId LayerTableId => LayerTable.ObjectId;
@@ -400,11 +367,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return !id.IsNull;
         }
 
-        public ObjectId GetObjectId(bool createIfNotFound, Handle objHandle, int identifier) =>
-            TryGetObjectId(objHandle, out var id) ? id : throw new Exception(ErrorStatus.KeyNotFound);
-
         public void DxfIn(string fileName, string logFilename) { Dxf.Read(this, fileName); Filename = fileName; }
-        public void DxfOut(string fileName, int precision, DwgVersion version) => Dxf.Write(this, fileName, precision);
         // Writes the same DXF subset whatever the file's extension.
         public void SaveAs(string fileName, DwgVersion version) { Dxf.Write(this, fileName, 16); Filename = fileName; }
         public void Dispose() { }
@@ -413,13 +376,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class TransactionManager
     {
         internal readonly List<Transaction> stack = new List<Transaction>();
-        internal TransactionManager(Database db) { Database = db; }
-        internal Database Database { get; }
+        internal TransactionManager() { }
         public Transaction StartTransaction() { var t = new Transaction(this); stack.Add(t); return t; }
-        public Transaction StartOpenCloseTransaction() => StartTransaction();
         public Transaction TopTransaction => stack.Count == 0 ? null : stack[stack.Count - 1];
-        public int NumberOfActiveTransactions => stack.Count;
-        public DBObject GetObject(ObjectId id, OpenMode mode) => (TopTransaction ?? throw new Exception(ErrorStatus.NoActiveTransactions)).GetObject(id, mode);
     }
 
     // Objects live in memory, so a transaction hands out the objects themselves. Abort only takes out the
@@ -428,19 +387,14 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         readonly TransactionManager tm;
         internal readonly List<DBObject> added = new List<DBObject>();
-        readonly List<DBObject> opened = new List<DBObject>();
         bool done;
         internal Transaction(TransactionManager tm) { this.tm = tm; }
-        public TransactionManager TransactionManager => tm;
         public DBObject GetObject(ObjectId id, OpenMode mode) => GetObject(id, mode, false);
-        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased, bool forceOpenOnLockedLayer) => GetObject(id, mode, openErased);
         public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased)
         {
             if (id.IsNull) throw new Exception(ErrorStatus.NullObjectId);
             var o = id.obj;
             if (o.IsErased && !openErased) throw new Exception(ErrorStatus.WasErased);
-            if (mode == OpenMode.ForWrite) o.IsWriteEnabled = true;
-            opened.Add(o);
             return o;
         }
 
@@ -463,9 +417,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
                 for (int i = added.Count - 1; i >= 0; i--) added[i].db?.Remove(added[i]);
                 added.Clear();
             }
-            var parent = tm.TopTransaction;
-            if (parent != null) { parent.added.AddRange(added); parent.opened.AddRange(opened); }
-            else foreach (var o in opened) o.IsWriteEnabled = false;
+            tm.TopTransaction?.added.AddRange(added);
         }
     }
 }

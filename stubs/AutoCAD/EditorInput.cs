@@ -1,6 +1,5 @@
 // Stand-in for AutoCAD's Autodesk.AutoCAD.EditorInput (the host can't be had here): prompts are lines of text.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -13,39 +12,23 @@ namespace Autodesk.AutoCAD.EditorInput
 {
     public enum PromptStatus { Error = -5001, Cancel = -5002, None = 5000, OK = 5100, Keyword = -5005, Modeless = 5027, Other = 5028 }
 
-    public class Keyword
+    public class KeywordCollection
     {
-        internal Keyword(string global, string local, string display) { GlobalName = global; LocalName = local; DisplayName = display; }
-        public string GlobalName { get; set; }
-        public string LocalName { get; set; }
-        public string DisplayName { get; set; }
-    }
+        readonly List<string> list = new List<string>();
+        public void Add(string globalName) => list.Add(globalName);
+        internal int Count => list.Count;
 
-    public class KeywordCollection : IEnumerable<Keyword>
-    {
-        readonly List<Keyword> list = new List<Keyword>();
-        public void Add(string globalName) => Add(globalName, globalName, globalName);
-        public void Add(string globalName, string localName) => Add(globalName, localName, localName);
-        public void Add(string globalName, string localName, string displayName) => list.Add(new Keyword(globalName, localName, displayName));
-        public int Count => list.Count;
-        public Keyword this[int index] => list[index];
-        public string Default { get; set; }
-        public IEnumerator<Keyword> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-
-        // A global or local name (any case), or a prefix that fits one keyword only.
-        internal Keyword Match(string word)
+        // A name (any case), or a prefix that fits one keyword only.
+        internal string Match(string word)
         {
             if (string.IsNullOrEmpty(word)) return null;
-            bool Eq(string a) => string.Equals(a, word, StringComparison.OrdinalIgnoreCase);
-            bool Pre(string a) => a != null && a.StartsWith(word, StringComparison.OrdinalIgnoreCase);
-            var exact = list.FirstOrDefault(k => Eq(k.GlobalName) || Eq(k.LocalName));
+            var exact = list.FirstOrDefault(k => string.Equals(k, word, StringComparison.OrdinalIgnoreCase));
             if (exact != null) return exact;
-            var some = list.Where(k => Pre(k.GlobalName) || Pre(k.LocalName)).ToList();
+            var some = list.Where(k => k.StartsWith(word, StringComparison.OrdinalIgnoreCase)).ToList();
             return some.Count == 1 ? some[0] : null;
         }
 
-        internal string Display => "[" + string.Join("/", list.Select(k => k.DisplayName ?? k.LocalName)) + "]";
+        internal string Display => "[" + string.Join("/", list) + "]";
     }
 
     public abstract class PromptOptions
@@ -53,18 +36,17 @@ namespace Autodesk.AutoCAD.EditorInput
         protected PromptOptions(string message) { Message = message; }
         public string Message { get; set; }
         public KeywordCollection Keywords { get; } = new KeywordCollection();
-        public bool AppendKeywordsToMessage { get; set; } = true;
-        internal virtual string DefaultText => Keywords.Default;
-        internal static string Compose(string message, KeywordCollection keywords, bool append, string defaultText)
+        internal virtual string DefaultText => null;
+        internal static string Compose(string message, KeywordCollection keywords, string defaultText)
         {
             var m = message ?? "";
             var end = m.TrimEnd();
             bool colon = end.EndsWith(":") || end.EndsWith("：");
-            if (append && keywords != null && keywords.Count > 0) m += " " + keywords.Display;
+            if (keywords != null && keywords.Count > 0) m += " " + keywords.Display;
             if (!string.IsNullOrEmpty(defaultText)) m += " <" + defaultText + ">";
             return colon ? m : m + ": ";
         }
-        internal string Prompt() => Compose(Message, Keywords, AppendKeywordsToMessage, DefaultText);
+        internal string Prompt() => Compose(Message, Keywords, DefaultText);
     }
 
     public class PromptStringOptions : PromptOptions
@@ -85,23 +67,11 @@ namespace Autodesk.AutoCAD.EditorInput
     public class PromptPointOptions : PromptOptions
     {
         public PromptPointOptions(string message) : base(message) { }
-        public bool UseBasePoint { get; set; }
-        public Point3d BasePoint { get; set; }
-        public bool UseDashedLine { get; set; }
-        public bool AllowNone { get; set; }
-    }
-
-    public class PromptCornerOptions : PromptPointOptions
-    {
-        public PromptCornerOptions(string message, Point3d basePoint) : base(message) { BasePoint = basePoint; UseBasePoint = true; }
     }
 
     public abstract class PromptNumericalOptions : PromptOptions
     {
         protected PromptNumericalOptions(string message) : base(message) { }
-        public bool AllowNone { get; set; }
-        public bool AllowNegative { get; set; } = true;
-        public bool AllowZero { get; set; } = true;
         public bool UseDefaultValue { get; set; }
     }
 
@@ -109,15 +79,7 @@ namespace Autodesk.AutoCAD.EditorInput
     {
         public PromptDoubleOptions(string message) : base(message) { }
         public double DefaultValue { get; set; }
-        internal override string DefaultText => UseDefaultValue ? DefaultValue.ToString(CultureInfo.InvariantCulture) : Keywords.Default;
-    }
-
-    public class PromptDistanceOptions : PromptDoubleOptions
-    {
-        public PromptDistanceOptions(string message) : base(message) { }
-        public bool UseBasePoint { get; set; }
-        public Point3d BasePoint { get; set; }
-        public bool Only2d { get; set; }
+        internal override string DefaultText => UseDefaultValue ? DefaultValue.ToString(CultureInfo.InvariantCulture) : null;
     }
 
     public class PromptIntegerOptions : PromptNumericalOptions
@@ -126,7 +88,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public int DefaultValue { get; set; }
         public int LowerLimit { get; set; } = -32768;
         public int UpperLimit { get; set; } = 32767;
-        internal override string DefaultText => UseDefaultValue ? DefaultValue.ToString(CultureInfo.InvariantCulture) : Keywords.Default;
+        internal override string DefaultText => UseDefaultValue ? DefaultValue.ToString(CultureInfo.InvariantCulture) : null;
     }
 
     public class PromptEntityOptions : PromptOptions
@@ -134,28 +96,20 @@ namespace Autodesk.AutoCAD.EditorInput
         internal readonly List<KeyValuePair<Type, bool>> allowed = new List<KeyValuePair<Type, bool>>();
         internal string reject = "\n对象类型无效。";
         public PromptEntityOptions(string message) : base(message) { }
-        public bool AllowNone { get; set; }
-        public bool AllowObjectOnLockedLayer { get; set; }
         public void SetRejectMessage(string message) => reject = message;
         public void AddAllowedClass(Type type, bool exactMatch) => allowed.Add(new KeyValuePair<Type, bool>(type, exactMatch));
-        public void RemoveAllowedClass(Type type) => allowed.RemoveAll(a => a.Key == type);
     }
 
     public class PromptSelectionOptions
     {
         public string MessageForAdding { get; set; }
-        public string MessageForRemoval { get; set; }
         public bool SingleOnly { get; set; }
-        public bool AllowDuplicates { get; set; }
-        public bool RejectObjectsOnLockedLayers { get; set; }
-        public KeywordCollection Keywords { get; } = new KeywordCollection();
     }
 
     public abstract class PromptFileOptions : PromptOptions
     {
         protected PromptFileOptions(string message) : base(message) { }
         public string DialogCaption { get; set; }
-        public string DialogName { get; set; }
         public string Filter { get; set; }
         public string InitialFileName { get; set; }
         public string InitialDirectory { get; set; }
@@ -175,29 +129,14 @@ namespace Autodesk.AutoCAD.EditorInput
     public class PromptDoubleResult : PromptResult { public double Value { get; internal set; } }
     public class PromptIntegerResult : PromptResult { public int Value { get; internal set; } }
     public class PromptFileNameResult : PromptResult { }
-    public class PromptEntityResult : PromptResult
-    {
-        public ObjectId ObjectId { get; internal set; }
-        public Point3d PickedPoint { get; internal set; }
-    }
+    public class PromptEntityResult : PromptResult { public ObjectId ObjectId { get; internal set; } }
     public class PromptSelectionResult : PromptResult { public SelectionSet Value { get; internal set; } }
 
-    public class SelectedObject
-    {
-        internal SelectedObject(ObjectId id) { ObjectId = id; }
-        public ObjectId ObjectId { get; }
-    }
-
-    public class SelectionSet : IEnumerable<SelectedObject>
+    public class SelectionSet
     {
         readonly ObjectId[] ids;
         internal SelectionSet(ObjectId[] ids) { this.ids = ids; }
-        public static SelectionSet FromObjectIds(ObjectId[] ids) => new SelectionSet((ObjectId[])ids.Clone());
-        public int Count => ids.Length;
-        public SelectedObject this[int index] => new SelectedObject(ids[index]);
         public ObjectId[] GetObjectIds() => (ObjectId[])ids.Clone();
-        public IEnumerator<SelectedObject> GetEnumerator() => ids.Select(i => new SelectedObject(i)).GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     // Honours group codes 0 (entity type), 8 (layer), 62 (colour index) and 1001 (has XData of the app), each a
@@ -206,7 +145,6 @@ namespace Autodesk.AutoCAD.EditorInput
     {
         readonly TypedValue[] values;
         public SelectionFilter(TypedValue[] value) { values = value ?? new TypedValue[0]; }
-        public TypedValue[] GetFilter() => (TypedValue[])values.Clone();
         internal bool Accepts(Entity e) => values.All(tv =>
         {
             var s = Convert.ToString(tv.Value, CultureInfo.InvariantCulture) ?? "";
@@ -228,9 +166,7 @@ namespace Autodesk.AutoCAD.EditorInput
         string retry;
         internal Editor(Document document) { Document = document; }
         public Document Document { get; }
-        public Matrix3d CurrentUserCoordinateSystem { get; set; } = Matrix3d.Identity;
         public void Regen() { }
-        public void UpdateScreen() { }
         public void WriteMessage(string message, params object[] parameter) =>
             Application.Output.Write(parameter == null || parameter.Length == 0 ? message : string.Format(message, parameter));
 
@@ -255,16 +191,15 @@ namespace Autodesk.AutoCAD.EditorInput
                 if (line == null) return Make<R>(PromptStatus.Cancel);
                 var s = line.Trim();
                 var k = s == "" ? null : o.Keywords.Match(s);
-                if (k != null && keywordsFirst) return Make<R>(PromptStatus.Keyword, k.GlobalName);
+                if (k != null && keywordsFirst) return Make<R>(PromptStatus.Keyword, k);
                 var r = handle(s);
                 if (r != null) return r;
-                if (k != null) return Make<R>(PromptStatus.Keyword, k.GlobalName);
+                if (k != null) return Make<R>(PromptStatus.Keyword, k);
                 Application.Output.WriteLine(retry ?? "无效输入");
                 retry = null;
             }
         }
 
-        public PromptResult GetString(string message) => GetString(new PromptStringOptions(message));
         public PromptResult GetString(PromptStringOptions options)
         {
             var line = Ask(options.Prompt());
@@ -274,59 +209,39 @@ namespace Autodesk.AutoCAD.EditorInput
             return Make<PromptResult>(PromptStatus.OK, s == "" && options.UseDefaultValue ? options.DefaultValue : s);
         }
 
-        public PromptResult GetKeywords(string message, params string[] globalKeywords)
-        {
-            var o = new PromptKeywordOptions(message);
-            foreach (var k in globalKeywords) o.Keywords.Add(k);
-            return GetKeywords(o);
-        }
-
         public PromptResult GetKeywords(PromptKeywordOptions options) => Loop<PromptResult>(options, true, s =>
-            s != "" ? null : options.Keywords.Default != null ? Make<PromptResult>(PromptStatus.OK, options.Keywords.Default) : Make<PromptResult>(PromptStatus.None));
+            s != "" ? null : Make<PromptResult>(PromptStatus.None));
 
-        static bool TryPoint(string s, Point3d? basePoint, out Point3d p)
+        // "x,y" or "x,y,z"; a leading @ is taken as from the origin (the stand-in keeps no last point).
+        static bool TryPoint(string s, out Point3d p)
         {
             p = default(Point3d);
-            bool rel = s.StartsWith("@");
-            var parts = (rel ? s.Substring(1) : s).Split(',');
+            var parts = (s.StartsWith("@") ? s.Substring(1) : s).Split(',');
             if (parts.Length < 2 || parts.Length > 3) return false;
             var v = new double[3];
             for (int i = 0; i < parts.Length; i++)
                 if (!double.TryParse(parts[i].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out v[i])) return false;
             p = new Point3d(v);
-            if (rel && basePoint.HasValue) p = basePoint.Value + p.GetAsVector();
             return true;
         }
 
-        public PromptPointResult GetPoint(string message) => GetPoint(new PromptPointOptions(message));
-        public PromptPointResult GetPoint(PromptPointOptions options) => Loop<PromptPointResult>(options, false, s =>
+        public PromptPointResult GetPoint(string message) => Loop<PromptPointResult>(new PromptPointOptions(message), false, s =>
         {
             if (s == "") return Make<PromptPointResult>(PromptStatus.None);
-            return TryPoint(s, options.UseBasePoint ? options.BasePoint : (Point3d?)null, out var p) ? new PromptPointResult { Status = PromptStatus.OK, Value = p } : null;
+            return TryPoint(s, out var p) ? new PromptPointResult { Status = PromptStatus.OK, Value = p } : null;
         });
 
-        public PromptPointResult GetCorner(string message, Point3d basePoint) => GetPoint(new PromptCornerOptions(message, basePoint));
-        public PromptPointResult GetCorner(PromptCornerOptions options) => GetPoint(options);
-
-        PromptDoubleResult Number(PromptDoubleOptions o, Func<string, double?> parse) => Loop<PromptDoubleResult>(o, false, s =>
+        public PromptDoubleResult GetDouble(PromptDoubleOptions o) => Loop<PromptDoubleResult>(o, false, s =>
         {
             if (s == "") return o.UseDefaultValue ? new PromptDoubleResult { Status = PromptStatus.OK, Value = o.DefaultValue } : Make<PromptDoubleResult>(PromptStatus.None);
-            var d = parse(s);
-            if (d == null || (d < 0 && !o.AllowNegative) || (d == 0 && !o.AllowZero)) return null;
-            return new PromptDoubleResult { Status = PromptStatus.OK, Value = d.Value };
+            return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? new PromptDoubleResult { Status = PromptStatus.OK, Value = d } : null;
         });
-        static double? ParseDouble(string s) => double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : (double?)null;
-        public PromptDoubleResult GetDouble(string message) => GetDouble(new PromptDoubleOptions(message));
-        public PromptDoubleResult GetDouble(PromptDoubleOptions options) => Number(options, ParseDouble);
-        public PromptDoubleResult GetDistance(string message) => GetDistance(new PromptDistanceOptions(message));
-        public PromptDoubleResult GetDistance(PromptDistanceOptions options) => Number(options, ParseDouble);
 
-        public PromptIntegerResult GetInteger(string message) => GetInteger(new PromptIntegerOptions(message));
         public PromptIntegerResult GetInteger(PromptIntegerOptions o) => Loop<PromptIntegerResult>(o, false, s =>
         {
             if (s == "") return o.UseDefaultValue ? new PromptIntegerResult { Status = PromptStatus.OK, Value = o.DefaultValue } : Make<PromptIntegerResult>(PromptStatus.None);
             if (!int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out var n)) return null;
-            if ((n < 0 && !o.AllowNegative) || (n == 0 && !o.AllowZero) || n < o.LowerLimit || n > o.UpperLimit) return null;
+            if (n < o.LowerLimit || n > o.UpperLimit) return null;
             return new PromptIntegerResult { Status = PromptStatus.OK, Value = n };
         });
 
@@ -346,36 +261,28 @@ namespace Autodesk.AutoCAD.EditorInput
             var e = Find(s);
             if (e == null) return null;
             if (options.allowed.Count > 0 && !options.allowed.Any(a => a.Value ? e.GetType() == a.Key : a.Key.IsInstanceOfType(e))) { retry = options.reject; return null; }
-            if (!options.AllowObjectOnLockedLayer && OnLockedLayer(e)) { retry = "\n对象位于锁定的图层上。"; return null; }
-            return new PromptEntityResult { Status = PromptStatus.OK, ObjectId = e.ObjectId, PickedPoint = e.PickPoint };
+            if (OnLockedLayer(e)) { retry = "\n对象位于锁定的图层上。"; return null; }
+            return new PromptEntityResult { Status = PromptStatus.OK, ObjectId = e.ObjectId };
         });
 
         // "ALL" takes every entity of model space; "W x1,y1 x2,y2" those lying wholly inside that window; otherwise
         // the line lists entity handles (hex) split by spaces or commas.
-        public PromptSelectionResult GetSelection() => GetSelection(new PromptSelectionOptions(), null);
-        public PromptSelectionResult GetSelection(SelectionFilter filter) => GetSelection(new PromptSelectionOptions(), filter);
-        public PromptSelectionResult GetSelection(PromptSelectionOptions options) => GetSelection(options, null);
         public PromptSelectionResult GetSelection(PromptSelectionOptions options, SelectionFilter filter)
         {
-            var line = Ask(PromptOptions.Compose(options.MessageForAdding ?? "选择对象", options.Keywords, true, null));
+            var line = Ask(PromptOptions.Compose(options.MessageForAdding ?? "选择对象", null, null));
             if (line == null) return Make<PromptSelectionResult>(PromptStatus.Cancel);
             var s = line.Trim();
             var corners = s.Split(' ');
             IEnumerable<Entity> found = s.Equals("ALL", StringComparison.OrdinalIgnoreCase)
                 ? Document.Database.ModelSpaceRecord.entities.Where(e => !e.IsErased)
-                : corners.Length == 3 && corners[0].Equals("W", StringComparison.OrdinalIgnoreCase) && TryPoint(corners[1], null, out var a) && TryPoint(corners[2], null, out var b)
+                : corners.Length == 3 && corners[0].Equals("W", StringComparison.OrdinalIgnoreCase) && TryPoint(corners[1], out var a) && TryPoint(corners[2], out var b)
                 ? Document.Database.ModelSpaceRecord.entities.Where(e => !e.IsErased && Inside(e.GeometricExtents, a, b))
                 : s.Split(new[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries).Select(Find).Where(e => e != null).Distinct();
-            if (options.RejectObjectsOnLockedLayers) found = found.Where(e => !OnLockedLayer(e));
             return Result(found, filter, options.SingleOnly);
         }
 
         static bool Inside(Extents3d box, Point3d a, Point3d b) =>
             box.MinPoint.X >= Math.Min(a.X, b.X) && box.MaxPoint.X <= Math.Max(a.X, b.X) && box.MinPoint.Y >= Math.Min(a.Y, b.Y) && box.MaxPoint.Y <= Math.Max(a.Y, b.Y);
-
-        public PromptSelectionResult SelectAll() => SelectAll(null);
-        public PromptSelectionResult SelectAll(SelectionFilter filter) =>
-            Result(Document.Database.ModelSpaceRecord.entities.Where(e => !e.IsErased), filter, false);
 
         // The pickfirst set: what SetImpliedSelection last chose (the stand-in draws nothing).
         ObjectId[] implied = new ObjectId[0];

@@ -32,11 +32,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
         internal void SetLayerName(string name) => layer = name;
-        public ObjectId LayerId
-        {
-            get => (Database ?? HostApplicationServices.WorkingDatabase)?.LayerTable.Find(layer)?.ObjectId ?? ObjectId.Null;
-            set => layer = ((SymbolTableRecord)value.obj).Name;
-        }
 
         public Color Color { get; set; } = Color.FromColorIndex(ColorMethod.ByLayer, 256);
         public int ColorIndex
@@ -54,7 +49,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public virtual void TransformBy(Matrix3d transform) { }
         internal abstract string DxfName { get; }
         internal abstract IEnumerable<Point3d> Outline();
-        internal virtual Point3d PickPoint => Outline().FirstOrDefault();
 
         // A text's rough box: w by h from o + (dx, dy), turned about o; a CJK character is one height wide, others 0.6.
         internal static IEnumerable<Point3d> Box(Point3d o, double dx, double dy, double w, double h, double rotation)
@@ -71,17 +65,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public virtual Point3d EndPoint { get => Point3d.Origin; set { } }
         public bool Closed => IsClosed();
         internal virtual bool IsClosed() => false;
-        public virtual double Area => 0;
     }
 
-    // Lightweight polyline. Area and Length treat every segment as straight: bulges are kept but not measured.
+    // Lightweight polyline: bulges are kept but not drawn.
     public class Polyline : Curve
     {
         struct Vertex { public Point2d Pt; public double Bulge, StartWidth, EndWidth; }
         List<Vertex> verts = new List<Vertex>();
         bool closed;
         public Polyline() { }
-        public Polyline(int vertices) { }
         public override object Clone() { var c = (Polyline)base.Clone(); c.verts = new List<Vertex>(verts); return c; }
         public int NumberOfVertices => verts.Count;
         public double Elevation { get; set; }
@@ -118,31 +110,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             set => SetPointAt(verts.Count - 1, new Point2d(value.X, value.Y));
         }
 
-        public override double Area
-        {
-            get
-            {
-                double s = 0;
-                for (int i = 0; i < verts.Count; i++)
-                {
-                    Point2d a = verts[i].Pt, b = verts[(i + 1) % verts.Count].Pt;
-                    s += a.X * b.Y - b.X * a.Y;
-                }
-                return Math.Abs(s) / 2;
-            }
-        }
-
-        public double Length
-        {
-            get
-            {
-                double s = 0;
-                for (int i = 1; i < verts.Count; i++) s += verts[i - 1].Pt.GetDistanceTo(verts[i].Pt);
-                if (closed && verts.Count > 1) s += verts[verts.Count - 1].Pt.GetDistanceTo(verts[0].Pt);
-                return s;
-            }
-        }
-
         public override void TransformBy(Matrix3d m)
         {
             double f = m.Scale;
@@ -161,12 +128,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Line : Curve
     {
         public Line() { }
-        public Line(Point3d pointer1, Point3d pointer2) { StartPoint = pointer1; EndPoint = pointer2; }
         Point3d start, end;
         public override Point3d StartPoint { get => start; set => start = value; }
         public override Point3d EndPoint { get => end; set => end = value; }
-        public double Length => start.DistanceTo(end);
-        public Vector3d Delta => end - start;
         public override void TransformBy(Matrix3d m) { start = start.TransformBy(m); end = end.TransformBy(m); }
         internal override string DxfName => "LINE";
         internal override IEnumerable<Point3d> Outline() => new[] { start, end };
@@ -175,20 +139,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public class Circle : Curve
     {
         public Circle() { }
-        public Circle(Point3d center, Vector3d normal, double radius) { Center = center; Normal = normal; Radius = radius; }
+        public Circle(Point3d center, Vector3d normal, double radius) { Center = center; Radius = radius; }
         public Point3d Center { get; set; }
         public double Radius { get; set; }
-        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
-        public double Diameter => 2 * Radius;
-        public double Circumference => 2 * Math.PI * Radius;
-        public override double Area => Math.PI * Radius * Radius;
         internal override bool IsClosed() => true;
         public override Point3d StartPoint { get => Center + new Vector3d(Radius, 0, 0); set { } }
         public override Point3d EndPoint { get => StartPoint; set { } }
         public override void TransformBy(Matrix3d m) { Center = Center.TransformBy(m); Radius *= m.Scale; }
         internal override string DxfName => "CIRCLE";
         internal override IEnumerable<Point3d> Outline() => new[] { Center - new Vector3d(Radius, Radius, 0), Center + new Vector3d(Radius, Radius, 0) };
-        internal override Point3d PickPoint => Center;
     }
 
     public class DBText : Entity
@@ -201,8 +160,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public double WidthFactor { get; set; } = 1;
         public TextHorizontalMode HorizontalMode { get; set; }
         public TextVerticalMode VerticalMode { get; set; }
-        public ObjectId TextStyleId { get; set; }
-        public ObjectId TextStyle { get => TextStyleId; set => TextStyleId = value; }
+        public ObjectId TextStyle { get; set; }
         public bool IsDefaultAlignment => HorizontalMode == TextHorizontalMode.TextLeft && VerticalMode == TextVerticalMode.TextBase;
         public override void TransformBy(Matrix3d m)
         {
@@ -212,7 +170,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         internal override string DxfName => "TEXT";
-        internal override Point3d PickPoint => Position;
 
         internal override IEnumerable<Point3d> Outline()
         {
@@ -241,7 +198,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         internal override string DxfName => "MTEXT";
-        internal override Point3d PickPoint => Location;
         internal override IEnumerable<Point3d> Outline()
         {
             var lines = Text.Split('\n');

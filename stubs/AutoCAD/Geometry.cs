@@ -5,14 +5,6 @@ using System.Globalization;
 
 namespace Autodesk.AutoCAD.Geometry
 {
-    public struct Tolerance
-    {
-        public Tolerance(double equalVector, double equalPoint) { EqualVector = equalVector; EqualPoint = equalPoint; }
-        public double EqualVector { get; }
-        public double EqualPoint { get; }
-        public static Tolerance Global => new Tolerance(1e-12, 1e-10);
-    }
-
     public struct Point3d : IEquatable<Point3d>
     {
         public Point3d(double x, double y, double z) { X = x; Y = y; Z = z; }
@@ -21,19 +13,11 @@ namespace Autodesk.AutoCAD.Geometry
         public double Y { get; }
         public double Z { get; }
         public static Point3d Origin => new Point3d(0, 0, 0);
-        public double DistanceTo(Point3d p) => (p - this).Length;
-        public Vector3d GetVectorTo(Point3d p) => p - this;
         public Vector3d GetAsVector() => new Vector3d(X, Y, Z);
-        public Point3d Add(Vector3d v) => this + v;
-        public Point3d Subtract(Vector3d v) => this - v;
         public Point3d TransformBy(Matrix3d m) => m.Apply(this);
-        public bool IsEqualTo(Point3d p) => IsEqualTo(p, Tolerance.Global);
-        public bool IsEqualTo(Point3d p, Tolerance t) => DistanceTo(p) <= t.EqualPoint;
         public static Point3d operator +(Point3d p, Vector3d v) => new Point3d(p.X + v.X, p.Y + v.Y, p.Z + v.Z);
         public static Point3d operator -(Point3d p, Vector3d v) => new Point3d(p.X - v.X, p.Y - v.Y, p.Z - v.Z);
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static bool operator ==(Point3d a, Point3d b) => a.Equals(b);
-        public static bool operator !=(Point3d a, Point3d b) => !a.Equals(b);
         public bool Equals(Point3d p) => X == p.X && Y == p.Y && Z == p.Z;
         public override bool Equals(object o) => o is Point3d p && Equals(p);
         public override int GetHashCode() => (X, Y, Z).GetHashCode();
@@ -45,14 +29,6 @@ namespace Autodesk.AutoCAD.Geometry
         public Point2d(double x, double y) { X = x; Y = y; }
         public double X { get; }
         public double Y { get; }
-        public static Point2d Origin => new Point2d(0, 0);
-        public double GetDistanceTo(Point2d p) => (p - this).Length;
-        public bool IsEqualTo(Point2d p) => GetDistanceTo(p) <= Tolerance.Global.EqualPoint;
-        public static Point2d operator +(Point2d p, Vector2d v) => new Point2d(p.X + v.X, p.Y + v.Y);
-        public static Point2d operator -(Point2d p, Vector2d v) => new Point2d(p.X - v.X, p.Y - v.Y);
-        public static Vector2d operator -(Point2d a, Point2d b) => new Vector2d(a.X - b.X, a.Y - b.Y);
-        public static bool operator ==(Point2d a, Point2d b) => a.Equals(b);
-        public static bool operator !=(Point2d a, Point2d b) => !a.Equals(b);
         public bool Equals(Point2d p) => X == p.X && Y == p.Y;
         public override bool Equals(object o) => o is Point2d p && Equals(p);
         public override int GetHashCode() => (X, Y).GetHashCode();
@@ -70,17 +46,10 @@ namespace Autodesk.AutoCAD.Geometry
         public static Vector3d YAxis => new Vector3d(0, 1, 0);
         public static Vector3d ZAxis => new Vector3d(0, 0, 1);
         public Vector3d GetNormal() => Length == 0 ? this : this / Length;
-        public double DotProduct(Vector3d v) => X * v.X + Y * v.Y + Z * v.Z;
-        public Vector3d CrossProduct(Vector3d v) => new Vector3d(Y * v.Z - Z * v.Y, Z * v.X - X * v.Z, X * v.Y - Y * v.X);
         public Vector3d TransformBy(Matrix3d m) => m.ApplyVector(this);
-        public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
-        public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
         public static Vector3d operator *(Vector3d a, double f) => new Vector3d(a.X * f, a.Y * f, a.Z * f);
-        public static Vector3d operator *(double f, Vector3d a) => a * f;
         public static Vector3d operator /(Vector3d a, double f) => new Vector3d(a.X / f, a.Y / f, a.Z / f);
-        public static bool operator ==(Vector3d a, Vector3d b) => a.Equals(b);
-        public static bool operator !=(Vector3d a, Vector3d b) => !a.Equals(b);
         public bool Equals(Vector3d v) => X == v.X && Y == v.Y && Z == v.Z;
         public override bool Equals(object o) => o is Vector3d v && Equals(v);
         public override int GetHashCode() => (X, Y, Z).GetHashCode();
@@ -93,29 +62,13 @@ namespace Autodesk.AutoCAD.Geometry
         public Vector2d(double x, double y) { X = x; Y = y; }
         public double X { get; }
         public double Y { get; }
-        public double Length => Math.Sqrt(X * X + Y * Y);
-        public static Vector2d operator +(Vector2d a, Vector2d b) => new Vector2d(a.X + b.X, a.Y + b.Y);
-        public static Vector2d operator -(Vector2d a, Vector2d b) => new Vector2d(a.X - b.X, a.Y - b.Y);
-        public static Vector2d operator *(Vector2d a, double f) => new Vector2d(a.X * f, a.Y * f);
-        public static bool operator ==(Vector2d a, Vector2d b) => a.Equals(b);
-        public static bool operator !=(Vector2d a, Vector2d b) => !a.Equals(b);
         public bool Equals(Vector2d v) => X == v.X && Y == v.Y;
         public override bool Equals(object o) => o is Vector2d v && Equals(v);
         public override int GetHashCode() => (X, Y).GetHashCode();
         public override string ToString() => Vector3d.Text(X, Y);
     }
 
-    public class Point3dCollection : Collection<Point3d>
-    {
-        public Point3dCollection() { }
-        public Point3dCollection(Point3d[] points) { foreach (var p in points) Add(p); }
-    }
-
-    public class Point2dCollection : Collection<Point2d>
-    {
-        public Point2dCollection() { }
-        public Point2dCollection(Point2d[] points) { foreach (var p in points) Add(p); }
-    }
+    public class Point3dCollection : Collection<Point3d> { }
 
     // 4x4 row-major matrix; a default(Matrix3d) is the identity.
     public struct Matrix3d
@@ -123,7 +76,6 @@ namespace Autodesk.AutoCAD.Geometry
         readonly double[] m;
         Matrix3d(params double[] m) { this.m = m; }
         double E(int r, int c) => m == null ? (r == c ? 1 : 0) : m[r * 4 + c];
-        public static Matrix3d Identity => new Matrix3d(1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1);
         public static Matrix3d Displacement(Vector3d v) => new Matrix3d(1, 0, 0, v.X, 0, 1, 0, v.Y, 0, 0, 1, v.Z, 0, 0, 0, 1);
         public static Matrix3d Scaling(double f, Point3d c) =>
             new Matrix3d(f, 0, 0, c.X * (1 - f), 0, f, 0, c.Y * (1 - f), 0, 0, f, c.Z * (1 - f), 0, 0, 0, 1);

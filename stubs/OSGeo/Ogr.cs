@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using NetTopologySuite.Features;
-using NetTopologySuite.IO;
 using NetTopologySuite.IO.Esri;
 using NetTopologySuite.IO.Esri.Dbf;
 using NetTopologySuite.IO.Esri.Dbf.Fields;
@@ -36,17 +35,6 @@ namespace OSGeo.OGR
 		private static Geometry Of(Nts.Geometry g)
 		{
 			return g == null ? null : new Geometry(g);
-		}
-
-		public static Geometry CreateFromWkt(string wkt)
-		{
-			return new Geometry(new WKTReader().Read(wkt));
-		}
-
-		public int ExportToWkt(out string wkt)
-		{
-			wkt = g.AsText();
-			return 0;
 		}
 
 		public double GetArea()
@@ -82,8 +70,6 @@ namespace OSGeo.OGR
 		}
 
 		public string GetName() => name;
-		public FieldType GetFieldType() => type;
-		public int GetWidth() => width;
 		public void SetWidth(int width) => this.width = width;
 
 		internal DbfField ToDbf()
@@ -125,12 +111,9 @@ namespace OSGeo.OGR
 			this.defn = defn;
 		}
 
-		public long GetFID() => fid;
 		public void SetGeometry(Geometry g) => geometry = g;
 		public Geometry GetGeometryRef() => geometry;
 		public void SetField(string name, string value) => values[name] = value;
-		public void SetField(string name, double value) => values[name] = value;
-		public void SetField(string name, int value) => values[name] = value;
 		public void SetField(int i, string value) => SetField(defn.GetFieldDefn(i).GetName(), value);
 
 		public string GetFieldAsString(string name)
@@ -140,15 +123,6 @@ namespace OSGeo.OGR
 		}
 
 		public string GetFieldAsString(int i) => GetFieldAsString(defn.GetFieldDefn(i).GetName());
-
-		public double GetFieldAsDouble(string name)
-		{
-			double d;
-			double.TryParse(GetFieldAsString(name), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d);
-			return d;
-		}
-
-		public double GetFieldAsDouble(int i) => GetFieldAsDouble(defn.GetFieldDefn(i).GetName());
 
 		public void Dispose()
 		{
@@ -316,7 +290,6 @@ namespace OSGeo.OGR
 
 		public int GetLayerCount() => layers.Count;
 		public Layer GetLayerByIndex(int i) => layers[i];
-		public Layer GetLayerByName(string name) => layers.FirstOrDefault(l => l.GetName() == name);
 
 		public Layer CreateLayer(string name, OSR.SpatialReference srs, wkbGeometryType type, string[] options)
 		{
@@ -347,7 +320,6 @@ namespace OSGeo.OGR
 	public class Driver
 	{
 		public DataSource CreateDataSource(string path, string[] options) => new DataSource(path, true);
-		public DataSource Open(string path, int update) => Ogr.Open(path, update);
 	}
 
 	public static class Ogr
