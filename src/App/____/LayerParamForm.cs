@@ -50,12 +50,6 @@ namespace App
 			return double.Parse(boxes[caption].Text.Trim());
 		}
 
-		/// <summary>框里的文字（设值用）</summary>
-		public TextBox Box(string caption)
-		{
-			return boxes[caption];
-		}
-
 		public List<string> SelectedLayers
 		{
 			get { return LayerSelector.GetSelNamesText(); }
