@@ -3,53 +3,35 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using System.Linq;
+using LanriNex.Tool;
 using RalvoDor;
 using RalvoDor._2权属线检查._1挂接;
 
 namespace CadExcelLink
 {
 	/// <summary>户信息 Excel 挂接：Excel 文件与工作表，CAD 与 Excel 的关联字段、成员关系字段、户主关联字段，覆盖或合并</summary>
-	public class ExcelCadLinkForm : Form
+	public class ExcelCadLinkForm : FieldForm
 	{
-		public bool isOK;
-
 		public ExcelAttachSource LinkSettings;
 
-		readonly TextBox file = new TextBox { Dock = DockStyle.Fill };
-		readonly ComboBox sheet = Combo(), cadKey = Combo(), excelKey = Combo(), excelRelation = Combo(), cadHead = Combo(), excelHead = Combo();
-		readonly CheckBox overwrite = new CheckBox { Text = "覆盖模式（不选为合并）", AutoSize = true };
-		readonly TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, Padding = new Padding(8), AutoSize = true };
+		readonly TextBox file;
+		readonly ComboBox sheet, cadKey, excelKey, excelRelation, cadHead, excelHead;
+		readonly CheckBox overwrite;
 
-		public ExcelCadLinkForm(ExcelAttachSource settings, List<string> cadFields)
+		public ExcelCadLinkForm(ExcelAttachSource settings, List<string> cadFields) : base("Excel 户信息挂接")
 		{
 			LinkSettings = settings;
-			Text = "Excel 户信息挂接";
-			StartPosition = FormStartPosition.CenterScreen;
-			AutoSize = true;
-			AutoSizeMode = AutoSizeMode.GrowAndShrink;
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = MinimizeBox = false;
+			Height = 340;
+			file = AddFile("Excel 文件", "Excel文件(*.xls;*.xlsx)|*.xls;*.xlsx", LoadSheets);
+			sheet = Add("工作表", new ComboBox());
+			cadKey = Add("CAD 关联字段", new ComboBox());
+			excelKey = Add("Excel 关联字段", new ComboBox());
+			excelRelation = Add("Excel 成员关系字段", new ComboBox());
+			cadHead = Add("CAD 户主关联字段", new ComboBox());
+			excelHead = Add("Excel 户主关联字段", new ComboBox());
+			overwrite = AddCheck("覆盖模式（不选为合并）");
 			cadKey.Items.AddRange(cadFields.ToArray());
 			cadHead.Items.AddRange(cadFields.ToArray());
-			var browse = new Button { Text = "...", AutoSize = true };
-			browse.Click += (s, e) => Browse();
-			Row("Excel 文件", file, browse);
-			Row("工作表", sheet, null);
-			Row("CAD 关联字段", cadKey, null);
-			Row("Excel 关联字段", excelKey, null);
-			Row("Excel 成员关系字段", excelRelation, null);
-			Row("CAD 户主关联字段", cadHead, null);
-			Row("Excel 户主关联字段", excelHead, null);
-			table.Controls.Add(overwrite, 1, table.RowCount++);
-			var ok = new Button { Text = "确定", DialogResult = DialogResult.OK };
-			var cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
-			ok.Click += (s, e) => Accept();
-			var buttons = new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Fill };
-			buttons.Controls.AddRange(new Control[] { ok, cancel });
-			table.Controls.Add(buttons, 1, table.RowCount++);
-			AcceptButton = ok;
-			CancelButton = cancel;
-			Controls.Add(table);
 
 			file.Text = settings.Excel文件;
 			sheet.Text = settings.Excel工作表;
@@ -61,34 +43,6 @@ namespace CadExcelLink
 			overwrite.Checked = settings.is覆盖模式;
 			LoadSheets();
 			sheet.TextChanged += (s, e) => LoadColumns();
-		}
-
-		static ComboBox Combo()
-		{
-			return new ComboBox { Width = 260, DropDownStyle = ComboBoxStyle.DropDown };
-		}
-
-		void Row(string caption, Control box, Control extra)
-		{
-			int row = table.RowCount++;
-			table.Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left }, 0, row);
-			table.Controls.Add(box, 1, row);
-			if (extra != null)
-			{
-				table.Controls.Add(extra, 2, row);
-			}
-		}
-
-		void Browse()
-		{
-			using (var dlg = new OpenFileDialog { Filter = "Excel文件(*.xls;*.xlsx)|*.xls;*.xlsx" })
-			{
-				if (dlg.ShowDialog(this) == DialogResult.OK)
-				{
-					file.Text = dlg.FileName;
-					LoadSheets();
-				}
-			}
 		}
 
 		// 工作表名称；所选的表不在其中时取第一个
@@ -120,7 +74,7 @@ namespace CadExcelLink
 			}
 		}
 
-		void Accept()
+		protected override bool Accept()
 		{
 			LinkSettings.Excel文件 = file.Text;
 			LinkSettings.Excel工作表 = sheet.Text;
@@ -130,7 +84,7 @@ namespace CadExcelLink
 			LinkSettings.CAD户主关联字段 = cadHead.Text;
 			LinkSettings.Excel户主关联字段 = excelHead.Text;
 			LinkSettings.is覆盖模式 = overwrite.Checked;
-			isOK = true;
+			return true;
 		}
 	}
 }

@@ -16,18 +16,7 @@ namespace LanriNex.Tool
 
 		public ExcelImportForm() : base("导入Excel到扩展属性")
 		{
-			fileBox = Add("Excel文件", new TextBox());
-			var browse = Add("", new Button { Text = "浏览..." });
-			browse.Click += (s, e) =>
-			{
-				using (var dlg = new OpenFileDialog { Filter = "Excel|*.xlsx;*.xls" })
-				{
-					if (dlg.ShowDialog() == DialogResult.OK)
-					{
-						fileBox.Text = dlg.FileName;
-					}
-				}
-			};
+			fileBox = AddFile("Excel文件", "Excel|*.xlsx;*.xls", null);
 			layerBox = AddCombo("图层(空为全部)", new[] { "" }.Concat(o.d.layer.layerNames));
 			keyBox = Add("关键字段", new TextBox());
 		}

@@ -44,6 +44,21 @@ namespace LanriNex.Tool
 			};
 		}
 
+		// 各行取本来的高度，余下的高度留给末尾一个空行
+		protected override void OnLoad(System.EventArgs e)
+		{
+			if (table.RowStyles.Count == 0)
+			{
+				table.RowCount = table.Controls.Count / 2 + 1;
+				for (int i = 1; i < table.RowCount; i++)
+				{
+					table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
+				}
+				table.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+			}
+			base.OnLoad(e);
+		}
+
 		protected virtual bool Accept()
 		{
 			return true;
@@ -71,6 +86,24 @@ namespace LanriNex.Tool
 		protected CheckBox AddCheck(string text)
 		{
 			return Add("", new CheckBox { Text = text, AutoSize = true });
+		}
+
+		// 文件框，下面一个“浏览...”：选好文件时写进框里，再运行 chosen（可为空）
+		protected TextBox AddFile(string label, string filter, System.Action chosen)
+		{
+			var box = Add(label, new TextBox());
+			Add("", new Button { Text = "浏览..." }).Click += (s, e) =>
+			{
+				using (var dlg = new OpenFileDialog { Filter = filter })
+				{
+					if (dlg.ShowDialog(this) == DialogResult.OK)
+					{
+						box.Text = dlg.FileName;
+						chosen?.Invoke();
+					}
+				}
+			};
+			return box;
 		}
 
 		// 各对象的字段名，不重复

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Windows.Forms;
+using LanriNex.Tool;
 using RalvoDor;
 using RalvoDor._2权属线检查._1挂接;
 
@@ -11,39 +12,20 @@ namespace ExcelImportForms
 	/// 挂接用的 Excel：文件、工作表、表中与对象挂接的字段（第一行为字段名）。确定时写回设置，
 	/// ExcelSource 为读入的文件，isOK 为 true。
 	/// </summary>
-	public class ExcelImportDialog : CoreUI.CenForm
+	public class ExcelImportDialog : FieldForm
 	{
 		public ExcelPar ExcelSource;
 
 		readonly GJdat config;
-		readonly TextBox file = new TextBox { Width = 260 };
-		readonly ComboBox sheet = new ComboBox { Width = 260, DropDownStyle = ComboBoxStyle.DropDownList };
-		readonly ComboBox key = new ComboBox { Width = 260, DropDownStyle = ComboBoxStyle.DropDownList };
-		readonly TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, Padding = new Padding(8), AutoSize = true };
+		readonly TextBox file;
+		readonly ComboBox sheet, key;
 
-		public ExcelImportDialog(GJdat config)
+		public ExcelImportDialog(GJdat config) : base("挂接 Excel")
 		{
 			this.config = config;
-			Text = "挂接 Excel";
-			AutoSize = true;
-			AutoSizeMode = AutoSizeMode.GrowAndShrink;
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = MinimizeBox = false;
-
-			var browse = new Button { Text = "...", AutoSize = true };
-			browse.Click += (s, e) => Browse();
-			Row("Excel 文件", file, browse);
-			Row("工作表", sheet, null);
-			Row("挂接字段", key, null);
-			var ok = new Button { Text = "确定" };
-			var cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
-			ok.Click += (s, e) => Accept();
-			var buttons = new FlowLayoutPanel { AutoSize = true, Dock = DockStyle.Fill };
-			buttons.Controls.AddRange(new Control[] { ok, cancel });
-			table.Controls.Add(buttons, 1, table.RowCount++);
-			AcceptButton = ok;
-			CancelButton = cancel;
-			Controls.Add(table);
+			file = AddFile("Excel 文件", "Excel文件(*.xls;*.xlsx)|*.xls;*.xlsx", LoadSheets);
+			sheet = Add("工作表", new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList });
+			key = Add("挂接字段", new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList });
 
 			file.Text = config.gjExcel ?? "";
 			LoadSheets();
@@ -52,27 +34,6 @@ namespace ExcelImportForms
 			if (config.gjExcelZD != null && key.Items.Contains(config.gjExcelZD))
 				key.SelectedItem = config.gjExcelZD;
 			sheet.SelectedIndexChanged += (s, e) => LoadColumns();
-		}
-
-		void Row(string caption, Control box, Control extra)
-		{
-			int row = table.RowCount++;
-			table.Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left }, 0, row);
-			table.Controls.Add(box, 1, row);
-			if (extra != null)
-				table.Controls.Add(extra, 2, row);
-		}
-
-		void Browse()
-		{
-			using (var dlg = new OpenFileDialog { Filter = "Excel文件(*.xls;*.xlsx)|*.xls;*.xlsx" })
-			{
-				if (dlg.ShowDialog(this) == DialogResult.OK)
-				{
-					file.Text = dlg.FileName;
-					LoadSheets();
-				}
-			}
 		}
 
 		// 工作表名称，选第一个
@@ -93,12 +54,12 @@ namespace ExcelImportForms
 				key.Items.AddRange(ExcelPar.HeaderNames(file.Text, (string)sheet.SelectedItem).Distinct().ToArray());
 		}
 
-		void Accept()
+		protected override bool Accept()
 		{
 			if (!File.Exists(file.Text) || sheet.SelectedItem == null || key.SelectedItem == null)
 			{
 				MessageBox.Show(this, "请选择 Excel 文件、工作表和挂接字段", Text);
-				return;
+				return false;
 			}
 			config.gjExcel = file.Text;
 			config.gjWork = (string)sheet.SelectedItem;
@@ -107,8 +68,7 @@ namespace ExcelImportForms
 			ExcelSource.path = config.gjExcel;
 			ExcelSource.字段所在列 = 1;
 			ExcelSource.Open();
-			isOK = true;
-			DialogResult = DialogResult.OK;
+			return true;
 		}
 	}
 }
