@@ -365,6 +365,9 @@ public class GisCommandTests
 		Polyline a = Square("地块", 0, 0, 10, true, ("名称", "甲"), ("用途", "宅基地"));
 		Polyline b = Square("地块", 20, 0, 10, true, ("名称", "乙"));
 		Square("房屋", 0, 0, 1, true, ("层数", "2"));
+		Cad.OnDialog<LanriNex.SystemPlugin.LayerMangager.SelectLayForm>(f => f.Controls.OfType<Button>().Single(b => b.Text == "确认").PerformClick());
+		Cad.Run("sxb");   // nothing ticked: not confirmed, no table
+		Assert.Null(SkyGIS.MainUI.TabOpRight.tabView?.tabConX1.TabList.FirstOrDefault());
 		var view = Sxb("地块");
 		var grid = view.officeOp1;
 		Assert.Equal(new[] { "名称", "用途" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
@@ -380,6 +383,8 @@ public class GisCommandTests
 		Assert.Null(Field(b, "用途"));
 		Assert.Equal("甲", Field(a, "名称"));
 		Assert.Equal("宅基地", Field(a, "用途"));
+		Square("空", 0, 0, 1, true);
+		Assert.Empty(Sxb("空").officeOp1.Columns);   // objects with no fields: a table with no columns
 	}
 
 	[Fact]

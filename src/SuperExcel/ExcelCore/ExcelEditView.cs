@@ -32,7 +32,7 @@ namespace SuperExcel.ExcelCore
 			{
 				officeOp1.Columns.Add(name, name);
 			}
-			foreach (ObjDat obj in objs)
+			foreach (ObjDat obj in names.Count > 0 ? objs : new List<ObjDat>())   // 没有字段时表格没有列，不能加行
 			{
 				officeOp1.Rows.Add(names.Select(n => (object)obj.zd.GetZDvalue(n, "", CADCode.All)).ToArray());
 			}

@@ -28,5 +28,12 @@ namespace LanriNex.SystemPlugin.LayerMangager
 				return layers.FirstOrDefault(l => l.Name == name);
 			}
 		}
+
+		// 没勾图层时不算确认
+		protected override void OnFormClosed(System.Windows.Forms.FormClosedEventArgs e)
+		{
+			isOK &= selText != null;
+			base.OnFormClosed(e);
+		}
 	}
 }
