@@ -170,6 +170,16 @@ public class AnnotationCommandTests
 		Assert.All(texts, t => Assert.Equal("10.00", t.TextString));
 		Assert.Contains(texts, t => Math.Abs(t.Position.X - 5) < 1e-9 && t.Position.Y < 0);
 		Assert.True(AppHost.AppContext.jlzj.不进行重复注记);
+		Assert.All(texts, t => Assert.True(t.TextStyle.IsNull));   // no 字体样式: the default style
+		Cad.OnDialog<rt1PUKHmTBJDH6bi4VT.ecEuIYHWT9XItL6GS1W>(f =>
+		{
+			Field<TextBox>(f, "样式").Text = "Standard";
+			Field<Button>(f, "ok").PerformClick();
+		});
+		Cad.Run("jlzj", "ALL");
+		var styled = Texts("ZJJL").Where(t => !texts.Any(x => x.ObjectId == t.ObjectId)).ToList();
+		Assert.Equal(7, styled.Count);
+		Assert.All(styled, t => Assert.Equal(o.d.font.GetObj("Standard").font.ObjectId, t.TextStyle));
 	}
 
 	static void ZJDialog(bool collinear) => Cad.OnDialog<RalvoDor.SuperZJ.SuperZJForm>(f =>

@@ -20,6 +20,7 @@ namespace GZ0dnC1Sv3cRcOnHvoE
 			var ps = obj.ver.ps;
 			int n = obj.ver.isClosed ? ps.Count : ps.Count - 1;
 			var done = obj.body.GetObjRef("共线")?.objs.Where(t => t.tagBool).ToList();
+			var style = SkyGIS.o.d.font.GetObj(conf.字体样式);
 			for (int i = 0; i < n; i++)
 			{
 				BoundaryPoint a = ps[i], b = ps[(i + 1) % ps.Count];
@@ -35,6 +36,10 @@ namespace GZ0dnC1Sv3cRcOnHvoE
 				string text = 沿线注记项.长度文字(obj, conf.注记内容, len);
 				var en = 沿线注记项.边注记(text, 范围, a, b, conf.字体大小, conf.注记间距 + conf.字体大小 / 2, 在外部, conf.字体图层, conf.启用旋转);
 				en.ColorIndex = (int)conf.字体颜色;
+				if (style != null)
+				{
+					((Autodesk.AutoCAD.DatabaseServices.DBText)en).TextStyle = style.font.ObjectId;
+				}
 			}
 		}
 

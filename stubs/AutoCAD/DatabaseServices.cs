@@ -350,12 +350,16 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             get { if (GroupDictionary == null || GroupDictionary.IsErased) { GroupDictionary = new DBDictionary(); Add(GroupDictionary, 0); } return GroupDictionary.ObjectId; }
         }
-        // The text styles: only the default Standard, made on first use; kept in memory, not in the DXF.
+        // The text styles: only the default Standard, made on first use (a default object: a transaction that ends
+        // unsaved keeps it); kept in memory, not in the DXF.
         public ObjectId TextStyleTableId
         {
             get
             {
+                bool was = loading;
+                loading = true;
                 if (TextStyleTable == null || TextStyleTable.IsErased) { TextStyleTable = new TextStyleTable(); Add(TextStyleTable, 0); TextStyleTable.Add(new TextStyleTableRecord { Name = "Standard" }); }
+                loading = was;
                 return TextStyleTable.ObjectId;
             }
         }
