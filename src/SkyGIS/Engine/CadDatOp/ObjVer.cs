@@ -234,22 +234,8 @@ namespace SkyGIS.Engine.CadDatOp
 		// 把 ps 写回多段线。ps 末点与首点重合的按闭合写，不再重复首点
 		public bool SaveVer_()
 		{
-			Polyline pl = (Polyline)obj.en;
-			List<BoundaryPoint> vs = ps;
 			bool closed = isClosed || IsPsClosed;
-			if (ps.Count > 1 && ps[0].Sameto(ps[ps.Count - 1]))
-			{
-				vs = ps.Take(ps.Count - 1).ToList();
-			}
-			while (pl.NumberOfVertices > 0)
-			{
-				pl.RemoveVertexAt(pl.NumberOfVertices - 1);
-			}
-			for (int i = 0; i < vs.Count; i++)
-			{
-				pl.AddVertexAt(i, new Point2d(vs[i].x, vs[i].y), vs[i].bulge, 0, 0);
-			}
-			pl.Closed = closed;
+			SetPolyline((Polyline)obj.en, ps, closed);
 			isClosed = closed;
 			box = new SortBox(ps);
 			return true;
