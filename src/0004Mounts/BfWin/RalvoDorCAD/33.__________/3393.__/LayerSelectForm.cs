@@ -107,7 +107,8 @@ namespace LayerSelection
 
 		private void button_OK_Click(object sender, EventArgs e)
 		{
-            forceSave = false;
+            if (sender != null)
+                forceSave = false;
             if (cw绘制图层SelLay.GetSelNamesText().Count == 0)
             {
                 UiHelper.qpk气泡框(cw绘制图层SelLay, StringTable.StringTable.GetStringByToken(8620));
