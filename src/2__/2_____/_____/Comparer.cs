@@ -71,7 +71,11 @@ namespace RalvoDor._2权属线检查.属性管理器
 
                     //neither a nor b is a string
                     if (!(a is String) && !(b is String))
+                    {
+                        if ((precedence.Contains(typea) || unsignedTypes.Contains(typea)) && (precedence.Contains(typeb) || unsignedTypes.Contains(typeb)))
+                            return Convert.ToDouble(a).CompareTo(Convert.ToDouble(b));
                         return CompareAsStrings(a, b);
+                    }
 
                     /*
                      * the first thing we have to do is to check if the a is a string. If it is a string then it must be
