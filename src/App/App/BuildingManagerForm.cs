@@ -254,10 +254,14 @@ namespace ParcelBuildingEditor
             TreeNode dragNode = (TreeNode)e.Data.GetData(StringTable.StringTable.GetStringByToken(4552));
             Point pt = ((TreeView)sender).PointToClient(new Point(e.X, e.Y));
             TreeNode target = ((TreeView)this.treeView1).GetNodeAt(pt);
+            if (target == null)
+            {
+                return;
+            }
             TreeNode copy = (TreeNode)dragNode.Clone();
             if (target.Nodes.Count == 0)
             {
-                target.Parent.Nodes.Insert(target.Index, copy);
+                (target.Parent == null ? ((TreeView)this.treeView1).Nodes : target.Parent.Nodes).Insert(target.Index, copy);
             }
             else
             {
