@@ -92,6 +92,9 @@ public class DialogTests
 			var ok = Field<Button>(form, "okButton");
 			ok.PerformClick();
 			Assert.False(form.hasChanged);
+			Field<TextBox>(form, "valueTextBox").Text = "3.";   // no second part
+			ok.PerformClick();
+			Assert.False(form.hasChanged);
 			Field<TextBox>(form, "valueTextBox").Text = "3.2";
 			ok.PerformClick();
 			Assert.True(form.hasChanged);

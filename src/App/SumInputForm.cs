@@ -158,7 +158,9 @@ namespace SumInputDialogs
 		{
 			while (true)
 			{
-				if (this.valueTextBox.ForeColor == Color.Red)
+				int first;
+				int second;
+				if (this.valueTextBox.ForeColor == Color.Red || !int.TryParse(this.firstTextBox.Text, out first) || !int.TryParse(this.secondTextBox.Text, out second))
 				{
 					RalvoDor.UiHelper.qpk气泡框(this.valueTextBox, "不允许字体名称存在大于0的0。");
 					break;
@@ -167,8 +169,8 @@ namespace SumInputDialogs
 				{
 					this.hasChanged = true;
 					this.lastInput = this.valueTextBox.Text;
-					this.firstOperand = int.Parse(this.firstTextBox.Text);
-					this.secondOperand = int.Parse(this.secondTextBox.Text);
+					this.firstOperand = first;
+					this.secondOperand = second;
 					this.sum = this.firstOperand + this.secondOperand;
 					base.Close();
 					break;
