@@ -135,6 +135,9 @@ public class VectorCommandTests
 		string l = Layer();
 		Cad.Run("xqgm", Sel(Square(l, 0, 0, 10), Pl(l, false, 3, -1, 3, 11)));
 		Assert.Equal(new[] { 30.0, 70 }, On(l).Select(p => Math.Round(Area(p), 6)).OrderBy(a => a));
+		l = Layer();   // two lines: the part the first cut makes is cut by the second too
+		Cad.Run("xqgm", Sel(Square(l, 0, 0, 10), Pl(l, false, 3, -1, 3, 11), Pl(l, false, -1, 5, 11, 5)));
+		Assert.Equal(new[] { 15.0, 15, 35, 35 }, On(l).Select(p => Math.Round(Area(p), 6)).OrderBy(a => a));
 	}
 
 	[Fact]

@@ -179,7 +179,7 @@ namespace RalvoDor
                 }
                 foreach (ObjDat line in lines)
                 {
-                    foreach (ObjDat pol in pols)
+                    foreach (ObjDat pol in pols.ToList())
                     {
                         double areaOld = pol.ver.Arem;
                         List<BoundaryPoint> psOld = pol.ver.ps.ToList();
@@ -200,16 +200,20 @@ namespace RalvoDor
                                 {
                                     ObjDat dat2 = ObjDat.CreatePolyline_(part2, pol.en.ColorIndex, pol.en.Layer, true);
                                     pol.zd.SaveObjZD_forDB(dat2.db_);
+                                    dat2.ReadZD_(true);
+                                    pols.Add(dat2);
                                     area2 = dat2.ver.Arem;
                                     if (!(area1 + area2 <= areaOld + 0.0001))
                                     {
                                         if (area1 < areaOld)
                                         {
                                             pol.Del();
+                                            pols.Remove(pol);
                                         }
                                         else
                                         {
                                             dat2.Del();
+                                            pols.Remove(dat2);
                                         }
                                     }
                                 }
