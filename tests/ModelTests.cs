@@ -86,7 +86,7 @@ public class ModelTests
 	{
 		Cad.Start();
 		var table = new 字段表 { 名称 = "脚本宗地", 说明 = "" };
-		var owner = new 字段项("基本信息", "权利人", "", "", "", autoType.挂接修改字段, "");
+		var owner = new 字段项("基本信息", "权利人", "", "", "", autoType.挂接修改字段, "无名");
 		owner.引用字段 = "QLR";
 		table.dats.Add(owner);
 		table.dats.Add(new 字段项("基本信息", "标题", "", "", "", autoType.自动生成字段, "%权利人%的宗地（%面积%平方米）"));
@@ -95,6 +95,9 @@ public class ModelTests
 		List<CadLabeling.CadLabelTag> tags = ParcelDataLoader.Instance.CollectFromSource(table, () => new List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> { new ndUHAUXXECybaI7b0OT.CadObjectWrapper(null, dat) });
 
 		Assert.Equal(new[] { "张三", "张三的宗地（100平方米）" }, tags.Single().Fields.Select(f => f.GetCachedValue()));
+		ObjDat unnamed = Record("面积", "100");   // an empty field is rendered with its own default
+		tags = ParcelDataLoader.Instance.CollectFromSource(table, () => new List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> { new ndUHAUXXECybaI7b0OT.CadObjectWrapper(null, unnamed) });
+		Assert.Equal("无名的宗地（100平方米）", tags.Single().Fields[1].GetCachedValue());
 	}
 
 	[Fact]

@@ -90,7 +90,7 @@ namespace FieldData
             foreach (DataFieldItem one in ItemGroup.Fields)
             {
                 string txt = one.ReadPropertyValue();
-                txt = YZ_渲染文本(FieldDefinition, OwnerData, txt, true);
+                txt = YZ_渲染文本(one.FieldDefinition, OwnerData, txt, true);
                 dats.dats.Add(new DataLabel(one.FieldDefinition.字段名, txt, false));
             }
             foreach (DataLabel one in ItemGroup.Dat.Lab.dats)
