@@ -374,11 +374,11 @@ public class GisCommandTests
 		Assert.Equal(2, grid.Rows.Count);
 		Assert.Equal(new[] { "甲", "宅基地" }, Row(grid, 0));
 		Assert.Equal(new[] { "乙", "" }, Row(grid, 1));
-		Assert.False(grid.Saved);
-		grid.Rows[1].Cells[0].Value = "丙";
 		Assert.True(grid.Saved);
-		view.save.PerformClick();
+		grid.Rows[1].Cells[0].Value = "丙";
 		Assert.False(grid.Saved);
+		view.save.PerformClick();
+		Assert.True(grid.Saved);
 		Assert.Equal("丙", Field(b, "名称"));
 		Assert.Null(Field(b, "用途"));
 		Assert.Equal("甲", Field(a, "名称"));

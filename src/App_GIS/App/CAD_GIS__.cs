@@ -249,7 +249,7 @@ namespace RalvoDor
                         if (TabOpRight.tabView.SelectTab(tab))
                         {
                             ExcelEditView e = TabOpRight.tabView.tabConX1.TabList[TabOpRight.tabView.tabConX1.SelectedIndex].con as ExcelEditView;
-                            if (e.officeOp1.Saved)
+                            if (!e.officeOp1.Saved)
                             {
                                 CoreSYS.Steep.SteepShowhd(e, "请点击保存按钮先存储数据");
                                 return;

@@ -7,10 +7,10 @@ using SkyGIS.Engine.CadDatOp;
 
 namespace SuperExcel.ExcelCore
 {
-	/// <summary>表格：Saved 为 true 时表中有改过而还没按“保存”写回的值（字段属性表 sxb 据此先要求保存）</summary>
+	/// <summary>表格：Saved 为 false 时表中有改过而还没按“保存”写回的值（字段属性表 sxb 据此先要求保存）</summary>
 	public class OfficeOp : DataGridView
 	{
-		public bool Saved;
+		public bool Saved = true;
 	}
 
 	/// <summary>
@@ -38,7 +38,7 @@ namespace SuperExcel.ExcelCore
 			}
 			officeOp1.ReadOnly = readOnly;
 			save.Enabled = !readOnly;
-			officeOp1.CellValueChanged += (s, e) => officeOp1.Saved = true;
+			officeOp1.CellValueChanged += (s, e) => officeOp1.Saved = false;
 			save.Click += (s, e) => Save();
 			Controls.Add(officeOp1);
 			Controls.Add(save);
@@ -64,7 +64,7 @@ namespace SuperExcel.ExcelCore
 					objs[i] = obj;
 				}
 			});
-			officeOp1.Saved = false;
+			officeOp1.Saved = true;
 		}
 	}
 }
