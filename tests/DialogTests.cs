@@ -314,6 +314,7 @@ public class DialogTests
 			var ok = Field<Button>(form, "okButton");
 			ok.PerformClick();
 			Assert.False(form.ownershipChanged);
+			Assert.Equal("1", house.mjxs面积系数);
 			Field<TextBox>(form, "codeTextBox").Text = "999999";
 			ok.PerformClick();
 			Assert.True(form.ownershipChanged);

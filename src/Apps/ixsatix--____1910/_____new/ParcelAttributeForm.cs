@@ -96,24 +96,25 @@ namespace ParcelAttributeEditor
             }
             areaFactorSearch.SetTitle("平差类或全类参与面积计算");
             areaFactorSearch.ApplyFilter(b.mjxs面积系数);
+            string factor = b.mjxs面积系数;
             double Ss = 0.0;
-            if (double.TryParse(b.mjxs面积系数, out Ss))
+            if (double.TryParse(factor, out Ss))
             {
-                if (b.mjxs面积系数 == "0")
+                if (factor == "0")
                 {
-                    b.mjxs面积系数 = "面积包含在轮廓内不计";
+                    factor = "面积包含在轮廓内不计";
                 }
-                else if (b.mjxs面积系数 == "1")
+                else if (factor == "1")
                 {
-                    b.mjxs面积系数 = "面积包含在轮廓内需计";
+                    factor = "面积包含在轮廓内需计";
                 }
-                else if (b.mjxs面积系数 == StringTable.StringTable.GetStringByToken(3680))
+                else if (factor == StringTable.StringTable.GetStringByToken(3680))
                 {
-                    b.mjxs面积系数 = StringTable.StringTable.GetStringByToken(6918);
+                    factor = StringTable.StringTable.GetStringByToken(6918);
                 }
                 else
                 {
-                    b.mjxs面积系数 = string.Format("有一定分摊系数 {0}", b.mjxs面积系数);
+                    factor = string.Format("有一定分摊系数 {0}", factor);
                 }
             }
 
