@@ -221,7 +221,7 @@ namespace Printing.Table
                 string text = "";
                 for (int index = 0; index < Fields.Count; index++)
                 {
-                    text = text + string.Format("{0}:", Fields[index]) + dats[index] + "\r\n";
+                    text = text + string.Format("{0}:", Fields[index]) + this[index] + "\r\n";
                 }
                 return text;
             }
@@ -274,7 +274,7 @@ namespace Printing.Table
                 if (count == 0)
                 {
                     objs.Add(Fields[i]);
-                    objs.Add(dats[i]);
+                    objs.Add(this[i]);
                 }
             }
             return objs;
@@ -306,6 +306,10 @@ namespace Printing.Table
                     else if (typestr == "System.DateTime")
                     {
                         v = DateTime.Parse(text);
+                    }
+                    else
+                    {
+                        v = Convert.ChangeType(text, item.PropertyType);
                     }
                     item.SetValue(t, v);
                 }
