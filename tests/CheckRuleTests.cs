@@ -159,4 +159,12 @@ public class CheckRuleTests
 			Assert.Single(removed);
 		}
 	}
+
+	[Fact]
+	public void PointsNearAnEdgeAreInsertedInOrderAlongIt()
+	{
+		var ps = new List<BoundaryPoint> { new BoundaryPoint(0, 0), new BoundaryPoint(10, 0), new BoundaryPoint(10, 5), new BoundaryPoint(7, 0.005), new BoundaryPoint(3, 0.005), new BoundaryPoint(0, 5) };
+		List<BoundaryPoint> r = CadCheckRules.RemoveSelfIntersections(ps, 0.03, 0.1, out _);
+		Assert.Equal(new[] { 0.0, 3, 7, 10 }, r.Take(4).Select(p => System.Math.Round(p.x, 3)));
+	}
 }

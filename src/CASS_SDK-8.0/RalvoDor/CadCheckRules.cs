@@ -653,6 +653,7 @@ internal static partial class CadCheckRules
             BoundaryPoint end = current[i];
 
             //遍历 查找中间点
+            List<BoundaryPoint> feet = new List<BoundaryPoint>();
             for (int k=1;k< current.Count;k++)
                 {
                 BoundaryPoint candidate = current[k];
@@ -662,9 +663,10 @@ internal static partial class CadCheckRules
                     && Cal.Distance(candidate, end) > 0.001
                     && SkyGIS.GisMath.LineMath.GetPointXJ(start, end, candidate, ref foot) < 0.01)
                 {
-                    l_ps.Add(foot);
+                    feet.Add(foot);
                 }
             }
+            l_ps.AddRange(feet.OrderBy(p => Cal.Distance(p, start)));
             l_ps.Add(end);
 
 
