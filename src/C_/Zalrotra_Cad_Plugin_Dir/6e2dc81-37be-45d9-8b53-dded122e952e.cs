@@ -125,7 +125,10 @@ namespace CadLayerCheck
 						{
 							continue;
 						}
-						selectedIds.Add(item.en.ObjectId);
+						if (!selectedIds.Contains(item.en.ObjectId))
+						{
+							selectedIds.Add(item.en.ObjectId);
+						}
 					}
 				}
 				if (trackColors)
