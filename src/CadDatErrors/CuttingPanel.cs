@@ -105,7 +105,7 @@ namespace App.CadDatErrors
                 conf = RalvoDor.FileHelper.wjddx文件到对象<SkyEngin.ZJConf>(defaultPath);
                 RalvoDor.FileHelper.dxdwj对象到文件<SkyEngin.ZJConf>(conf, configPath);
             }
-            var form = new RalvoDor.SuperZJ.SuperZJForm(layerCache, conf, defaultPath,
+            var form = new RalvoDor.SuperZJ.SuperZJForm(cache, conf, defaultPath,
                 StringTable.StringTable.GetStringByToken(49740));
             ((Form)form).ShowDialog();
             if (form.okconf == null) return;
