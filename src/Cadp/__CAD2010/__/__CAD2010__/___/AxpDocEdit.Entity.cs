@@ -121,7 +121,7 @@ namespace RecordLists
 
         public RecordList(string a)
         {
-            string[] b = a.Split(Separator);
+            string[] b = a.Length == 0 ? new string[0] : a.Split(Separator);
             Records = new List<global::Records.AttributeRecord>();
 
             for (int c = 0; c < b.Length; c++)
