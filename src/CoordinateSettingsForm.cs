@@ -124,6 +124,15 @@ namespace CoordinateTools
         {
             string str = null;
             BoundaryPoint center = SkyGIS.o.e.sv.屏幕中心点;
+            var sizeX = LanriNex.EngineContext.d.TFH分幅大小X;
+            var placesX = LanriNex.EngineContext.d.TFH小数点位X;
+            var keepX = LanriNex.EngineContext.d.TFH保留小数点X;
+            var sizeY = LanriNex.EngineContext.d.TFH分幅大小Y;
+            var placesY = LanriNex.EngineContext.d.TFH小数点位Y;
+            var keepY = LanriNex.EngineContext.d.TFH保留小数点Y;
+            var prefixX = LanriNex.EngineContext.d.TFH删除X前缀;
+            var prefixY = LanriNex.EngineContext.d.TFH删除Y前缀;
+            var swapXY = LanriNex.EngineContext.d.TFH颠倒XY;
             try
             {
                 if (this.ValidateInputs())
@@ -135,6 +144,18 @@ namespace CoordinateTools
             catch (Exception)
             {
                 this.previewLabel.Text = string.Format(StringTable.StringTable.GetStringByToken(3454), center.x, center.y, StringTable.StringTable.GetStringByToken(3526));
+            }
+            finally
+            {
+                LanriNex.EngineContext.d.TFH分幅大小X = sizeX;
+                LanriNex.EngineContext.d.TFH小数点位X = placesX;
+                LanriNex.EngineContext.d.TFH保留小数点X = keepX;
+                LanriNex.EngineContext.d.TFH分幅大小Y = sizeY;
+                LanriNex.EngineContext.d.TFH小数点位Y = placesY;
+                LanriNex.EngineContext.d.TFH保留小数点Y = keepY;
+                LanriNex.EngineContext.d.TFH删除X前缀 = prefixX;
+                LanriNex.EngineContext.d.TFH删除Y前缀 = prefixY;
+                LanriNex.EngineContext.d.TFH颠倒XY = swapXY;
             }
         }
 
