@@ -37,7 +37,12 @@ namespace CoreSYS
 				{
 					foreach (ZipArchiveEntry entry in zip.Entries)
 					{
-						string path = Path.Combine(directory, entry.FullName);
+						string path = Path.GetFullPath(Path.Combine(directory, entry.FullName));
+						string root = Path.GetFullPath(directory).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+						if (!path.StartsWith(root, StringComparison.OrdinalIgnoreCase))
+						{
+							throw new IOException("Entry path is outside the target directory: " + entry.FullName);
+						}
 						Directory.CreateDirectory(Path.GetDirectoryName(path));
 						if (entry.Name != "")
 						{
