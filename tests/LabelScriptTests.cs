@@ -61,6 +61,8 @@ public class LabelScriptTests
 		var merged = AreaReport3.MergeDatLab(new List<AreaReport3> { Set("", "长度", "3", "邻宗", "甲"), Set("", "长度", "4.5", "邻宗", "乙") });
 		Assert.Equal("7.5", merged.RunScript("长度", "", true, null));
 		Assert.Equal("甲、乙", merged.RunScript("邻宗", "", true, null));
+		merged = AreaReport3.MergeDatLab(new List<AreaReport3> { Set("", "邻宗", ""), Set("", "邻宗", "乙") });
+		Assert.Equal("乙", merged.RunScript("邻宗", "", true, null));   // the first set's is empty
 	}
 
 	[Fact]

@@ -77,9 +77,9 @@ namespace CoreSYS2
 				{
 					existing.value = (a + b).ToString(CultureInfo.InvariantCulture);
 				}
-				else if (existing.value != label.value && existing.value.Trim() != "")
+				else if (existing.value != label.value)
 				{
-					existing.value = existing.value + separator + label.value;
+					existing.value = existing.value.Trim() == "" ? label.value : existing.value + separator + label.value;
 				}
 			}
 			return merged;
