@@ -237,7 +237,11 @@ namespace CadTopologyTools
             var linesall = new List<SkyGIS.Engine.CadDatOp.ObjDat>();
             foreach (var item in t8)
             {
-                linesall.Add(CreateFromGeometry(item, whdl, ref fullCads));
+                var line = CreateFromGeometry(item, whdl, ref fullCads);
+                if (line != null)
+                {
+                    linesall.Add(line);
+                }
             }
             return linesall;
         }
@@ -249,7 +253,7 @@ namespace CadTopologyTools
             for (int j = 0; j < v.vs.v.Count; j++)
             {
                 var over = new ObjVer(v.vs.v[j].vs, null);
-                if (over.g.Area > .001)
+                if (over.g.Area <= .001) continue;
                 {
                     List<BoundaryPoint> printDel;
                     List<List<BoundaryPoint>> showError;
@@ -283,7 +287,7 @@ namespace CadTopologyTools
             {
                 r[0].body.Add("分类", r[i]);
             }
-            return r[0];
+            return r.FirstOrDefault();
 
         }
         private static List<Geometry> MergeTopology(List<SkyGIS.Engine.CadDatOp.ObjDat> objects)
