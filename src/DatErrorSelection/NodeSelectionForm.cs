@@ -26,6 +26,7 @@ namespace DatErrorSelection
                     if (count != 0)
                     {
                         total += count;
+                        names += item.text + ",";
                     }
                 }
             }
