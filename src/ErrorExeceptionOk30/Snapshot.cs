@@ -26,6 +26,7 @@ namespace Snapshots
 				copy.Bindings.Add(binding);
 			}
 			copy.IsLoaded = IsLoaded;
+			copy.Scale = Scale;
 			foreach(var group in Groups)
 			{
 				var copyGroup = new DrawingGroup();
