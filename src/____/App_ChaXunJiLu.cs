@@ -84,6 +84,10 @@ namespace App.Grid
 
                     endColumn = column;
                     item = cell.Tag as FieldData.DataFieldItem;
+                    if (item == null)
+                    {
+                        continue;
+                    }
                     if (item.FieldDefinition.类型 == RalvoDor.autoType.只读字段)
                     {
                         readOnlyCount++;

@@ -92,7 +92,7 @@ namespace App.Grid
                 for (int k = 0; k < v.zd.xdat.Count; k++)
                 {
 
-                    if (v.zd.xdat[(k)].name == colname)
+                    if (v.zd.xdat[(k)].name == colname || v.zd.xdat[(k)].name.StartsWith(colname + StringTable.StringTable.GetStringByToken(24892)))
                     {
                         v.zd.xdat[(k)].value = "";
                     }
@@ -432,11 +432,11 @@ namespace App.Grid
                 {
                     v = Grid[i, ii].Tag as FieldData.DataFieldItem;
                     string asfs = null;
-                    if (a)
+                    if (v != null && a)
                     {
                         asfs = v.ReadPropertyValue();
                     }
-                    else
+                    else if (v != null)
                     {
                         asfs = v.GetCachedValue();
                     }
