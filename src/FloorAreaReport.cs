@@ -274,7 +274,7 @@ namespace BuildingAreaReports
 		public double GetFloorArea(int floor, bool 如果没有分层楼层_以顶层为准)
 		{
 			//最顶层
-			if(如果没有分层楼层_以顶层为准 && GetAreaCalculator().Floors[GetAreaCalculator().Floors.Count-1].公式.是否顶面层) return GetAreaCalculator().Floors[GetAreaCalculator().Floors.Count-1].建筑面积;
+			if(如果没有分层楼层_以顶层为准 && GetAreaCalculator().Floors.Count > 0 && GetAreaCalculator().Floors[GetAreaCalculator().Floors.Count-1].公式.是否顶面层) return GetAreaCalculator().Floors[GetAreaCalculator().Floors.Count-1].建筑面积;
 			foreach(var item in GetAreaCalculator().Floors)
 			{
 				if((item == GetAreaCalculator().Floors[GetAreaCalculator().Floors.Count-1]))

@@ -27,7 +27,7 @@ namespace BuildingFloors2
 		
 		public double GetFloorArea(int floor, bool includeTop)
 		{
-			if (includeTop && GetOrCreateFloorSet().Floors[GetOrCreateFloorSet().Floors.Count - 1].公式.是否顶面层)
+			if (includeTop && GetOrCreateFloorSet().Floors.Count > 0 && GetOrCreateFloorSet().Floors[GetOrCreateFloorSet().Floors.Count - 1].公式.是否顶面层)
 			{
 				return GetOrCreateFloorSet().Floors[GetFloorEntryCount(GetOrCreateFloorSet().Floors) - 1].建筑面积;
 			}
