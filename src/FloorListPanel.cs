@@ -106,7 +106,7 @@ namespace FloorEditing
             grid.BorderStyle = BorderStyle.FixedSingle;
             grid.FixedRows = 1;
             grid.FixedColumns = 1;
-            grid.SelectionMode = SourceGrid.GridSelectionMode.Column;
+            grid.SelectionMode = SourceGrid.GridSelectionMode.Row;
             grid.Selection.EnableMultiSelection = true;
 
             Font font = new Font(StringTable.StringTable.GetStringByToken(1556), 9f);
@@ -330,7 +330,7 @@ namespace FloorEditing
                 {
                     separator = "";
                 }
-                result += (string.Format(string.Format(StringTable.StringTable.GetStringByToken(24364), a.Items[i].RawCount, FieldSeparator, a.Items[i].RawAmount, FieldSeparator, a.Items[i].GetRecordValue(), separator), new object[] { }));
+                result += (string.Format(StringTable.StringTable.GetStringByToken(24364), a.Items[i].RawCount, FieldSeparator, a.Items[i].RawAmount, FieldSeparator, a.Items[i].GetRecordValue(), separator));
             }
             return result;
         }
