@@ -19,7 +19,7 @@ public partial class MyColorConverter : TypeConverter
 		if ((text = value as string) != null)
 		{
 			list = new List<int>();
-			string[] array = text.Split(new char[1] { ',' });
+			string[] array = text.Length == 0 ? new string[0] : text.Split(new char[1] { ',' });
 			foreach (string text2 in array)
 			{
 				list.Add(int.Parse(text2));
