@@ -258,6 +258,7 @@ namespace XvugkiNS1exproGBCb
                     var node = new NodeItem(p, root,
                             string.Format(@"第:{0}段 超过闭合距离,应处理成【{1}】", d.MeasuredLength, "单声线") , false, true);
                     node.tag = this;
+                    r.Add(node);
                 }
                 return r;
             }
