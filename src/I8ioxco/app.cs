@@ -311,6 +311,7 @@ namespace Obfuscated.Root
                               }
                               else {
                                   var entity = SkyGIS.o.GetEn_(qx.en.Id, OpenMode.ForWrite);
+                                  if(entity == null) continue;
                                   var l = entity.Layer.Replace(Str.GetStringByToken(19044), "");
                                   SkyGIS.o.d.layer.CreateLayer1_(l, "", (short)CADColorIndex.白, false);
                                   entity.Layer = l;
