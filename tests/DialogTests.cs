@@ -244,6 +244,7 @@ public class DialogTests
 			var button = Field<Button>(form, "loadDefaultButton");
 			button.PerformClick();
 			Assert.False(form.isOK);
+			Assert.False(form.isLoadDefault);
 			Field<SuperExcel.LaySelsView>(form, "layerSelsView").SelCheck(true, new[] { "房屋" });
 			button.PerformClick();
 			Assert.True(form.isOK && form.isLoadDefault);

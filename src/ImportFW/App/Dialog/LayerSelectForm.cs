@@ -192,7 +192,7 @@ namespace LayerSelectionForms
         {
             CloseButton_Click(null, null);
 
-            isLoadDefault = true;
+            isLoadDefault = isOK;
         }
     }
 }
