@@ -101,6 +101,10 @@ public class VectorDataTests
 			Assert.Equal(new[] { 96.0, 1.0 }, made.Select(p => p.ver.g.Area));
 			PolsDat pd = PolsOp.GetPolsDat(new List<ObjDat> { outer, hole, island });
 			Assert.Equal((false, true, false), (pd.IsBody(outer), pd.IsBody(hole), pd.IsBody(island)));
+			var overflow = new LanriNex.Engine.DatError.NodeItem("溢出", true, false, false);
+			pd.SortPol();
+			pd.环岛溢出(overflow);
+			Assert.Empty(overflow.body);   // the island in the hole lies inside the outer ring
 		}
 		finally
 		{

@@ -87,7 +87,7 @@ namespace LanriNex.Engine.CadDatOp
 		{
 			for (int i = 1; i < pol.Count; i++)
 			{
-				if (NtsOf(pol[0].obj).Intersection(NtsOf(pol[i].obj)).Area > 1e-8)
+				if (!NtsOf(pol[0].obj).Covers(NtsOf(pol[i].obj)) && NtsOf(pol[0].obj).Intersection(NtsOf(pol[i].obj)).Area > 1e-8)
 				{
 					new LanriNex.Engine.DatError.NodeItem(pol[i].obj, n, true);
 				}
