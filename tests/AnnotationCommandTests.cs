@@ -179,6 +179,7 @@ public class AnnotationCommandTests
 		Cad.Run("jlzj", "ALL");
 		var styled = Texts("ZJJL").Where(t => !texts.Any(x => x.ObjectId == t.ObjectId)).ToList();
 		Assert.Equal(7, styled.Count);
+		Assert.False(o.d.font.GetObj("Standard").font.ObjectId.IsNull);
 		Assert.All(styled, t => Assert.Equal(o.d.font.GetObj("Standard").font.ObjectId, t.TextStyle));
 	}
 

@@ -8,6 +8,7 @@ namespace LanriNex.Engine.Exp
 	public class FontCAD
 	{
 		public TextStyleTableRecord font;
+		public string name;   // 读于打开它的事务之内
 	}
 
 	/// <summary>图纸的文字样式（SkyGIS.o.d.font）</summary>
@@ -27,14 +28,14 @@ namespace LanriNex.Engine.Exp
 				using (Transaction tr = db.TransactionManager.StartTransaction())
 				{
 					var table = (TextStyleTable)tr.GetObject(db.TextStyleTableId, OpenMode.ForRead);
-					return table.Cast<ObjectId>().Select(id => new FontCAD { font = (TextStyleTableRecord)tr.GetObject(id, OpenMode.ForRead) }).ToList();
+					return table.Cast<ObjectId>().Select(id => (TextStyleTableRecord)tr.GetObject(id, OpenMode.ForRead)).Select(r => new FontCAD { font = r, name = r.Name }).ToList();
 				}
 			}
 		}
 
 		protected override string NameOf(FontCAD obj)
 		{
-			return obj.font.Name;
+			return obj.name;
 		}
 	}
 }
