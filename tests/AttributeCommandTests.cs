@@ -152,7 +152,7 @@ public class AttributeCommandTests
 	public void ZdsxWritesTheValuesEnteredInTheGrid()
 	{
 		var ids = Drawing(new[] { F(), F() });
-		OnDialog<BatchEntryForm>(f => { f.layerBox.Text = "地块"; f.fieldBox.Text = "地类"; f.Read(); f.grid.Rows[1].Cells[1].Value = "耕地"; });
+		OnDialog<BatchEntryForm>(f => { f.layerBox.Text = "地块"; f.fieldBox.Text = "地类"; f.Read(); f.grid.Sort(f.grid.Columns[0], System.ComponentModel.ListSortDirection.Descending); f.grid.Rows[0].Cells[1].Value = "耕地"; });   // sorted: the second parcel first
 		Cad.Run("zdsx");
 		Assert.Equal("", Field(ids[0], "地类"));
 		Assert.Equal("耕地", Field(ids[1], "地类"));

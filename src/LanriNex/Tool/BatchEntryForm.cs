@@ -32,7 +32,7 @@ namespace LanriNex.Tool
 			grid.Rows.Clear();
 			foreach (ObjDat obj in objs)
 			{
-				grid.Rows.Add(obj.id.Handle.ToString(), obj.zd.GetZDvalue(fieldBox.Text.Trim(), "", CADCode.All));
+				grid.Rows[grid.Rows.Add(obj.id.Handle.ToString(), obj.zd.GetZDvalue(fieldBox.Text.Trim(), "", CADCode.All))].Tag = obj;
 			}
 		}
 
@@ -45,7 +45,7 @@ namespace LanriNex.Tool
 			}
 			for (int i = 0; i < objs.Count && i < grid.Rows.Count; i++)
 			{
-				var en = o.GetEn_(objs[i].id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+				var en = o.GetEn_(((ObjDat)grid.Rows[i].Tag).id, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
 				var dat = new ObjDat(en, false, true);
 				dat.zd.SetZDvalue(field, (grid.Rows[i].Cells[1].Value ?? "").ToString());
 				dat.zd.SaveObjZD_();
