@@ -157,6 +157,11 @@ public class VectorCommandTests
 		Assert.Empty(On(l));
 		Assert.Equal(30, Area(Assert.Single(On(a))), 3);
 		Assert.Equal(70, Area(Assert.Single(On(b))), 3);
+		l = Layer(); a = Layer(); b = Layer();   // in survey coordinates, far from the origin
+		sq = Square(l, 500000, 3400000, 10);
+		Cad.Run("cadftgm", Sel(sq, Text(l, a + "-30", 500002, 3400005), Text(l, b + "-70", 500007, 3400005)));
+		Assert.Equal(30, Area(Assert.Single(On(a))), 3);
+		Assert.Equal(70, Area(Assert.Single(On(b))), 3);
 	}
 
 	[Fact]

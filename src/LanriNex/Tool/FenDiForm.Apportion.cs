@@ -34,6 +34,7 @@ namespace LanriNex.Tool
 			double dx = Math.Cos(r), dy = Math.Sin(r);
 			double[] proj = g.Coordinates.Select(c => c.X * dx + c.Y * dy).ToArray();
 			double min = proj.Min(), max = proj.Max();
+			double side = (g.Coordinates.Min(c => c.Y * dx - c.X * dy) + g.Coordinates.Max(c => c.Y * dx - c.X * dy)) / 2;
 			pol.ReadZD_(false);
 			double cut = min, acc = 0;
 			for (int k = 0; k < shares.Count; k++)
@@ -46,7 +47,7 @@ namespace LanriNex.Tool
 					for (int it = 0; it < 60; it++)
 					{
 						double mid = (lo + hi) / 2;
-						if (g.Intersection(Strip(min, mid, dx, dy, min, max)).Area < acc)
+						if (g.Intersection(Strip(min, mid, dx, dy, min, max, side)).Area < acc)
 						{
 							lo = mid;
 						}
@@ -61,7 +62,7 @@ namespace LanriNex.Tool
 				{
 					continue;
 				}
-				Geometry piece = g.Intersection(Strip(cut, next, dx, dy, min, max));
+				Geometry piece = g.Intersection(Strip(cut, next, dx, dy, min, max, side));
 				string layer = shares[k].layname == "" ? pol.layerName : shares[k].layname;
 				SkyGIS.o.d.layer.CreateLayer_(layer);
 				foreach (Polygon p in Enumerable.Range(0, piece.NumGeometries).Select(piece.GetGeometryN).OfType<Polygon>())
@@ -82,13 +83,13 @@ namespace LanriNex.Tool
 			return double.TryParse(s, out v);
 		}
 
-		// 方向 (dx,dy) 上投影在 [a,b] 之间的带（够宽，盖住整个面）
-		private static Polygon Strip(double a, double b, double dx, double dy, double min, double max)
+		// 方向 (dx,dy) 上投影在 [a,b] 之间的带（够宽，盖住整个面），中线在垂直方向上投影为 s 处（面的中间）
+		private static Polygon Strip(double a, double b, double dx, double dy, double min, double max, double s)
 		{
 			double w = (max - min + 1) * 1e3;
-			double ex = -dy * w, ey = dx * w;
-			Coordinate p1 = new Coordinate(a * dx + ex, a * dy + ey), p2 = new Coordinate(b * dx + ex, b * dy + ey);
-			Coordinate p3 = new Coordinate(b * dx - ex, b * dy - ey), p4 = new Coordinate(a * dx - ex, a * dy - ey);
+			double ex = -dy * w, ey = dx * w, ox = -dy * s, oy = dx * s;
+			Coordinate p1 = new Coordinate(a * dx + ox + ex, a * dy + oy + ey), p2 = new Coordinate(b * dx + ox + ex, b * dy + oy + ey);
+			Coordinate p3 = new Coordinate(b * dx + ox - ex, b * dy + oy - ey), p4 = new Coordinate(a * dx + ox - ex, a * dy + oy - ey);
 			return ObjVer.Gf.CreatePolygon(new[] { p1, p2, p3, p4, p1.Copy() });
 		}
 	}
