@@ -260,7 +260,7 @@ public class DialogTests
 		{
 			var ok = Field<Button>(form, "okButton");
 			ok.PerformClick();
-			Assert.False(form.isOK);
+			Assert.False(form.isOK || form.IsConfirmed);
 			Field<SuperExcel.LaySelsViewTitle>(form, "layersView").SelCheck(false, new[] { "房屋" });
 			ok.PerformClick();
 			Assert.True(form.isOK && form.IsConfirmed);

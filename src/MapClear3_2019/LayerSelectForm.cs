@@ -76,7 +76,7 @@ namespace LayerSelection4
         private void OkButton_Click(object sender, System.EventArgs e)
         {
             SubmitButton_Click(null, null);
-            IsConfirmed = true;
+            IsConfirmed = isOK;
         }
 
         private void ConflictButton_Click(object sender, System.EventArgs e)
