@@ -148,9 +148,9 @@ namespace Printing.Table
             }
 
             if(pageSize>0){
-                if (pageSize > rowCout)
+                if (pageSize > Rows.Count)
                 {
-                    for (int i = 0; i < pageSize-rowCout; i++)
+                    for (int i = Rows.Count; i < pageSize; i++)
                     {
                         SkyList list = GetNewList();
                             Rows.Add(list);
