@@ -65,7 +65,7 @@ namespace PrintTableGrid
         {
             this.Table = skyTable;
 
-            grid1_binddata(Grid, skyTable, title2display, null, "");
+            grid1_binddata(Grid, skyTable, title2display, skipfield, amid);
 
             if (selrow == -1)
             {
