@@ -24,6 +24,9 @@ public class AreaModelTests
 		Assert.True(new MJdat("镂空@B1").是否镂空);
 		Assert.Equal(-1, new MJdat("镂空@B1").StartFloor);
 		Assert.False(new MJdat("<不在系数表>").IsOk);
+		var top = new MJdat("0.5顶");   // the top-floor mark without floors
+		Assert.True(top.IsOk && top.是否顶面层);
+		Assert.Equal(0.5, top.Ratio);
 	}
 
 	[Fact]

@@ -32,6 +32,7 @@ namespace RalvoDor.标准
             string head = parts[0].Trim(), floors = "";
             int at = head.IndexOf('@');
             if (at >= 0) { floors = head.Substring(at + 1).Trim(); head = head.Substring(0, at).Trim(); }
+            else if (head.EndsWith("顶")) { 是否顶面层 = true; head = head.Substring(0, head.Length - 1).Trim(); }
             if (floors.EndsWith("顶")) { 是否顶面层 = true; floors = floors.Substring(0, floors.Length - 1).Trim(); }
             return ParseRatio(head) && ParseFloors(floors);
         }
