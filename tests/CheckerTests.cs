@@ -136,6 +136,10 @@ public class CheckerTests
 		checker = AttachCheck("1", "2", "3");
 		Assert.All(ViewCon.errorList, n => Assert.Empty(n.body));
 		checker.ErrorView.Close();
+
+		checker = AttachCheck("1", "", "");   // two missing numbers are no duplicate
+		Assert.Equal(new[] { 0, 2, 0, 0 }, ViewCon.errorList.Select(n => n.body.Count));
+		checker.ErrorView.Close();
 	}
 
 	// 挂接修一修 after a clean check of parcels with these numbers, the sheet's rows (宗地编号[,关系]) read as households

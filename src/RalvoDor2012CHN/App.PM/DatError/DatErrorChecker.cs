@@ -114,7 +114,7 @@ namespace CadDatValidation
             NodeItem item7 = new NodeItem(StringTable.StringTable.GetStringByToken(0x10A00), true, false, false);
             list.Insert(0, item7);
             foreach (List<ObjDat> list3 in DatServices.fz分组<ObjDat>((from t in this.Points
-                where t.tagText != null
+                where (t.tagText != null) && (t.tagText.Trim() != "")
                 select t).ToList<ObjDat>(), (x, y) => x.tagText == y.tagText))
             {
                 if (list3.Count >= 2)
