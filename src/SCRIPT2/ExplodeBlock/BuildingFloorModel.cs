@@ -429,11 +429,11 @@ namespace BuildingFloors2
 				adjustment += String.Format("面积调整[{0}-{1}={2}]", BuildingObject.ver.g.Area, BuildingObject.ver.g.Area - BuildingObject.tagDouble2, BuildingObject.tagDouble2);
 			}
 			NodeItem node = new NodeItem(BuildingObject, parent, (String)ConcatText(StringTable.StringTable.GetStringByToken(21580), adjustment), true);
-			if (Selection.Anchor.Marker != null)
+			if (Selection != null && Selection.Anchor.Marker != null)
 			{
 				node.flyObjs = new List<ObjDat>() {Selection.Anchor.Marker.ParcelObject};
 			}
-			else
+			else if (Selection != null)
 			{
 				node.flyObjs = new List<ObjDat>() {Selection.Anchor.ObjData};
 			}
