@@ -504,6 +504,10 @@ namespace CadLayerPanel
 
             if (objs.Count == 0)
             {
+                foreach (Autodesk.AutoCAD.DatabaseServices.Entity s in SkyGIS.o.d.layer.GetLayerEndID(zr2.ToArray()))
+                {
+                    s.Visible = true;
+                }
                 return;
             }
 
@@ -525,6 +529,10 @@ namespace CadLayerPanel
             if (model.Count() == 0)
             {
                 SkyGIS.o.e.sel.OutMsg("未找到相应构件!");
+                foreach (Autodesk.AutoCAD.DatabaseServices.Entity s in SkyGIS.o.d.layer.GetLayerEndID(zr2.ToArray()))
+                {
+                    s.Visible = true;
+                }
                 return;
             }
             SelectedNode.Store.AddMissingEntities(model);
