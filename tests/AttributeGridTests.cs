@@ -168,6 +168,8 @@ public class AttributeGridTests
 				int c = Column(panel, "35252");
 				Assert.Equal("35252", sheet.GetRow(0).GetCell(c).StringCellValue);
 				Assert.Equal(new[] { "张三", "李四" }, new[] { 1, 2 }.Select(r => sheet.GetRow(r).GetCell(c).StringCellValue));
+				Assert.NotEqual(sheet.GetRow(0).GetCell(c).CellStyle.Index, sheet.GetRow(1).GetCell(c).CellStyle.Index);   // the header's own style
+				Assert.Equal(sheet.GetRow(1).GetCell(c).CellStyle.Index, sheet.GetRow(2).GetCell(c).CellStyle.Index);
 			}
 		}
 		finally

@@ -12,10 +12,11 @@ namespace Sky.Script
 
         IWorkbook Book => Cell.Sheet.Workbook;
 
-        /// <summary>The cell's own style: a new one the first time a cell is styled.</summary>
+        /// <summary>The cell's own style: a new one the first time a cell is styled, in place of the workbook's default (an .xls file's cells start with its default cell style 0x0F, an .xlsx file's with 0).</summary>
         ICellStyle Style()
         {
-            if (Cell.CellStyle == null || Cell.CellStyle.Index == 0)
+            short unstyled = Book is NPOI.HSSF.UserModel.HSSFWorkbook ? (short)0x0F : (short)0;
+            if (Cell.CellStyle == null || Cell.CellStyle.Index == unstyled)
             {
                 ICellStyle s = Book.CreateCellStyle();
                 if (Cell.CellStyle != null) s.CloneStyleFrom(Cell.CellStyle);
