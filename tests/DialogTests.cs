@@ -185,8 +185,10 @@ public class DialogTests
 	public void DrawLayerSettingsRefuseNoLayerAndSaveTheLayerAndClearFlag()
 	{
 		Drawing(new string[0], new string[0], new string[0]);
+		AppHost.AppContext.zrz绘制前清空 = true;
 		using (var form = Shown(new LayerSettings.LayerSettingsForm()))
 		{
+			Assert.True(Field<CheckBox>(form, "clearCheckBox").Checked);   // the saved flag is shown
 			var box = Field<ComboBox>(form, "layerComboBox");
 			Assert.Equal("自然幢", box.Text);
 			box.Text = " ";

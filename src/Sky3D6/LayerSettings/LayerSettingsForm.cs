@@ -57,6 +57,7 @@ namespace LayerSettings
 		private void OnFormLoad(object sender, EventArgs e)
 		{
 			this.layerComboBox.Text = RalvoDor.AppHost.AppContext.zrz绘制图层;
+			LayerSettingsForm.SetChecked(this.clearCheckBox, RalvoDor.AppHost.AppContext.zrz绘制前清空);
 			if ((string)LayerSettingsForm.TrimText(this.layerComboBox.Text) == "")
 			{
 				this.layerComboBox.Text = StringTable.StringTable.GetStringByToken(574);
