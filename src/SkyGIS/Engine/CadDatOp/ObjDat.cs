@@ -149,7 +149,11 @@ namespace SkyGIS.Engine.CadDatOp
 
 		public void Del()
 		{
-			en.Erase();
+			using (Transaction tr = db_.Database.TransactionManager.StartTransaction())
+			{
+				tr.GetObject(id, OpenMode.ForWrite).Erase();
+				tr.Commit();
+			}
 		}
 
 		// 图元所在的组（ReadGroup 读出）
