@@ -25,6 +25,7 @@ namespace SkyGIS.Engine.CadDatOp
 			{
 				lines.Add(new V3dLine(ps[ps.Count - 1], ps[0]));
 			}
+			JZX = lines;
 			return lines;
 		}
 
