@@ -186,7 +186,10 @@ namespace SkyGIS
 		{
 			if (en != null && !en.IsErased)
 			{
-				en.UpgradeOpen();
+				if (!en.IsWriteEnabled)
+				{
+					en.UpgradeOpen();
+				}
 				en.Erase();
 			}
 		}

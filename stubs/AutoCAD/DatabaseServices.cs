@@ -124,6 +124,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             c.xdata = xdata.Select(g => new KeyValuePair<string, List<TypedValue>>(g.Key, new List<TypedValue>(g.Value))).ToList();
             return c;
         }
+        // Objects here are always open for write: UpgradeOpen has nothing to do.
+        public bool IsWriteEnabled => true;
         public void UpgradeOpen() { }
         public override void Dispose() { }
         // Read back through GetXDataForApplication.
