@@ -61,7 +61,7 @@ namespace CadLayerGrid
             grid.FixedRows = 1;
             grid.FixedColumns = 1;
 
-            grid.SelectionMode = SourceGrid.GridSelectionMode.Column;
+            grid.SelectionMode = SourceGrid.GridSelectionMode.Row;
             grid.Selection.EnableMultiSelection = true;
 
             grid.Font = new System.Drawing.Font("SimHei", 9);
