@@ -30,7 +30,8 @@ namespace RalvoDor
         }
         private int Get标记(PropertyDescriptor a)
         {
-            return ((扩展Attribute)a.Attributes[typeof(扩展Attribute)]).序号;
+            var m = a.Attributes[typeof(扩展Attribute)] as 扩展Attribute;
+            return m == null ? 0 : m.序号;
         }
         public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
         {
