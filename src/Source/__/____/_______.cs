@@ -205,7 +205,7 @@ namespace XvugkiNS1exproGBCb {
 													((List<vsObj>)fw.tag).Add(ac1);
 													re.Add(ac1);
 													reR = 3;
-												} else {
+												} else if (reR != 3) {
 													reR = 2;
 												}
 											}
