@@ -31,6 +31,7 @@ namespace ExcelImportForms
 			LoadSheets();
 			if (config.gjWork != null && sheet.Items.Contains(config.gjWork))
 				sheet.SelectedItem = config.gjWork;
+			LoadColumns();
 			if (config.gjExcelZD != null && key.Items.Contains(config.gjExcelZD))
 				key.SelectedItem = config.gjExcelZD;
 			sheet.SelectedIndexChanged += (s, e) => LoadColumns();
