@@ -375,7 +375,8 @@ public class GisCommandTests
 		Assert.Equal(new[] { "甲", "宅基地" }, Row(grid, 0));
 		Assert.Equal(new[] { "乙", "" }, Row(grid, 1));
 		Assert.True(grid.Saved);
-		grid.Rows[1].Cells[0].Value = "丙";
+		grid.Sort(grid.Columns[0], System.ComponentModel.ListSortDirection.Ascending);   // 乙 first
+		grid.Rows[0].Cells[0].Value = "丙";
 		Assert.False(grid.Saved);
 		view.save.PerformClick();
 		Assert.True(grid.Saved);

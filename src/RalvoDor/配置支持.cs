@@ -64,9 +64,9 @@ namespace RalvoDor
 			using (var form = new Form { Text = 界面标题, Width = 520, Height = 420, StartPosition = FormStartPosition.CenterScreen })
 			{
 				var grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false };
-				grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = 名称标题, ReadOnly = true, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
-				grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = 值标题, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
-				grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = 数据字典标题, ReadOnly = true, Visible = 数据字典标题 != "" });
+				grid.Columns.Add(new DataGridViewTextBoxColumn { SortMode = DataGridViewColumnSortMode.NotSortable, HeaderText = 名称标题, ReadOnly = true, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
+				grid.Columns.Add(new DataGridViewTextBoxColumn { SortMode = DataGridViewColumnSortMode.NotSortable, HeaderText = 值标题, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
+				grid.Columns.Add(new DataGridViewTextBoxColumn { SortMode = DataGridViewColumnSortMode.NotSortable, HeaderText = 数据字典标题, ReadOnly = true, Visible = 数据字典标题 != "" });
 				var rows = new List<配置项>();
 				foreach (配置节 节 in 配置.配置集)
 				{

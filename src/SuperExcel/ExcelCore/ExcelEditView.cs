@@ -34,7 +34,8 @@ namespace SuperExcel.ExcelCore
 			}
 			foreach (ObjDat obj in names.Count > 0 ? objs : new List<ObjDat>())   // 没有字段时表格没有列，不能加行
 			{
-				officeOp1.Rows.Add(names.Select(n => (object)obj.zd.GetZDvalue(n, "", CADCode.All)).ToArray());
+				int r = officeOp1.Rows.Add(names.Select(n => (object)obj.zd.GetZDvalue(n, "", CADCode.All)).ToArray());
+				officeOp1.Rows[r].Tag = r;
 			}
 			officeOp1.ReadOnly = readOnly;
 			save.Enabled = !readOnly;
@@ -50,9 +51,10 @@ namespace SuperExcel.ExcelCore
 			officeOp1.EndEdit();
 			SkyGIS.o.t(t =>
 			{
-				for (int i = 0; i < objs.Count; i++)
+				for (int k = 0; k < officeOp1.Rows.Count; k++)
 				{
-					var changed = names.Select((n, j) => (n, v: (officeOp1.Rows[i].Cells[j].Value ?? "").ToString()))
+					int i = (int)officeOp1.Rows[k].Tag;
+					var changed = names.Select((n, j) => (n, v: (officeOp1.Rows[k].Cells[j].Value ?? "").ToString()))
 						.Where(c => c.v != objs[i].zd.GetZDvalue(c.n, "", CADCode.All)).ToList();
 					if (changed.Count == 0)
 					{
