@@ -182,7 +182,9 @@ namespace App.CadDatErrors
             }
             int radish = nodelist.Where(d => d.Tag != null).Count();
             nodelist = nodelist.Where(d => d.Tag != null).ToList();
-            nodelist.SortSky(a => ((LandParcels.ParcelBuilding)a.Tag).ParcelObject.fQILYNpRcgV);
+            List<TreeNode> parcelNodes = nodelist.Where(d => d.Tag is LandParcels.ParcelBuilding).ToList();
+            parcelNodes.SortSky(a => ((LandParcels.ParcelBuilding)a.Tag).ParcelObject.fQILYNpRcgV);
+            nodelist = parcelNodes.Concat(nodelist.Where(d => !(d.Tag is LandParcels.ParcelBuilding))).ToList();
             List<LandParcels.ParcelBuilding> ad = new List<LandParcels.ParcelBuilding>();
             foreach (TreeNode node in nodelist)
             {
