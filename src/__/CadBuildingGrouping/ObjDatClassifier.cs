@@ -430,7 +430,8 @@ namespace CadBuildingGrouping
                         if (parp.Count == 1)
                         {
                             ObjDat targetObject = parp[0];
-                            head = AppHost.AppContext.jz建筑.Get取建筑物(targetObject.zd.CASS码_完整).mc名称 + targetObject.zd.CASS码楼层;
+                            jzw建筑物 ownerInfo = AppHost.AppContext.jz建筑.Get取建筑物(targetObject.zd.CASS码_完整);
+                            head = (ownerInfo != null ? ownerInfo.mc名称 : Strings.GetStringByToken(15514)) + targetObject.zd.CASS码楼层;
                             if (obj == original[0])
                             {
                                 if (jj.Where(t => t == targetObject.zd.CASS码_完整).Count() > 0)
@@ -624,14 +625,6 @@ namespace CadBuildingGrouping
                 return false;
             }
             target = new ObjDat(entity, true, false);
-            foreach (ObjDat gs in removed)
-            {
-                Entity en = SkyGIS.o.GetEn_(gs.en.ObjectId, OpenMode.ForWrite);
-                if (en != null)
-                {
-                    SkyGIS.o.DelEn_(en);
-                }
-            }
             List<ObjDat> lines = new List<ObjDat>();
             foreach (ObjDat obj in cutters)
             {
@@ -684,6 +677,7 @@ namespace CadBuildingGrouping
             lines.Add(target);
             var ddefef = SkyGIS.AutoPolForm.TopToPol_20180728作废(lines, true, 0.01, target.en.Layer, false);
             int zjjb = 0;
+            ObjDat copied = null;
             foreach (var item in ddefef)
             {
                 //--------------求交得面
@@ -692,16 +686,26 @@ namespace CadBuildingGrouping
                     var en2 = SkyGIS.o.CopyEntity_(target.en);
                     ObjDat objEn1 = new ObjDat(en2, true, true) { ver = { ps = item.ver.ps } };
                     objEn1.ver.SaveVer_();
+                    copied = objEn1;
                     zjjb++;
                 }
                 SkyGIS.o.DelEn_(item.en);
             }
             if (zjjb == 1)
             {
+                SkyGIS.o.DelEn_(copied.en);
                 string c = Strings.GetStringByToken(16654);
                 RalvoDor.cad.sc(c);
                 CoreSYS.Steep.SteepShow(c);
                 return false;
+            }
+            foreach (ObjDat gs in removed)
+            {
+                Entity en = SkyGIS.o.GetEn_(gs.en.ObjectId, OpenMode.ForWrite);
+                if (en != null)
+                {
+                    SkyGIS.o.DelEn_(en);
+                }
             }
             SkyGIS.o.DelEn_(target.en);
             return true;
