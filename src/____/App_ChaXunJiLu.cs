@@ -53,7 +53,7 @@ namespace App.Grid
 
             while (row <= region.End.Row)
             {
-                if (lineIndex < lines.Length)
+                if (lineIndex < lines.Length && !(lineIndex == lines.Length - 1 && lineIndex > 0 && lines[lineIndex].Length == 0))
                 {
                     cells = lines[lineIndex].Split('\t');
                 }
