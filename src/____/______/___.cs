@@ -53,8 +53,8 @@ namespace App.TextInput
 
     private void _mniZhanTie_Click(object sender, EventArgs e)
     {
-      string str = (string)CoreSYS.OS.GetCopyDat();
-      _txtText.Text = _txtText.Text.Insert(_txtText.SelectionStart, str);
+      string str = CoreSYS.OS.GetCopyDat() as string;
+      if (str != null) 插入文本(str);
     }
 
     private void XmlHelper_说明2023(List<string> oListKeyValue)
