@@ -69,17 +69,23 @@ public class AdvancedConfigTests
 		Cad.Start();
 		AppHost.读取字段();
 		List<string> before = AppHost.zd字段.宗地.dats.Select(d => d.字段名).ToList();
+		bool movedInGroup = false;
 		KeepingFile(AppHost.zd字段.保存路径, () =>
 		{
 			Cad.OnDialog<ParcelEditForm>(f =>
 			{
 				Assert.Equal(6, All(f).OfType<FieldEditorControl>().Count());
 				var tree = All(All(f).OfType<FieldEditorControl>().First()).OfType<TreeView>().First();
+				TreeNode second = tree.Nodes[0].Nodes[1];
+				tree.SelectedNode = second;
+				tree.Nodes[0].ContextMenuStrip.Items[2].PerformClick();   // 上移 stays in the group
+				movedInGroup = tree.Nodes[0].Nodes[0] == second;
 				tree.SelectedNode = tree.Nodes[0];
 				tree.Nodes[0].ContextMenuStrip.Items[0].PerformClick();   // 添加字段 on the group
 				f.Close();
 			});
 			Cad.Run("x3");
+			Assert.True(movedInGroup);
 			AppHost.读取字段();
 			List<string> after = AppHost.zd字段.宗地.dats.Select(d => d.字段名).ToList();
 			Assert.Single(after.Except(before));

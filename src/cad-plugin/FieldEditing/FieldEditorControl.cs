@@ -56,8 +56,9 @@ namespace App.FieldEditing
 			{
 				return;
 			}
-			fieldTree.Nodes.Remove(node);
-			fieldTree.Nodes.Insert(index - 1, node);
+			TreeNodeCollection siblings = node.Parent != null ? node.Parent.Nodes : fieldTree.Nodes;
+			siblings.Remove(node);
+			siblings.Insert(index - 1, node);
 			fieldTree.SelectedNode = node;
 		}
 
@@ -65,12 +66,13 @@ namespace App.FieldEditing
 		{
 			TreeNode node = fieldTree.SelectedNode;
 			int index = node.Index;
-			if (index >= fieldTree.Nodes.Count - 1)
+			TreeNodeCollection siblings = node.Parent != null ? node.Parent.Nodes : fieldTree.Nodes;
+			if (index >= siblings.Count - 1)
 			{
 				return;
 			}
-			fieldTree.Nodes.Remove(node);
-			fieldTree.Nodes.Insert(index + 1, node);
+			siblings.Remove(node);
+			siblings.Insert(index + 1, node);
 			fieldTree.SelectedNode = node;
 		}
 
