@@ -401,7 +401,7 @@ namespace PropertyAreas
         public double GetSoleUnitRatio()
         {
             if (WorkingRoot.Sections.Count == 1)
-                return GetRemainingArea() / CountUnitEntries(WorkingRoot.Sections);
+                return (Context.ParcelObject.ver.Arem - SumAllLandArea() - SumAllLandAreaFiltered()) / CountUnitEntries(WorkingRoot.Sections);
             return 0;
         }
 
