@@ -175,6 +175,11 @@ namespace App.Grid
                 p = new SourceGrid.Position(1, 1);
             }
 
+            if (p.Row <= 0)
+            {
+                return;
+            }
+
             FieldData.DataFieldItem info = this.Grid[p].Tag as FieldData.DataFieldItem;
 
             var k = Grid[p.Row, 0].Tag as CadLabeling.CadLabelTag;
