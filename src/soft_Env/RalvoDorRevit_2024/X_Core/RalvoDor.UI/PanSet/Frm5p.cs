@@ -75,7 +75,7 @@ namespace LayerSelection.Dialogs
         private void btnOk_Click(object sender, EventArgs e)
         {
             SaveSettings(null, null);
-            Confirmed = true;
+            Confirmed = isOK;
         }
 
         private void SaveSettings(object a, EventArgs b)
