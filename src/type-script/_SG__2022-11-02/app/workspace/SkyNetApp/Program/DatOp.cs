@@ -80,7 +80,7 @@ namespace CadLabeling
                         {
                                 var te = c;
                                 if (bb.dats.Where(k => k.name == te.name).Count() == 0)
-                                        bb.dats.Add(te);
+                                        bb.dats.Add(new DataLabel(te.name, te.value, false) { defValue = te.defValue });
                         }
 
                         bool bbl = true;
