@@ -45,6 +45,8 @@ namespace App.DatCheck
 
             SkyGIS.o.e.sel.OutMsg("连续性检查中");
             LayerObjects.Clear();
+            TextObjects.Clear();
+            sortIndex.Entries.Clear();
 
             SkyGIS.o.d.layer.SetLayerVis(false, new string[] { "0", LanriNex.EngineContext.d.z地块所在图层 , LanriNex.EngineContext.d.z编号所在图层 });
 
@@ -242,6 +244,8 @@ namespace App.DatCheck
 
             SkyGIS.o.e.sel.OutMsg("连续性检查中");
             LayerObjects.Clear();
+            TextObjects.Clear();
+            sortIndex.Entries.Clear();
 
             SkyGIS.o.d.layer.SetLayerVis(false, new string[] { "0", dkLayer, textLayer });
 
