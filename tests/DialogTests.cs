@@ -92,6 +92,9 @@ public class DialogTests
 			var ok = Field<Button>(form, "okButton");
 			ok.PerformClick();
 			Assert.False(form.hasChanged);
+			Field<TextBox>(form, "valueTextBox").Text = "3.";   // no second part
+			ok.PerformClick();
+			Assert.False(form.hasChanged);
 			Field<TextBox>(form, "valueTextBox").Text = "3.2";
 			ok.PerformClick();
 			Assert.True(form.hasChanged);
@@ -182,8 +185,10 @@ public class DialogTests
 	public void DrawLayerSettingsRefuseNoLayerAndSaveTheLayerAndClearFlag()
 	{
 		Drawing(new string[0], new string[0], new string[0]);
+		AppHost.AppContext.zrz绘制前清空 = true;
 		using (var form = Shown(new LayerSettings.LayerSettingsForm()))
 		{
+			Assert.True(Field<CheckBox>(form, "clearCheckBox").Checked);   // the saved flag is shown
 			var box = Field<ComboBox>(form, "layerComboBox");
 			Assert.Equal("自然幢", box.Text);
 			box.Text = " ";
@@ -241,6 +246,7 @@ public class DialogTests
 			var button = Field<Button>(form, "loadDefaultButton");
 			button.PerformClick();
 			Assert.False(form.isOK);
+			Assert.False(form.isLoadDefault);
 			Field<SuperExcel.LaySelsView>(form, "layerSelsView").SelCheck(true, new[] { "房屋" });
 			button.PerformClick();
 			Assert.True(form.isOK && form.isLoadDefault);
@@ -256,7 +262,7 @@ public class DialogTests
 		{
 			var ok = Field<Button>(form, "okButton");
 			ok.PerformClick();
-			Assert.False(form.isOK);
+			Assert.False(form.isOK || form.IsConfirmed);
 			Field<SuperExcel.LaySelsViewTitle>(form, "layersView").SelCheck(false, new[] { "房屋" });
 			ok.PerformClick();
 			Assert.True(form.isOK && form.IsConfirmed);
@@ -311,6 +317,7 @@ public class DialogTests
 			var ok = Field<Button>(form, "okButton");
 			ok.PerformClick();
 			Assert.False(form.ownershipChanged);
+			Assert.Equal("1", house.mjxs面积系数);
 			Field<TextBox>(form, "codeTextBox").Text = "999999";
 			ok.PerformClick();
 			Assert.True(form.ownershipChanged);

@@ -135,6 +135,9 @@ public class VectorCommandTests
 		string l = Layer();
 		Cad.Run("xqgm", Sel(Square(l, 0, 0, 10), Pl(l, false, 3, -1, 3, 11)));
 		Assert.Equal(new[] { 30.0, 70 }, On(l).Select(p => Math.Round(Area(p), 6)).OrderBy(a => a));
+		l = Layer();   // two lines: the part the first cut makes is cut by the second too
+		Cad.Run("xqgm", Sel(Square(l, 0, 0, 10), Pl(l, false, 3, -1, 3, 11), Pl(l, false, -1, 5, 11, 5)));
+		Assert.Equal(new[] { 15.0, 15, 35, 35 }, On(l).Select(p => Math.Round(Area(p), 6)).OrderBy(a => a));
 	}
 
 	[Fact]
@@ -152,6 +155,11 @@ public class VectorCommandTests
 		string sq = Square(l, 0, 0, 10);
 		Cad.Run("cadftgm", Sel(sq, Text(l, a + "-30", 2, 5), Text(l, b + "-70", 7, 5)));
 		Assert.Empty(On(l));
+		Assert.Equal(30, Area(Assert.Single(On(a))), 3);
+		Assert.Equal(70, Area(Assert.Single(On(b))), 3);
+		l = Layer(); a = Layer(); b = Layer();   // in survey coordinates, far from the origin
+		sq = Square(l, 500000, 3400000, 10);
+		Cad.Run("cadftgm", Sel(sq, Text(l, a + "-30", 500002, 3400005), Text(l, b + "-70", 500007, 3400005)));
 		Assert.Equal(30, Area(Assert.Single(On(a))), 3);
 		Assert.Equal(70, Area(Assert.Single(On(b))), 3);
 	}

@@ -53,7 +53,7 @@ namespace App.Grid
 
             while (row <= region.End.Row)
             {
-                if (lineIndex < lines.Length)
+                if (lineIndex < lines.Length && !(lineIndex == lines.Length - 1 && lineIndex > 0 && lines[lineIndex].Length == 0))
                 {
                     cells = lines[lineIndex].Split('\t');
                 }
@@ -84,6 +84,10 @@ namespace App.Grid
 
                     endColumn = column;
                     item = cell.Tag as FieldData.DataFieldItem;
+                    if (item == null)
+                    {
+                        continue;
+                    }
                     if (item.FieldDefinition.类型 == RalvoDor.autoType.只读字段)
                     {
                         readOnlyCount++;

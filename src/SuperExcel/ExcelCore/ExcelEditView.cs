@@ -7,10 +7,10 @@ using SkyGIS.Engine.CadDatOp;
 
 namespace SuperExcel.ExcelCore
 {
-	/// <summary>表格：Saved 为 true 时表中有改过而还没按“保存”写回的值（字段属性表 sxb 据此先要求保存）</summary>
+	/// <summary>表格：Saved 为 false 时表中有改过而还没按“保存”写回的值（字段属性表 sxb 据此先要求保存）</summary>
 	public class OfficeOp : DataGridView
 	{
-		public bool Saved;
+		public bool Saved = true;
 	}
 
 	/// <summary>
@@ -34,11 +34,12 @@ namespace SuperExcel.ExcelCore
 			}
 			foreach (ObjDat obj in names.Count > 0 ? objs : new List<ObjDat>())   // 没有字段时表格没有列，不能加行
 			{
-				officeOp1.Rows.Add(names.Select(n => (object)obj.zd.GetZDvalue(n, "", CADCode.All)).ToArray());
+				int r = officeOp1.Rows.Add(names.Select(n => (object)obj.zd.GetZDvalue(n, "", CADCode.All)).ToArray());
+				officeOp1.Rows[r].Tag = r;
 			}
 			officeOp1.ReadOnly = readOnly;
 			save.Enabled = !readOnly;
-			officeOp1.CellValueChanged += (s, e) => officeOp1.Saved = true;
+			officeOp1.CellValueChanged += (s, e) => officeOp1.Saved = false;
 			save.Click += (s, e) => Save();
 			Controls.Add(officeOp1);
 			Controls.Add(save);
@@ -50,9 +51,10 @@ namespace SuperExcel.ExcelCore
 			officeOp1.EndEdit();
 			SkyGIS.o.t(t =>
 			{
-				for (int i = 0; i < objs.Count; i++)
+				for (int k = 0; k < officeOp1.Rows.Count; k++)
 				{
-					var changed = names.Select((n, j) => (n, v: (officeOp1.Rows[i].Cells[j].Value ?? "").ToString()))
+					int i = (int)officeOp1.Rows[k].Tag;
+					var changed = names.Select((n, j) => (n, v: (officeOp1.Rows[k].Cells[j].Value ?? "").ToString()))
 						.Where(c => c.v != objs[i].zd.GetZDvalue(c.n, "", CADCode.All)).ToList();
 					if (changed.Count == 0)
 					{
@@ -64,7 +66,7 @@ namespace SuperExcel.ExcelCore
 					objs[i] = obj;
 				}
 			});
-			officeOp1.Saved = false;
+			officeOp1.Saved = true;
 		}
 	}
 }
