@@ -9,7 +9,7 @@ using Xunit;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 /// <summary>
-/// The field scripts (issue #3) and the floor, area, household and field models that screens and commands rest on (issue #11).
+/// The field scripts and the floor, area, household and field models that screens and commands rest on.
 /// </summary>
 public class ModelTests
 {

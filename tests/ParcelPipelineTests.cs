@@ -20,7 +20,7 @@ using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 using S = StringTable.StringTable;
 
 /// <summary>
-/// The parcel pipeline (issue #10). The loader, the export dialog and the cutting palette run up to the licence gate and
+/// The parcel pipeline. The loader, the export dialog and the cutting palette run up to the licence gate and
 /// stop at its refusal. Behind the gate (the steps the code takes after a confirmation, run as it runs them): the
 /// boundary points and lines of a parcel, its labels and unit figures, and the export package.
 /// </summary>
