@@ -14,7 +14,7 @@ namespace GZ0dnC1Sv3cRcOnHvoE
 		/// 注记 obj 的各边：短于 注记最小距离 的边不注；不进行重复注记时，与 body "共线" 里已注记过（tagBool）的面
 		/// 共有的边不再注。文字在边中点离边 注记间距 处，面 范围 之外（在外部）或之内，启用旋转时随边转。
 		/// </summary>
-		public static void XNmrkCncZf(jlConf conf, ObjDat obj, ObjDat 范围, bool 在外部)
+		public static void WriteEdgeLabels(jlConf conf, ObjDat obj, ObjDat 范围, bool 在外部)
 		{
 			SkyGIS.o.d.layer.CreateLayer1_(conf.字体图层, "", (short)conf.字体颜色);
 			var ps = obj.ver.ps;
