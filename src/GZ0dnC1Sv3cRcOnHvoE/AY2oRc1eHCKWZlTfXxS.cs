@@ -8,7 +8,7 @@ using SkyGIS.Engine.CadDatOp;
 namespace GZ0dnC1Sv3cRcOnHvoE
 {
 	/// <summary>多段线距离注记（jlzj）：按 jlConf 注记一个面的各边长</summary>
-	public static class AY2oRc1eHCKWZlTfXxS
+	public static class PolylineDistanceLabels
 	{
 		/// <summary>
 		/// 注记 obj 的各边：短于 注记最小距离 的边不注；不进行重复注记时，与 body "共线" 里已注记过（tagBool）的面
