@@ -7,7 +7,7 @@ using RalvoDor;
 namespace rt1PUKHmTBJDH6bi4VT
 {
 	/// <summary>多段线距离批量注记的设置（jlConf）。确定时写回设置，dRx4DjTQHs 为 true。</summary>
-	public class ecEuIYHWT9XItL6GS1W : TitleCenForm
+	public class DistanceLabelForm : TitleCenForm
 	{
 		/// <summary>用户已确定</summary>
 		public bool dRx4DjTQHs;
@@ -27,7 +27,7 @@ namespace rt1PUKHmTBJDH6bi4VT
 			return new NumericUpDown { DecimalPlaces = 2, Maximum = 100000, Increment = 0.1m };
 		}
 
-		public ecEuIYHWT9XItL6GS1W(jlConf conf, string[] zdnames)
+		public DistanceLabelForm(jlConf conf, string[] zdnames)
 		{
 			this.conf = conf;
 			Title = Text = "多段线距离批量注记";
