@@ -6,11 +6,11 @@ using RalvoDor;
 
 namespace rt1PUKHmTBJDH6bi4VT
 {
-	/// <summary>多段线距离批量注记的设置（jlConf）。确定时写回设置，dRx4DjTQHs 为 true。</summary>
+	/// <summary>多段线距离批量注记的设置（jlConf）。确定时写回设置，Confirmed 为 true。</summary>
 	public class DistanceLabelForm : TitleCenForm
 	{
 		/// <summary>用户已确定</summary>
-		public bool dRx4DjTQHs;
+		public bool Confirmed;
 
 		readonly jlConf conf;
 		readonly TextBox 样式 = new TextBox(), 图层 = new TextBox(), 内容 = new TextBox();
@@ -96,7 +96,7 @@ namespace rt1PUKHmTBJDH6bi4VT
 			conf.不进行重复注记 = 不重复.Checked;
 			conf.启用旋转 = 旋转.Checked;
 			conf.注记在外部 = 外部.Checked;
-			dRx4DjTQHs = isOK = true;
+			Confirmed = isOK = true;
 			Close();
 		}
 	}

@@ -42,7 +42,7 @@ namespace RalvoDor
             zdnames = DatServices.sc删除重复<string>(zdnames, t => t);
             var form = new rt1PUKHmTBJDH6bi4VT.DistanceLabelForm(AppHost.AppContext.jlzj, zdnames.ToArray());
             form.ShowDialog();
-            if (form.dRx4DjTQHs == false)
+            if (form.Confirmed == false)
                 return;
             AppHost.AppContext.保存();
             int j = 0;
