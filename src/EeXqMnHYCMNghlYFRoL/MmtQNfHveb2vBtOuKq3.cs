@@ -11,7 +11,7 @@ namespace EeXqMnHYCMNghlYFRoL
 	/// 绘制牵引线（qyx）：给出图层，按“绘制”后在图上逐条取起点（注记的对象）和终点（注记处），
 	/// 画成牵引线，空回答结束。
 	/// </summary>
-	public class MmtQNfHveb2vBtOuKq3 : TitleCenForm
+	public class LeaderLineForm : TitleCenForm
 	{
 		/// <summary>牵引线图层（本次运行内记住）</summary>
 		public static string 图层 = "牵引线";
@@ -22,7 +22,7 @@ namespace EeXqMnHYCMNghlYFRoL
 		readonly TextBox layer = new TextBox { Width = 200 };
 		readonly Button draw = new Button { Text = "绘制", AutoSize = true };
 
-		public MmtQNfHveb2vBtOuKq3()
+		public LeaderLineForm()
 		{
 			Title = Text = "绘制牵引线";
 			ClientSize = new System.Drawing.Size(320, 130);
