@@ -1,5 +1,5 @@
 namespace s2poWlrSRTes2mq5Smi {
-    internal partial class rZiVeorLiJhpLm2Oggn : CoreUI.TitleCenForm {
+    internal partial class ParcelDrawSettingsForm : CoreUI.TitleCenForm {
         private CadAreaCheck.ParcelAreaChecker parcelSource;
         private System.Collections.Generic.List<string> labelNames;
         private System.Collections.Generic.List<string> zrzNames;
@@ -143,7 +143,7 @@ namespace s2poWlrSRTes2mq5Smi {
         private System.Windows.Forms.Label radioTitleLabel;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public rZiVeorLiJhpLm2Oggn(string title) {
+        public ParcelDrawSettingsForm(string title) {
             this.labelNames = new System.Collections.Generic.List<string>();
             this.zrzNames = new System.Collections.Generic.List<string>();
             this.thirdSetNames = new System.Collections.Generic.List<string>();

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace s2poWlrSRTes2mq5Smi
 {
-		partial class rZiVeorLiJhpLm2Oggn : CoreUI.TitleCenForm
+		partial class ParcelDrawSettingsForm : CoreUI.TitleCenForm
 		{
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			void OnPlaceholderClick(object sender, EventArgs e)

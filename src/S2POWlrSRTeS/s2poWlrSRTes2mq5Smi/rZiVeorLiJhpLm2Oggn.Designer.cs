@@ -8,13 +8,13 @@ namespace s2poWlrSRTes2mq5Smi
 {
 	// 宗地绘制参数（四至）设置窗体的设计部分：它的设计文件丢失，这里按其余几部分用到的控件写出。
 	// 每页的内容放在一个面板里（BuildLayerTree 把各页的第一个控件挂到左边的树上）。
-	internal partial class rZiVeorLiJhpLm2Oggn
+	internal partial class ParcelDrawSettingsForm
 	{
 		/// <summary>四至描述（与外推起始距离 extraBox 分开的框）</summary>
 		private TextBox descriptionBox;
 
 		/// <summary>ParcelDataLoader 打开的形式：确定按钮写“开始绘制”。</summary>
-		public rZiVeorLiJhpLm2Oggn() : this("开始绘制")
+		public ParcelDrawSettingsForm() : this("开始绘制")
 		{
 		}
 

@@ -13,9 +13,9 @@ using SuperExcel;
 
 namespace s2poWlrSRTes2mq5Smi
 {
-    internal partial class rZiVeorLiJhpLm2Oggn : TitleCenForm
+    internal partial class ParcelDrawSettingsForm : TitleCenForm
     {
-        static rZiVeorLiJhpLm2Oggn()
+        static ParcelDrawSettingsForm()
         {
             DefaultLabels = new List<string>()
             {
@@ -304,7 +304,7 @@ namespace s2poWlrSRTes2mq5Smi
 
         internal static void DisposeForm(object form, bool disposing)
         {
-            ((rZiVeorLiJhpLm2Oggn)form).Dispose(disposing);
+            ((ParcelDrawSettingsForm)form).Dispose(disposing);
         }
 
         internal static void SuspendControlLayout(object control)

@@ -52,7 +52,7 @@ namespace Cadastre.Parcel
 				
 				if (是否弹出图层选择界面)
 				{
-					rZiVeorLiJhpLm2Oggn dlg = new rZiVeorLiJhpLm2Oggn();
+					ParcelDrawSettingsForm dlg = new ParcelDrawSettingsForm();
 					dlg.LoadLists(	TopologyCheckForm.Instance.Results.PendingObjects,
 									TopologyCheckForm.Instance.Results.Zones,
 									TopologyCheckForm.Instance.Results.Buildings);

@@ -6,7 +6,7 @@ namespace s2poWlrSRTes2mq5Smi
     using System.Windows.Forms;
     using StringTable;
 
-    internal partial class rZiVeorLiJhpLm2Oggn : CoreUI.TitleCenForm
+    internal partial class ParcelDrawSettingsForm : CoreUI.TitleCenForm
     {
         private void OnCheckLayers(object sender, EventArgs args)
         {

@@ -11,7 +11,7 @@ using CoreSYS2;
 
 namespace s2poWlrSRTes2mq5Smi
 {
-    partial class rZiVeorLiJhpLm2Oggn : TitleCenForm
+    partial class ParcelDrawSettingsForm : TitleCenForm
     {
         internal static void SetTitleHeight(object panel, int height)
         {
@@ -265,7 +265,7 @@ namespace s2poWlrSRTes2mq5Smi
 
         private sealed class BrowserState
         {
-            public rZiVeorLiJhpLm2Oggn Owner;
+            public ParcelDrawSettingsForm Owner;
             public AreaReport3 LabToLoad;
             public EventHandler closedHandler;
 
