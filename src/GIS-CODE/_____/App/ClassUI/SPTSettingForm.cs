@@ -19,7 +19,7 @@ namespace App.Overlay
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public OverlayForm()
         {
-            MCTEnvmqLT5ZMmQtWNt(this);
+            LoadStringTable(this);
             InitializeComponent();
             codeShpDialog.Text = RalvoDor.AppHost.AppContext.m1CodeShp;
             refShpDialog.Text = RalvoDor.AppHost.AppContext.m1RefShp;
@@ -128,7 +128,7 @@ namespace App.Overlay
         }
 
         // 混淆器的起始调用：载入字符串表
-        private static void MCTEnvmqLT5ZMmQtWNt(object form)
+        private static void LoadStringTable(object form)
         {
             Bootstrap3.StaticInitializer.Initialize();
         }
