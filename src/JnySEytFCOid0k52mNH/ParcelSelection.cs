@@ -63,7 +63,7 @@ namespace JnySEytFCOid0k52mNH
 		/// 不按宗时再逐层分幅（合并相同层：相邻楼层的对象相同则并为一幅）。专有/公摊/剩余建筑结构决定
 		/// 主体、附属、无户的建筑是否输出，纯公摊面积楼层（无专有单元的层）是否输出。bodies 收集各幅用到的对象。
 		/// </summary>
-		public List<List<ObjDat>> ttvxifghCH(bool 按宗成图, bool 合并相同层, bool 输出专有建筑结构, bool 输出公摊建筑结构, bool 输出剩余建筑结构, bool 输出纯公摊面积楼层, ref List<ObjDat> bodies)
+		public List<List<ObjDat>> BuildHouseholdPages(bool 按宗成图, bool 合并相同层, bool 输出专有建筑结构, bool 输出公摊建筑结构, bool 输出剩余建筑结构, bool 输出纯公摊面积楼层, ref List<ObjDat> bodies)
 		{
 			var pages = new List<List<ObjDat>>();
 			foreach (ParcelBuilding p in parcels)
@@ -98,7 +98,7 @@ namespace JnySEytFCOid0k52mNH
 		}
 
 		/// <summary>分层图的各幅：按宗成图时每宗的各层，否则每幢的各层（合并相同层同上）</summary>
-		public List<List<ObjDat>> Wnexjw3Lpk(bool 按宗成图, bool 合并相同层, bool 输出专有建筑结构, bool 输出公摊建筑结构, bool 输出纯公摊面积楼层, ref List<ObjDat> bodies)
+		public List<List<ObjDat>> BuildFloorPages(bool 按宗成图, bool 合并相同层, bool 输出专有建筑结构, bool 输出公摊建筑结构, bool 输出纯公摊面积楼层, ref List<ObjDat> bodies)
 		{
 			var pages = new List<List<ObjDat>>();
 			foreach (ParcelBuilding p in parcels)

@@ -81,11 +81,11 @@ namespace App.CadDatErrors
                 List<List<ObjDat>> floors = null;
                 if (Context.isFenHu)
                 {
-                    floors = Context.all.ttvxifghCH(RalvoDor.AppHost.AppContext.fct_按宗成图, RalvoDor.AppHost.AppContext.fct_合并相同层, RalvoDor.AppHost.AppContext.fct_输出专有建筑结构, RalvoDor.AppHost.AppContext.fct_输出公摊建筑结构, RalvoDor.AppHost.AppContext.fct_输出剩余建筑结构, RalvoDor.AppHost.AppContext.fct_输出纯公摊面积楼层, ref bodies);
+                    floors = Context.all.BuildHouseholdPages(RalvoDor.AppHost.AppContext.fct_按宗成图, RalvoDor.AppHost.AppContext.fct_合并相同层, RalvoDor.AppHost.AppContext.fct_输出专有建筑结构, RalvoDor.AppHost.AppContext.fct_输出公摊建筑结构, RalvoDor.AppHost.AppContext.fct_输出剩余建筑结构, RalvoDor.AppHost.AppContext.fct_输出纯公摊面积楼层, ref bodies);
                 }
                 else
                 {
-                    floors = Context.all.Wnexjw3Lpk(RalvoDor.AppHost.AppContext.fct_按宗成图, RalvoDor.AppHost.AppContext.fct_合并相同层, RalvoDor.AppHost.AppContext.fct_输出专有建筑结构, RalvoDor.AppHost.AppContext.fct_输出公摊建筑结构, RalvoDor.AppHost.AppContext.fct_输出纯公摊面积楼层, ref bodies);
+                    floors = Context.all.BuildFloorPages(RalvoDor.AppHost.AppContext.fct_按宗成图, RalvoDor.AppHost.AppContext.fct_合并相同层, RalvoDor.AppHost.AppContext.fct_输出专有建筑结构, RalvoDor.AppHost.AppContext.fct_输出公摊建筑结构, RalvoDor.AppHost.AppContext.fct_输出纯公摊面积楼层, ref bodies);
                 }
 
                 if (RalvoDor.AppHost.AppContext.fct_楼层倒序输出)
