@@ -107,7 +107,7 @@ namespace CadDataErrors
             NodeItem multiNoteNode = noteChecker.BuildMultiNoteNode();
             NodeItem multiFloorNode = noteChecker.BuildMultiFloorNode();
             NodeItem codeMismatchNode = noteChecker.BuildCodeMismatchNode();
-            NodeItem otherNode = noteChecker.v3bQ8cAulf();
+            NodeItem floorMismatchNode = noteChecker.BuildFloorMismatchNode();
             NodeItem singleNoteNode = noteChecker.BuildSingleNoteNode();
             NodeItem singleFloorNode = noteChecker.BuildSingleFloorNode();
             NodeItem compositeTextNode = noteChecker.BuildCompositeTextNode();
@@ -126,7 +126,7 @@ namespace CadDataErrors
                 missingNoteNode,
                 missingFloorNode,
                 codeMismatchNode,
-                otherNode,
+                floorMismatchNode,
                 singleNoteNode,
                 singleFloorNode,
                 compositeTextNode

@@ -260,7 +260,7 @@ namespace CadNoteValidation
 		}
 
 		/// <summary>唯一的层数与房屋编码中的楼层数不符</summary>
-		public NodeItem v3bQ8cAulf()
+		public NodeItem BuildFloorMismatchNode()
 		{
 			return BuildingNode("层数与房屋编码的楼层数不符", true, b =>
 			{
