@@ -33,7 +33,7 @@ namespace Cad.Sky.Forms
         List<NodeItem> nodes;
 
         // 权属线与房屋检查：first 为真时先出图层设置框、再让用户选对象（不选则查图层上的全部对象）
-        void Lfi31B837l(bool first)
+        void CheckBoundariesAndHouses(bool first)
         {
             if (first)
             {
@@ -190,7 +190,7 @@ namespace Cad.Sky.Forms
         void CloseView(事务存取 a)
         {
             CloseWindow(viewCon.Winx);
-            Lfi31B837l(false);
+            CheckBoundariesAndHouses(false);
         }
         void sel线路(object a)
         {
@@ -216,7 +216,7 @@ namespace Cad.Sky.Forms
             SkyGIS.o.e.sel.OutMsg(StringTable.StringTable.GetStringByToken(15188));
             runButton.Click -= OnRunClick;
             CloseWindow(viewCon.Winx);
-            Lfi31B837l(false);
+            CheckBoundariesAndHouses(false);
         }
 
         internal static object GetMemory()
