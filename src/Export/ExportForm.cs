@@ -282,7 +282,7 @@ namespace App.Export
 		{
 			if (ParcelLabeling.BoundaryBuilder.CurrentPlotLab != null)
 			{
-				pPAZQmAMIF(ParcelLabeling.BoundaryBuilder.CurrentPlotLab);
+				ShowLabBrowser(ParcelLabeling.BoundaryBuilder.CurrentPlotLab);
 			}
 			else
 			{
@@ -290,7 +290,7 @@ namespace App.Export
 			}
 		}
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void pPAZQmAMIF(CoreSYS2.AreaReport3 lab)
+        private void ShowLabBrowser(CoreSYS2.AreaReport3 lab)
 		{
 			// 标签浏览：在本窗旁开一个标签浏览窗列出 lab（已开着则换成 lab）
 			BrowseState state = new BrowseState();
