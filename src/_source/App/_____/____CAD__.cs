@@ -73,7 +73,7 @@ namespace App.CadDatErrors
 
             internal void RunExport(object x)
             {
-                string name = Context.name + StringTable.StringTable.GetStringByToken(3380) + Context.ownerFunction.GTjGLANYYh;
+                string name = Context.name + StringTable.StringTable.GetStringByToken(3380) + Context.ownerFunction.NameSuffix;
                 if (!Context.Owner.TrySelectObjects(name, RalvoDor.AppHost.AppContext.fct_旋转指北针))
                     return;
 

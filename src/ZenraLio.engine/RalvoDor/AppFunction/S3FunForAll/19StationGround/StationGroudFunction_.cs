@@ -351,7 +351,7 @@ namespace BuildingExportUI
         /// <summary>点了确定（设置已保存）</summary>
         public bool IsSaved;
         /// <summary>图名后缀（出图命令名的后一段）</summary>
-        public string GTjGLANYYh = "";
+        public string NameSuffix = "";
 
         readonly TextBox nameBox = new TextBox();
         readonly CheckBox 按宗成图 = new CheckBox();
@@ -422,7 +422,7 @@ namespace BuildingExportUI
             c.fct_输出纯公摊面积楼层 = 输出纯公摊面积楼层.Checked;
             c.fct_旋转指北针 = 旋转指北针.Checked;
             c.保存();
-            GTjGLANYYh = nameBox.Text.Trim();
+            NameSuffix = nameBox.Text.Trim();
             IsSaved = true;
             DialogResult = DialogResult.OK;
             Close();
