@@ -6,11 +6,11 @@ namespace LanriNex.Tool
 	// 文本按距离拓扑到扩展属性：选写入的字段，及是否同时写文本、中心、引线的坐标
 	public class LayerNameForm : FieldForm
 	{
-		public bool x0NaasPPlO;   // 确定
-		public string Pxmay6HaR8; // 字段
-		public bool ur2aU21gTi;   // 写文本位置 X/Y
-		public bool BaIaJGyVic;   // 写文本中心 X/Y
-		public bool mKXar9jfLX;   // 写引线点 X/Y
+		public bool Confirmed;   // 确定
+		public string FieldName; // 字段
+		public bool WriteTextPosition;   // 写文本位置 X/Y
+		public bool WriteTextCentre;   // 写文本中心 X/Y
+		public bool WriteLeaderPoint;   // 写引线点 X/Y
 		public readonly ComboBox fieldBox;
 		public readonly CheckBox textBox, centreBox, leaderBox;
 
@@ -24,15 +24,15 @@ namespace LanriNex.Tool
 
 		protected override bool Accept()
 		{
-			Pxmay6HaR8 = fieldBox.Text.Trim();
-			if (Pxmay6HaR8 == "")
+			FieldName = fieldBox.Text.Trim();
+			if (FieldName == "")
 			{
 				return false;
 			}
-			ur2aU21gTi = textBox.Checked;
-			BaIaJGyVic = centreBox.Checked;
-			mKXar9jfLX = leaderBox.Checked;
-			return x0NaasPPlO = true;
+			WriteTextPosition = textBox.Checked;
+			WriteTextCentre = centreBox.Checked;
+			WriteLeaderPoint = leaderBox.Checked;
+			return Confirmed = true;
 		}
 	}
 }

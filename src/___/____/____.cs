@@ -222,12 +222,12 @@ namespace RalvoDor
             LayerNameForm layerNameForm = new LayerNameForm(get);
             layerNameForm.ShowDialog();
 
-            if (!layerNameForm.x0NaasPPlO)
+            if (!layerNameForm.Confirmed)
             {
                 return;
             }
 
-            string zdma = layerNameForm.Pxmay6HaR8;
+            string zdma = layerNameForm.FieldName;
             foreach (var item in polygonObjs)
             {
                 List<ObjDat> xqs = item.par.GetObjRef("小区-宗地关系").objs;
@@ -256,7 +256,7 @@ namespace RalvoDor
 
                 if (item.tagObjDat != null)
                 {
-                    if (layerNameForm.ur2aU21gTi && item.tagObjDat.en is DBText)
+                    if (layerNameForm.WriteTextPosition && item.tagObjDat.en is DBText)
                     {
                         DBText dATText = item.tagObjDat.en as DBText;
 
@@ -267,7 +267,7 @@ namespace RalvoDor
                         objZD.SetZDvalue(zdag2, dATText.Position.Y.ToString(), true, false, CADCode.小区宗地);
                     }
 
-                    if (layerNameForm.BaIaJGyVic)
+                    if (layerNameForm.WriteTextCentre)
                     {
                         string zdag = "指北角-" + zdma + "-X";
                         string zdag2 = "指北角-" + zdma + "-Y";
@@ -276,7 +276,7 @@ namespace RalvoDor
                         objZD.SetZDvalue(zdag2, item.tagObjDat.ver.box.CenY.ToString(), true, false, CADCode.小区宗地);
                     }
 
-                    if (layerNameForm.mKXar9jfLX)
+                    if (layerNameForm.WriteLeaderPoint)
                     {
                         BoundaryPoint v3D = new BoundaryPoint();
                         LineMath.GetPointPolMinDis(item.ver.ps, item.tagObjDat.ver.box.CenV3d, ref v3D);
