@@ -25,7 +25,7 @@ namespace JnySEytFCOid0k52mNH
 			var nodes = new List<TreeNode>();
 			foreach (ParcelBuilding p in parcels)
 			{
-				var node = new TreeNode(p.ParcelObject.fQILYNpRcgV + " " + p.ParcelObject.Lab.RunScript(RalvoDor.AppHost.AppContext.sz权利人, "", false), 1, 1);
+				var node = new TreeNode(p.ParcelObject.宗地代码 + " " + p.ParcelObject.Lab.RunScript(RalvoDor.AppHost.AppContext.sz权利人, "", false), 1, 1);
 				node.Tag = p;
 				node.ContextMenuStrip = menu;
 				nodes.Add(node);

@@ -23,7 +23,7 @@ namespace SkyGIS.Engine.CadDatOp
 		}
 
 		/// <summary>宗地代码（排序用）：指定了宗地字段时取它，否则 地籍子区 + 特征码 + 顺序号</summary>
-		public string fQILYNpRcgV
+		public string 宗地代码
 		{
 			get
 			{

@@ -104,7 +104,7 @@ namespace App.CadDatErrors
             List<List<LandParcels.ParcelBuilding>> list_list = RalvoDor.DatServices.fz分组<LandParcels.ParcelBuilding>(NewHead, d => d.ParcelObject.Lab.RunScript("业主名称", "", false));
             foreach (List<LandParcels.ParcelBuilding> head_i in list_list)
             {
-                head_i.SortSky(d => d.ParcelObject.fQILYNpRcgV);
+                head_i.SortSky(d => d.ParcelObject.宗地代码);
             }
             List<TreeNode> tn3 = new List<TreeNode>();
             for (int i = 0; i < list_list.Count; i++)
@@ -183,7 +183,7 @@ namespace App.CadDatErrors
             int radish = nodelist.Where(d => d.Tag != null).Count();
             nodelist = nodelist.Where(d => d.Tag != null).ToList();
             List<TreeNode> parcelNodes = nodelist.Where(d => d.Tag is LandParcels.ParcelBuilding).ToList();
-            parcelNodes.SortSky(a => ((LandParcels.ParcelBuilding)a.Tag).ParcelObject.fQILYNpRcgV);
+            parcelNodes.SortSky(a => ((LandParcels.ParcelBuilding)a.Tag).ParcelObject.宗地代码);
             nodelist = parcelNodes.Concat(nodelist.Where(d => !(d.Tag is LandParcels.ParcelBuilding))).ToList();
             List<LandParcels.ParcelBuilding> ad = new List<LandParcels.ParcelBuilding>();
             foreach (TreeNode node in nodelist)
@@ -198,7 +198,7 @@ namespace App.CadDatErrors
             List<List<LandParcels.ParcelBuilding>> dataGroup_list = RalvoDor.DatServices.fz分组<LandParcels.ParcelBuilding>(ad, d => d.ParcelObject.项目编码);
             foreach (List<LandParcels.ParcelBuilding> item in dataGroup_list)
             {
-                item.SortSky(d => d.ParcelObject.fQILYNpRcgV);
+                item.SortSky(d => d.ParcelObject.宗地代码);
             }
             ad = new List<LandParcels.ParcelBuilding>();
             foreach (List<LandParcels.ParcelBuilding> item in dataGroup_list)
