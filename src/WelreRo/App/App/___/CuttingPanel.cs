@@ -180,7 +180,7 @@ namespace App.CadDatErrors
             {
                 nodelist = (layerTree.SelectedNodes).ToList();
             }
-            int radish = nodelist.Where(d => d.Tag != null).Count();
+            int taggedCount = nodelist.Where(d => d.Tag != null).Count();
             nodelist = nodelist.Where(d => d.Tag != null).ToList();
             List<TreeNode> parcelNodes = nodelist.Where(d => d.Tag is LandParcels.ParcelBuilding).ToList();
             parcelNodes.SortSky(a => ((LandParcels.ParcelBuilding)a.Tag).ParcelObject.宗地代码);
@@ -206,9 +206,9 @@ namespace App.CadDatErrors
                 ad.AddRange(item);
             }
             CurrentItems = ad;
-            if (radish != 0)
+            if (taggedCount != 0)
             {
-                System.Windows.Forms.MessageBox.Show(string.Format(StringTable.StringTable.GetStringByToken(47590), nodelist.Count, radish));
+                System.Windows.Forms.MessageBox.Show(string.Format(StringTable.StringTable.GetStringByToken(47590), nodelist.Count, taggedCount));
             }
             if (CurrentItems.Count <= 0) { return false; }
             return true;
