@@ -15,7 +15,7 @@ using LanriNex;
 using LanriNex.Engine.CadDatOp;
 using LanriNex.Engine.DatError;
 using SkyGIS.Engine.CadDatOp;
-using XvugkiNS1exproGBCb;
+using TopologyRules;
 using BuildingFloors2;
 
 namespace CadAreaCheck

@@ -5,7 +5,7 @@ using Autodesk.AutoCAD.Geometry;
 using LanriNex.Engine.DatError;
 using SkyGe.GisBase;
 using SkyGIS.Engine.CadDatOp;
-using XvugkiNS1exproGBCb;
+using TopologyRules;
 using Xunit;
 using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 

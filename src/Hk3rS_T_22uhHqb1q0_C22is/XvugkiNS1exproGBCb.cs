@@ -1,4 +1,4 @@
-namespace XvugkiNS1exproGBCb
+namespace TopologyRules
 {
     using System.Collections.Generic;
     using System.Linq;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using SkyGe.GisBase;
 
-namespace XvugkiNS1exproGBCb;
+namespace TopologyRules;
 static partial class CadCheckRules {
   private sealed partial class PointSets {
     internal bool HasNoTangentNear(BoundaryPoint a) {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using SkyGe.GisBase;
 
-namespace XvugkiNS1exproGBCb
+namespace TopologyRules
 {
     // The closures of the vertex-insertion library (src/CASS_SDK-8.0/RalvoDor/CadCheckRules.cs): each orders the points
     // found on a segment by their distance from the segment's start (Origin), nearest first; true = a goes after b.

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using CoreSYS;
 using RalvoDor;
 using CadDataOps;
-namespace XvugkiNS1exproGBCb
+namespace TopologyRules
 {
     static partial class CadCheckRules
     {

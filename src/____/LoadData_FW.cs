@@ -22,7 +22,7 @@ using CadLayerCheck;
 using CadProximity;
 using CadAnnotations;
 using App.LayerSettings;
-using XvugkiNS1exproGBCb;
+using TopologyRules;
 
 //检查-房屋
 

@@ -504,7 +504,7 @@ namespace OwnershipBoundaryCheck
             NodeItem xx3 = null;
             NodeItem xyz = null;
             NodeItem ddd = null;
-            XvugkiNS1exproGBCb.CadCheckRules.CheckPolygonErrors(objs, true, others, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
+            TopologyRules.CadCheckRules.CheckPolygonErrors(objs, true, others, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
             out kkk, out lll, out mmm, out mmm1, out xx3, out xyz, out ddd, new string[] { b });
             NodeItem node = new NodeItem(c, true, false, false);
             List<NodeItem> nodes = new List<NodeItem>();

@@ -10,7 +10,7 @@ using LanriNex.Engine.DatError;
 using SkyGe.GisBase;
 using SkyGIS.Engine.CadDatOp;
 using SkyGIS.GisMath;
-namespace XvugkiNS1exproGBCb
+namespace TopologyRules
 {
 	internal static partial class CadCheckRules
 	{

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using LanriNex;
 using SkyGIS;
 
-namespace XvugkiNS1exproGBCb
+namespace TopologyRules
 {
     static partial class CadCheckRules
     {

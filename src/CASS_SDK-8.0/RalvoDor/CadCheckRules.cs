@@ -10,7 +10,7 @@ using System.Runtime.CompilerServices;
 
 using SkyGe.GisBase;
 
-namespace XvugkiNS1exproGBCb;
+namespace TopologyRules;
 internal static partial class CadCheckRules
 {
 [MethodImpl(MethodImplOptions.NoInlining)]

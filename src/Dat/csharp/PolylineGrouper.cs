@@ -15,7 +15,7 @@ using AreaReport2;
 using BuildingArea;
 using CadBuildingGrouping;
 using PromptHelper;
-using XvugkiNS1exproGBCb;
+using TopologyRules;
 
 namespace CadTopologyTools
 {

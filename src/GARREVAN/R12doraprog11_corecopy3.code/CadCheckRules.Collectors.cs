@@ -3,7 +3,7 @@ using LanriNex.Engine.DatError;
 using SkyGe.GisBase;
 using SkyGIS.Engine.CadDatOp;
 
-namespace XvugkiNS1exproGBCb
+namespace TopologyRules
 {
     // The per-object closures of the polygon-quality checks in the GARREVAN part (CollectAngleErrorsCounted,
     // CollectWindingErrors, CollectDistanceErrors, CollectDistanceAngleErrors, CollectDistanceAngleChecks,

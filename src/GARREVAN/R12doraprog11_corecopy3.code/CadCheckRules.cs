@@ -1,4 +1,4 @@
-namespace XvugkiNS1exproGBCb
+namespace TopologyRules
 {
     using System;
     using System.Collections.Generic;

@@ -151,7 +151,7 @@ namespace RalvoDor
             NodeItem error1 = null;
             NodeItem error2 = null;
             NodeItem error3 = null;
-            XvugkiNS1exproGBCb.CadCheckRules.CheckOverlaps(objs, 0.01, out error1, out error2, out error3, new string[] { "lantevio" });
+            TopologyRules.CadCheckRules.CheckOverlaps(objs, 0.01, out error1, out error2, out error3, new string[] { "lantevio" });
 
             ViewCon.errorList.Clear();
 

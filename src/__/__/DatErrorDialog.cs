@@ -8,7 +8,7 @@ using SkyGIS.Engine.CadDatOp;
 using RalvoDor;
 using LanriNex;
 using CadDataOps;
-using XvugkiNS1exproGBCb;
+using TopologyRules;
 using CoreDialogs;
 
 namespace CadObjectErrorCheck

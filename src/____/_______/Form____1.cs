@@ -17,7 +17,7 @@ using Autodesk.AutoCAD.Windows;
 
 using DatErrorSelection;
 using LanriNex.Engine.CadDatOp;
-using XvugkiNS1exproGBCb;
+using TopologyRules;
 using StringTable;
 
 namespace Cad.Sky.Forms

@@ -12,7 +12,7 @@ using LanriNex.Engine.DatError;
 using LanriNex.Engine;
 using Strings = StringTable.StringTable;
 
-namespace XvugkiNS1exproGBCb {
+namespace TopologyRules {
 	//检查基础地质图层的相关问题（拓扑）
 	internal static partial class CadCheckRules {
 		//对层结构化

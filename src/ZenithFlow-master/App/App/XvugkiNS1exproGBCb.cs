@@ -8,7 +8,7 @@ using SkyGIS.Engine.CadDatOp;
 using LanriNex.Engine.DatError;
 using LanriNex.CADBase.Engine.CadDatOp;
 
-namespace XvugkiNS1exproGBCb
+namespace TopologyRules
 {
     internal static partial class CadCheckRules
     {

@@ -11,7 +11,7 @@ using SkyGIS;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace XvugkiNS1exproGBCb;
+namespace TopologyRules;
 using StringTable = global::StringTable.StringTable;
 internal static partial class CadCheckRules
 {

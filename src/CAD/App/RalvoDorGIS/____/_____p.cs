@@ -358,9 +358,9 @@ namespace ParcelLabeling
                 if (this.GetCategory() == StringTable.StringTable.GetStringByToken(4544) && this.TargetObject.ver.isClosed)
                 {
                     List<SkyGe.GisBase.BoundaryPoint> a;
-                    this.TargetObject.ver.ps = XvugkiNS1exproGBCb.CadCheckRules.CleanPolyline(this.TargetObject.ver.ps, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, out a);
+                    this.TargetObject.ver.ps = TopologyRules.CadCheckRules.CleanPolyline(this.TargetObject.ver.ps, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, out a);
                     List<List<SkyGe.GisBase.BoundaryPoint>> b = null;
-                    this.TargetObject.ver.ps = XvugkiNS1exproGBCb.CadCheckRules.RemoveSelfIntersections(this.TargetObject.ver.ps, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, out b);
+                    this.TargetObject.ver.ps = TopologyRules.CadCheckRules.RemoveSelfIntersections(this.TargetObject.ver.ps, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差, RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差, out b);
                     SetGeometry(this.TargetObject.ver, null);
                     if (this.TargetObject.ver.取多边形自相交(RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差).Count == 0)
                     {

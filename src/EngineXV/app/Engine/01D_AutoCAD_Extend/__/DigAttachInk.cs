@@ -6,7 +6,7 @@ using SkyGe.GisBase;
 
 using SkyGIS.Engine.CadDatOp;
 
-namespace XvugkiNS1exproGBCb
+namespace TopologyRules
 {
 	internal static partial class CadCheckRules
 	{

@@ -14,7 +14,7 @@ using static RalvoDor.DatServices;
 using BuildingFloors2;
 using DbEntity = Autodesk.AutoCAD.DatabaseServices.Entity;
 
-namespace XvugkiNS1exproGBCb
+namespace TopologyRules
 {
     internal static partial class CadCheckRules
     {

@@ -9,7 +9,7 @@ using LanriNex.Engine.DatError;
 using SkyGIS.Engine.CadDatOp;
 using SkyGe.GisBase;
 
-namespace XvugkiNS1exproGBCb;
+namespace TopologyRules;
 using StringTable = global::StringTable.StringTable;
 static partial class CadCheckRules
 {
