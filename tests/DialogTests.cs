@@ -279,7 +279,7 @@ public class DialogTests
 		AppHost.AppContext.TFH分幅大小X = 500;
 		// as the parcel loader opens it: the lists of the checked objects first, then the dialog
 		var none = new System.Collections.Generic.List<SkyGIS.Engine.CadDatOp.ObjDat>();
-		using (var form = new s2poWlrSRTes2mq5Smi.rZiVeorLiJhpLm2Oggn())
+		using (var form = new ParcelDrawingSettings.rZiVeorLiJhpLm2Oggn())
 		{
 			form.LoadLists(none, none, none);
 			form.Show();

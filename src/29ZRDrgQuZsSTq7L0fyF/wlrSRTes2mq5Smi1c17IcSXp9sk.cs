@@ -1,4 +1,4 @@
-namespace s2poWlrSRTes2mq5Smi {
+namespace ParcelDrawingSettings {
     internal partial class rZiVeorLiJhpLm2Oggn : CoreUI.TitleCenForm {
         private CadAreaCheck.ParcelAreaChecker parcelSource;
         private System.Collections.Generic.List<string> labelNames;

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace s2poWlrSRTes2mq5Smi
+namespace ParcelDrawingSettings
 {
 		partial class rZiVeorLiJhpLm2Oggn : CoreUI.TitleCenForm
 		{

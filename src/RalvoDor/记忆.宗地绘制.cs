@@ -1,7 +1,7 @@
 namespace RalvoDor
 {
 	/// <summary>
-	/// 记忆：宗地绘制参数（四至）设置窗体 s2poWlrSRTes2mq5Smi.rZiVeorLiJhpLm2Oggn 读写的设置。
+	/// 记忆：宗地绘制参数（四至）设置窗体 ParcelDrawingSettings.rZiVeorLiJhpLm2Oggn 读写的设置。
 	/// </summary>
 	public partial class 记忆
 	{

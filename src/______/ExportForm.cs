@@ -175,7 +175,7 @@ namespace App.Export
 
             if (((RalvoDor.记忆)GetAppData()).zbx_弹出配置界面)
             {
-                s2poWlrSRTes2mq5Smi.rZiVeorLiJhpLm2Oggn f = new s2poWlrSRTes2mq5Smi.rZiVeorLiJhpLm2Oggn();
+                ParcelDrawingSettings.rZiVeorLiJhpLm2Oggn f = new ParcelDrawingSettings.rZiVeorLiJhpLm2Oggn();
                 f.LoadLists(PromptHelper.TopologyCheckForm.Instance.Results.PendingObjects, PromptHelper.TopologyCheckForm.Instance.Results.Zones, PromptHelper.TopologyCheckForm.Instance.Results.Buildings);
                 f.ShowDialog();
                 if (!f.isOK)

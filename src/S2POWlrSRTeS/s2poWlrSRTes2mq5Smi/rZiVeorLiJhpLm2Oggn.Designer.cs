@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using CoreUI;
 using CoreUI.Cons.baseCon;
 
-namespace s2poWlrSRTes2mq5Smi
+namespace ParcelDrawingSettings
 {
 	// 宗地绘制参数（四至）设置窗体的设计部分：它的设计文件丢失，这里按其余几部分用到的控件写出。
 	// 每页的内容放在一个面板里（BuildLayerTree 把各页的第一个控件挂到左边的树上）。

@@ -11,7 +11,7 @@ using CoreUI.Cons.baseCon;
 using RalvoDor;
 using SuperExcel;
 
-namespace s2poWlrSRTes2mq5Smi
+namespace ParcelDrawingSettings
 {
     internal partial class rZiVeorLiJhpLm2Oggn : TitleCenForm
     {

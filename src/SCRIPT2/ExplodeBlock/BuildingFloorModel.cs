@@ -243,7 +243,7 @@ namespace BuildingFloors2
 		{
 			List<jzw建筑物> remaining = AppHost.AppContext.jz建筑.fw房屋().ToList<jzw建筑物>();
 			int index = 0;
-			foreach (string structure in s2poWlrSRTes2mq5Smi.rZiVeorLiJhpLm2Oggn.DefaultLabels)
+			foreach (string structure in ParcelDrawingSettings.rZiVeorLiJhpLm2Oggn.DefaultLabels)
 			{
 				List<jzw建筑物> candidates = null;
 				if (structure != "")

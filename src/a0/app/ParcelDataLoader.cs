@@ -15,7 +15,7 @@ using FieldData;
 using LandParcels;
 using BuildingFloors;
 using PromptHelper;
-using s2poWlrSRTes2mq5Smi;
+using ParcelDrawingSettings;
 using MainUI = SkyGIS.MainUI;
 
 namespace Cadastre.Parcel

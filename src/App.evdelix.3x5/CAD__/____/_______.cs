@@ -1,4 +1,4 @@
-namespace s2poWlrSRTes2mq5Smi
+namespace ParcelDrawingSettings
 {
     using System;
     using System.Collections.Generic;

@@ -9,7 +9,7 @@ using System.Data;
 using SkyNet;
 using CoreSYS2;
 
-namespace s2poWlrSRTes2mq5Smi
+namespace ParcelDrawingSettings
 {
     partial class rZiVeorLiJhpLm2Oggn : TitleCenForm
     {
