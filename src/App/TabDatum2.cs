@@ -5,7 +5,7 @@ namespace TreeNavigation
     using System.Drawing;
     using System.Windows.Forms;
     using CoreUI;
-    using JnySEytFCOid0k52mNH;
+    using ParcelGroups;
     using LandParcels;
 
     internal class NodeTreeControl : UserControl

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using PropertyAreas;
 using Households;
 using BuildingAreas;
-using JnySEytFCOid0k52mNH;
+using ParcelGroups;
 using LandParcels;
 using ParcelLabeling;
 using AreaReport;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using LandParcels;
 using SkyGIS.Engine.CadDatOp;
 
-namespace JnySEytFCOid0k52mNH
+namespace ParcelGroups
 {
 	/// <summary>选出的一组宗地（导出成果包时一包里的宗地，也是宗地结构树的建树者；也写作 OFbemut1BDGdgQET6ti、StructureNodeBuilder）</summary>
 	class ParcelSelection

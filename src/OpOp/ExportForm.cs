@@ -65,7 +65,7 @@ namespace App.Export
             for (int xx=0;xx<itemlist.Count;xx++)
 			{
 				var list = itemlist[xx];
-				JnySEytFCOid0k52mNH.ParcelSelection wp = new JnySEytFCOid0k52mNH.ParcelSelection(list);
+				ParcelGroups.ParcelSelection wp = new ParcelGroups.ParcelSelection(list);
 				
 				outname = list[0].DetailText+StringTable.StringTable.GetStringByToken(3380); 	
 				//gdb路径
@@ -223,13 +223,13 @@ namespace App.Export
 
 		}
 		
-		void ExportParcelLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.ParcelSelection wp)
+		void ExportParcelLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, ParcelGroups.ParcelSelection wp)
 		{
 			
 			WriteParcelShapeLayer(folderpath, desRef, RalvoDor.AppHost.zd字段.宗地, zdYaosuDD);
 		}
 
-		void ExportBuildingLayer2(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.ParcelSelection wp)
+		void ExportBuildingLayer2(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, ParcelGroups.ParcelSelection wp)
 		{
 			
 			WriteParcelShapeLayer(folderpath, desRef, RalvoDor.AppHost.zd字段.自然幢, zdYaosuDD);
@@ -299,14 +299,14 @@ namespace App.Export
 
 		}
 		
-		void ExportLogicalBuildingLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.ParcelSelection wp)
+		void ExportLogicalBuildingLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, ParcelGroups.ParcelSelection wp)
 		{
 			
 			WriteParcelShapeLayer(folderpath, desRef, RalvoDor.AppHost.zd字段.逻辑幢, zdYaosuDD);
 
 		}
 		
-		void ExportBoundaryLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, JnySEytFCOid0k52mNH.ParcelSelection wp)
+		void ExportBoundaryLayer(string folderpath,string desRef, List<LandParcels.ParcelBuilding> zdYaosuDD, ParcelGroups.ParcelSelection wp)
 		{
 			this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + CoreSYS.OSEnvironment.GetDirName( folderpath );
 			CoreSYS.OS.DoEvents();

@@ -11,7 +11,7 @@ using BuildingFloors2;
 using BuildingAreaReports;
 using ParcelLabeling;
 using AreaReport;
-using JnySEytFCOid0k52mNH;
+using ParcelGroups;
 using Strings = StringTable.StringTable;
 
 namespace App.Export

@@ -9,7 +9,7 @@ namespace App.Export
     using FieldData;
     using HouseholdMembers;
     using Households;
-    using JnySEytFCOid0k52mNH;
+    using ParcelGroups;
     using LandParcels;
     using ParcelLabeling;
     using PropertyAreas;
@@ -28,7 +28,7 @@ namespace App.Export
     internal partial class ExportForm : TitleCenForm
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportParcelLayers(string lsX, string layName, List<ParcelBuilding> s界址点, JnySEytFCOid0k52mNH.ParcelSelection 方式)
+        private void ExportParcelLayers(string lsX, string layName, List<ParcelBuilding> s界址点, ParcelGroups.ParcelSelection 方式)
         {
             this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
             OS.DoEvents(0);
@@ -67,7 +67,7 @@ namespace App.Export
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportBuildingLayers(string lsX, string layName, List<ParcelBuilding> s界址区, JnySEytFCOid0k52mNH.ParcelSelection 方式)
+        private void ExportBuildingLayers(string lsX, string layName, List<ParcelBuilding> s界址区, ParcelGroups.ParcelSelection 方式)
         {
             LayerExportState igObj = new LayerExportState();
             this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
@@ -109,7 +109,7 @@ namespace App.Export
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportBoundaryLines(string lsX, string layName, List<ParcelBuilding> s界址线, JnySEytFCOid0k52mNH.ParcelSelection 方式)
+        private void ExportBoundaryLines(string lsX, string layName, List<ParcelBuilding> s界址线, ParcelGroups.ParcelSelection 方式)
         {
             BoundaryExportState clObj = new BoundaryExportState();
             this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
@@ -140,7 +140,7 @@ namespace App.Export
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ExportHouseholdRecords(string lsX, string layName, List<ParcelBuilding> s户, JnySEytFCOid0k52mNH.ParcelSelection 方式)
+        private void ExportHouseholdRecords(string lsX, string layName, List<ParcelBuilding> s户, ParcelGroups.ParcelSelection 方式)
         {
             this.statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(lsX);
             OS.DoEvents(0);

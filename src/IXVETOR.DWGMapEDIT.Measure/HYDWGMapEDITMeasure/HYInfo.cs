@@ -14,7 +14,7 @@ using Telemetry;
 using BuildingAreaReports;
 using Households;
 using LandParcels;
-using JnySEytFCOid0k52mNH;
+using ParcelGroups;
 using SkyGIS;
 
 using System.Windows.Forms;

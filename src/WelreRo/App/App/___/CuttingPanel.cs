@@ -123,7 +123,7 @@ namespace App.CadDatErrors
                 atNode.Text += string.Format(StringTable.StringTable.GetStringByToken(47542), shu, spots, yss);
                 atNode.Tag = item_i;
                 tn3.Add(atNode);
-                JnySEytFCOid0k52mNH.ParcelSelection builder = new JnySEytFCOid0k52mNH.ParcelSelection(item_i);
+                ParcelGroups.ParcelSelection builder = new ParcelGroups.ParcelSelection(item_i);
                 atNode.Nodes.AddRange(builder.BuildParcelNodes(NodeContextMenu, null, true).ToArray());
             }
             foreach (TreeNode item in tn3)

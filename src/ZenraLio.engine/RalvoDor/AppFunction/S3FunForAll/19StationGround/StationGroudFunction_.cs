@@ -137,7 +137,7 @@ namespace App.CadDatErrors
                 return;
             }
 
-            processor.all = new JnySEytFCOid0k52mNH.ParcelSelection(CurrentItems);
+            processor.all = new ParcelGroups.ParcelSelection(CurrentItems);
             processor.ownerFunction = new BuildingExportUI.ExportOptionsForm((string)ConcatPaths(Strings.GetStringByToken(47972), processor.name), processor.all, processor.isFenHu);
             processor.ownerFunction.ShowDialog();
             if (!processor.ownerFunction.IsSaved)
@@ -364,7 +364,7 @@ namespace BuildingExportUI
         readonly CheckBox 输出纯公摊面积楼层 = new CheckBox();
         readonly CheckBox 旋转指北针 = new CheckBox();
 
-        public ExportOptionsForm(string title, JnySEytFCOid0k52mNH.ParcelSelection all, bool isFenHu)
+        public ExportOptionsForm(string title, ParcelGroups.ParcelSelection all, bool isFenHu)
         {
             Title = title;
             Text = title;
