@@ -92,11 +92,11 @@ public class ModelTests
 		table.dats.Add(new 字段项("基本信息", "标题", "", "", "", autoType.自动生成字段, "%权利人%的宗地（%面积%平方米）"));
 		ObjDat dat = Record("QLR", "张三", "面积", "100");
 
-		List<CadLabeling.CadLabelTag> tags = ParcelDataLoader.Instance.CollectFromSource(table, () => new List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> { new ndUHAUXXECybaI7b0OT.CadObjectWrapper(null, dat) });
+		List<CadLabeling.CadLabelTag> tags = ParcelDataLoader.Instance.CollectFromSource(table, () => new List<ParcelDataSources.CadObjectWrapper> { new ParcelDataSources.CadObjectWrapper(null, dat) });
 
 		Assert.Equal(new[] { "张三", "张三的宗地（100平方米）" }, tags.Single().Fields.Select(f => f.GetCachedValue()));
 		ObjDat unnamed = Record("面积", "100");   // an empty field is rendered with its own default
-		tags = ParcelDataLoader.Instance.CollectFromSource(table, () => new List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> { new ndUHAUXXECybaI7b0OT.CadObjectWrapper(null, unnamed) });
+		tags = ParcelDataLoader.Instance.CollectFromSource(table, () => new List<ParcelDataSources.CadObjectWrapper> { new ParcelDataSources.CadObjectWrapper(null, unnamed) });
 		Assert.Equal("无名的宗地（100平方米）", tags.Single().Fields[1].GetCachedValue());
 	}
 

@@ -25,7 +25,7 @@ namespace Cadastre.Parcel
 	/// </summary>
 	internal partial class ParcelDataLoader
 	{
-		public delegate List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> ItemSource();
+		public delegate List<ParcelDataSources.CadObjectWrapper> ItemSource();
 
 		#region 静态
 		/// <summary>
@@ -84,11 +84,11 @@ namespace Cadastre.Parcel
 					{
 						objs = CollectFromSource(zb.宗地, () =>
 							{
-								List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> dats = new List<ndUHAUXXECybaI7b0OT.CadObjectWrapper>();
+								List<ParcelDataSources.CadObjectWrapper> dats = new List<ParcelDataSources.CadObjectWrapper>();
 								for (int i = 0; i < 权属线s.Count; i++)
 								{
 									var qsx = 权属线s[i];
-									dats.Add(new ndUHAUXXECybaI7b0OT.CadObjectWrapper(qsx, qsx.ParcelObject));
+									dats.Add(new ParcelDataSources.CadObjectWrapper(qsx, qsx.ParcelObject));
 								}
 								return dats;
 							});
@@ -98,7 +98,7 @@ namespace Cadastre.Parcel
 					{
 						objs = CollectFromSource(zb.界址线, ()=> 
 							{
-								List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> dats = new List<ndUHAUXXECybaI7b0OT.CadObjectWrapper>();
+								List<ParcelDataSources.CadObjectWrapper> dats = new List<ParcelDataSources.CadObjectWrapper>();
 								for (int i = 0; i < 权属线s.Count; i++)
 								{
 									var qsx = 权属线s[i];	
@@ -107,7 +107,7 @@ namespace Cadastre.Parcel
 										for(int j = 0;j<bodyObj.ver.四至.lines.Count;j++)
 										{
 											V3dLine line = bodyObj.ver.四至.lines[j];
-											ndUHAUXXECybaI7b0OT.CadObjectWrapper dat = new ndUHAUXXECybaI7b0OT.CadObjectWrapper(qsx,line.jzx as ObjDat);
+											ParcelDataSources.CadObjectWrapper dat = new ParcelDataSources.CadObjectWrapper(qsx,line.jzx as ObjDat);
 											dats.Add(dat);
 										}																		
 									});
@@ -120,7 +120,7 @@ namespace Cadastre.Parcel
 					{
 						objs = CollectFromSource(zb.界址点, ()=> 
 							{
-								List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> dats = new List<ndUHAUXXECybaI7b0OT.CadObjectWrapper>();
+								List<ParcelDataSources.CadObjectWrapper> dats = new List<ParcelDataSources.CadObjectWrapper>();
 								for (int i = 0; i < 权属线s.Count; i++)
 								{
 									var qsx = 权属线s[i];	
@@ -130,7 +130,7 @@ namespace Cadastre.Parcel
 										{
 											V3dLine line = bodyObj.ver.四至.lines[j];
 											if(line.p1.tem共点队列.Count == 0) continue;
-											ndUHAUXXECybaI7b0OT.CadObjectWrapper dat = new ndUHAUXXECybaI7b0OT.CadObjectWrapper(qsx,line.jzd as ObjDat);
+											ParcelDataSources.CadObjectWrapper dat = new ParcelDataSources.CadObjectWrapper(qsx,line.jzd as ObjDat);
 											dats.Add(dat);
 										}		
 									});
@@ -143,13 +143,13 @@ namespace Cadastre.Parcel
 					{
 						objs = CollectFromSource(zb.自然幢, ()=>
 						{
-							List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> dats = new List<ndUHAUXXECybaI7b0OT.CadObjectWrapper>();
+							List<ParcelDataSources.CadObjectWrapper> dats = new List<ParcelDataSources.CadObjectWrapper>();
 							for(int i = 0;i<权属线s.Count;i ++)
 							{
 								var djds = 权属线s[i].Buildings;
 								foreach (var djd in djds)
 								{
-									dats.Add(new ndUHAUXXECybaI7b0OT.CadObjectWrapper(djd, djd.ObjData));
+									dats.Add(new ParcelDataSources.CadObjectWrapper(djd, djd.ObjData));
 								}
 							}								
 							return dats;
@@ -160,7 +160,7 @@ namespace Cadastre.Parcel
 					{
 						objs = CollectFromSource(zb.逻辑幢, () =>
 							{
-								List<ndUHAUXXECybaI7b0OT.CadObjectWrapper> dats = new List<ndUHAUXXECybaI7b0OT.CadObjectWrapper>();
+								List<ParcelDataSources.CadObjectWrapper> dats = new List<ParcelDataSources.CadObjectWrapper>();
 								for(int i = 0;i<权属线s.Count;i ++)
 								{
 									var djds = 权属线s[i].Buildings;
@@ -170,7 +170,7 @@ namespace Cadastre.Parcel
 										{
 											foreach(var j in d.GetAllObjects())
 											{
-												dats.Add(new ndUHAUXXECybaI7b0OT.CadObjectWrapper(d,j));
+												dats.Add(new ParcelDataSources.CadObjectWrapper(d,j));
 											}
 										}
 									}
@@ -197,7 +197,7 @@ namespace Cadastre.Parcel
 			}
 			
 			//2.创建宗地要素	
-			CoreSYS.ThreadTask<ndUHAUXXECybaI7b0OT.CadObjectWrapper>.Run(
+			CoreSYS.ThreadTask<ParcelDataSources.CadObjectWrapper>.Run(
 					AppHost.AppContext.sz禁用多线程,
 					dats,
 					fundat =>

@@ -1,7 +1,7 @@
 using SkyGe.GisBase;
 using CadLabeling;
 
-namespace ndUHAUXXECybaI7b0OT {
+namespace ParcelDataSources {
 class CadObjectWrapper
 {
     public CadLabelTag Style;
