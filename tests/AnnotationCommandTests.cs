@@ -159,7 +159,7 @@ public class AnnotationCommandTests
 	public void JlzjWritesEachEdgeLengthOutsideAndSharedEdgesOnce()
 	{
 		Drawing();
-		Cad.OnDialog<rt1PUKHmTBJDH6bi4VT.ecEuIYHWT9XItL6GS1W>(f =>
+		Cad.OnDialog<DistanceLabelSettings.ecEuIYHWT9XItL6GS1W>(f =>
 		{
 			Field<CheckBox>(f, "不重复").Checked = true;
 			Field<Button>(f, "ok").PerformClick();
@@ -171,7 +171,7 @@ public class AnnotationCommandTests
 		Assert.Contains(texts, t => Math.Abs(t.Position.X - 5) < 1e-9 && t.Position.Y < 0);
 		Assert.True(AppHost.AppContext.jlzj.不进行重复注记);
 		Assert.All(texts, t => Assert.True(t.TextStyle.IsNull));   // no 字体样式: the default style
-		Cad.OnDialog<rt1PUKHmTBJDH6bi4VT.ecEuIYHWT9XItL6GS1W>(f =>
+		Cad.OnDialog<DistanceLabelSettings.ecEuIYHWT9XItL6GS1W>(f =>
 		{
 			Field<TextBox>(f, "样式").Text = "Standard";
 			Field<Button>(f, "ok").PerformClick();

@@ -4,7 +4,7 @@ using CoreUI;
 using LanriNex;
 using RalvoDor;
 
-namespace rt1PUKHmTBJDH6bi4VT
+namespace DistanceLabelSettings
 {
 	/// <summary>多段线距离批量注记的设置（jlConf）。确定时写回设置，dRx4DjTQHs 为 true。</summary>
 	public class ecEuIYHWT9XItL6GS1W : TitleCenForm

@@ -40,7 +40,7 @@ namespace RalvoDor
             foreach (var item in rets)
                 zdnames.AddRange(item.zd.GetZDnames());
             zdnames = DatServices.sc删除重复<string>(zdnames, t => t);
-            var form = new rt1PUKHmTBJDH6bi4VT.ecEuIYHWT9XItL6GS1W(AppHost.AppContext.jlzj, zdnames.ToArray());
+            var form = new DistanceLabelSettings.ecEuIYHWT9XItL6GS1W(AppHost.AppContext.jlzj, zdnames.ToArray());
             form.ShowDialog();
             if (form.dRx4DjTQHs == false)
                 return;
