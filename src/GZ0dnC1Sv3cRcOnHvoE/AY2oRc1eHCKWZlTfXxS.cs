@@ -5,7 +5,7 @@ using SkyEngin.ZJEngin;
 using SkyGe.GisBase;
 using SkyGIS.Engine.CadDatOp;
 
-namespace GZ0dnC1Sv3cRcOnHvoE
+namespace DistanceLabeling
 {
 	/// <summary>多段线距离注记（jlzj）：按 jlConf 注记一个面的各边长</summary>
 	public static class AY2oRc1eHCKWZlTfXxS

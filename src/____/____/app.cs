@@ -70,7 +70,7 @@ namespace RalvoDor
                     SkyGIS.o.e.sel.OutMsg(string.Format("第{0}/{1}个", i, rets.Count));
                     CoreSYS.OS.DoEvents(0);
                 }
-                GZ0dnC1Sv3cRcOnHvoE.AY2oRc1eHCKWZlTfXxS.XNmrkCncZf(AppHost.AppContext.jlzj, item, item, AppHost.AppContext.jlzj.注记在外部);
+                DistanceLabeling.AY2oRc1eHCKWZlTfXxS.XNmrkCncZf(AppHost.AppContext.jlzj, item, item, AppHost.AppContext.jlzj.注记在外部);
                 item.tagBool = true;
             }
 
