@@ -149,7 +149,7 @@ public class AnnotationCommandTests
 	public void QyxDrawsALeaderBetweenThePickedPoints()
 	{
 		Drawing();
-		Cad.OnDialog<EeXqMnHYCMNghlYFRoL.MmtQNfHveb2vBtOuKq3>(f => Field<Button>(f, "draw").PerformClick());
+		Cad.OnDialog<LeaderLines.MmtQNfHveb2vBtOuKq3>(f => Field<Button>(f, "draw").PerformClick());
 		Cad.Run("qyx", "5,5", "30,20", "");
 		var lead = Assert.Single(o.GetAllObjs_("牵引线"));
 		Assert.Equal(new[] { 5.0, 5, 30, 20 }, lead.ver.ps.SelectMany(p => new[] { p.x, p.y }));

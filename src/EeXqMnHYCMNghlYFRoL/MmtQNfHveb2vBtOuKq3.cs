@@ -5,7 +5,7 @@ using CoreUI;
 using SkyGe.GisBase;
 using SkyGIS.Engine.CadDatOp;
 
-namespace EeXqMnHYCMNghlYFRoL
+namespace LeaderLines
 {
 	/// <summary>
 	/// 绘制牵引线（qyx）：给出图层，按“绘制”后在图上逐条取起点（注记的对象）和终点（注记处），

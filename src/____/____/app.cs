@@ -244,7 +244,7 @@ namespace RalvoDor
         [功能(图标 = "资源\\功能.png", 功能名称 = "绘制牵引线", 排序 = 7, 相关网址 = "",分隔符 = true, 默认命令 = "qyx")]
         public void 绘制牵引线()
         {
-            var form = new EeXqMnHYCMNghlYFRoL.MmtQNfHveb2vBtOuKq3();
+            var form = new LeaderLines.MmtQNfHveb2vBtOuKq3();
             form.ShowDialog();
         }
 
