@@ -104,7 +104,7 @@ namespace TDQQ.aTool.InImage
 
         public string Get00(string zb)
         {
-            int expzbW = UEbWXU1QjEwDRUNSo7q.D7vDVy1sEkWV7qQEx4o.pBkU6GwuOl.ToString().Length;
+            int expzbW = CoordinatePrecision.D7vDVy1sEkWV7qQEx4o.pBkU6GwuOl.ToString().Length;
             int nowzbC = 0, nowzbW;
             for (int i = zb.Length - 1; i >= 0; i--)
             {
