@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using CoreUI;
 
-namespace OHcRDPp9LJspsMwmSL9
+namespace RelationEditing
 {
 	internal class RelationEditForm : CenForm
 	{
