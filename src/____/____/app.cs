@@ -40,7 +40,7 @@ namespace RalvoDor
             foreach (var item in rets)
                 zdnames.AddRange(item.zd.GetZDnames());
             zdnames = DatServices.sc删除重复<string>(zdnames, t => t);
-            var form = new rt1PUKHmTBJDH6bi4VT.DistanceLabelForm(AppHost.AppContext.jlzj, zdnames.ToArray());
+            var form = new DistanceLabelSettings.DistanceLabelForm(AppHost.AppContext.jlzj, zdnames.ToArray());
             form.ShowDialog();
             if (form.Confirmed == false)
                 return;
@@ -70,7 +70,7 @@ namespace RalvoDor
                     SkyGIS.o.e.sel.OutMsg(string.Format("第{0}/{1}个", i, rets.Count));
                     CoreSYS.OS.DoEvents(0);
                 }
-                GZ0dnC1Sv3cRcOnHvoE.PolylineDistanceLabels.WriteEdgeLabels(AppHost.AppContext.jlzj, item, item, AppHost.AppContext.jlzj.注记在外部);
+                DistanceLabeling.PolylineDistanceLabels.WriteEdgeLabels(AppHost.AppContext.jlzj, item, item, AppHost.AppContext.jlzj.注记在外部);
                 item.tagBool = true;
             }
 
@@ -244,7 +244,7 @@ namespace RalvoDor
         [功能(图标 = "资源\\功能.png", 功能名称 = "绘制牵引线", 排序 = 7, 相关网址 = "",分隔符 = true, 默认命令 = "qyx")]
         public void 绘制牵引线()
         {
-            var form = new EeXqMnHYCMNghlYFRoL.LeaderLineForm();
+            var form = new LeaderLines.LeaderLineForm();
             form.ShowDialog();
         }
 
