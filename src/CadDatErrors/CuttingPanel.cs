@@ -31,7 +31,7 @@ namespace App.CadDatErrors
         private void SaveLocateSettings(object a, EventArgs b)
         {
             ((RalvoDor.记忆)GetAppObject()).is预览_开启定位 = IsChecked(FilterCheck);
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+            RalvoDor.AppHost.AppContext.保存();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -68,7 +68,7 @@ namespace LayerSelection4
             RalvoDor.AppHost.AppContext.layer_qs = src_图层名称;
             RalvoDor.AppHost.AppContext.layer_fw = src_fw;
             RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框 = !showSummaryCheckBox.Checked;
-            ((RalvoDor.序列化支持)(RalvoDor.AppHost.AppContext)).保存();
+            RalvoDor.AppHost.AppContext.保存();
             isOK = true;
             this.Close();
         }

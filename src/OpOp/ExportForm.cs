@@ -18,9 +18,9 @@ namespace App.Export
 		public string PackageProject(string folder, string outname, List<
 		LandParcels.ParcelBuilding> ZdSelect,bool IsFenzuAllInOne, bool IsZdFenzu, ref List<string> md5)
         {
-			((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
-			((RalvoDor.序列化支持)RalvoDor.AppHost.zd字段).保存();
-			((RalvoDor.序列化支持)RalvoDor.AppHost.zd字典).保存();
+			RalvoDor.AppHost.AppContext.保存();
+			RalvoDor.AppHost.zd字段.保存();
+			RalvoDor.AppHost.zd字典.保存();
 			
 			CoreSYS.OSEnvironment.CreateDirectory(folder);
 			string verpack = folder+StringTable.StringTable.GetStringByToken(54870)+RalvoDor.DatServices.get年月日时分秒文件名(DateTime.Now)+StringTable.StringTable.GetStringByToken(52938);

@@ -24,7 +24,7 @@ namespace App.Grid
             GroupBuilder builder = new GroupBuilder();
             builder.Owner = this;
             GC.Collect();
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+            RalvoDor.AppHost.AppContext.保存();
             if (户objs.Count == 0)
             {
                 MessageBox.Show("请先选择数据后进行操作");
@@ -80,7 +80,7 @@ namespace App.Grid
                 RalvoDor.AppHost.AppContext.gj户信息.gj对应关系.Add(new RalvoDor.配置项(item.名称, item.值));
             }
 
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+            RalvoDor.AppHost.AppContext.保存();
             GC.Collect();
             ObjListExtensions.ForEachWithProgress(户objs, StringTable.StringTable.GetStringByToken(66268), new ObjListExtensions.ObjAction(builder.BuildGroups), 1, true);
             MainSplitter.Visible = false;

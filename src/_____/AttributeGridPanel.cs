@@ -186,7 +186,7 @@ namespace App.Grid
 				return;
 			}
 			((记忆)GetAppInstance()).gj户信息 = form.LinkSettings;
-			((序列化支持)AppHost.AppContext).保存();
+			AppHost.AppContext.保存();
 			ActiveSession = new AttachChecker();
 			ActiveSession.AttachConfig = ((记忆)GetAppInstance()).gj户信息.GetGJdat();
 			ActiveSession.CadDocument = AppHost.AppContext.gj户信息;
@@ -253,7 +253,7 @@ namespace App.Grid
 			if (fieldName == StringTable.StringTable.GetStringByToken(26884))
 			{
 				AppHost.AppContext.sz权利人 = field.引用字段;
-				((序列化支持)AppHost.AppContext).保存();
+				AppHost.AppContext.保存();
 			}
 			string text = field.字段名;
 			if (StringNotEquals(field.引用字段, ""))

@@ -60,7 +60,7 @@ namespace LabEditor
 		void ButOkClick(object sender, EventArgs e)
 		{
 			filterGridControl1.SaveFilter();
-			((RalvoDor.序列化支持)AppHost.AppContext).保存();
+			AppHost.AppContext.保存();
 			打开设定实验室窗体 = true;
 			this.Close();
 		}

@@ -150,7 +150,7 @@ namespace ParcelLabeling
                     foreach (var 外 in qsx.GetBodyDat())
                         foreach (var 内 in 面.GetBodyDat())
                         {
-                            if (外.ver.box.包围盒是否重叠(内.ver, ((RalvoDor.记忆)RalvoDor.AppHost.AppContext).sz外推距离))
+                            if (外.ver.box.包围盒是否重叠(内.ver, RalvoDor.AppHost.AppContext.sz外推距离))
                                 外.body.Add(StringTable.StringTable.GetStringByToken(31498), 面);
                         }
                 }

@@ -36,7 +36,7 @@ namespace ParcelBuildingEditor
             InitializeForm(this);
             InitializeComponent();
 
-            jz = ((记忆)AppHost.AppContext).jz建筑;
+            jz = AppHost.AppContext.jz建筑;
 
             this.combox_zjfw_font.Text = jz.zj_fw_fontName;
             ComboBox.ObjectCollection obj = this.combox_zjfw_font.Items;
@@ -160,7 +160,7 @@ namespace ParcelBuildingEditor
                 }
             }
 
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             根据建筑物生成分类();
          }
 
@@ -348,7 +348,7 @@ namespace ParcelBuildingEditor
             if (form.ownershipChanged)
             {
                 qbs.Add(jzw);
-                ((序列化支持)AppHost.AppContext).保存();
+                AppHost.AppContext.保存();
                 this.RefreshTrees(true);
             }
         }
@@ -448,7 +448,7 @@ namespace ParcelBuildingEditor
                     }
                 }
 
-                ((序列化支持)AppHost.AppContext).保存();
+                AppHost.AppContext.保存();
                 this.RefreshTrees(true);
                 return;
             }
@@ -461,7 +461,7 @@ namespace ParcelBuildingEditor
                 if (form.ownershipChanged)
                 {
                     t.SetCopy(lsjzw[0]);
-                    ((序列化支持)AppHost.AppContext).保存();
+                    AppHost.AppContext.保存();
                     this.RefreshTrees(true);
                 }
             }
@@ -488,7 +488,7 @@ namespace ParcelBuildingEditor
                 jz.qb全部.Remove(t);
             }
 
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             this.RefreshTrees(false);
         }
 
@@ -503,7 +503,7 @@ namespace ParcelBuildingEditor
             {
                 jz.qb全部.Insert(0, lsjzw[i]);
             }
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             this.RefreshTrees(false);
         }
 
@@ -520,7 +520,7 @@ namespace ParcelBuildingEditor
                 jz.qb全部.Add(tt);
             }
 
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             this.RefreshTrees(false);
         }
 
@@ -584,7 +584,7 @@ namespace ParcelBuildingEditor
                     jz.qb全部[i] = jzw;
                 }
             }
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             this.RefreshTrees(false);
         }
 
@@ -640,7 +640,7 @@ namespace ParcelBuildingEditor
                     jz.qb全部[i] = jzw;
                 }
             }
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             this.RefreshTrees(false);
         }
 
@@ -704,7 +704,7 @@ namespace ParcelBuildingEditor
                 var data = FileHelper.wjddx文件到对象<jz建筑>(f);
                 if (UiHelper.sfk是否框("这可能会覆盖当前，进行操作吗? " + f))
                 {
-                    ((记忆)AppHost.AppContext).jz建筑 = data;
+                    AppHost.AppContext.jz建筑 = data;
                     this.jz = data;
                     RefreshTrees(true);
                     UiHelper.qpk气泡框(ct, "缓存成功");
@@ -730,7 +730,7 @@ namespace ParcelBuildingEditor
             jz.zj_fw_fontName = this.combox_zjfw_font.Text;
             jz.zj_fw_fontSize = this.txtxt_search.Text;
             jz.initZD();
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
         }
 
         #endregion

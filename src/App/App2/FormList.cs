@@ -105,7 +105,7 @@ namespace ParcelLabeling
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string GetLabelText(ObjDat a)
         {
-            var b = (RalvoDor.AppHost.AppContext as RalvoDor.记忆).jz建筑.Get取建筑物(a.zd.CASS码_前缀);
+            var b = RalvoDor.AppHost.AppContext.jz建筑.Get取建筑物(a.zd.CASS码_前缀);
 
             if (b != null)
             {

@@ -33,9 +33,9 @@ namespace LabInput
             Confirmed = true;
             ParseRequested = this.executeLabelCheckBox.Checked;
             RalvoDor.AppHost.AppContext.TongShe解析 = this.ParseRequested;
-            ((RalvoDor.记忆)RalvoDor.AppHost.AppContext).TongShe文本 = this.InputText;
-            ((RalvoDor.记忆)RalvoDor.AppHost.AppContext).TongShe执行标签 = this.executeLabelCheckBox.Checked;
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+            RalvoDor.AppHost.AppContext.TongShe文本 = this.InputText;
+            RalvoDor.AppHost.AppContext.TongShe执行标签 = this.executeLabelCheckBox.Checked;
+            RalvoDor.AppHost.AppContext.保存();
             base.Close();
         }
 

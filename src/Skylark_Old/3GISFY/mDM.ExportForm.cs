@@ -54,7 +54,7 @@ namespace App.Export {
                     a.Add(t.tag4 as LandParcels.ParcelBuilding);
                 }
 
-                Owner.PackageProject(saveDir, name, PromptHelper.TopologyCheckForm.Instance.Results.ObjectCollector.Parcels, ((RalvoDor.记忆)RalvoDor.AppHost.AppContext).zbx_按村输出, RalvoDor.AppHost.AppContext.zbx_按宗输出, ref md5s);
+                Owner.PackageProject(saveDir, name, PromptHelper.TopologyCheckForm.Instance.Results.ObjectCollector.Parcels, RalvoDor.AppHost.AppContext.zbx_按村输出, RalvoDor.AppHost.AppContext.zbx_按宗输出, ref md5s);
             }
         }
 

@@ -102,7 +102,7 @@ namespace PromptHelper
 
 				qsLayers = RalvoDor.AppHost.AppContext.layer_qs.ToList();
 				fwLayers = LayerCheckForm.ExpandWithVariants(RalvoDor.AppHost.AppContext.layer_fw.ToList(), false);
-				zrzLayers = ((RalvoDor.记忆)RalvoDor.AppHost.AppContext).zrzLayers.ToList();
+				zrzLayers = RalvoDor.AppHost.AppContext.zrzLayers.ToList();
 				zrzLayers.Add(RalvoDor.AppHost.AppContext.zrz绘制图层);
 				zrzLayers = RalvoDor.DatServices.sc删除重复<string>(zrzLayers, x=>x);
 			}
@@ -229,7 +229,7 @@ namespace PromptHelper
 			confirmButton.Text = StringTable.StringTable.GetStringByToken(31566);
 			confirmButton.Click += OnConfirmClick;
 
-			checkDescription = string.Format(("检验项目说明：检查自然资{0}范围内的图斑图型质量和自然资图斑类型是否规范，最小面积{1}㎡，距离容差{2}m，顶点重合容差{3}M，{6}米范围的{4}°以上的别角，重合点忽略{5}米范围内的共线点，检验范围为{7}中的自然资；"),CoreSYS.ListHelper.ListToText<string>(RalvoDor.AppHost.AppContext.layer_fw,"、",""),((RalvoDor.记忆)RalvoDor.AppHost.AppContext).tp拓扑.zxmj最小面积,((RalvoDor.记忆)RalvoDor.AppHost.AppContext).tp拓扑.zdjl最短距离,((RalvoDor.记忆)RalvoDor.AppHost.AppContext).tp拓扑.tprc拓扑容差,((RalvoDor.记忆)RalvoDor.AppHost.AppContext).tp拓扑.zddj最大钝角,((RalvoDor.记忆)RalvoDor.AppHost.AppContext).tp拓扑.zxrj最小锐角,RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差,CoreSYS.ListHelper.ListToText<string>(RalvoDor.AppHost.AppContext.zrzLayers,"、",""));
+			checkDescription = string.Format(("检验项目说明：检查自然资{0}范围内的图斑图型质量和自然资图斑类型是否规范，最小面积{1}㎡，距离容差{2}m，顶点重合容差{3}M，{6}米范围的{4}°以上的别角，重合点忽略{5}米范围内的共线点，检验范围为{7}中的自然资；"),CoreSYS.ListHelper.ListToText<string>(RalvoDor.AppHost.AppContext.layer_fw,"、",""),RalvoDor.AppHost.AppContext.tp拓扑.zxmj最小面积,RalvoDor.AppHost.AppContext.tp拓扑.zdjl最短距离,RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,RalvoDor.AppHost.AppContext.tp拓扑.zddj最大钝角,RalvoDor.AppHost.AppContext.tp拓扑.zxrj最小锐角,RalvoDor.AppHost.AppContext.tp拓扑.jjrc夹角容差,CoreSYS.ListHelper.ListToText<string>(RalvoDor.AppHost.AppContext.zrzLayers,"、",""));
 
 			if (suppressView){
 				Results.ErrorCount();

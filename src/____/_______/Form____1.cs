@@ -410,7 +410,7 @@ namespace Cad.Sky.Forms
                     {
                         if ((obj.zd.CASS码_完整) != "")
                         {
-                            RalvoDor.jzw建筑物 a = (jzw建筑物)((记忆)GetMemoryObject()).jz建筑.Get取建筑物(obj.zd.CASS码_完整);
+                            RalvoDor.jzw建筑物 a = ((记忆)GetMemoryObject()).jz建筑.Get取建筑物(obj.zd.CASS码_完整);
                             if (a != null && !IsEqual(a.lx类型, jzwType.房屋) && !IsEqual(a.lx类型, jzwType.房屋附属))
                             {
                                 zsw装饰物.Add(obj);

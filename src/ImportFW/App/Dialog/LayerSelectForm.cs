@@ -181,7 +181,7 @@ namespace LayerSelectionForms
 
             RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框 = !showDoneCheckBox.Checked;
             RalvoDor.AppHost.AppContext.layer_fw = layerSelsView.GetSelNamesText();
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+            RalvoDor.AppHost.AppContext.保存();
 
             isOK = true;
             Close();

@@ -152,7 +152,7 @@ namespace App.Grid
         {
             ActionInvoker bj实例化数据 = new ActionInvoker();
             GC.Collect();
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+            RalvoDor.AppHost.AppContext.保存();
 
             if (objDats.Count == 0)
             {
@@ -221,7 +221,7 @@ namespace App.Grid
 
                 ResolveCadLayer().gj对应关系 = lfg;
             }
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+            RalvoDor.AppHost.AppContext.保存();
             MainSplitter.Visible = false;
 
             GC.Collect();

@@ -64,7 +64,7 @@ namespace CadastreEditor
 			this.boundaryLineEditor.RefreshFields();
 			this.boundaryPointEditor.RefreshFields();
 			this.logicalBuildingEditor.RefreshFields();
-			((序列化支持)this.totalTable).保存();
+			this.totalTable.保存();
 		}
 
 		private void BtnLoad_Click(object sender, System.EventArgs e)
@@ -79,7 +79,7 @@ namespace CadastreEditor
 					if (UiHelper.sfk是否框("是否替换为工程" + pathName))
 					{
 						this.totalTable.CopyTo(总表2);
-						((序列化支持)this.totalTable).保存();
+						this.totalTable.保存();
 						this.BindTables();
 						UiHelper.qpk气泡框(this.btnLoad, "载入成功");
 						this.totalTable.宗地.Set是否重新编译(true);
@@ -107,7 +107,7 @@ namespace CadastreEditor
 				if (!flag)
 				{
 					this.totalTable.CopyTo(总表2);
-					((序列化支持)this.totalTable).保存();
+					this.totalTable.保存();
 					this.BindTables();
 					UiHelper.qpk气泡框(this.btnLoad, "载入成功");
 				}

@@ -40,7 +40,7 @@ namespace App.Overlay
                     }
                     RalvoDor.AppHost.AppContext.m1outPath = outputDirDialog.Text;
 
-                    ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+                    RalvoDor.AppHost.AppContext.保存();
                     var outShp = System.IO.Path.Combine(RalvoDor.AppHost.AppContext.m1outPath, CoreSYS.OSEnvironment.GetDirName(RalvoDor.AppHost.AppContext.m1CodeShp));
                     SkyGe.GisVerOp.CopyShp(RalvoDor.AppHost.AppContext.m1CodeShp, outShp);
 

@@ -137,7 +137,7 @@ namespace LayerSelection.Dialogs
 
             RalvoDor.AppHost.AppContext.fw1_禁用重叠检查 = !chk房屋重叠检查.Checked;
             RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框 = !chk完成后弹出统计提示框.Checked;
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+            RalvoDor.AppHost.AppContext.保存();
 
             isOK = true;
             Close();
