@@ -67,7 +67,7 @@ namespace CadDataErrors
                 }
                 foreach (ObjectId id in selectedIds)
                 {
-                    Entity en = (Entity)SkyGIS.o.GetEn_(id, OpenMode.ForWrite);
+                    Entity en = SkyGIS.o.GetEn_(id, OpenMode.ForWrite);
                     if (en == null)
                     {
                         continue;
@@ -218,7 +218,7 @@ namespace CadDataErrors
         {
             foreach (EntityBinding c in savedColors)
             {
-                Entity en = (Entity)SkyGIS.o.GetEn_(c.TargetId, OpenMode.ForWrite);
+                Entity en = SkyGIS.o.GetEn_(c.TargetId, OpenMode.ForWrite);
                 if (en == null)
                 {
                     continue;

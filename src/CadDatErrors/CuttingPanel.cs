@@ -50,7 +50,7 @@ namespace App.CadDatErrors
             if (Catalog.PrimaryFilter.SourceLayerNames.Contains((string)GetLayerName(a)))
             {
                 if (a.en is Polyline && !Catalog.PrimaryFilter.SourceObjectsByOldId.ContainsKey(
-                     ((DBObject)a.en).ObjectId.OldId))
+                     a.en.ObjectId.OldId))
                     SkyGIS.o.DelEn_(a.en);
                 return;
             }

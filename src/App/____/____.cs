@@ -105,7 +105,7 @@ namespace RalvoDor
                             width = AppHost.AppContext.yxgm_默认宽度;
                         }
                         List<BoundaryPoint> ps = LanriNex.Tool.FenDiForm.V_L_M(item.ver.ps, width);
-                        ObjDat copy = new ObjDat((DBObject)SkyGIS.o.CopyEntity_(item.en), true, true);
+                        ObjDat copy = new ObjDat(SkyGIS.o.CopyEntity_(item.en), true, true);
                         copy.ver.ps = ps;
                         copy.ver.isClosed = true;
                         copy.ver.SaveVer_();
@@ -278,7 +278,7 @@ namespace RalvoDor
 
             foreach (ObjectId id2 in ObjectIds)
             {
-                ObjDat dat = new ObjDat((DBObject)SkyGIS.o.GetEn_(id2, OpenMode.ForWrite), false, true);
+                ObjDat dat = new ObjDat(SkyGIS.o.GetEn_(id2, OpenMode.ForWrite), false, true);
                 dat.ReadVer_(false);
                 dat.ReadZD_(false);
                 List<BoundaryPoint> rsl = new List<BoundaryPoint>();
@@ -317,7 +317,7 @@ namespace RalvoDor
 
             foreach (ObjectId id2 in ObjectIds)
             {
-                ObjDat dat = new ObjDat((DBObject)SkyGIS.o.GetEn_(id2, OpenMode.ForWrite), false, true);
+                ObjDat dat = new ObjDat(SkyGIS.o.GetEn_(id2, OpenMode.ForWrite), false, true);
                 dat.ReadVer_(false);
                 dat.ReadZD_(false);
                 List<BoundaryPoint> rsl = dat.ver.box.GetPs();
@@ -339,7 +339,7 @@ namespace RalvoDor
             List<ObjDat> objs = new List<ObjDat>();
             foreach (var item in ids)
             {
-                var dat = new ObjDat((DBObject)SkyGIS.o.GetEn_(item, OpenMode.ForWrite), false, true);
+                var dat = new ObjDat(SkyGIS.o.GetEn_(item, OpenMode.ForWrite), false, true);
                 objs.Add(dat);
                 dat.ReadVer_(false);
                 sfdge = dat.layerName;
@@ -401,7 +401,7 @@ namespace RalvoDor
                                                     {
                                                         if (item.ver.g.Contains(ver.g))
                                                         {
-                                                            dat = new ObjDat((DBObject)SkyGIS.o.CopyEntity_(item.en), true, true);
+                                                            dat = new ObjDat(SkyGIS.o.CopyEntity_(item.en), true, true);
                                                             break;
                                                         }
                                                     }
@@ -411,7 +411,7 @@ namespace RalvoDor
                                                 }
                                                 if (dat == null)
                                                 {
-                                                    dat = new ObjDat((DBObject)SkyGIS.o.CopyEntity_(objs[0].en), true, true);
+                                                    dat = new ObjDat(SkyGIS.o.CopyEntity_(objs[0].en), true, true);
                                                 }
                                                 dat.ver.ps = 矢量处理.ChongGou(ps);
                                                 dat.ver.SaveVer_();
@@ -467,7 +467,7 @@ namespace RalvoDor
                                     {
                                         if (ver.g.Contains(item2.ver.g))
                                         {
-                                            dat = new ObjDat((DBObject)SkyGIS.o.CopyEntity_(item2.en), true, true);
+                                            dat = new ObjDat(SkyGIS.o.CopyEntity_(item2.en), true, true);
                                             break;
                                         }
                                     }
@@ -477,7 +477,7 @@ namespace RalvoDor
                                 }
                                 if (dat == null)
                                 {
-                                    dat = new ObjDat((DBObject)SkyGIS.o.CopyEntity_(objs[0].en), true, true);
+                                    dat = new ObjDat(SkyGIS.o.CopyEntity_(objs[0].en), true, true);
                                 }
                                 dat.ver.ps = 矢量处理.ChongGou(item.vs);
                                 dat.ver.SaveVer_();
@@ -810,7 +810,7 @@ namespace RalvoDor
                     }
                 }
                 SkyGIS.o.e.sel.OutMsg(text);
-                CoreSYS.Steep.SteepShowhd((IntPtr)((IAcadApplication)SkyGIS.o.appCom).HWND, text);
+                CoreSYS.Steep.SteepShowhd((IntPtr)SkyGIS.o.appCom.HWND, text);
             }));
         }
     }

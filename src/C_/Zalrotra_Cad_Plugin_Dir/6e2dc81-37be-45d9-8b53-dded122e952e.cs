@@ -379,7 +379,7 @@ namespace CadLayerCheck
 		void RefreshInTransaction(RalvoDor.事务存取 access)
 		{
 			refreshButton.Click -= OnRefreshClick;
-			((Autodesk.AutoCAD.Windows.Window)view.Winx).Close();
+			view.Winx.Close();
 			ExecuteLayerCheck(false);
 		}
 	}

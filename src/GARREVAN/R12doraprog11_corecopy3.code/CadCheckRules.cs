@@ -30,12 +30,12 @@ namespace XvugkiNS1exproGBCb
             SkyGIS.Engine.CadDatOp.ObjDat label;
             if (copyEntity)
             {
-                label = new SkyGIS.Engine.CadDatOp.ObjDat((Autodesk.AutoCAD.DatabaseServices.DBObject)SkyGIS.o.CopyEntity_(entity), true, true);
+                label = new SkyGIS.Engine.CadDatOp.ObjDat(SkyGIS.o.CopyEntity_(entity), true, true);
                 ((Autodesk.AutoCAD.DatabaseServices.DBText)GetDbText(label)).TextString = text;
             }
             else
             {
-                label = new SkyGIS.Engine.CadDatOp.ObjDat((Autodesk.AutoCAD.DatabaseServices.DBObject)entity, true, true);
+                label = new SkyGIS.Engine.CadDatOp.ObjDat(entity, true, true);
                 label.DBText.TextString = text;
                 if (numberParts.Count != 0)
                 { DeleteEntity(GetEntityById(GetObjectId(numberParts[0].en), Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite)); }

@@ -221,7 +221,7 @@ namespace CadLayerFilter
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RefreshView(RalvoDor.事务存取 a)
 		{
-			((Autodesk.AutoCAD.Windows.Window)resultView.Winx).Close();
+			resultView.Winx.Close();
 			this.RunLayerFilter(false);
 		}
 

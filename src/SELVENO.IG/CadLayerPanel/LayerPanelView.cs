@@ -463,7 +463,7 @@ namespace CadLayerPanel
             {
                 tt.ObjData.ForBody(delegate (SkyGIS.Engine.CadDatOp.ObjDat body, SkyGIS.Engine.CadDatOp.ObjDat par)
                 {
-                    var en = (Autodesk.AutoCAD.DatabaseServices.Entity)SkyGIS.o.GetEn_(body.en.ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+                    var en = SkyGIS.o.GetEn_(body.en.ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
                     if (en != null)
                     {
                         en.Visible = true;

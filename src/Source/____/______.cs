@@ -237,7 +237,7 @@ namespace PropertyLineCheck
                 ErrorView.Close();
                 ErrorView = null;
             }
-            PaletteHost.palette = (Autodesk.AutoCAD.Windows.PaletteSet)SkyGIS.o.e.ui.CreatePalette("挂接修一修", "挂接修一修", (System.Windows.Forms.UserControl)PaletteHost, Autodesk.AutoCAD.Windows.DockSides.Left, Autodesk.AutoCAD.Windows.PaletteSetStyles.Snappable);
+            PaletteHost.palette = SkyGIS.o.e.ui.CreatePalette("挂接修一修", "挂接修一修", PaletteHost, Autodesk.AutoCAD.Windows.DockSides.Left, Autodesk.AutoCAD.Windows.PaletteSetStyles.Snappable);
         }
 
         public ViewCon ErrorView;

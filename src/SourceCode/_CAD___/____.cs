@@ -84,7 +84,7 @@ namespace App.Grid
 
             internal bool MatchesObjectId(ObjectId x)
             {
-                return x.OldId == ((DBObject)objdat.en).ObjectId.OldId;
+                return x.OldId == objdat.en.ObjectId.OldId;
             }
         }
 

@@ -266,7 +266,7 @@ namespace PromptHelper
 			object a,
 			EventArgs b
 		){
-			((Autodesk.AutoCAD.Windows.Window)resultView.Winx).Close();
+			resultView.Winx.Close();
 			ww.RunCmdT_One(new LanriNex.CmdFun(RunRefresh));
 		}
 
@@ -305,7 +305,7 @@ namespace PromptHelper
 			sel.OutMsg(("请放大地图观察最新的检查结果，完成核查后，请关闭cad检查程序窗口，再点击其他菜单功能。"));
 
 			fixButton.Click -= OnFixClick;
-			((Autodesk.AutoCAD.Windows.Window)resultView.Winx).Close();
+			resultView.Winx.Close();
 			suppressView = false;
 			RunTopologyCheck(false,"","","",true,true);
 		}

@@ -113,7 +113,7 @@ namespace CadObjectErrorCheck
         {
             TransactionHost.读写(t =>
             {
-                ((Autodesk.AutoCAD.Windows.Window)view.Winx).Close();
+                view.Winx.Close();
                 ShowErrorReport(false);
             });
         }

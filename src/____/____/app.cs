@@ -84,7 +84,7 @@ namespace RalvoDor
 
         static void ShowAutoCadMessage()
         {
-            CoreSYS.Steep.SteepShowhd((IntPtr)((Autodesk.AutoCAD.Interop.IAcadApplication)SkyGIS.o.appCom).HWND, StringTable.StringTable.GetStringByToken(33956));
+            CoreSYS.Steep.SteepShowhd((IntPtr)SkyGIS.o.appCom.HWND, StringTable.StringTable.GetStringByToken(33956));
         }
 
         [功能(图标 = "资源\\功能.png",功能名称 = "单行注记", 排序 =1, 相关网址 = "https://video.example/tutorial/?p=31", 分隔符 = true, 默认命令 = "zj1")]

@@ -114,7 +114,7 @@ namespace RalvoDor
                  obj2.ver.ps.Insert(index+1, p);
                  o.t(t =>
                  {
-                     var res = new ObjDat((DBObject)o.GetEn_(obj2.en.ObjectId, OpenMode.ForWrite), false, true);
+                     var res = new ObjDat(o.GetEn_(obj2.en.ObjectId, OpenMode.ForWrite), false, true);
                      res.ReadVer_(false);
                      res.ver.ps = obj2.ver.ps;
                      res.ver.SaveVer_();

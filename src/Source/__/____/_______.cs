@@ -241,7 +241,7 @@ namespace XvugkiNS1exproGBCb {
 			if (选择图形 == null) {
 				选择图形 = (node.tag as vsObj).tag_fw;
 			}
-			Entity entity = SkyGIS.o.GetEn_(((DBObject)选择图形.en).ObjectId, OpenMode.ForWrite);
+			Entity entity = SkyGIS.o.GetEn_(选择图形.en.ObjectId, OpenMode.ForWrite);
 			if (entity == null) {
 				SkyGIS.o.e.sel.OutMsg(string.Format(Strings.GetStringByToken(16706)));
 				return;

@@ -51,7 +51,7 @@ namespace Cad.Sky.Forms
                 Entity y = (Entity)GetEntityOf(GetObjectIdOf(obj.en), OpenMode.ForWrite);
                 if (y != null)
                 {
-                    ObjDat t = new ObjDat(((DBObject)y), true, false);
+                    ObjDat t = new ObjDat(y, true, false);
                     if (GetPointCount(obj.ver.ps) < 2)
                     {
                         if (obj.type.typeCAD == CadObjType.多段线)

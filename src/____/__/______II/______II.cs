@@ -168,7 +168,7 @@ internal static partial class CadCheckRules
                 {
                     continue;
                 }
-                if (((DBObject)matcher.Item.en).ObjectId.OldId == ((DBObject)a.en).ObjectId.OldId || a.body.GetObjRef(StringTable.GetStringByToken(83196)).objs.Where(matcher.IsSameObject2).Count() == 1)
+                if (matcher.Item.en.ObjectId.OldId == a.en.ObjectId.OldId || a.body.GetObjRef(StringTable.GetStringByToken(83196)).objs.Where(matcher.IsSameObject2).Count() == 1)
                 {
                     continue;
                 }
@@ -182,8 +182,8 @@ internal static partial class CadCheckRules
                         {
                             foreach (vsObj overlap in inter.vs)
                             {
-                                overlap.layer1 = ((Entity)a.en).Layer;
-                                overlap.layer2 = ((Entity)matcher.Item.en).Layer;
+                                overlap.layer1 = a.en.Layer;
+                                overlap.layer2 = matcher.Item.en.Layer;
                                 overlap.重叠判断对象1 = a;
                                 overlap.重叠判断对象2 = matcher.Item;
                                 idts.Add(overlap);
@@ -239,7 +239,7 @@ internal static partial class CadCheckRules
 
         internal bool IsSameObject(ObjDat t)
         {
-            return ((DBObject)GetEntity(t)).ObjectId.OldId == ((DBObject)Item.en).ObjectId.OldId;
+            return ((DBObject)GetEntity(t)).ObjectId.OldId == Item.en.ObjectId.OldId;
         }
     }
 }

@@ -13,9 +13,9 @@ namespace App.CadDatErrors
             {
                 if (Owner.Catalog.PrimaryFilter.SourceLayerNames.Contains(t.layerName))
                 {
-                    if (t.en is Polyline && !Owner.Catalog.PrimaryFilter.SourceObjectsByOldId.ContainsKey(((DBObject)t.en).ObjectId.OldId))
+                    if (t.en is Polyline && !Owner.Catalog.PrimaryFilter.SourceObjectsByOldId.ContainsKey(t.en.ObjectId.OldId))
                     {
-                        ObjZD zd = new ObjZD((DBObject)t.en);
+                        ObjZD zd = new ObjZD(t.en);
                         zd.SetZDvalue(StringTable.StringTable.GetStringByToken(84046), StringTable.StringTable.GetStringByToken(84046), true, false, CADCode.ZD);
                         zd.SaveObjZD_();
                     }
@@ -24,9 +24,9 @@ namespace App.CadDatErrors
 
                 if (Owner.Catalog.PrimaryFilter.ExtraLayerNames.Contains(t.layerName))
                 {
-                    if (t.en is Polyline && !Owner.Catalog.PrimaryFilter.TargetObjectsByOldId.ContainsKey(((DBObject)t.en).ObjectId.OldId))
+                    if (t.en is Polyline && !Owner.Catalog.PrimaryFilter.TargetObjectsByOldId.ContainsKey(t.en.ObjectId.OldId))
                     {
-                        ObjZD zd = new ObjZD((DBObject)t.en);
+                        ObjZD zd = new ObjZD(t.en);
                         zd.SetZDvalue(StringTable.StringTable.GetStringByToken(84046), StringTable.StringTable.GetStringByToken(84046), true, false, CADCode.ZD);
                         zd.SaveObjZD_();
                     }
@@ -35,9 +35,9 @@ namespace App.CadDatErrors
 
                 if (Owner.Catalog.PrimaryFilter.ExcludedLayerNames.Contains(t.layerName) && t.en is Polyline)
                 {
-                    if (!Owner.Catalog.PrimaryFilter.ExtraObjectsByOldId.ContainsKey(((DBObject)t.en).ObjectId.OldId))
+                    if (!Owner.Catalog.PrimaryFilter.ExtraObjectsByOldId.ContainsKey(t.en.ObjectId.OldId))
                     {
-                        ObjZD zd = new ObjZD((DBObject)t.en);
+                        ObjZD zd = new ObjZD(t.en);
                         zd.SetZDvalue(StringTable.StringTable.GetStringByToken(84046), StringTable.StringTable.GetStringByToken(84046), true, false, CADCode.ZD);
                         zd.SaveObjZD_();
                     }
@@ -117,8 +117,8 @@ namespace App.CadDatErrors
 
             internal bool IsOtherThanPair(ObjectId x)
             {
-                return x.OldId != ((DBObject)FirstObject.en).ObjectId.OldId
-                    && x.OldId != ((DBObject)SecondObject.en).ObjectId.OldId;
+                return x.OldId != FirstObject.en.ObjectId.OldId
+                    && x.OldId != SecondObject.en.ObjectId.OldId;
             }
         }
 
@@ -149,10 +149,10 @@ namespace App.CadDatErrors
 
             internal void DispatchObject(ObjDat obj)
             {
-                if (addIds.ContainsKey(((DBObject)obj.en).ObjectId.OldId))
+                if (addIds.ContainsKey(obj.en.ObjectId.OldId))
                     return;
 
-                string layer = ((Entity)obj.en).Layer;
+                string layer = obj.en.Layer;
                 string convertedLayer = LayerConverter.图层转义(layer);
 
                 ReadVersion(obj, false);
@@ -175,7 +175,7 @@ namespace App.CadDatErrors
                     {
                         ObjectFilter filter = new ObjectFilter();
                         filter.temObj = body;
-                        if (addIds.ContainsKey(((DBObject)filter.temObj.en).ObjectId.OldId))
+                        if (addIds.ContainsKey(filter.temObj.en.ObjectId.OldId))
                             addIds.Remove(GetObjectId(filter.temObj.en).OldId);
 
                         foreach (ObjDat same in curPolObjs.Where(filter.IsSameObject).ToList())

@@ -126,7 +126,7 @@ namespace RalvoDor
 			{
 				return;
 			}
-			ObjDat ydx = new ObjDat((DBObject)SkyGIS.o.GetEn_(id, OpenMode.ForWrite), true, true);
+			ObjDat ydx = new ObjDat(SkyGIS.o.GetEn_(id, OpenMode.ForWrite), true, true);
 			if (ydx.ver.ps.Count <= 1)
 			{
 				SkyGIS.o.e.sel.OutMsg("所选引线无效，请重新选择!");
@@ -135,7 +135,7 @@ namespace RalvoDor
 			for (int i = 0; i < objs.Count; i++)
 			{
 				var m = objs[i];
-				if (((DBObject)m.en).ObjectId.OldId == ((DBObject)ydx.en).ObjectId.OldId)
+				if (m.en.ObjectId.OldId == ydx.en.ObjectId.OldId)
 				{
 					objs.Remove(m);
 					break;
@@ -282,7 +282,7 @@ namespace RalvoDor
 			if ((object)bh.Position != null)
 			{
 				SkyGIS.o.d.layer.CreateLayer_(new string[] { 默认编号图层 });
-				LanriNex.MatrixOp.MoveToPoint((Entity)ObjDat.CreateDBText(bh.WriteLabelText).en, bh.Position, false);
+				LanriNex.MatrixOp.MoveToPoint(ObjDat.CreateDBText(bh.WriteLabelText).en, bh.Position, false);
 				列数量++;
 				AppHost.AppContext.zdbh默认文本 = 分区文本 + CoreSYS.Z.NumToText(列数量, 累加量, "r");
 				延时单击绘制();

@@ -142,7 +142,7 @@ namespace LandParcels
             realDat.ver = new ObjVer(new List<BoundaryPoint> { nLine.p1 }, null);
 
             //设置系统属性
-            r.dats.Add(new CoreSYS2.DataLabel("ID", ((DBObject)household.ParcelObject.en).ObjectId.OldId.ToString()));
+            r.dats.Add(new CoreSYS2.DataLabel("ID", household.ParcelObject.en.ObjectId.OldId.ToString()));
 
             r.dats.Add(new CoreSYS2.DataLabel("X", nLine.p1.y.ToString()));
 
@@ -210,7 +210,7 @@ namespace LandParcels
             realDat.ver = new ObjVer(new List<BoundaryPoint> { nLine.p1, nLine.p2 }, null);
 
             //设置系统属性
-            r.dats.Add(new CoreSYS2.DataLabel("ID", ((DBObject)household.ParcelObject.en).ObjectId.OldId.ToString()));
+            r.dats.Add(new CoreSYS2.DataLabel("ID", household.ParcelObject.en.ObjectId.OldId.ToString()));
 
             r.dats.Add(new CoreSYS2.DataLabel("起点X", nLine.p1.y.ToString()));
 

@@ -93,7 +93,7 @@ namespace App.CadDatErrors
                 List<LandParcels.ParcelBuilding> BH2 = new List<LandParcels.ParcelBuilding>();
                 foreach (LandParcels.ParcelBuilding take in NewHead)
                 {
-                    ObjectId id = ((DBObject)take.ParcelObject.en).ObjectId;
+                    ObjectId id = take.ParcelObject.en.ObjectId;
                     if (idMap.ContainsKey(id.OldId))
                     {
                         BH2.Add(take);

@@ -20,7 +20,7 @@ namespace XvugkiNS1exproGBCb
 				{
 					return;
 				}
-				ObjDat objDat = new ObjDat((Autodesk.AutoCAD.DatabaseServices.DBObject)entity, true, true);
+				ObjDat objDat = new ObjDat(entity, true, true);
 				List<BoundaryPoint> list = new List<BoundaryPoint>();
 				List<BoundaryPoint> list2 = new List<BoundaryPoint>();
 				for (int num = 0; num < objDat.ver.ps.Count; num++)
@@ -59,7 +59,7 @@ namespace XvugkiNS1exproGBCb
 					{
 						continue;
 					}
-					ObjDat linked = new ObjDat((Autodesk.AutoCAD.DatabaseServices.DBObject)en, true, true);
+					ObjDat linked = new ObjDat(en, true, true);
 					for (int i = 0; i < linked.ver.ps.Count; i++)
 					{
 						if (Cal.Distance(linked.ver.ps[i], v3d) < 0.0001)

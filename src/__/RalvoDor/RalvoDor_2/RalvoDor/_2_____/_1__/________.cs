@@ -572,7 +572,7 @@ namespace AttachmentCheck
 
             HidePalette();
 
-            h.palette = (Autodesk.AutoCAD.Windows.PaletteSet)SkyGIS.o.e.ui.CreatePalette("属性下一步", "属性下一步", h, DockSides.Left, PaletteSetStyles.NameEditable);
+            h.palette = SkyGIS.o.e.ui.CreatePalette("属性下一步", "属性下一步", h, DockSides.Left, PaletteSetStyles.NameEditable);
         }
 
         //确认挂接结果
