@@ -40,7 +40,7 @@ namespace BuildingTree3
                 node.Tag = vv;
                 if (vv.mc名称 == fs名称)
                     n选中 = node;
-                ((TreeView)buildingTree).Nodes.Add(node);
+                buildingTree.Nodes.Add(node);
             }
             if (n选中 != null) buildingTree.SelectedNode = n选中;
             foreach (jzw建筑物 vv in ls附属)
@@ -49,14 +49,14 @@ namespace BuildingTree3
                 node.Tag = vv;
                 if (vv.mc名称 == fs名称)
                     n选中 = node;
-                ((TreeView)buildingTree).Nodes.Add(node);
+                buildingTree.Nodes.Add(node);
             }
             if (n选中 != null) buildingTree.SelectedNode = n选中;
-            ((TreeView)buildingTree).NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(BuildingTree_NodeMouseDoubleClick); 
+            buildingTree.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(BuildingTree_NodeMouseDoubleClick); 
         }
         void BuildingTree_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
 	    {
-	        TreeNode selectedNode = (TreeNode)buildingTree.SelectedNode;
+	        TreeNode selectedNode = buildingTree.SelectedNode;
 	        if (selectedNode == null) { UiHelper.qpk气泡框(buildingTree, "请选择节点"); return; }
 	        SelectionChanged = true;
 	        SelectedBuilding = selectedNode.Tag as jzw建筑物;

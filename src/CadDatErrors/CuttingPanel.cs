@@ -107,7 +107,7 @@ namespace App.CadDatErrors
             }
             var form = new RalvoDor.SuperZJ.SuperZJForm(cache, conf, defaultPath,
                 StringTable.StringTable.GetStringByToken(49740));
-            ((Form)form).ShowDialog();
+            form.ShowDialog();
             if (form.okconf == null) return;
             RalvoDor.FileHelper.dxdwj对象到文件<SkyEngin.ZJConf>(form.okconf, configPath);
             CutObjects(objects, form.okconf);

@@ -43,7 +43,7 @@ namespace App.Grid
 
                     StatusText = status;
 
-                    if (ActiveViewState != null && ((PropertyGrid)ActiveViewState.PropertyGrid).SelectedGridItem != null && IsAlternateIcon)
+                    if (ActiveViewState != null && ActiveViewState.PropertyGrid.SelectedGridItem != null && IsAlternateIcon)
                     {
                         List<GridItem> gridItems = ActiveViewState.GetAllGridItems();
                         if (gridItems.Count >= 2) ActiveViewState.ExpandGridItemByLabel(gridItems[1].Label);
@@ -51,7 +51,7 @@ namespace App.Grid
 
                     rowIndexes = rowIndexes2.ToList();
                     if (IsAlternateIcon) {
-                        ((PropertyGrid)ActiveViewState.PropertyGrid).SelectedObjects = selectedObjects.ToArray();
+                        ActiveViewState.PropertyGrid.SelectedObjects = selectedObjects.ToArray();
 
                         string headerText = "";
                         if (selectedObjects.Count == 1) {

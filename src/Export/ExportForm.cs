@@ -25,7 +25,7 @@ namespace App.Export
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExportBuildingLayer(string filePath, string spatialReference, List<ParcelBuilding> buildings, ParcelSelection options)
 		{
-			((Control)statusLabel).Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(filePath);
+			statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(filePath);
 			OS.DoEvents(0);
 			GisVerOp.DelShp(filePath);
 			GisVerOp gisVerOp = GisVerOp.CreateVerFile(filePath, StringTable.StringTable.GetStringByToken(55638));
@@ -50,14 +50,14 @@ namespace App.Export
 			list.Add(StringTable.StringTable.GetStringByToken(56022));
 			list.Add(StringTable.StringTable.GetStringByToken(24290));
 			EnsureLayerFields(list, lay);
-			((ProgressBar)progressBar).Minimum = 0;
-			((ProgressBar)progressBar).Value = 0;
-			((ProgressBar)progressBar).Maximum = buildings.Count;
+			progressBar.Minimum = 0;
+			progressBar.Value = 0;
+			progressBar.Maximum = buildings.Count;
 			int num = 0;
 			for (int i = 0; i < buildings.Count; i++)
 			{
-				((ProgressBar)progressBar).Value = i;
-				((Control)progressBar).Text = string.Format(StringTable.StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(filePath), i, buildings.Count);
+				progressBar.Value = i;
+				progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(filePath), i, buildings.Count);
 				OS.DoEvents(0);
 				ParcelBuilding building = buildings[i];
 				string text = building.ParcelObject.Lab.RunScript(StringTable.StringTable.GetStringByToken(27316), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858));
@@ -92,8 +92,8 @@ namespace App.Export
 					}
 				}
 			}
-			((ProgressBar)progressBar).Value = ((ProgressBar)progressBar).Maximum;
-			((Control)progressBar).Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(filePath), buildings.Count, buildings.Count);
+			progressBar.Value = progressBar.Maximum;
+			progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(filePath), buildings.Count, buildings.Count);
 			lay.Save();
 			gisVerOp.Save(bSetVR: false);
 			gisVerOp.Close();
@@ -101,7 +101,7 @@ namespace App.Export
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExportUnitLayer(string filePath, string spatialReference, List<ParcelBuilding> buildings, ParcelSelection options)
 		{
-			((Control)statusLabel).Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(filePath);
+			statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(filePath);
 			OS.DoEvents(0);
 			GisVerOp.DelShp(filePath);
 			GisVerOp gisVerOp = GisVerOp.CreateVerFile(filePath, StringTable.StringTable.GetStringByToken(55638));
@@ -126,14 +126,14 @@ namespace App.Export
 			list.Add(StringTable.StringTable.GetStringByToken(56008));
 			list.Add(StringTable.StringTable.GetStringByToken(56022));
 			EnsureLayerFields(list, lay);
-			((ProgressBar)progressBar).Minimum = 0;
-			((ProgressBar)progressBar).Value = 0;
-			((ProgressBar)progressBar).Maximum = buildings.Count;
+			progressBar.Minimum = 0;
+			progressBar.Value = 0;
+			progressBar.Maximum = buildings.Count;
 			int num = 0;
 			for (int i = 0; i < buildings.Count; i++)
 			{
-				((ProgressBar)progressBar).Value = i;
-				((Control)progressBar).Text = string.Format(StringTable.StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(filePath), i, buildings.Count);
+				progressBar.Value = i;
+				progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(filePath), i, buildings.Count);
 				OS.DoEvents(0);
 				ParcelBuilding building = buildings[i];
 				string text = building.ParcelObject.Lab.RunScript(StringTable.StringTable.GetStringByToken(27316), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858));
@@ -171,8 +171,8 @@ namespace App.Export
 					}
 				}
 			}
-			((ProgressBar)progressBar).Value = ((ProgressBar)progressBar).Maximum;
-			((Control)progressBar).Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(filePath), buildings.Count, buildings.Count);
+			progressBar.Value = progressBar.Maximum;
+			progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(filePath), buildings.Count, buildings.Count);
 			lay.Save();
 			gisVerOp.Save(bSetVR: false);
 			gisVerOp.Close();
@@ -180,7 +180,7 @@ namespace App.Export
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ExportShareLayer(string filePath, string spatialReference, List<ParcelBuilding> buildings, ParcelSelection options)
 		{
-			((Control)statusLabel).Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(filePath);
+			statusLabel.Text = StringTable.StringTable.GetStringByToken(55620) + OSEnvironment.GetDirName(filePath);
 			OS.DoEvents(0);
 			GisVerOp.DelShp(filePath);
 			GisVerOp gisVerOp = GisVerOp.CreateVerFile(filePath, StringTable.StringTable.GetStringByToken(55638));
@@ -206,14 +206,14 @@ namespace App.Export
 				StringTable.StringTable.GetStringByToken(56250)
 			};
 			EnsureLayerFields(pD, lay);
-			((ProgressBar)progressBar).Minimum = 0;
-			((ProgressBar)progressBar).Value = 0;
-			((ProgressBar)progressBar).Maximum = buildings.Count;
+			progressBar.Minimum = 0;
+			progressBar.Value = 0;
+			progressBar.Maximum = buildings.Count;
 			int num = 0;
 			for (int i = 0; i < buildings.Count; i++)
 			{
-				((ProgressBar)progressBar).Value = i;
-				((Control)progressBar).Text = string.Format(StringTable.StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(filePath), i, buildings.Count);
+				progressBar.Value = i;
+				progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55684), OSEnvironment.GetDirNameNoKZM(filePath), i, buildings.Count);
 				OS.DoEvents(0);
 				ParcelBuilding building = buildings[i];
 				string text = building.ParcelObject.Lab.RunScript(StringTable.StringTable.GetStringByToken(27316), "", bMsgBox: true, StringTable.StringTable.GetStringByToken(1858));
@@ -252,8 +252,8 @@ namespace App.Export
 					}
 				}
 			}
-			((ProgressBar)progressBar).Value = ((ProgressBar)progressBar).Maximum;
-			((Control)progressBar).Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(filePath), buildings.Count, buildings.Count);
+			progressBar.Value = progressBar.Maximum;
+			progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(55722), OSEnvironment.GetDirNameNoKZM(filePath), buildings.Count, buildings.Count);
 			lay.Save();
 			gisVerOp.Save(bSetVR: false);
 			gisVerOp.Close();

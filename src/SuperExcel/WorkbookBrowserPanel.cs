@@ -10,7 +10,7 @@ namespace ExcelTreeBrowser
 {
     internal class WorkbookBrowserPanel : UserControl
     {
-        private IContainer components = (IContainer)null;
+        private IContainer components = null;
         private Button buttonOK;
         private SkyTitlePanel titlePanelLeft;
         private SplitContainer splitContainerTable;
@@ -75,7 +75,7 @@ namespace ExcelTreeBrowser
             this.buttonOK.UseVisualStyleBackColor = true;
 
             this.titlePanelLeft.aliType = AliType.Left;
-            this.titlePanelLeft.AllCon = (Control)null;
+            this.titlePanelLeft.AllCon = null;
             this.titlePanelLeft.BodyNoBackColor = false;
             this.titlePanelLeft.Controls.Add(this.splitContainerTable);
             this.titlePanelLeft.direction = Direction.Left;
@@ -112,7 +112,7 @@ namespace ExcelTreeBrowser
             this.tableBrow.Load += new EventHandler(this.tableBrow_Load);
 
             this.treeDown.BackColor = System.Drawing.Color.FromArgb(250, 250, 250);
-            this.treeDown.BseSelectedNode = (TreeNode)null;
+            this.treeDown.BseSelectedNode = null;
             this.treeDown.Dock = DockStyle.Fill;
             this.treeDown.ItemHeight = 19;
             this.treeDown.Location = new Point(0, 0);
@@ -134,7 +134,7 @@ namespace ExcelTreeBrowser
             this.treeDown.TabIndex = 33;
 
             this.titlePanelRight.aliType = AliType.Left;
-            this.titlePanelRight.AllCon = (Control)this.treeInfoSource;
+            this.titlePanelRight.AllCon = this.treeInfoSource;
             this.titlePanelRight.BodyNoBackColor = false;
             this.titlePanelRight.Controls.Add(this.treeInfoSource);
             this.titlePanelRight.direction = Direction.Left;
@@ -153,7 +153,7 @@ namespace ExcelTreeBrowser
 
             this.treeInfoSource.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.treeInfoSource.BackColor = System.Drawing.Color.FromArgb(250, 250, 250);
-            this.treeInfoSource.BseSelectedNode = (TreeNode)null;
+            this.treeInfoSource.BseSelectedNode = null;
             this.treeInfoSource.CheckBoxes = true;
             this.treeInfoSource.ItemHeight = 20;
             this.treeInfoSource.Location = new Point(1, 26);

@@ -155,7 +155,7 @@ namespace App.Grid
                 return;
             }
 
-            ShowAtPoint(((System.Windows.Forms.Control)Grid).PointToScreen(new System.Drawing.Point(Grid.Columns[0].Width + 3, GetRowHeight(Grid.Rows[0]) + 3)));
+            ShowAtPoint(Grid.PointToScreen(new System.Drawing.Point(Grid.Columns[0].Width + 3, GetRowHeight(Grid.Rows[0]) + 3)));
 
             position = Grid.Selection.ActivePosition;
             if (position.Row == -1)
@@ -240,7 +240,7 @@ namespace App.Grid
             {
                 if (this.Grid.Rows[row].Visible)
                 {
-                    ((SourceGrid.Selection.IGridSelection)this.Grid.Selection).SelectRange(new SourceGrid.Range(row, 1, row, this.Grid.ColumnsCount - 1), true);
+                    this.Grid.Selection.SelectRange(new SourceGrid.Range(row, 1, row, this.Grid.ColumnsCount - 1), true);
                     continue;
                 }
 

@@ -190,7 +190,7 @@ namespace App.Export
             SkyGIS.o.ForTime(new SkyGIS.o.LoadFun(input.ExportObjects), StringTable.StringTable.GetStringByToken(54816), StringTable.StringTable.GetStringByToken(54838));
             ExportButton.Enabled = true;
             ExportButton.Text = StringTable.StringTable.GetStringByToken(53586);
-            ((Control)statusLabel).Text = StringTable.StringTable.GetStringByToken(54856);
+            statusLabel.Text = StringTable.StringTable.GetStringByToken(54856);
             OpenFileBrowser(input.saveDir);
             SkyGIS.o.e.eve.sRun.AddFunOne(Callbacks.RunSecond ?? (Callbacks.RunSecond = new LanriNex.Engine.Exp.SleepRun.RunFun(Callbacks.Instance.ShowSteepTwo)), 100);
         }

@@ -97,7 +97,7 @@ namespace ParcelBuildingEditor
             List<List<jzw建筑物>> groups = DatServices.fz分组<jzw建筑物>(list, (x, y) => x.四至类别 == y.四至类别);
             CoreSYS.LinqExp.SortSky<List<jzw建筑物>>(groups, (x, y) => jzw建筑物.优先级(x[0]) > jzw建筑物.优先级(y[0]));
 
-            ((TreeView)this.treeView2).Nodes.Clear();
+            this.treeView2.Nodes.Clear();
             TreeNode blank = null;
             TreeNode other = new TreeNode(StringTable.StringTable.GetStringByToken(4474), 0, 0);
             foreach (List<jzw建筑物> group in groups)
@@ -116,7 +116,7 @@ namespace ParcelBuildingEditor
                 }
                 if (jzw建筑物.deffz.Where(s => s == text).Count() != 0)
                 {
-                    ((TreeView)this.treeView2).Nodes.Add(node);
+                    this.treeView2.Nodes.Add(node);
                 }
                 else if (text == StringTable.StringTable.GetStringByToken(4482))
                 {
@@ -131,7 +131,7 @@ namespace ParcelBuildingEditor
             {
                 other.Nodes.Add(blank);
             }
-            ((TreeView)this.treeView2).Nodes.Add(other);
+            this.treeView2.Nodes.Add(other);
         }
 
         private static bool 是否匹配检索(jzw建筑物 t, string key)
@@ -253,7 +253,7 @@ namespace ParcelBuildingEditor
         {
             TreeNode dragNode = (TreeNode)e.Data.GetData(StringTable.StringTable.GetStringByToken(4552));
             Point pt = ((TreeView)sender).PointToClient(new Point(e.X, e.Y));
-            TreeNode target = ((TreeView)this.treeView1).GetNodeAt(pt);
+            TreeNode target = this.treeView1.GetNodeAt(pt);
             if (target == null)
             {
                 return;
@@ -261,7 +261,7 @@ namespace ParcelBuildingEditor
             TreeNode copy = (TreeNode)dragNode.Clone();
             if (target.Nodes.Count == 0)
             {
-                (target.Parent == null ? ((TreeView)this.treeView1).Nodes : target.Parent.Nodes).Insert(target.Index, copy);
+                (target.Parent == null ? this.treeView1.Nodes : target.Parent.Nodes).Insert(target.Index, copy);
             }
             else
             {
@@ -274,9 +274,9 @@ namespace ParcelBuildingEditor
 
         public void ReplaceTreeNodes(SkyTree tree, List<TreeNode> qb)
         {
-            ((TreeView)tree).Nodes.Clear();
-            ((TreeView)tree).Nodes.AddRange(qb.ToArray());
-            foreach (TreeNode t in ((TreeView)tree).Nodes)
+            tree.Nodes.Clear();
+            tree.Nodes.AddRange(qb.ToArray());
+            foreach (TreeNode t in tree.Nodes)
             {
                 t.Expand();
                 foreach (TreeNode tt in t.Nodes)
@@ -547,7 +547,7 @@ namespace ParcelBuildingEditor
 
         private void 上移ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var n = (TreeNode)skyTree1.SelectedNode;
+            var n = skyTree1.SelectedNode;
             var jzw = getTag界域(n);
             if (jzw == null)
             {
@@ -561,7 +561,7 @@ namespace ParcelBuildingEditor
             jzw建筑物 TmpJzw = null;
             if (skyTree1.SelectedNode.Parent == null)
             {
-                var tn = ((TreeView)skyTree1).Nodes[ix];
+                var tn = skyTree1.Nodes[ix];
                 TmpJzw = this.getTag界域(tn);
             }               
             else
@@ -590,7 +590,7 @@ namespace ParcelBuildingEditor
 
         private void 下移ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var n = (TreeNode)skyTree1.SelectedNode;
+            var n = skyTree1.SelectedNode;
             var jzw = getTag界域(n);
             if (jzw == null)
             {
@@ -601,7 +601,7 @@ namespace ParcelBuildingEditor
 
             if (skyTree1.SelectedNode.Parent == null)
             {
-                if (ix >= ((TreeView)skyTree1).Nodes.Count)
+                if (ix >= skyTree1.Nodes.Count)
                 {
                     return;
                 }
@@ -616,7 +616,7 @@ namespace ParcelBuildingEditor
             jzw建筑物 TmpJzw = null;
             if (skyTree1.SelectedNode.Parent == null)
             {
-                var tn = ((TreeView)skyTree1).Nodes[ix];
+                var tn = skyTree1.Nodes[ix];
                 TmpJzw = this.getTag界域(tn);
             }
             else

@@ -222,53 +222,53 @@ namespace App.Grid
         
         private void OnSelectRowClick(object sender, EventArgs e)
         {
-            var position = ((SourceGrid.GridVirtual)this.Grid).Selection.ActivePosition;
+            var position = this.Grid.Selection.ActivePosition;
             if (!(position.Row == -1))
                 SelectRow(position.Row);
             else
-                UiHelper.qpk气泡框((Control)this.Grid, "请先选择单元格");
+                UiHelper.qpk气泡框(this.Grid, "请先选择单元格");
         }
         
         private void SelectRow(int rowIndex)
         {
-            SourceGrid.Range validRange = new SourceGrid.Range(rowIndex, 1, rowIndex, ((SourceGrid.Grid)this.Grid).ColumnsCount - 1);
+            SourceGrid.Range validRange = new SourceGrid.Range(rowIndex, 1, rowIndex, this.Grid.ColumnsCount - 1);
             this.UnsubscribeEvents();
-            foreach (SourceGrid.Range range in ((SourceGrid.GridVirtual)this.Grid).Selection.GetSelectionRegion())
+            foreach (SourceGrid.Range range in this.Grid.Selection.GetSelectionRegion())
             {
-                ((SourceGrid.GridVirtual)this.Grid).Selection.SelectRange(range, false);
+                this.Grid.Selection.SelectRange(range, false);
             }
-            ((SourceGrid.GridVirtual)this.Grid).Selection.SelectRange(validRange, true);
+            this.Grid.Selection.SelectRange(validRange, true);
             this.SubscribeEvents();
             this.RefreshSelection();
         }
 
         public void ReselectRegions()
         {
-            foreach (SourceGrid.Range range in ((SourceGrid.GridVirtual)this.Grid).Selection.GetSelectionRegion())
+            foreach (SourceGrid.Range range in this.Grid.Selection.GetSelectionRegion())
             {
-                ((SourceGrid.GridVirtual)this.Grid).Selection.SelectRange(range, false);
+                this.Grid.Selection.SelectRange(range, false);
             }
             this.RefreshSelection();
         }
 
         private void OnGridCellClick(object sender, EventArgs e)
         {
-            var position = ((SourceGrid.GridVirtual)this.Grid).Selection.ActivePosition;
+            var position = this.Grid.Selection.ActivePosition;
             if (!(position.Row == -1))
                 SelectColumn(position.Column);
             else
-                UiHelper.qpk气泡框((Control)this.Grid, "请先选择单元格");
+                UiHelper.qpk气泡框(this.Grid, "请先选择单元格");
         }
 
         private void SelectColumn(int colIndex)
         {
             UnsubscribeEvents();
-            foreach (SourceGrid.Range range in ((SourceGrid.GridVirtual)this.Grid).Selection.GetSelectionRegion())
+            foreach (SourceGrid.Range range in this.Grid.Selection.GetSelectionRegion())
             {
-                ((SourceGrid.GridVirtual)this.Grid).Selection.SelectRange(range, false);
+                this.Grid.Selection.SelectRange(range, false);
             }
             SourceGrid.Range validRange = new SourceGrid.Range(1, colIndex, this.Grid.RowsCount - 1, colIndex);
-            ((SourceGrid.GridVirtual)this.Grid).Selection.SelectRange(validRange, true);
+            this.Grid.Selection.SelectRange(validRange, true);
             SubscribeEvents();
             RefreshSelection();
         }

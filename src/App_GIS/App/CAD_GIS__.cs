@@ -336,7 +336,7 @@ namespace RalvoDor
         [功能(图标 = @"资源\功能.png", 功能名称 = "SHP批量合并", 排序 = 3, 分隔符 = true, 相关网址 = "https://www.bilibili.com/video/av28006108/?p=4", 默认命令 = "hbshp")]
         public void SHP批量合并()
         {
-            ((Form)new SkyGe.GisVer.ShpMergeForm()).ShowDialog();
+            new SkyGe.GisVer.ShpMergeForm().ShowDialog();
         }
         [功能(图标 = @"资源\功能.png", 功能名称 = "SHP批量平移(加带号)", 排序 = 3, 相关网址 = "https://www.bilibili.com/video/av28006108/?p=29", 默认命令 = "pyshp")]
         public void SHP批量平移()

@@ -50,8 +50,8 @@ namespace SettingsPanels
             topCheckBox = new CheckBox();
             topFirstLabel = new Label();
             topSecondLabel = new Label();
-            ((Control)bottomPanel).SuspendLayout();
-            ((Control)topPanel).SuspendLayout();
+            bottomPanel.SuspendLayout();
+            topPanel.SuspendLayout();
             SuspendLayout();
 
             bottomCheckBox.AutoSize = true;
@@ -65,14 +65,14 @@ namespace SettingsPanels
             bottomPanel.aliType = AliType.Center;
             bottomPanel.AllCon = null;
             bottomPanel.BodyNoBackColor = false;
-            ((Control)bottomPanel).Controls.Add(bottomSecondLabel);
-            ((Control)bottomPanel).Controls.Add(bottomFirstLabel);
-            ((Control)bottomPanel).Controls.Add(bottomCheckBox);
+            bottomPanel.Controls.Add(bottomSecondLabel);
+            bottomPanel.Controls.Add(bottomFirstLabel);
+            bottomPanel.Controls.Add(bottomCheckBox);
             bottomPanel.direction = Direction.LeftToRight;
-            ((Control)bottomPanel).Location = new Point(13, 121);
-            ((Control)bottomPanel).Name = StringTable.StringTable.GetStringByToken(2772);
-            ((Control)bottomPanel).Size = new Size(331, 111);
-            ((Control)bottomPanel).TabIndex = 2;
+            bottomPanel.Location = new Point(13, 121);
+            bottomPanel.Name = StringTable.StringTable.GetStringByToken(2772);
+            bottomPanel.Size = new Size(331, 111);
+            bottomPanel.TabIndex = 2;
             bottomPanel.TitleHeight = 25;
             bottomPanel.TitleText = "";
             bottomPanel.内容填充颜色 = Color.FromArgb(250, 250, 250);
@@ -98,14 +98,14 @@ namespace SettingsPanels
             topPanel.aliType = AliType.Center;
             topPanel.AllCon = null;
             topPanel.BodyNoBackColor = false;
-            ((Control)topPanel).Controls.Add(topSecondLabel);
-            ((Control)topPanel).Controls.Add(topFirstLabel);
-            ((Control)topPanel).Controls.Add(topCheckBox);
+            topPanel.Controls.Add(topSecondLabel);
+            topPanel.Controls.Add(topFirstLabel);
+            topPanel.Controls.Add(topCheckBox);
             topPanel.direction = Direction.LeftToRight;
-            ((Control)topPanel).Location = new Point(13, 10);
-            ((Control)topPanel).Name = StringTable.StringTable.GetStringByToken(3178);
-            ((Control)topPanel).Size = new Size(331, 95);
-            ((Control)topPanel).TabIndex = 3;
+            topPanel.Location = new Point(13, 10);
+            topPanel.Name = StringTable.StringTable.GetStringByToken(3178);
+            topPanel.Size = new Size(331, 95);
+            topPanel.TabIndex = 3;
             topPanel.TitleHeight = 25;
             topPanel.TitleText = "";
             topPanel.内容填充颜色 = Color.FromArgb(250, 250, 250);
@@ -142,10 +142,10 @@ namespace SettingsPanels
             Controls.Add(bottomPanel);
             Name = StringTable.StringTable.GetStringByToken(52302);
             Size = new Size(413, 246);
-            ((Control)bottomPanel).ResumeLayout(false);
-            ((Control)bottomPanel).PerformLayout();
-            ((Control)topPanel).ResumeLayout(false);
-            ((Control)topPanel).PerformLayout();
+            bottomPanel.ResumeLayout(false);
+            bottomPanel.PerformLayout();
+            topPanel.ResumeLayout(false);
+            topPanel.PerformLayout();
             ResumeLayout(false);
         }
 

@@ -18,7 +18,7 @@ namespace BuildingTree
 			this.InitializeComponent();
 			this.InitTree();
 			var selected = codes.Split(new[] { ':', ',' }, StringSplitOptions.RemoveEmptyEntries);
-			foreach (TreeNode top in ((TreeView)this.tv).Nodes)
+			foreach (TreeNode top in this.tv.Nodes)
 			{
 				foreach (TreeNode child in top.Nodes)
 				{
@@ -36,7 +36,7 @@ namespace BuildingTree
 			where t.lx类型 != "植被"
 			select t).ToList<jzw建筑物>(), (jzw建筑物 a, jzw建筑物 b) => a.四至类别 == b.四至类别);
 			list.SortSky((List<jzw建筑物> a, List<jzw建筑物> b) => jzw建筑物.优先级(a[0]) > jzw建筑物.优先级(b[0]));
-			((TreeView)this.tv).Nodes.Clear();
+			this.tv.Nodes.Clear();
 			TreeNode treeNode = null;
 			TreeNode treeNode2 = new TreeNode("仅考虑所选四至情况", 0, 0);
 			foreach (List<jzw建筑物> list2 in list)
@@ -57,7 +57,7 @@ namespace BuildingTree
 				}
 				if (jzw建筑物.deffz.Where((string t) => t == text).Count<string>() != 0)
 				{
-					((TreeView)this.tv).Nodes.Add(treeNode3);
+					this.tv.Nodes.Add(treeNode3);
 				}
 				else if (text == "按总面积选取")
 				{
@@ -72,13 +72,13 @@ namespace BuildingTree
 			{
 				treeNode2.Nodes.Add(treeNode);
 			}
-			((TreeView)this.tv).Nodes.Add(treeNode2);
+			this.tv.Nodes.Add(treeNode2);
 		}
 
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			this.SelectedCodes = "";
-			foreach (TreeNode treeNode in ((TreeView)this.tv).Nodes)
+			foreach (TreeNode treeNode in this.tv.Nodes)
 			{
 				if (treeNode.Checked)
 				{
@@ -109,7 +109,7 @@ namespace BuildingTree
 		private void tv_AfterCheck(object sender, TreeViewEventArgs e)
 		{
 			TreeNode node = e.Node;
-			((TreeView)this.tv).AfterCheck -= new TreeViewEventHandler(this.tv_AfterCheck);
+			this.tv.AfterCheck -= new TreeViewEventHandler(this.tv_AfterCheck);
 			if (node.Parent != null)
 			{
 				bool flag = true;
@@ -129,7 +129,7 @@ namespace BuildingTree
 					child.Checked = node.Checked;
 				}
 			}
-			((TreeView)this.tv).AfterCheck += new TreeViewEventHandler(this.tv_AfterCheck);
+			this.tv.AfterCheck += new TreeViewEventHandler(this.tv_AfterCheck);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -158,14 +158,14 @@ namespace BuildingTree
 			this.btnOK.Click += new EventHandler(this.btnOK_Click);
 			this.tv.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
 			this.tv.BseSelectedNode = null;
-			((TreeView)this.tv).ImageIndex = 0;
-			((TreeView)this.tv).ImageList = this.imageList1;
+			this.tv.ImageIndex = 0;
+			this.tv.ImageList = this.imageList1;
 			this.tv.Location = new Point(12, 12);
 			this.tv.Name = "tv";
-			((TreeView)this.tv).SelectedImageIndex = 0;
+			this.tv.SelectedImageIndex = 0;
 			this.tv.Size = new Size(277, 357);
 			this.tv.TabIndex = 1;
-			((TreeView)this.tv).AfterCheck += new TreeViewEventHandler(this.tv_AfterCheck);
+			this.tv.AfterCheck += new TreeViewEventHandler(this.tv_AfterCheck);
 			this.imageList1.TransparentColor = Color.Transparent;
 			base.AutoScaleDimensions = new SizeF(6f, 12f);
 			base.AutoScaleMode = AutoScaleMode.Font;

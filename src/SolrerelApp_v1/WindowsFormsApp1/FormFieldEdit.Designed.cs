@@ -126,9 +126,9 @@ namespace App.FieldEditing
             fieldTree.ExpandAll();
             if (((System.Windows.Forms.TreeNodeCollection)GetTreeNodes(fieldTree)).Count != 0)
             {
-                if (GetNodeCount(GetChildNodes(((System.Windows.Forms.TreeView)(fieldTree)).Nodes[0])) > 0)
+                if (GetNodeCount(GetChildNodes(fieldTree.Nodes[0])) > 0)
                 {
-                    fieldTree.SelectedNode = ((System.Windows.Forms.TreeNode)GetNodeAt(((System.Windows.Forms.TreeView)(fieldTree)).Nodes, 0)).Nodes[0];
+                    fieldTree.SelectedNode = ((System.Windows.Forms.TreeNode)GetNodeAt(fieldTree.Nodes, 0)).Nodes[0];
                 }
             }
             if (selectName != "")
@@ -183,7 +183,7 @@ namespace App.FieldEditing
         // 删除选中节点，全部删空时添加默认字段
         private void AddNewField(object sender, System.EventArgs e)
         {
-            System.Collections.Generic.List<System.Windows.Forms.TreeNode> selected = ((IEnumerable<System.Windows.Forms.TreeNode>)fieldTree.SelectedNodes).ToList();
+            System.Collections.Generic.List<System.Windows.Forms.TreeNode> selected = fieldTree.SelectedNodes.ToList();
             System.Windows.Forms.TreeNode nextNode = null;
             if (GetNodeIndex(selected[0]) - 1 >= 0)
             {
@@ -267,7 +267,7 @@ namespace App.FieldEditing
         /// </summary>
         private void GroupSelectedNodes(object sender, System.EventArgs e)
         {
-            System.Collections.Generic.List<System.Windows.Forms.TreeNode> selected = ((IEnumerable<System.Windows.Forms.TreeNode>)fieldTree.SelectedNodes).ToList();
+            System.Collections.Generic.List<System.Windows.Forms.TreeNode> selected = fieldTree.SelectedNodes.ToList();
             System.Windows.Forms.TreeNode parent = selected[0].Parent;
             if (GetNodeCount(GetChildNodes(parent)) > 1)
             {

@@ -132,7 +132,7 @@ namespace App.TextInput
       _cboBeiZhu = new ComboBox();
       _pnlY = new SkyPanel();
       _cms.SuspendLayout();
-      ((Control)_pnlY).SuspendLayout();
+      _pnlY.SuspendLayout();
       SuspendLayout();
       _btnOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
       _btnOK.Location = new Point(284, 212);
@@ -183,14 +183,14 @@ namespace App.TextInput
       _cboBeiZhu.Size = new Size(223, 20);
       _cboBeiZhu.TabIndex = 3;
       _cboBeiZhu.SelectedIndexChanged += _cbo_SelectedIndexChanged;
-      ((Control)_pnlY).Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+      _pnlY.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
       _pnlY.ColorBK = Color.FromArgb(180, 180, 180);
-      ((Control)_pnlY).Controls.Add(_cboBeiZhu);
-      ((Control)_pnlY).Controls.Add(_Label1);
-      ((Control)_pnlY).Location = new Point(11, 6);
-      ((Control)_pnlY).Name = "_pnlY";
-      ((Control)_pnlY).Size = new Size(327, 32);
-      ((Control)_pnlY).TabIndex = 5;
+      _pnlY.Controls.Add(_cboBeiZhu);
+      _pnlY.Controls.Add(_Label1);
+      _pnlY.Location = new Point(11, 6);
+      _pnlY.Name = "_pnlY";
+      _pnlY.Size = new Size(327, 32);
+      _pnlY.TabIndex = 5;
       base.AutoScaleDimensions = new SizeF(6f, 12f);
       base.AutoScaleMode = AutoScaleMode.Font;
       base.ClientSize = new Size(353, 257);
@@ -202,8 +202,8 @@ namespace App.TextInput
       Text = "手动处理NC数据";
       base.Load += _Form_Load;
       _cms.ResumeLayout(false);
-      ((Control)_pnlY).ResumeLayout(false);
-      ((Control)_pnlY).PerformLayout();
+      _pnlY.ResumeLayout(false);
+      _pnlY.PerformLayout();
       ResumeLayout(false);
       PerformLayout();
     }

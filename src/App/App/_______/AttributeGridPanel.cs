@@ -60,7 +60,7 @@ namespace App.Grid
 				{
 					continue;
 				}
-				state.SelectedRegion = (RangeRegion)Grid.Selection.GetSelectionRegion();
+				state.SelectedRegion = Grid.Selection.GetSelectionRegion();
 				ScheduleAction(new ActionDelegate(state.ApplySelection));
 			}
 		}

@@ -80,16 +80,16 @@ namespace App.Grid
         {
             if ((register))
             {
-                ((SourceGrid.GridVirtual)(this.PreviewGrid)).Selection.SelectionChanged -= OnRightSelectionChanged;
+                this.PreviewGrid.Selection.SelectionChanged -= OnRightSelectionChanged;
                 this.lastGridRow = -1;
                 this.lastGridColumn = -1;
-                ((SourceGrid.GridVirtual)(this.PreviewGrid)).Selection.SelectionChanged += OnRightSelectionChanged;
+                this.PreviewGrid.Selection.SelectionChanged += OnRightSelectionChanged;
                 this.PreviewGrid.MouseUp -= OnRightGridMouseUp;
                 this.PreviewGrid.MouseUp += OnRightGridMouseUp;
             }
             else
             {
-                ((SourceGrid.GridVirtual)(this.PreviewGrid)).Selection.SelectionChanged -= OnRightSelectionChanged;
+                this.PreviewGrid.Selection.SelectionChanged -= OnRightSelectionChanged;
                 this.PreviewGrid.MouseUp -= OnRightGridMouseUp;
             }
         }
@@ -102,7 +102,7 @@ namespace App.Grid
         private int GetRightSelectedRow(out int selCol)
         {
             selCol = -1;
-            SourceGrid.RangeRegion selReg = ((SourceGrid.GridVirtual)(this.PreviewGrid)).Selection.GetSelectionRegion();
+            SourceGrid.RangeRegion selReg = this.PreviewGrid.Selection.GetSelectionRegion();
             if ((selReg.Count < 1))
             {
                 return -1;

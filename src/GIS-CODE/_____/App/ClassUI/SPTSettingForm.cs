@@ -50,8 +50,8 @@ namespace App.Overlay
                     {
                         var outLay = outOp.ls.lays[0];
                         var refLay = refOp.ls.lays[0];
-                        ((System.Windows.Forms.ProgressBar)progressBar).Minimum = 0;
-                        ((System.Windows.Forms.ProgressBar)progressBar).Maximum = refLay.Cout - 1;
+                        progressBar.Minimum = 0;
+                        progressBar.Maximum = refLay.Cout - 1;
 
                         System.Collections.Generic.List<SkyGe.GisVer.VerObj> refObjs = new System.Collections.Generic.List<SkyGe.GisVer.VerObj>();
 
@@ -61,12 +61,12 @@ namespace App.Overlay
                             tmpv.ReadVer();
                             tmpv.tag = new SkyGIS.Engine.CadDatOp.SortBox(tmpv.Ge.vs.AllV3d);
                             refObjs.Add(tmpv);
-                            ((System.Windows.Forms.ProgressBar)progressBar).Value = i;
-                            ((System.Windows.Forms.Control)progressBar).Text = string.Format(StringTable.StringTable.GetStringByToken(29116), i + 1, refLay.Cout);
+                            progressBar.Value = i;
+                            progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(29116), i + 1, refLay.Cout);
                         }
 
-                        ((System.Windows.Forms.ProgressBar)progressBar).Minimum = 0;
-                        ((System.Windows.Forms.ProgressBar)progressBar).Maximum = outLay.Cout - 1;
+                        progressBar.Minimum = 0;
+                        progressBar.Maximum = outLay.Cout - 1;
 
                         int replacedCount = 0;
 
@@ -106,8 +106,8 @@ namespace App.Overlay
 
                             }
 
-                            ((System.Windows.Forms.ProgressBar)progressBar).Value = i;
-                            ((System.Windows.Forms.Control)progressBar).Text = string.Format(StringTable.StringTable.GetStringByToken(29148), i + 1, outLay.Cout);
+                            progressBar.Value = i;
+                            progressBar.Text = string.Format(StringTable.StringTable.GetStringByToken(29148), i + 1, outLay.Cout);
 
 
                         }
