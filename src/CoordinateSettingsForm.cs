@@ -137,7 +137,7 @@ namespace CoordinateTools
             {
                 if (this.ValidateInputs())
                 {
-                    str = (string) new SortBox(new List<BoundaryPoint> { center, new BoundaryPoint(center.x + 0.1, center.y + 0.1) }).GetTFH(LanriNex.EngineContext.d.TFH颠倒XY, LanriNex.EngineContext.d.TFH分幅大小X, LanriNex.EngineContext.d.TFH小数点位X, LanriNex.EngineContext.d.TFH保留小数点X, LanriNex.EngineContext.d.TFH分幅大小Y, LanriNex.EngineContext.d.TFH小数点位Y, LanriNex.EngineContext.d.TFH保留小数点Y, LanriNex.EngineContext.d.TFH删除X前缀, LanriNex.EngineContext.d.TFH删除Y前缀, LanriNex.EngineContext.d.TFH最大保留数量, StringTable.StringTable.GetStringByToken(3448));
+                    str = new SortBox(new List<BoundaryPoint> { center, new BoundaryPoint(center.x + 0.1, center.y + 0.1) }).GetTFH(LanriNex.EngineContext.d.TFH颠倒XY, LanriNex.EngineContext.d.TFH分幅大小X, LanriNex.EngineContext.d.TFH小数点位X, LanriNex.EngineContext.d.TFH保留小数点X, LanriNex.EngineContext.d.TFH分幅大小Y, LanriNex.EngineContext.d.TFH小数点位Y, LanriNex.EngineContext.d.TFH保留小数点Y, LanriNex.EngineContext.d.TFH删除X前缀, LanriNex.EngineContext.d.TFH删除Y前缀, LanriNex.EngineContext.d.TFH最大保留数量, StringTable.StringTable.GetStringByToken(3448));
                     this.previewLabel.Text = string.Format(StringTable.StringTable.GetStringByToken(3454), center.x, center.y, str);
                 }
             }

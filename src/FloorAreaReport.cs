@@ -44,7 +44,7 @@ namespace BuildingAreaReports
 			jzw建筑物 r=null;
 			
 			SkyGIS.Engine.CadDatOp.ObjDat o=SourceObj;
-			r = (jzw建筑物)AppHost.AppContext.jz建筑.Get取建筑物(o.zd.CASS码_完整);
+			r = AppHost.AppContext.jz建筑.Get取建筑物(o.zd.CASS码_完整);
 			
 			if(r==null)
 			{
@@ -103,7 +103,7 @@ namespace BuildingAreaReports
 				ObjDat o = SourceObj;
 				RalvoDor.jzw建筑物 jz;
 							
-				jz = (RalvoDor.jzw建筑物)AppHost.AppContext.jz建筑.Get取建筑物(o.zd.CASS码_完整);
+				jz = AppHost.AppContext.jz建筑.Get取建筑物(o.zd.CASS码_完整);
 				if(jz != null)
 					r = jz.mjxs面积系数;
 				
@@ -352,7 +352,7 @@ namespace BuildingAreaReports
 			for (int i = -地下层数; i <= 地上层数; i++)
 			{
 				if (i == 0) continue;
-				MJdat mj = (MJdat)GetAreaCalculator().GetFormula(i);
+				MJdat mj = GetAreaCalculator().GetFormula(i);
 				App.Startup2.Bootstrap2 x = new App.Startup2.Bootstrap2();
 				x.Index = i;
 				x.Title = mj.name;

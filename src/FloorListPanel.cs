@@ -257,7 +257,7 @@ namespace FloorEditing
                     item.RawCount = matcher.FloorNumber.ToString();
                     item.RawAmount = StringTable.StringTable.GetStringByToken(3556);
                     Items.Add(item);
-                    ((PropertyAreas.BuildingAreaCalculator)Owner.CurrentTarget.Editor).IsLoaded = true;
+                    Owner.CurrentTarget.Editor.IsLoaded = true;
                     RebuildGrid(item);
                     return;
                 }

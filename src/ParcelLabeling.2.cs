@@ -66,7 +66,7 @@ namespace ParcelLabeling
                 }
                 floorAreas.Add(max);
             }
-            double totalArea = System.Linq.Enumerable.Sum<double>((IEnumerable<double>)floorAreas, DelegateCache.SquareRoot ?? (DelegateCache.SquareRoot = new System.Func<double, double>(DelegateCache.Instance.Identity)));
+            double totalArea = System.Linq.Enumerable.Sum<double>(floorAreas, DelegateCache.SquareRoot ?? (DelegateCache.SquareRoot = new System.Func<double, double>(DelegateCache.Instance.Identity)));
             parcel.HouseholdPanel.InitializeZones();
 
             double sumFirst = 0d;
@@ -107,7 +107,7 @@ namespace ParcelLabeling
                 unit.ObjData.Lab.parbodys.Add(parcelObject.Lab);
                 unit.ObjData.Lab.name = StringTable.StringTable.GetStringByToken(574);
                 parcelObject.DatLab.bodys.Add((CoreSYS2.AreaReport3)GetLab(unit.ObjData));
-                unit.ObjData.Lab.bodys.AddRange((IEnumerable<CoreSYS2.AreaReport3>)unit.幢层面积);
+                unit.ObjData.Lab.bodys.AddRange(unit.幢层面积);
                 for (int id = 0; id < unit.Entries.Count; id++)
                 {
                     BuildingModel.BuildingGroup group = unit.Entries[id];

@@ -69,7 +69,7 @@ namespace AreaReporting
 		{
 			string header = FirstUnitDetail().ReadDisplayValue() + StringTable.StringTable.GetStringByToken(21224);
 			double baseValue = Project.ProjectInfo.TotalParcelMetric();
-			string shareSummary = (string)LandParcels2.Parcel2.FormatShareSummary(TotalMeasuredArea() + TotalAllocatedArea(), TotalMeasuredArea(), TotalAllocatedArea(), baseValue);
+			string shareSummary = LandParcels2.Parcel2.FormatShareSummary(TotalMeasuredArea() + TotalAllocatedArea(), TotalMeasuredArea(), TotalAllocatedArea(), baseValue);
 			return header + StringTable.StringTable.GetStringByToken(1350) + shareSummary;
 		}
 	}

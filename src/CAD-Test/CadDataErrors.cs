@@ -78,7 +78,7 @@ namespace CadDataErrors
                         if (bl)
                         {
                             savedColors.Add(new EntityBinding(en.ObjectId, en.ColorIndex));
-                            dat.en.ColorIndex = (int)CADColorIndex.绿;
+                            dat.en.ColorIndex = CADColorIndex.绿;
                         }
                         _物体.Add(dat);
                     }

@@ -128,7 +128,7 @@ namespace RalvoDor
             TreeNode node = null;
             node = new TreeNode(this.编辑节点名称,1,1);
             node.Tag = this;
-            switch ((autoType)this.类型)
+            switch (this.类型)
             {
                 case autoType.引用字段:
                     node.ForeColor = Color.ForestGreen;

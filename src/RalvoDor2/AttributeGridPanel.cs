@@ -100,7 +100,7 @@ namespace App.Grid
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CellTextEquals(SourceGrid.Cells.Cell obj0, SourceGrid.Cells.Cell obj)
         {
-            return (string)GetCellText(obj0) == (string)GetCellText(obj);
+            return GetCellText(obj0) == GetCellText(obj);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ResetState2()
@@ -110,7 +110,7 @@ namespace App.Grid
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool MatchesSelectedName(BuildingModel2 a)
         {
-            return (string)a.ResolveScriptValue() == (string)ActiveTool.SelectedNode.Store.SelectedItem.Label;
+            return a.ResolveScriptValue() == ActiveTool.SelectedNode.Store.SelectedItem.Label;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ReportDatErrors()

@@ -116,7 +116,7 @@ namespace App.Grid
                 return;
             }
 
-            string message = string.Format(StringTable.StringTable.GetStringByToken(59430), (object)readOnlyCount, (object)pastedCount);
+            string message = string.Format(StringTable.StringTable.GetStringByToken(59430), readOnlyCount, pastedCount);
             RalvoDor.cad.sc(message, new object[0]);
             RalvoDor.UiHelper.qpk气泡框(Grid, message);
         }
@@ -201,7 +201,7 @@ namespace App.Grid
             {
                 if (row % 100 == 0)
                 {
-                    RalvoDor.cad.sc(StringTable.StringTable.GetStringByToken(59508), new object[] { (object)row, (object)Grid.RowsCount });
+                    RalvoDor.cad.sc(StringTable.StringTable.GetStringByToken(59508), new object[] { row, Grid.RowsCount });
                 }
 
                 if (!Grid.Selection.IsSelectedRow(row))

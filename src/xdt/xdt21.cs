@@ -168,7 +168,7 @@ namespace App.DatCheck
                         continue;
                     }
 
-                    new NodeItem($"宗地编号【{text}】含有非法字符", entry.obj, errorBadChar, (ContextMenuStrip)null, false);
+                    new NodeItem($"宗地编号【{text}】含有非法字符", entry.obj, errorBadChar, null, false);
                 }
             }
 

@@ -190,7 +190,7 @@ namespace RalvoDor
                         {
                             pol.ver.ps = part1;
                             pol.ver.SaveVer_();
-                            pol.ver.Setg_((GeoAPI.Geometries.IGeometry)null);
+                            pol.ver.Setg_(null);
                             area1 = pol.ver.Arem;
                             List<BoundaryPoint> rest = PolygonCutter.Difference(psOld, part1);
                             if (rest != null)

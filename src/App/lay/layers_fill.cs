@@ -45,7 +45,7 @@ namespace App.LayerSettings
             this.layerview1.namesText = RalvoDor.cad.图层.名称集 ;
 
             //选择图层
-            this.layerview1.SelCheck( true, ((List<string>)RalvoDor.AppHost.AppContext.layer_fw).ToArray() );
+            this.layerview1.SelCheck( true, RalvoDor.AppHost.AppContext.layer_fw.ToArray() );
 
             //附加选项
             this.ckSummaryTip.Checked = !RalvoDor.AppHost.AppContext.fw1_不弹出汇总提示框;

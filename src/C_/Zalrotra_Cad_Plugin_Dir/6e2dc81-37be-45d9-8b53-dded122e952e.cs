@@ -101,7 +101,7 @@ namespace CadLayerCheck
 				if (selectForm.IsConfirmed)
 				{
 					SkyGIS.o.docGetFocus();
-					RalvoDor.cad.图层.隐藏(((RalvoDor.管理器<RalvoDor.图层>)RalvoDor.cad.图层).名称集.ToArray());
+					RalvoDor.cad.图层.隐藏(RalvoDor.cad.图层.名称集.ToArray());
 					RalvoDor.cad.图层.显示(visibleLayers.ToArray());
 					selectedIds = SkyGIS.o.e.sel.SelectObjs(StringTable.StringTable.GetStringByToken(14588));
 				}
@@ -221,7 +221,7 @@ namespace CadLayerCheck
 			LanriNex.Engine.DatError.ViewCon.errorList.Clear();
 			LanriNex.Engine.DatError.ViewCon.errorList.AddRange(nodes);
 			LanriNex.Engine.DatError.ViewCon.MsgText = string.Format(StringTable.StringTable.GetStringByToken(14974), plainObjs.Count);
-			RalvoDor.cad.图层.隐藏(((RalvoDor.管理器<RalvoDor.图层>)RalvoDor.cad.图层).名称集.ToArray());
+			RalvoDor.cad.图层.隐藏(RalvoDor.cad.图层.名称集.ToArray());
 			layerNames.Add(StringTable.StringTable.GetStringByToken(19542));
 
 			RalvoDor.cad.图层.显示(visibleLayers.ToArray());

@@ -66,8 +66,8 @@ namespace XvugkiNS1exproGBCb
             splitter.钝角 = obtuseAngle;
             splitter.夹角容差 = angleTolerance;
             LanriNex.Engine.DatError.NodeItem root = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16808), true, true, false);
-            LanriNex.Engine.DatError.NodeItem primaryNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16838), root, (System.Windows.Forms.ContextMenuStrip)null, true);
-            LanriNex.Engine.DatError.NodeItem secondaryNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16852), root, (System.Windows.Forms.ContextMenuStrip)null, true);
+            LanriNex.Engine.DatError.NodeItem primaryNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16838), root, null, true);
+            LanriNex.Engine.DatError.NodeItem secondaryNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16852), root, null, true);
             splitter.PrimaryPoints = new List<SkyGe.GisBase.BoundaryPoint>();
             splitter.SecondaryPoints = new List<SkyGe.GisBase.BoundaryPoint>();
             CadDataOps.ObjListExtensions.ForEachWithProgress(objs, StringTable.StringTable.GetStringByToken(16866), new CadDataOps.ObjListExtensions.ObjAction(splitter.SplitByAngle), 100, true);
@@ -76,11 +76,11 @@ namespace XvugkiNS1exproGBCb
             CoreSYS.LinqExp.SortSky<SkyGe.GisBase.BoundaryPoint>(splitter.SecondaryPoints, new CoreSYS.LinqExp.CachedSortComparison<SkyGe.GisBase.BoundaryPoint>(DelegateCache.Instance.TagAngleAscending));
             foreach (SkyGe.GisBase.BoundaryPoint point in splitter.PrimaryPoints)
             {
-                new LanriNex.Engine.DatError.NodeItem(point, primaryNode, StringTable.StringTable.GetStringByToken(16884) + point.tagAngle.ToString(StringTable.StringTable.GetStringByToken(16894)) + StringTable.StringTable.GetStringByToken(1350) + ((object)point.Objdat).ToString(), false, true);
+                new LanriNex.Engine.DatError.NodeItem(point, primaryNode, StringTable.StringTable.GetStringByToken(16884) + point.tagAngle.ToString(StringTable.StringTable.GetStringByToken(16894)) + StringTable.StringTable.GetStringByToken(1350) + point.Objdat.ToString(), false, true);
             }
             foreach (SkyGe.GisBase.BoundaryPoint point in splitter.SecondaryPoints)
             {
-                new LanriNex.Engine.DatError.NodeItem(point, secondaryNode, StringTable.StringTable.GetStringByToken(16884) + point.tagAngle.ToString(StringTable.StringTable.GetStringByToken(16894)) + StringTable.StringTable.GetStringByToken(1350) + ((object)point.Objdat).ToString(), false, true);
+                new LanriNex.Engine.DatError.NodeItem(point, secondaryNode, StringTable.StringTable.GetStringByToken(16884) + point.tagAngle.ToString(StringTable.StringTable.GetStringByToken(16894)) + StringTable.StringTable.GetStringByToken(1350) + point.Objdat.ToString(), false, true);
             }
             return root;
         }
@@ -97,8 +97,8 @@ namespace XvugkiNS1exproGBCb
             p.夹角容差 = angleTolerance;
 
             LanriNex.Engine.DatError.NodeItem root = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16902), true, true, false);
-            LanriNex.Engine.DatError.NodeItem acuteNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16838), root, (System.Windows.Forms.ContextMenuStrip)null, true);
-            LanriNex.Engine.DatError.NodeItem obtuseNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16852), root, (System.Windows.Forms.ContextMenuStrip)null, true);
+            LanriNex.Engine.DatError.NodeItem acuteNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16838), root, null, true);
+            LanriNex.Engine.DatError.NodeItem obtuseNode = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(16852), root, null, true);
             p.AcuteParts = new System.Collections.Generic.List<SkyGe.GisBase.BoundaryPoint>();
             p.ObtuseParts = new System.Collections.Generic.List<SkyGe.GisBase.BoundaryPoint>();
             CadDataOps.ObjListExtensions.ForEachWithProgress(objs, StringTable.StringTable.GetStringByToken(16866), new CadDataOps.ObjListExtensions.ObjAction(p.Split), 100, true);
@@ -210,20 +210,20 @@ namespace XvugkiNS1exproGBCb
             p.isConf = isConflict;
             LanriNex.Engine.DatError.NodeItem root = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(17212), false, true, true);
             root.tagObjs = objs;
-            p.直线点 = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(17238), root, (System.Windows.Forms.ContextMenuStrip)null, true);
-            p.相切点 = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(17250), root, (System.Windows.Forms.ContextMenuStrip)null, true);
+            p.直线点 = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(17238), root, null, true);
+            p.相切点 = new LanriNex.Engine.DatError.NodeItem(StringTable.StringTable.GetStringByToken(17250), root, null, true);
             CadDataOps.ObjListExtensions.ForEachWithProgress(objs, StringTable.StringTable.GetStringByToken(17188), new CadDataOps.ObjListExtensions.ObjAction(p.BuildConflictNodes), 100, true);
             root.XFcode = new LanriNex.Engine.DatError.NodeItem.delegateXF(p.Apply);
             return root;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public static LanriNex.Engine.DatError.NodeItem GroupErrorsByCode(this System.Collections.Generic.List<SkyGIS.Engine.CadDatOp.ObjDat> objs, string title, LanriNex.Engine.DatError.NodeItem parent)
         {
-            LanriNex.Engine.DatError.NodeItem root = new LanriNex.Engine.DatError.NodeItem(title, parent, (System.Windows.Forms.ContextMenuStrip)null, true);
+            LanriNex.Engine.DatError.NodeItem root = new LanriNex.Engine.DatError.NodeItem(title, parent, null, true);
             List<List<SkyGIS.Engine.CadDatOp.ObjDat>> groups = RalvoDor.DatServices.fz分组<SkyGIS.Engine.CadDatOp.ObjDat>(objs, new RalvoDor.DatServices.二参数<SkyGIS.Engine.CadDatOp.ObjDat>(DelegateCache.Instance.HasSameCassCode));
             CoreSYS.LinqExp.SortSky<List<SkyGIS.Engine.CadDatOp.ObjDat>>(groups, new CoreSYS.LinqExp.CachedSortComparison<List<SkyGIS.Engine.CadDatOp.ObjDat>>(DelegateCache.Instance.CompareCassCodeGreater));
             foreach (List<SkyGIS.Engine.CadDatOp.ObjDat> group in groups)
             {
-                LanriNex.Engine.DatError.NodeItem groupNode = new LanriNex.Engine.DatError.NodeItem(RalvoDor.AppHost.AppContext.jz建筑.Get建筑物描述(group[0].zd.CASS码_前缀), root, (System.Windows.Forms.ContextMenuStrip)null, true);
+                LanriNex.Engine.DatError.NodeItem groupNode = new LanriNex.Engine.DatError.NodeItem(RalvoDor.AppHost.AppContext.jz建筑.Get建筑物描述(group[0].zd.CASS码_前缀), root, null, true);
                 foreach (SkyGIS.Engine.CadDatOp.ObjDat obj in group)
                 { new LanriNex.Engine.DatError.NodeItem(obj, groupNode, true); }
             }
@@ -231,12 +231,12 @@ namespace XvugkiNS1exproGBCb
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)] public static LanriNex.Engine.DatError.NodeItem GroupWrappedErrorsByCode(this System.Collections.Generic.List<BuildingFloors2.BuildingFloorModel> entries, string title, LanriNex.Engine.DatError.NodeItem parent)
         {
-            LanriNex.Engine.DatError.NodeItem root = new LanriNex.Engine.DatError.NodeItem(title, parent, (System.Windows.Forms.ContextMenuStrip)null, true);
+            LanriNex.Engine.DatError.NodeItem root = new LanriNex.Engine.DatError.NodeItem(title, parent, null, true);
             List<List<BuildingFloors2.BuildingFloorModel>> groups = RalvoDor.DatServices.fz分组<BuildingFloors2.BuildingFloorModel>(entries, new RalvoDor.DatServices.二参数<BuildingFloors2.BuildingFloorModel>(DelegateCache.Instance.SameCassCodeEntry));
             CoreSYS.LinqExp.SortSky<List<BuildingFloors2.BuildingFloorModel>>(groups, new CoreSYS.LinqExp.CachedSortComparison<List<BuildingFloors2.BuildingFloorModel>>(DelegateCache.Instance.CompareCassCodeGreaterEntries));
             foreach (List<BuildingFloors2.BuildingFloorModel> group in groups)
             {
-                LanriNex.Engine.DatError.NodeItem groupNode = new LanriNex.Engine.DatError.NodeItem(RalvoDor.AppHost.AppContext.jz建筑.Get建筑物描述(group[0].BuildingObject.zd.CASS码_前缀), root, (System.Windows.Forms.ContextMenuStrip)null, true);
+                LanriNex.Engine.DatError.NodeItem groupNode = new LanriNex.Engine.DatError.NodeItem(RalvoDor.AppHost.AppContext.jz建筑.Get建筑物描述(group[0].BuildingObject.zd.CASS码_前缀), root, null, true);
                 foreach (BuildingFloors2.BuildingFloorModel entry in group)
                 { new LanriNex.Engine.DatError.NodeItem(entry.BuildingObject, groupNode, true); }
             }

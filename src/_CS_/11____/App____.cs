@@ -177,7 +177,7 @@ namespace PromptHelper
 			Dictionary<string, LayerGroup> dqsObjects = new Dictionary<string, LayerGroup>();
 			List<LayerGroup> dqsObjects1 = new List<LayerGroup>();
 			foreach (var i in Results.Buildings){
-				ZDdat zd = (ZDdat)i.zd.GetZDdat(StringTable.StringTable.GetStringByToken(24412), false);
+				ZDdat zd = i.zd.GetZDdat(StringTable.StringTable.GetStringByToken(24412), false);
 				if (zd == null) continue;
 				if (zd.value.Trim() == "") continue;
 

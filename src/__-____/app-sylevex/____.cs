@@ -108,12 +108,12 @@ namespace ConfigPanels
                 {
                     ApplySettings();
                     sheetNumber = (string)ComputeTfh(new SkyGIS.Engine.CadDatOp.SortBox(new System.Collections.Generic.List<SkyGe.GisBase.BoundaryPoint>() { center, new SkyGe.GisBase.BoundaryPoint(center.x + 0.1, center.y + 0.1) }), LanriNex.EngineContext.d.TFH颠倒XY, LanriNex.EngineContext.d.TFH分幅大小X, ((SkyGIS.o.设置)GetEngineConfig()).TFH小数点位X, ((SkyGIS.o.设置)GetEngineConfig()).TFH保留小数点X, LanriNex.EngineContext.d.TFH分幅大小Y, LanriNex.EngineContext.d.TFH小数点位Y, LanriNex.EngineContext.d.TFH保留小数点Y, LanriNex.EngineContext.d.TFH删除X前缀, ((SkyGIS.o.设置)GetEngineConfig()).TFH删除Y前缀, ((SkyGIS.o.设置)GetEngineConfig()).TFH最大保留数量, StringTable.StringTable.GetStringByToken(3448));
-                    previewLabel.Text = (string)FormatString(StringTable.StringTable.GetStringByToken(3454), (object)center.x, (object)center.y, sheetNumber);
+                    previewLabel.Text = (string)FormatString(StringTable.StringTable.GetStringByToken(3454), center.x, center.y, sheetNumber);
                 }
             }
             catch (System.Exception)
             {
-                previewLabel.Text = string.Format(StringTable.StringTable.GetStringByToken(3454), (object)center.x, (object)center.y, (object)StringTable.StringTable.GetStringByToken(3526));
+                previewLabel.Text = string.Format(StringTable.StringTable.GetStringByToken(3454), center.x, center.y, StringTable.StringTable.GetStringByToken(3526));
             }
         }
 

@@ -305,7 +305,7 @@ namespace CadBuildingGrouping
                 {
                     groupText = jz.mc名称;
                 }
-                LanriNex.Engine.DatError.NodeItem nodeDat = new LanriNex.Engine.DatError.NodeItem(groupText, node, (ContextMenuStrip)null, true);
+                LanriNex.Engine.DatError.NodeItem nodeDat = new LanriNex.Engine.DatError.NodeItem(groupText, node, null, true);
                 foreach (ObjDat dt in item)
                 {
                     if (jz != null)

@@ -86,7 +86,7 @@ namespace CadObjectErrorCheck
             ViewCon.errorList.AddRange(rst);
             ViewCon.isShowMsg = false;
 
-            cad.图层.隐藏(((RalvoDor.管理器<RalvoDor.图层>)cad.图层).名称集.ToArray());
+            cad.图层.隐藏(cad.图层.名称集.ToArray());
 
             List<string> layers = new List<string>();
             layers.AddRange(AppHost.AppContext.layer_fw);

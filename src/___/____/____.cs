@@ -170,7 +170,7 @@ namespace RalvoDor
 
                 new NodeItem(new List<BoundaryPoint>
                 {
-                        (BoundaryPoint) objDat.ver.box.CenV3d, objDat.tag as BoundaryPoint
+                        objDat.ver.box.CenV3d, objDat.tag as BoundaryPoint
                 }, f, string.Format("查询宗地:{0},最近距离:{1}", objDat.zd.Text, objDat.tagDouble.ToString("0.0")), false, true)
                 {
                     flyObjs = new List<ObjDat> { objDat, objDat.body.GetObjRef("小区-宗地关系").oneObj }

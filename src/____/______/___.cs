@@ -53,7 +53,7 @@ namespace App.TextInput
 
     private void _mniZhanTie_Click(object sender, EventArgs e)
     {
-      string str = CoreSYS.OS.GetCopyDat() as string;
+      string str = CoreSYS.OS.GetCopyDat();
       if (str != null) 插入文本(str);
     }
 

@@ -512,7 +512,7 @@ namespace Cad.Sky.Forms
 
             internal bool IsOnLayerName(string t)
             {
-                return (string)TargetEntity.Layer == t;
+                return TargetEntity.Layer == t;
             }
 
             internal static object GetLayerName(object a)

@@ -22,7 +22,7 @@ namespace PolygonClipping
 					BoundaryPoint v3d2 = other[ts - 1];
 					BoundaryPoint v3d3 = other[ts];
 					BoundaryPoint lineIntersect = SkyGIS.GisMath.LineMath1.GetLineIntersect(v3d, v3d1, v3d2, v3d3, 1e-08);
-					if ((object)lineIntersect != null)
+					if (lineIntersect != null)
 					{
 						intersections.Add(new IntersectionPoint(lineIntersect, ns, ts));
 					}

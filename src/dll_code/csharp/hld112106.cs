@@ -35,7 +35,7 @@ namespace PropertyAreas
                 .Replace(Strings.GetStringByToken(24868), Strings.GetStringByToken(3448))
                 .Replace(Strings.GetStringByToken(24874), Strings.GetStringByToken(3448))
                 .Split(',').ToList();
-            return ((IEnumerable<string>)RalvoDor.DatServices.sc删除重复<string>(parts, item => item))
+            return RalvoDor.DatServices.sc删除重复<string>(parts, item => item)
                 .Where(item => item != "").ToList();
         }
 
@@ -257,7 +257,7 @@ namespace PropertyAreas
             foreach (AreaReporting2.AreaReportBuilder group in Zones.FloorGroups)
             foreach (BuildingAreas.BuildingReport report in group.buildings)
             {
-                if ((object)report.Building == (object)building)
+                if (report.Building == building)
                     total += GetExclusiveArea(report);
             }
 
@@ -271,7 +271,7 @@ namespace PropertyAreas
             foreach (AreaReporting2.AreaReportBuilder group in Zones.FloorGroups)
             foreach (BuildingAreas.BuildingReport report in group.buildings)
             {
-                if ((object)report.Building != (object)building)
+                if (report.Building != building)
                     continue;
                 foreach (UnitAreas.Unit unit in report.Units)
                 {
@@ -290,7 +290,7 @@ namespace PropertyAreas
             foreach (AreaReporting2.AreaReportBuilder group in Zones.FloorGroups)
             foreach (BuildingAreas.BuildingReport report in group.buildings)
             {
-                if ((object)report.Building != (object)building)
+                if (report.Building != building)
                     continue;
                 foreach (UnitAreas.Unit unit in report.Units)
                 {
@@ -309,7 +309,7 @@ namespace PropertyAreas
             foreach (AreaReporting2.AreaReportBuilder group in Zones.FloorGroups)
             foreach (BuildingAreas.BuildingReport report in group.buildings)
             {
-                if ((object)report.Building == (object)building)
+                if (report.Building == building)
                     areas.Add(report.独有建筑面积);
             }
 
@@ -323,7 +323,7 @@ namespace PropertyAreas
             foreach (AreaReporting2.AreaReportBuilder group in Zones.FloorGroups)
             foreach (BuildingAreas.BuildingReport report in group.buildings)
             {
-                if ((object)report.Building == (object)building)
+                if (report.Building == building)
                     total += GetSharedArea(report);
             }
 
@@ -337,7 +337,7 @@ namespace PropertyAreas
             foreach (AreaReporting2.AreaReportBuilder group in Zones.FloorGroups)
             foreach (BuildingAreas.BuildingReport report in group.buildings)
             {
-                if ((object)report.Building == (object)building)
+                if (report.Building == building)
                     areas.Add(report.分摊建筑面积);
             }
 
@@ -353,7 +353,7 @@ namespace PropertyAreas
             {
                 if (!report.Building.IsSingleUnit())
                     continue;
-                if ((object)report.Building != (object)building)
+                if (report.Building != building)
                     continue;
                 return GetLandAreaOf(report.Building);
             }
@@ -370,7 +370,7 @@ namespace PropertyAreas
             {
                 if (IsEmptyUnit(report.Building))
                     continue;
-                if ((object)report.Building != (object)building)
+                if (report.Building != building)
                     continue;
                 return GetLandAreaOf(report.Building);
             }

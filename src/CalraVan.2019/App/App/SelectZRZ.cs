@@ -57,7 +57,7 @@ namespace BuildingArea
                 {
                     面积系数 = "1";
 
-                    var jzw = AppHost.AppContext.jz建筑.Get取建筑物(CadObject.zd.CASS码_完整) as jzw建筑物;
+                    var jzw = AppHost.AppContext.jz建筑.Get取建筑物(CadObject.zd.CASS码_完整);
                     if (jzw != null)
                     {
                         面积系数 = jzw.mjxs面积系数;
@@ -147,7 +147,7 @@ namespace BuildingArea
             ObjDat selx = this.CadObject;
 
             string aa = "缺少建筑物和楼层";
-            var jzw = AppHost.AppContext.jz建筑.Get取建筑物(selx.zd.CASS码_完整) as jzw建筑物;
+            var jzw = AppHost.AppContext.jz建筑.Get取建筑物(selx.zd.CASS码_完整);
             if (jzw != null)
             {
                 if (jzw.zjwb注记文本 == "")
@@ -167,7 +167,7 @@ namespace BuildingArea
             foreach (List<ObjDat> fzxx in fzList)
             {
                 string aa2 = "缺少建筑物和楼层";
-                jzw = AppHost.AppContext.jz建筑.Get取建筑物(fzxx[0].zd.CASS码_完整) as jzw建筑物;
+                jzw = AppHost.AppContext.jz建筑.Get取建筑物(fzxx[0].zd.CASS码_完整);
                 if (jzw != null)
                 {
                     aa2 = jzw.mc名称;
@@ -203,7 +203,7 @@ namespace BuildingArea
                     ObjDat fc = fzxx[i];
 
                     string aa2 = "缺少建筑物和楼层";
-                    jzw = AppHost.AppContext.jz建筑.Get取建筑物(fc.zd.CASS码_完整) as jzw建筑物;
+                    jzw = AppHost.AppContext.jz建筑.Get取建筑物(fc.zd.CASS码_完整);
                     if (jzw != null)
                     {
                         aa2 = jzw.mc名称;

@@ -127,7 +127,7 @@ namespace App.Grid
             {
                 LandParcels.ParcelBuilding n = ActiveTool.CurrentTarget.Source as LandParcels.ParcelBuilding;
                 this.ResetState();
-                List<BuildingFloors.BuildingModel2> pset = ((IEnumerable<BuildingFloors.BuildingModel2>)n.Buildings).Where(pk => MatchesSelectedName(pk)).ToList();
+                List<BuildingFloors.BuildingModel2> pset = n.Buildings.Where(pk => MatchesSelectedName(pk)).ToList();
                 List<SkyGIS.Engine.CadDatOp.ObjDat> fnobj = new List<SkyGIS.Engine.CadDatOp.ObjDat>();
                 foreach (var pk in pset)
                 {
@@ -135,7 +135,7 @@ namespace App.Grid
                 }
                 if ((fnobj.Count != 0))
                 {
-                    LanriNex.Engine.DatError.NodeItem projNode = new LanriNex.Engine.DatError.NodeItem(rowObj, (LanriNex.Engine.DatError.NodeItem)null, "", true);
+                    LanriNex.Engine.DatError.NodeItem projNode = new LanriNex.Engine.DatError.NodeItem(rowObj, null, "", true);
                     projNode.flyObjs = fnobj;
                     projNode.flyhd(60d, true);
                 }

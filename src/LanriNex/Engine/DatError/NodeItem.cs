@@ -87,7 +87,7 @@ namespace LanriNex.Engine.DatError
 		}
 
 		public NodeItem(string text, NodeItem par, ContextMenuStrip menu, bool flag)
-			: this(text, (ObjDat)null, par, menu, flag)
+			: this(text, null, par, menu, flag)
 		{
 		}
 

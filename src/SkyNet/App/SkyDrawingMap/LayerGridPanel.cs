@@ -192,7 +192,7 @@ namespace CadLayerGrid
                 val.AmountText = ToText(grid[i, 2].Value);
             }
 
-            ((BuildingAreaCalculator)Form.CurrentTarget.Editor).IsLoaded = true;
+            Form.CurrentTarget.Editor.IsLoaded = true;
         }
 
         private string ToText(object value)
@@ -208,7 +208,7 @@ namespace CadLayerGrid
         {
             foreach (BuildingModel2 zObj in (Form.CurrentTarget.Source as ParcelBuilding).Buildings)
             {
-                if ((string)zObj.ResolveScriptValue() == (string)cad配置.Label)
+                if (zObj.ResolveScriptValue() == cad配置.Label)
                 {
                     return zObj;
                 }
@@ -218,7 +218,7 @@ namespace CadLayerGrid
 
         public void ApplyLayerVisibility()
         {
-            ((BuildingAreaCalculator)Form.CurrentTarget.Editor).IsLoaded = true;
+            Form.CurrentTarget.Editor.IsLoaded = true;
 
             BuildingModel2 zObj = 定制图库获取当前理维数据();
 
@@ -426,7 +426,7 @@ namespace CadLayerGrid
 
             int row = cell.Row.Index;
 
-            ((BuildingAreaCalculator)Form.CurrentTarget.Editor).IsLoaded = true;
+            Form.CurrentTarget.Editor.IsLoaded = true;
 
             RebuildGrid(null);
 

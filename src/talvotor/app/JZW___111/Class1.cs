@@ -69,7 +69,7 @@ namespace BuildingFloors
             string value = ObjData.Lab.RunScript(StringTable.StringTable.GetStringByToken(27974), "", true, separator);
             if (value.Trim() != "")
                 return value;
-            字段项 field = (字段项)AppHost.zd字段.自然幢.GetObj(StringTable.StringTable.GetStringByToken(24700));
+            字段项 field = AppHost.zd字段.自然幢.GetObj(StringTable.StringTable.GetStringByToken(24700));
             value = ObjData.Lab.RunScript(field.字段值, "", true, separator);
             if (value.Trim() == "" && field.默认值.Trim() != "")
             {

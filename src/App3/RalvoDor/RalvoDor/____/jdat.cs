@@ -138,7 +138,7 @@ namespace FieldData
         {
             string result;
             c = false;
-            字典 dict = (字典)((字典操作)AppHost.zd字典).GetObj(a.字典);
+            字典 dict = AppHost.zd字典.GetObj(a.字典);
             if (dict == null)
             {
                 result = b;

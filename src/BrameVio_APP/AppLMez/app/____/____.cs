@@ -192,7 +192,7 @@ namespace RalvoDor
 					var v2 = ydx.ver.ps[j];
 
 					var v31 = LineMath1.PointToPolygonIntersectMin(item.ver.ps.ToArray(), v1, v2);
-					if ((object)v31 == null)
+					if (v31 == null)
 					{
 
 						var ld = LineMath.线与多边形的最短距离(item.ver.ps, v1, v2);
@@ -279,7 +279,7 @@ namespace RalvoDor
 			var bh = new LabelTextWriter();
 			bh.Owner = this;
 			bh.Position = SkyGIS.o.e.sel.CinV3d("请选择位置");
-			if ((object)bh.Position != null)
+			if (bh.Position != null)
 			{
 				SkyGIS.o.d.layer.CreateLayer_(new string[] { 默认编号图层 });
 				LanriNex.MatrixOp.MoveToPoint(ObjDat.CreateDBText(bh.WriteLabelText).en, bh.Position, false);
@@ -321,7 +321,7 @@ namespace RalvoDor
 				obj.Layer = "编号_引线";
 				obj.TextString = NearestLine.coutDis.ToString("F4");
 				obj.Position = new Point3d(NearestLine.v1.x, NearestLine.v1.y, 0);
-				obj.ColorIndex = (int)LanriNex.CADColorIndex.绿;
+				obj.ColorIndex = LanriNex.CADColorIndex.绿;
 				obj.Height = 0.5;
 			}
 

@@ -500,8 +500,8 @@ namespace LandParcels
         {
             this.SummaryText = this.ParcelObject.Lab.RunScript("地址", "", true, "，");
             this.ExtraInfo = this.ParcelObject.Lab.RunScript("证书编号", "", true, "，");
-            this.AuxText = (string)this.ParcelObject.Lab.RunScript("通知书编号", "", true, "，");
-            this.DetailText = (string)this.ParcelObject.Lab.RunScript("关联登记日期", "", true, "，");
+            this.AuxText = this.ParcelObject.Lab.RunScript("通知书编号", "", true, "，");
+            this.DetailText = this.ParcelObject.Lab.RunScript("关联登记日期", "", true, "，");
         }
 
         public ParcelBuilding()

@@ -49,7 +49,7 @@ namespace RalvoDor
             {
                 if (c.zjwb注记文本 == 注记)
                 {
-                    jzw建筑物 t = (jzw建筑物)c.copy();
+                    jzw建筑物 t = c.copy();
                     t.dm代码 = t.dm代码.Split(',')[0];
                     return t;
                 }

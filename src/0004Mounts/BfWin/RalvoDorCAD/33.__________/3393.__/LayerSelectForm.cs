@@ -46,14 +46,14 @@ namespace LayerSelection
 
         private void 记忆必加载项目()
         {
-            cw绘制图层SelLay.namesText = ((管理器<图层>)cad.图层).名称集;
+            cw绘制图层SelLay.namesText = cad.图层.名称集;
             cw绘制图层SelLay.SelCheck(true, AppHost.AppContext.layer_qs.ToArray());
-            zrzLayersSelLay.namesText = ((管理器<图层>)cad.图层).名称集;
+            zrzLayersSelLay.namesText = cad.图层.名称集;
             AppHost.AppContext.zrzLayers = DatServices.sc删除重复(AppHost.AppContext.zrzLayers, x => x);
             if (AppHost.AppContext.zrzLayers.Count == 0)
                 AppHost.AppContext.zrzLayers.Add(AppHost.AppContext.zrz绘制图层);
             zrzLayersSelLay.SelCheck(true, AppHost.AppContext.zrzLayers.ToArray());
-            标准图层SelLay.namesText = ((管理器<图层>)cad.图层).名称集;
+            标准图层SelLay.namesText = cad.图层.名称集;
             标准图层SelLay.SelCheck(true, AppHost.AppContext.layer_fw.ToArray());
             stuCircuittopology1.LoadConfig(AppHost.AppContext.tp拓扑);
             DisableAutoFieldCheck.Checked = AppHost.AppContext.sz禁用耗时字段属性自动生成;

@@ -288,7 +288,7 @@ namespace AreaReport
             }
             this.BaseArea = report.GetFloorArea(index, isPrimary);
             this.Prefix = report.GetFloorName(index);
-            this.Label = (string)report.GetFloorCode(index);
+            this.Label = report.GetFloorCode(index);
             this.Formula = report.FindFloorRecord(index);
             this.Length = report.GetFloorHeight(index);
             this.Profile = report.SourceObj;

@@ -387,7 +387,7 @@ namespace XvugkiNS1exproGBCb
 			{
 				foreach (ObjDat current in LineV3d)
 				{
-					if ((object)line1 == (object)current)
+					if (line1 == current)
 					{
 						continue;
 					}

@@ -605,7 +605,7 @@ namespace LandParcels2
                         List<ObjDat> mainObjects, annexObjects;
                         List<ObjDat> unitObjects = BuildUnitObjects(house.Items, ref created, out mainObjects, out annexObjects);
                         points.Add(points[0]);
-                        List<BoundaryPoint> hull = new ObjVer(points, (ObjDat)null).GetConvexHull();
+                        List<BoundaryPoint> hull = new ObjVer(points, null).GetConvexHull();
                         Autodesk.AutoCAD.DatabaseServices.Entity entity = SkyGIS.o.CopyEntity_(outline.en);
                         ObjDat shape = new ObjDat(entity, true, true);
                         shape.ver.ps = hull;
@@ -715,7 +715,7 @@ namespace LandParcels2
                             List<ObjDat> mainObjects, annexObjects;
                             List<ObjDat> unitObjects = BuildUnitObjects(house.Items, ref created, out mainObjects, out annexObjects);
                             points.Add(points[0]);
-                            List<BoundaryPoint> hull = new ObjVer(points, (ObjDat)null).GetConvexHull();
+                            List<BoundaryPoint> hull = new ObjVer(points, null).GetConvexHull();
                             Autodesk.AutoCAD.DatabaseServices.Entity entity = SkyGIS.o.CopyEntity_(outline.en);
                             ObjDat shape = new ObjDat(entity, true, true);
                             shape.ver.ps = hull;

@@ -37,7 +37,7 @@ namespace Allocation
 			{
 				return Provider.GetFloorName(a);
 			}
-			return (string)FallbackSource.GetFloorName(a);
+			return FallbackSource.GetFloorName(a);
 		}
 
 		public double ReadAmount(int a, bool b)

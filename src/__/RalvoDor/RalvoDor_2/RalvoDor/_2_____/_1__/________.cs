@@ -317,7 +317,7 @@ namespace AttachmentCheck
             ni.fly(60, true, false);
             if (ni.obj == null)
                 return;
-            ObjDat obj = (ObjDat)ni.obj;
+            ObjDat obj = ni.obj;
             if (!(obj.tag is int))
                 return;
             int index = (int)obj.tag;
@@ -515,7 +515,7 @@ namespace AttachmentCheck
                 CoreSYS.Steep.SteepShow(StringTable.StringTable.GetStringByToken(2500));
                 return;
             }
-            new NodeItem(list, (NodeItem)null, true).fly(60, true, false);
+            new NodeItem(list, null, true).fly(60, true, false);
         }
 
         public void HidePalette()
