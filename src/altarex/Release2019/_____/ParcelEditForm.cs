@@ -70,8 +70,7 @@ namespace CadastreEditor
 		private void BtnLoad_Click(object sender, System.EventArgs e)
 		{
 			string pathName = FileHelper.dkwj打开文件对话框("dat", "tdyz", "tdyz");
-			bool flag = pathName == "";
-			if (!flag)
+			if (pathName != "")
 			{
 				try
 				{
@@ -103,8 +102,7 @@ namespace CadastreEditor
 			try
 			{
 				总表 总表2 = FileHelper.wjddx文件到对象<总表>(pathName);
-				bool flag = !UiHelper.sfk是否框("是否替换为工程" + pathName);
-				if (!flag)
+				if (UiHelper.sfk是否框("是否替换为工程" + pathName))
 				{
 					this.totalTable.CopyTo(总表2);
 					this.totalTable.保存();
@@ -121,11 +119,9 @@ namespace CadastreEditor
 		private void BtnSave_Click(object sender, System.EventArgs e)
 		{
 			string pathName = FileHelper.bcwj保存文件对话框("保存档案文件", "tdyz", "tdyz", "/案件信息" + DatServices.get年月日时分秒文件名(System.DateTime.Now), "");
-			bool flag = pathName == "";
-			if (!flag)
+			if (pathName != "")
 			{
-				bool flag2 = FileHelper.dxdwj对象到文件<总表>(this.totalTable, pathName);
-				if (flag2)
+				if (FileHelper.dxdwj对象到文件<总表>(this.totalTable, pathName))
 				{
 					FileHelper.llwjj浏览文件夹(pathName);
 					UiHelper.ysqpk延时气泡框("保存成功", "保存并查看新的档案");
