@@ -40,8 +40,7 @@ namespace ParcelBuildingEditor
 
             this.combox_zjfw_font.Text = jz.zj_fw_fontName;
             ComboBox.ObjectCollection obj = this.combox_zjfw_font.Items;
-            object[] temp = SkyGIS.o.d.font.Names;
-            obj.AddRange(temp);
+            obj.AddRange(SkyGIS.o.d.font.Names);
 
             this.txtxt_search.Text = jz.zj_fw_fontSize;
 

@@ -88,8 +88,7 @@ namespace BuildingArea
 
         public string RunFieldLabelScript()
         {
-            string ret = this.CadObject.Lab.RunScript(AppHost.AppContext.zrz字段属性标签, "", true, StringTable.StringTable.GetStringByToken(1858));
-            return ret;
+            return this.CadObject.Lab.RunScript(AppHost.AppContext.zrz字段属性标签, "", true, StringTable.StringTable.GetStringByToken(1858));
         }
 
         public string GetGroupKey()

@@ -24,24 +24,20 @@ namespace RalvoDor
 
         public  List<jzw建筑物> fw房屋()
         {
-            var p = qb全部.Where(t => t.lx类型 == jzwType.房屋).ToList();
-            return p;
+            return qb全部.Where(t => t.lx类型 == jzwType.房屋).ToList();
         }
         public  List<jzw建筑物> fs附属()
         {
-            var p = qb全部.Where(t => t.lx类型 == jzwType.房屋附属).ToList();
-            return p;
+            return qb全部.Where(t => t.lx类型 == jzwType.房屋附属).ToList();
         }
 
         public  List<jzw建筑物> qt其他()
         {
-            var p = qb全部.Where(t => t.lx类型==jzwType.其他设施).ToList();
-            return p;
+            return qb全部.Where(t => t.lx类型==jzwType.其他设施).ToList();
         }
         public  List<jzw建筑物> qt非建筑物()
         {
-            var p = qb全部.Where(t => t.lx类型 == jzwType.非建筑物).ToList();
-            return p;
+            return qb全部.Where(t => t.lx类型 == jzwType.非建筑物).ToList();
         }
         public jzw建筑物 zjqdx注记取对象(string 注记)
         {

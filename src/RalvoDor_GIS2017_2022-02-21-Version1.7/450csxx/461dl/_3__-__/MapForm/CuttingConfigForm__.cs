@@ -137,8 +137,7 @@ namespace CuttingConfig
         }
         public CuttingMainDat CollectData()
         {
-            var data= this.configView.UIToObj();
-            return data;
+            return this.configView.UIToObj();
         }
         private void finishButton_Click(object sender, EventArgs e)
         {
