@@ -120,7 +120,7 @@ namespace App.FieldEditing
             // 
             // detailTitlePanel
             // 
-            detailTitlePanel.aliType = (CoreUI.AliType)1;
+            detailTitlePanel.aliType = CoreUI.AliType.Center;
             SetTitlePanelContent(detailTitlePanel, null);
             detailTitlePanel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             detailTitlePanel.BodyNoBackColor = false;
@@ -133,7 +133,7 @@ namespace App.FieldEditing
             detailTitlePanel.Controls.Add(expressionBox);
             detailTitlePanel.Controls.Add(applyButton);
             detailTitlePanel.Controls.Add(ownerLabel);
-            SetTitleDirection(detailTitlePanel, (CoreUI.Direction)0);
+            SetTitleDirection(detailTitlePanel, CoreUI.Direction.Horizontal);
             detailTitlePanel.Location = new Point(38, 177);
             detailTitlePanel.Name = StringTable.StringTable.GetStringByToken(3178);
             detailTitlePanel.Size = new Size(428, 95);
@@ -473,12 +473,12 @@ namespace App.FieldEditing
             // 
             // titlePanel
             // 
-            titlePanel.aliType = (CoreUI.AliType)1;
+            titlePanel.aliType = CoreUI.AliType.Center;
             SetTitlePanelContent(titlePanel, null);
             titlePanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             titlePanel.BodyNoBackColor = false;
             titlePanel.Controls.Add(descriptionBox);
-            SetTitleDirection(titlePanel, (CoreUI.Direction)1);
+            SetTitleDirection(titlePanel, CoreUI.Direction.Top);
             titlePanel.ForeColor = Color.FromArgb(0, 64, 0);
             titlePanel.Location = new Point(0, 217);
             titlePanel.Name = StringTable.StringTable.GetStringByToken(2772);

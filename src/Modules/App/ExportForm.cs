@@ -86,7 +86,7 @@ namespace App.Export {
             progressBar.TabIndex = 23;
             SetTextColor(progressBar, System.Drawing.Color.FromArgb(0, 0, 0));
             SetTextFont(progressBar, new System.Drawing.Font("resetStateText", 9f));
-            TitlePanel.aliType = (CoreUI.AliType)1;
+            TitlePanel.aliType = CoreUI.AliType.Center;
             SetPanelContent(TitlePanel, null);
             TitlePanel.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             TitlePanel.BodyNoBackColor = false;
@@ -98,7 +98,7 @@ namespace App.Export {
             TitlePanel.Controls.Add(nameTextBox);
             AddControl(GetControlControls(TitlePanel), infoLabel);
             ((System.Windows.Forms.Control.ControlCollection)GetControlControls(TitlePanel)).Add(browseButton);
-            TitlePanel.direction = (CoreUI.Direction)0;
+            TitlePanel.direction = CoreUI.Direction.Horizontal;
             SetControlLocation(TitlePanel, new System.Drawing.Point(12, 341));
             TitlePanel.Name = "skyTitlePanel1";
             SetControlSize(TitlePanel, new System.Drawing.Size(789, 146));
@@ -139,7 +139,7 @@ namespace App.Export {
             OutputDialog.KZMALL = null;
             OutputDialog.Location = new System.Drawing.Point(68, 61);
             OutputDialog.Name = "skyBieHao1";
-            OutputDialog.otype = (CoreUI.Cons.baseCon.OpenFileType)2;
+            OutputDialog.otype = CoreUI.Cons.baseCon.OpenFileType.SaveFile;
             SetControlSize(OutputDialog, new System.Drawing.Size(709, 30));
             SetControlTabIndex(OutputDialog, 29);
             OutputDialog.Title = "请选择dwg样板文件";

@@ -383,7 +383,7 @@ namespace App.CadDatErrors
             //
             // titlePanel
             //
-            this.titlePanel.aliType = (CoreUI.AliType)1;
+            this.titlePanel.aliType = CoreUI.AliType.Center;
             this.titlePanel.AllCon = this.layerTree;
             this.titlePanel.BodyNoBackColor = false;
             this.titlePanel.Controls.Add(this.RightPanel);
@@ -392,7 +392,7 @@ namespace App.CadDatErrors
             this.titlePanel.Controls.Add(this.ToolButton);
             this.titlePanel.Controls.Add(this.PinButton);
             this.titlePanel.Controls.Add(this.layerTree);
-            this.SetPanelDirection(this.titlePanel, (CoreUI.Direction)0);
+            this.SetPanelDirection(this.titlePanel, CoreUI.Direction.Horizontal);
             this.titlePanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this.titlePanel.Location = new System.Drawing.Point(0, 0);
             this.titlePanel.Name = StringTable.StringTable.GetStringByToken(2772);
