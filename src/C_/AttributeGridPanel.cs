@@ -244,9 +244,9 @@ namespace App.Grid
                     {
                         if (rightCell == null)
                         {
-                            xCell.边框(Sky.Script.样式.细线, (Sky.Script.颜色)8, true, true, true, true);
+                            xCell.边框(Sky.Script.样式.细线, Sky.Script.颜色.黑色, true, true, true, true);
                             xCell.对齐(Sky.Script.水平.居中, Sky.Script.垂直.靠上);
-                            xCell.字体(StringTable.StringTable.GetStringByToken(1556), 10, (Sky.Script.颜色)8, false);
+                            xCell.字体(StringTable.StringTable.GetStringByToken(1556), 10, Sky.Script.颜色.黑色, false);
                             rightCell = xCell;
                         }
                         else
@@ -272,9 +272,9 @@ namespace App.Grid
                     {
                         if (cell == null)
                         {
-                            xCell.边框(Sky.Script.样式.细线, (Sky.Script.颜色)8, true, true, true, true);
+                            xCell.边框(Sky.Script.样式.细线, Sky.Script.颜色.黑色, true, true, true, true);
                             xCell.对齐(Sky.Script.水平.居中, Sky.Script.垂直.靠上);
-                            xCell.背景((Sky.Script.颜色)22);
+                            xCell.背景(Sky.Script.颜色.浅灰色);
                             xCell.字体(StringTable.StringTable.GetStringByToken(1556), 10, (Sky.Script.颜色)56, false);
                             cell = xCell;
                         }

@@ -25,7 +25,7 @@ namespace SkyGIS
 				{
 					foreach (string name in names.Where(n => !string.IsNullOrEmpty(n)))
 					{
-						Create(name, "", Color.FromColorIndex(ColorMethod.ByAci, 7), false);
+						Create(name, "", Color.FromColorIndex(ColorMethod.ByAci, LanriNex.CADColorIndex.白), false);
 					}
 				}
 

@@ -252,7 +252,7 @@ namespace RalvoDor
 				ObjDat.CreateDBText(bh.WriteDistanceText);
 				if (是否写属性==1)
 				{
-					bh.obj.zd.SetZDvalue("标注-编号", bh.State.text + CoreSYS.Z.NumToText(bh.State.CurrentNumber, bh.State.zerBit, "r"), true, false, (CADCode)1000);
+					bh.obj.zd.SetZDvalue("标注-编号", bh.State.text + CoreSYS.Z.NumToText(bh.State.CurrentNumber, bh.State.zerBit, "r"), true, false, CADCode.ExtendedDataAsciiString);
 					bh.obj.zd.SaveObjZD_();
 				}
 				ObjDat.CreateDBText(bh.WriteNumberLabel);
