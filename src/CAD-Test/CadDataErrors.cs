@@ -67,7 +67,7 @@ namespace CadDataErrors
                 }
                 foreach (ObjectId id in selectedIds)
                 {
-                    Entity en = (Entity)SkyGIS.o.GetEn_(id, OpenMode.ForWrite);
+                    Entity en = SkyGIS.o.GetEn_(id, OpenMode.ForWrite);
                     if (en == null)
                     {
                         continue;
@@ -78,7 +78,7 @@ namespace CadDataErrors
                         if (bl)
                         {
                             savedColors.Add(new EntityBinding(en.ObjectId, en.ColorIndex));
-                            dat.en.ColorIndex = (int)CADColorIndex.绿;
+                            dat.en.ColorIndex = CADColorIndex.绿;
                         }
                         _物体.Add(dat);
                     }
@@ -218,7 +218,7 @@ namespace CadDataErrors
         {
             foreach (EntityBinding c in savedColors)
             {
-                Entity en = (Entity)SkyGIS.o.GetEn_(c.TargetId, OpenMode.ForWrite);
+                Entity en = SkyGIS.o.GetEn_(c.TargetId, OpenMode.ForWrite);
                 if (en == null)
                 {
                     continue;

@@ -31,7 +31,7 @@ namespace App.CadDatErrors
         private void SaveLocateSettings(object a, EventArgs b)
         {
             ((RalvoDor.记忆)GetAppObject()).is预览_开启定位 = IsChecked(FilterCheck);
-            ((RalvoDor.序列化支持)RalvoDor.AppHost.AppContext).保存();
+            RalvoDor.AppHost.AppContext.保存();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -50,7 +50,7 @@ namespace App.CadDatErrors
             if (Catalog.PrimaryFilter.SourceLayerNames.Contains((string)GetLayerName(a)))
             {
                 if (a.en is Polyline && !Catalog.PrimaryFilter.SourceObjectsByOldId.ContainsKey(
-                     ((DBObject)a.en).ObjectId.OldId))
+                     a.en.ObjectId.OldId))
                     SkyGIS.o.DelEn_(a.en);
                 return;
             }
@@ -107,7 +107,7 @@ namespace App.CadDatErrors
             }
             var form = new RalvoDor.SuperZJ.SuperZJForm(cache, conf, defaultPath,
                 StringTable.StringTable.GetStringByToken(49740));
-            ((Form)form).ShowDialog();
+            form.ShowDialog();
             if (form.okconf == null) return;
             RalvoDor.FileHelper.dxdwj对象到文件<SkyEngin.ZJConf>(form.okconf, configPath);
             CutObjects(objects, form.okconf);

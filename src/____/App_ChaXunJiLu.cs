@@ -116,7 +116,7 @@ namespace App.Grid
                 return;
             }
 
-            string message = string.Format(StringTable.StringTable.GetStringByToken(59430), (object)readOnlyCount, (object)pastedCount);
+            string message = string.Format(StringTable.StringTable.GetStringByToken(59430), readOnlyCount, pastedCount);
             RalvoDor.cad.sc(message, new object[0]);
             RalvoDor.UiHelper.qpk气泡框(Grid, message);
         }
@@ -155,7 +155,7 @@ namespace App.Grid
                 return;
             }
 
-            ShowAtPoint(((System.Windows.Forms.Control)Grid).PointToScreen(new System.Drawing.Point(Grid.Columns[0].Width + 3, GetRowHeight(Grid.Rows[0]) + 3)));
+            ShowAtPoint(Grid.PointToScreen(new System.Drawing.Point(Grid.Columns[0].Width + 3, GetRowHeight(Grid.Rows[0]) + 3)));
 
             position = Grid.Selection.ActivePosition;
             if (position.Row == -1)
@@ -201,7 +201,7 @@ namespace App.Grid
             {
                 if (row % 100 == 0)
                 {
-                    RalvoDor.cad.sc(StringTable.StringTable.GetStringByToken(59508), new object[] { (object)row, (object)Grid.RowsCount });
+                    RalvoDor.cad.sc(StringTable.StringTable.GetStringByToken(59508), new object[] { row, Grid.RowsCount });
                 }
 
                 if (!Grid.Selection.IsSelectedRow(row))
@@ -240,7 +240,7 @@ namespace App.Grid
             {
                 if (this.Grid.Rows[row].Visible)
                 {
-                    ((SourceGrid.Selection.IGridSelection)this.Grid.Selection).SelectRange(new SourceGrid.Range(row, 1, row, this.Grid.ColumnsCount - 1), true);
+                    this.Grid.Selection.SelectRange(new SourceGrid.Range(row, 1, row, this.Grid.ColumnsCount - 1), true);
                     continue;
                 }
 

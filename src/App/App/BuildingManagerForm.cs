@@ -36,12 +36,11 @@ namespace ParcelBuildingEditor
             InitializeForm(this);
             InitializeComponent();
 
-            jz = ((记忆)AppHost.AppContext).jz建筑;
+            jz = AppHost.AppContext.jz建筑;
 
             this.combox_zjfw_font.Text = jz.zj_fw_fontName;
             ComboBox.ObjectCollection obj = this.combox_zjfw_font.Items;
-            object[] temp = ((TabsBase<FontCAD>)SkyGIS.o.d.font).Names;
-            obj.AddRange(temp);
+            obj.AddRange(SkyGIS.o.d.font.Names);
 
             this.txtxt_search.Text = jz.zj_fw_fontSize;
 
@@ -97,7 +96,7 @@ namespace ParcelBuildingEditor
             List<List<jzw建筑物>> groups = DatServices.fz分组<jzw建筑物>(list, (x, y) => x.四至类别 == y.四至类别);
             CoreSYS.LinqExp.SortSky<List<jzw建筑物>>(groups, (x, y) => jzw建筑物.优先级(x[0]) > jzw建筑物.优先级(y[0]));
 
-            ((TreeView)this.treeView2).Nodes.Clear();
+            this.treeView2.Nodes.Clear();
             TreeNode blank = null;
             TreeNode other = new TreeNode(StringTable.StringTable.GetStringByToken(4474), 0, 0);
             foreach (List<jzw建筑物> group in groups)
@@ -116,7 +115,7 @@ namespace ParcelBuildingEditor
                 }
                 if (jzw建筑物.deffz.Where(s => s == text).Count() != 0)
                 {
-                    ((TreeView)this.treeView2).Nodes.Add(node);
+                    this.treeView2.Nodes.Add(node);
                 }
                 else if (text == StringTable.StringTable.GetStringByToken(4482))
                 {
@@ -131,7 +130,7 @@ namespace ParcelBuildingEditor
             {
                 other.Nodes.Add(blank);
             }
-            ((TreeView)this.treeView2).Nodes.Add(other);
+            this.treeView2.Nodes.Add(other);
         }
 
         private static bool 是否匹配检索(jzw建筑物 t, string key)
@@ -160,7 +159,7 @@ namespace ParcelBuildingEditor
                 }
             }
 
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             根据建筑物生成分类();
          }
 
@@ -253,7 +252,7 @@ namespace ParcelBuildingEditor
         {
             TreeNode dragNode = (TreeNode)e.Data.GetData(StringTable.StringTable.GetStringByToken(4552));
             Point pt = ((TreeView)sender).PointToClient(new Point(e.X, e.Y));
-            TreeNode target = ((TreeView)this.treeView1).GetNodeAt(pt);
+            TreeNode target = this.treeView1.GetNodeAt(pt);
             if (target == null)
             {
                 return;
@@ -261,7 +260,7 @@ namespace ParcelBuildingEditor
             TreeNode copy = (TreeNode)dragNode.Clone();
             if (target.Nodes.Count == 0)
             {
-                (target.Parent == null ? ((TreeView)this.treeView1).Nodes : target.Parent.Nodes).Insert(target.Index, copy);
+                (target.Parent == null ? this.treeView1.Nodes : target.Parent.Nodes).Insert(target.Index, copy);
             }
             else
             {
@@ -274,9 +273,9 @@ namespace ParcelBuildingEditor
 
         public void ReplaceTreeNodes(SkyTree tree, List<TreeNode> qb)
         {
-            ((TreeView)tree).Nodes.Clear();
-            ((TreeView)tree).Nodes.AddRange(qb.ToArray());
-            foreach (TreeNode t in ((TreeView)tree).Nodes)
+            tree.Nodes.Clear();
+            tree.Nodes.AddRange(qb.ToArray());
+            foreach (TreeNode t in tree.Nodes)
             {
                 t.Expand();
                 foreach (TreeNode tt in t.Nodes)
@@ -348,7 +347,7 @@ namespace ParcelBuildingEditor
             if (form.ownershipChanged)
             {
                 qbs.Add(jzw);
-                ((序列化支持)AppHost.AppContext).保存();
+                AppHost.AppContext.保存();
                 this.RefreshTrees(true);
             }
         }
@@ -448,7 +447,7 @@ namespace ParcelBuildingEditor
                     }
                 }
 
-                ((序列化支持)AppHost.AppContext).保存();
+                AppHost.AppContext.保存();
                 this.RefreshTrees(true);
                 return;
             }
@@ -461,7 +460,7 @@ namespace ParcelBuildingEditor
                 if (form.ownershipChanged)
                 {
                     t.SetCopy(lsjzw[0]);
-                    ((序列化支持)AppHost.AppContext).保存();
+                    AppHost.AppContext.保存();
                     this.RefreshTrees(true);
                 }
             }
@@ -488,7 +487,7 @@ namespace ParcelBuildingEditor
                 jz.qb全部.Remove(t);
             }
 
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             this.RefreshTrees(false);
         }
 
@@ -503,7 +502,7 @@ namespace ParcelBuildingEditor
             {
                 jz.qb全部.Insert(0, lsjzw[i]);
             }
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             this.RefreshTrees(false);
         }
 
@@ -520,7 +519,7 @@ namespace ParcelBuildingEditor
                 jz.qb全部.Add(tt);
             }
 
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             this.RefreshTrees(false);
         }
 
@@ -547,7 +546,7 @@ namespace ParcelBuildingEditor
 
         private void 上移ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var n = (TreeNode)skyTree1.SelectedNode;
+            var n = skyTree1.SelectedNode;
             var jzw = getTag界域(n);
             if (jzw == null)
             {
@@ -561,7 +560,7 @@ namespace ParcelBuildingEditor
             jzw建筑物 TmpJzw = null;
             if (skyTree1.SelectedNode.Parent == null)
             {
-                var tn = ((TreeView)skyTree1).Nodes[ix];
+                var tn = skyTree1.Nodes[ix];
                 TmpJzw = this.getTag界域(tn);
             }               
             else
@@ -584,13 +583,13 @@ namespace ParcelBuildingEditor
                     jz.qb全部[i] = jzw;
                 }
             }
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             this.RefreshTrees(false);
         }
 
         private void 下移ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var n = (TreeNode)skyTree1.SelectedNode;
+            var n = skyTree1.SelectedNode;
             var jzw = getTag界域(n);
             if (jzw == null)
             {
@@ -601,7 +600,7 @@ namespace ParcelBuildingEditor
 
             if (skyTree1.SelectedNode.Parent == null)
             {
-                if (ix >= ((TreeView)skyTree1).Nodes.Count)
+                if (ix >= skyTree1.Nodes.Count)
                 {
                     return;
                 }
@@ -616,7 +615,7 @@ namespace ParcelBuildingEditor
             jzw建筑物 TmpJzw = null;
             if (skyTree1.SelectedNode.Parent == null)
             {
-                var tn = ((TreeView)skyTree1).Nodes[ix];
+                var tn = skyTree1.Nodes[ix];
                 TmpJzw = this.getTag界域(tn);
             }
             else
@@ -640,7 +639,7 @@ namespace ParcelBuildingEditor
                     jz.qb全部[i] = jzw;
                 }
             }
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
             this.RefreshTrees(false);
         }
 
@@ -704,7 +703,7 @@ namespace ParcelBuildingEditor
                 var data = FileHelper.wjddx文件到对象<jz建筑>(f);
                 if (UiHelper.sfk是否框("这可能会覆盖当前，进行操作吗? " + f))
                 {
-                    ((记忆)AppHost.AppContext).jz建筑 = data;
+                    AppHost.AppContext.jz建筑 = data;
                     this.jz = data;
                     RefreshTrees(true);
                     UiHelper.qpk气泡框(ct, "缓存成功");
@@ -730,7 +729,7 @@ namespace ParcelBuildingEditor
             jz.zj_fw_fontName = this.combox_zjfw_font.Text;
             jz.zj_fw_fontSize = this.txtxt_search.Text;
             jz.initZD();
-            ((序列化支持)AppHost.AppContext).保存();
+            AppHost.AppContext.保存();
         }
 
         #endregion

@@ -80,16 +80,16 @@ namespace App.Grid
         {
             if ((register))
             {
-                ((SourceGrid.GridVirtual)(this.PreviewGrid)).Selection.SelectionChanged -= OnRightSelectionChanged;
+                this.PreviewGrid.Selection.SelectionChanged -= OnRightSelectionChanged;
                 this.lastGridRow = -1;
                 this.lastGridColumn = -1;
-                ((SourceGrid.GridVirtual)(this.PreviewGrid)).Selection.SelectionChanged += OnRightSelectionChanged;
+                this.PreviewGrid.Selection.SelectionChanged += OnRightSelectionChanged;
                 this.PreviewGrid.MouseUp -= OnRightGridMouseUp;
                 this.PreviewGrid.MouseUp += OnRightGridMouseUp;
             }
             else
             {
-                ((SourceGrid.GridVirtual)(this.PreviewGrid)).Selection.SelectionChanged -= OnRightSelectionChanged;
+                this.PreviewGrid.Selection.SelectionChanged -= OnRightSelectionChanged;
                 this.PreviewGrid.MouseUp -= OnRightGridMouseUp;
             }
         }
@@ -102,7 +102,7 @@ namespace App.Grid
         private int GetRightSelectedRow(out int selCol)
         {
             selCol = -1;
-            SourceGrid.RangeRegion selReg = ((SourceGrid.GridVirtual)(this.PreviewGrid)).Selection.GetSelectionRegion();
+            SourceGrid.RangeRegion selReg = this.PreviewGrid.Selection.GetSelectionRegion();
             if ((selReg.Count < 1))
             {
                 return -1;
@@ -127,7 +127,7 @@ namespace App.Grid
             {
                 LandParcels.ParcelBuilding n = ActiveTool.CurrentTarget.Source as LandParcels.ParcelBuilding;
                 this.ResetState();
-                List<BuildingFloors.BuildingModel2> pset = ((IEnumerable<BuildingFloors.BuildingModel2>)n.Buildings).Where(pk => MatchesSelectedName(pk)).ToList();
+                List<BuildingFloors.BuildingModel2> pset = n.Buildings.Where(pk => MatchesSelectedName(pk)).ToList();
                 List<SkyGIS.Engine.CadDatOp.ObjDat> fnobj = new List<SkyGIS.Engine.CadDatOp.ObjDat>();
                 foreach (var pk in pset)
                 {
@@ -135,7 +135,7 @@ namespace App.Grid
                 }
                 if ((fnobj.Count != 0))
                 {
-                    LanriNex.Engine.DatError.NodeItem projNode = new LanriNex.Engine.DatError.NodeItem(rowObj, (LanriNex.Engine.DatError.NodeItem)null, "", true);
+                    LanriNex.Engine.DatError.NodeItem projNode = new LanriNex.Engine.DatError.NodeItem(rowObj, null, "", true);
                     projNode.flyObjs = fnobj;
                     projNode.flyhd(60d, true);
                 }

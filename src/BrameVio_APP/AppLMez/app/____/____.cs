@@ -126,7 +126,7 @@ namespace RalvoDor
 			{
 				return;
 			}
-			ObjDat ydx = new ObjDat((DBObject)SkyGIS.o.GetEn_(id, OpenMode.ForWrite), true, true);
+			ObjDat ydx = new ObjDat(SkyGIS.o.GetEn_(id, OpenMode.ForWrite), true, true);
 			if (ydx.ver.ps.Count <= 1)
 			{
 				SkyGIS.o.e.sel.OutMsg("所选引线无效，请重新选择!");
@@ -135,7 +135,7 @@ namespace RalvoDor
 			for (int i = 0; i < objs.Count; i++)
 			{
 				var m = objs[i];
-				if (((DBObject)m.en).ObjectId.OldId == ((DBObject)ydx.en).ObjectId.OldId)
+				if (m.en.ObjectId.OldId == ydx.en.ObjectId.OldId)
 				{
 					objs.Remove(m);
 					break;
@@ -192,7 +192,7 @@ namespace RalvoDor
 					var v2 = ydx.ver.ps[j];
 
 					var v31 = LineMath1.PointToPolygonIntersectMin(item.ver.ps.ToArray(), v1, v2);
-					if ((object)v31 == null)
+					if (v31 == null)
 					{
 
 						var ld = LineMath.线与多边形的最短距离(item.ver.ps, v1, v2);
@@ -252,7 +252,7 @@ namespace RalvoDor
 				ObjDat.CreateDBText(bh.WriteDistanceText);
 				if (是否写属性==1)
 				{
-					bh.obj.zd.SetZDvalue("标注-编号", bh.State.text + CoreSYS.Z.NumToText(bh.State.CurrentNumber, bh.State.zerBit, "r"), true, false, (CADCode)1000);
+					bh.obj.zd.SetZDvalue("标注-编号", bh.State.text + CoreSYS.Z.NumToText(bh.State.CurrentNumber, bh.State.zerBit, "r"), true, false, CADCode.ExtendedDataAsciiString);
 					bh.obj.zd.SaveObjZD_();
 				}
 				ObjDat.CreateDBText(bh.WriteNumberLabel);
@@ -279,10 +279,10 @@ namespace RalvoDor
 			var bh = new LabelTextWriter();
 			bh.Owner = this;
 			bh.Position = SkyGIS.o.e.sel.CinV3d("请选择位置");
-			if ((object)bh.Position != null)
+			if (bh.Position != null)
 			{
 				SkyGIS.o.d.layer.CreateLayer_(new string[] { 默认编号图层 });
-				LanriNex.MatrixOp.MoveToPoint((Entity)ObjDat.CreateDBText(bh.WriteLabelText).en, bh.Position, false);
+				LanriNex.MatrixOp.MoveToPoint(ObjDat.CreateDBText(bh.WriteLabelText).en, bh.Position, false);
 				列数量++;
 				AppHost.AppContext.zdbh默认文本 = 分区文本 + CoreSYS.Z.NumToText(列数量, 累加量, "r");
 				延时单击绘制();
@@ -321,7 +321,7 @@ namespace RalvoDor
 				obj.Layer = "编号_引线";
 				obj.TextString = NearestLine.coutDis.ToString("F4");
 				obj.Position = new Point3d(NearestLine.v1.x, NearestLine.v1.y, 0);
-				obj.ColorIndex = (int)LanriNex.CADColorIndex.绿;
+				obj.ColorIndex = LanriNex.CADColorIndex.绿;
 				obj.Height = 0.5;
 			}
 

@@ -142,7 +142,7 @@ namespace LandParcels
             realDat.ver = new ObjVer(new List<BoundaryPoint> { nLine.p1 }, null);
 
             //设置系统属性
-            r.dats.Add(new CoreSYS2.DataLabel("ID", ((DBObject)household.ParcelObject.en).ObjectId.OldId.ToString()));
+            r.dats.Add(new CoreSYS2.DataLabel("ID", household.ParcelObject.en.ObjectId.OldId.ToString()));
 
             r.dats.Add(new CoreSYS2.DataLabel("X", nLine.p1.y.ToString()));
 
@@ -210,7 +210,7 @@ namespace LandParcels
             realDat.ver = new ObjVer(new List<BoundaryPoint> { nLine.p1, nLine.p2 }, null);
 
             //设置系统属性
-            r.dats.Add(new CoreSYS2.DataLabel("ID", ((DBObject)household.ParcelObject.en).ObjectId.OldId.ToString()));
+            r.dats.Add(new CoreSYS2.DataLabel("ID", household.ParcelObject.en.ObjectId.OldId.ToString()));
 
             r.dats.Add(new CoreSYS2.DataLabel("起点X", nLine.p1.y.ToString()));
 
@@ -500,8 +500,8 @@ namespace LandParcels
         {
             this.SummaryText = this.ParcelObject.Lab.RunScript("地址", "", true, "，");
             this.ExtraInfo = this.ParcelObject.Lab.RunScript("证书编号", "", true, "，");
-            this.AuxText = (string)this.ParcelObject.Lab.RunScript("通知书编号", "", true, "，");
-            this.DetailText = (string)this.ParcelObject.Lab.RunScript("关联登记日期", "", true, "，");
+            this.AuxText = this.ParcelObject.Lab.RunScript("通知书编号", "", true, "，");
+            this.DetailText = this.ParcelObject.Lab.RunScript("关联登记日期", "", true, "，");
         }
 
         public ParcelBuilding()

@@ -20,7 +20,7 @@ namespace TopologyRules
 				{
 					return;
 				}
-				ObjDat objDat = new ObjDat((Autodesk.AutoCAD.DatabaseServices.DBObject)entity, true, true);
+				ObjDat objDat = new ObjDat(entity, true, true);
 				List<BoundaryPoint> list = new List<BoundaryPoint>();
 				List<BoundaryPoint> list2 = new List<BoundaryPoint>();
 				for (int num = 0; num < objDat.ver.ps.Count; num++)
@@ -59,7 +59,7 @@ namespace TopologyRules
 					{
 						continue;
 					}
-					ObjDat linked = new ObjDat((Autodesk.AutoCAD.DatabaseServices.DBObject)en, true, true);
+					ObjDat linked = new ObjDat(en, true, true);
 					for (int i = 0; i < linked.ver.ps.Count; i++)
 					{
 						if (Cal.Distance(linked.ver.ps[i], v3d) < 0.0001)
@@ -387,7 +387,7 @@ namespace TopologyRules
 			{
 				foreach (ObjDat current in LineV3d)
 				{
-					if ((object)line1 == (object)current)
+					if (line1 == current)
 					{
 						continue;
 					}
