@@ -5,7 +5,7 @@ namespace RalvoDor
 	/// </summary>
 	public partial class 记忆
 	{
-		// 图层分类（I8ioxco LayerErrorReport）：各项是否检查
+		// 图层分类（CadLayerCheck.LayerErrorReport）：各项是否检查
 		public bool zl无CASS码或未知 = true;
 		public bool zl不属于房屋和房屋附属物 = true;
 		public bool zl未被权属线包含 = true;

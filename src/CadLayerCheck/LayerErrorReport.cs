@@ -11,13 +11,12 @@ using LanriNex;
 using LanriNex.Engine.DatError;
 using SkyGIS.Engine.CadDatOp;
 using CadDataOps;
-using CadLayerCheck;
 using ParcelAttributeEditor;
 using CadBuildingGrouping;
 using CadAnnotations;
 using Str = StringTable.StringTable;
 
-namespace Obfuscated.Root
+namespace CadLayerCheck
 {
     class LayerErrorReport
     {
