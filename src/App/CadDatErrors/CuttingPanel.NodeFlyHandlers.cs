@@ -254,8 +254,8 @@ namespace App.CadDatErrors
             {
                 if (owner.TrySelectObjects(name, false))
                 {
-                    List<ObjDat> sss = owner.BuildResultObjects();
-                    nextFun = owner.CreateLinkedResult(owner.objectIds, owner.selectedObject, owner.currentObject, owner.middleObjs, owner.pickPoint, name, sss, owner.Catalog.ObjectsByCode, owner.Catalog.ObjectsByHandle);
+                    List<ObjDat> resultObjects = owner.BuildResultObjects();
+                    nextFun = owner.CreateLinkedResult(owner.objectIds, owner.selectedObject, owner.currentObject, owner.middleObjs, owner.pickPoint, name, resultObjects, owner.Catalog.ObjectsByCode, owner.Catalog.ObjectsByHandle);
                 }
             }
         }

@@ -26,7 +26,7 @@ namespace App.Export
 			string verpack = folder+StringTable.StringTable.GetStringByToken(54870)+RalvoDor.DatServices.get年月日时分秒文件名(DateTime.Now)+StringTable.StringTable.GetStringByToken(52938);
 			//打包
 			string[] dataPaths = System.IO.Directory.GetFiles(RalvoDor.AppHost.PluginPaths.插件目录+StringTable.StringTable.GetStringByToken(43662));
-			dataPaths = dataPaths.Where(ffffl =>!ffffl.Contains(StringTable.StringTable.GetStringByToken(54287)  )&&!ffffl.Contains(StringTable.StringTable.GetStringByToken(54293)  )  ).ToArray();
+			dataPaths = dataPaths.Where(path =>!path.Contains(StringTable.StringTable.GetStringByToken(54287)  )&&!path.Contains(StringTable.StringTable.GetStringByToken(54293)  )  ).ToArray();
 			foreach (string dataPath in dataPaths)
             {
                 if (!dataPath.Contains(StringTable.StringTable.GetStringByToken(54884)))
@@ -162,12 +162,12 @@ namespace App.Export
 		{
 			List<string> zdname = new List<string>();
 				
-			foreach(var ssssss in fieldNames)
+			foreach(var fieldName in fieldNames)
 			{
 				string oks = "";
-				for(int x=0;x<ssssss.Length;x++)
+				for(int x=0;x<fieldName.Length;x++)
 				{
-					string tt =  oks + ssssss[x] ;
+					string tt =  oks + fieldName[x] ;
 					if(CoreSYS.BoxSelection.GetBJLeng(tt)>10)
 					{
 						break;

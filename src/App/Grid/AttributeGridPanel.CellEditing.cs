@@ -431,16 +431,16 @@ namespace App.Grid
                 for (; ii <= r.End.Column; ii++)
                 {
                     v = Grid[i, ii].Tag as FieldData.DataFieldItem;
-                    string asfs = null;
+                    string cellText = null;
                     if (v != null && a)
                     {
-                        asfs = v.ReadPropertyValue();
+                        cellText = v.ReadPropertyValue();
                     }
                     else if (v != null)
                     {
-                        asfs = v.GetCachedValue();
+                        cellText = v.GetCachedValue();
                     }
-                    ss.Append(asfs);
+                    ss.Append(cellText);
 
                     if (ii != r.End.Column)
                     {
