@@ -218,8 +218,8 @@ namespace AttachmentCheck
             treeError.Nodes.Clear();
             foreach (var no in lni)
             {
-                int kkk;
-                var tn = no.GetNode(out kkk);
+                int childCount;
+                var tn = no.GetNode(out childCount);
                 //设置节点名称
                 foreach (TreeNode item in tn.Nodes)
                 {
@@ -229,7 +229,7 @@ namespace AttachmentCheck
                 treeError.Nodes.Add(tn);
 
                 if (!no.isOK)
-                    errorCount += kkk;
+                    errorCount += childCount;
             }
             if (errorCount == 0)
                 panelAttach.TitleText += "无错误";
@@ -284,8 +284,8 @@ namespace AttachmentCheck
             treeError.Nodes.Clear();
             foreach (var no in lni)
             {
-                int kkk;
-                var tn = no.GetNode(out kkk);
+                int childCount;
+                var tn = no.GetNode(out childCount);
                 //设置节点名称
                 foreach (TreeNode item in tn.Nodes)
                 {
@@ -295,7 +295,7 @@ namespace AttachmentCheck
                 treeError.Nodes.Add(tn);
 
                 if (!no.isOK)
-                    errorCount += kkk;
+                    errorCount += childCount;
             }
             if (errorCount == 0)
                 panelAttach.TitleText += "无错误";

@@ -675,10 +675,10 @@ namespace CadBuildingGrouping
                 }
             }
             lines.Add(target);
-            var ddefef = SkyGIS.AutoPolForm.TopToPol_20180728作废(lines, true, 0.01, target.en.Layer, false);
+            var polygons = SkyGIS.AutoPolForm.TopToPol_20180728作废(lines, true, 0.01, target.en.Layer, false);
             int zjjb = 0;
             ObjDat copied = null;
-            foreach (var item in ddefef)
+            foreach (var item in polygons)
             {
                 //--------------求交得面
                 if (item.ver.g.Intersection(target.ver.g).Area > 0.1)

@@ -321,11 +321,11 @@ namespace CadLayerCheck
 
                           if(AppHost.AppContext.zl不属于房屋和房屋附属物) {
                               foreach(var txt in 次要文本) {
-                                  var ddd = SkyGIS.o.GetEn_(txt.en.Id, OpenMode.ForWrite);
-                                  if(ddd == null) continue;
-                                  var str2 = ddd.Layer.Replace(Str.GetStringByToken(19044), "") + Str.GetStringByToken(19044);
+                                  var entity = SkyGIS.o.GetEn_(txt.en.Id, OpenMode.ForWrite);
+                                  if(entity == null) continue;
+                                  var str2 = entity.Layer.Replace(Str.GetStringByToken(19044), "") + Str.GetStringByToken(19044);
                                   SkyGIS.o.d.layer.CreateLayer1_(str2, "", (short)CADColorIndex.白, false);
-                                  ddd.Layer = str2;
+                                  entity.Layer = str2;
                                   foreach(var oo in txt.body.GetObjRef(Str.GetStringByToken(82468)).objs)
                                       SkyGIS.o.GetEn_(oo.en.Id, OpenMode.ForWrite).Layer = str2;
                                   moved++;

@@ -396,10 +396,10 @@ namespace OwnershipBoundaryCheck
 
                                                                                                             ObjDat objdat = n.tagObjs[1];
                                                                                                             BoundaryPoint ysa = n.tagObjs[0].ver.x内部最佳点;
-                                                                                                            BoundaryPoint aaa = n.tagObjs[1].ver.x内部最佳点;
+                                                                                                            BoundaryPoint endPoint = n.tagObjs[1].ver.x内部最佳点;
                                                                                                             if (objdat.ver.点是否在多边形内(ysa))
                                                                                                             {
-                                                                                                                aaa = Cal.Extend(aaa, ysa, -0.1);
+                                                                                                                endPoint = Cal.Extend(endPoint, ysa, -0.1);
                                                                                                             }
                                                                                                             else
                                                                                                             {
@@ -408,10 +408,10 @@ namespace OwnershipBoundaryCheck
                                                                                                                 vc = Cal.Extend(ysa, vc, 0.1);
                                                                                                                 if (objdat.ver.点是否在多边形内(vc))
                                                                                                                 {
-                                                                                                                    aaa = vc;
+                                                                                                                    endPoint = vc;
                                                                                                                 }
                                                                                                             }
-                                                                                                            ObjDat.CreatePolyline_(new List<BoundaryPoint>() { ysa, aaa }, gsxColor, ll, false);
+                                                                                                            ObjDat.CreatePolyline_(new List<BoundaryPoint>() { ysa, endPoint }, gsxColor, ll, false);
                                                                                                             n.treeNode.Text = "修复成功" + n.text;
                                                                                                             n.SetFontColor(Color.YellowGreen);
                                                                                                         }, true);
@@ -497,19 +497,19 @@ namespace OwnershipBoundaryCheck
             ObjListExtensions.MarkOverlappingBoxes(objs, objs, b, 100, 0.01, true);
 
 
-            NodeItem kkk = null;
-            NodeItem lll = null;
+            NodeItem crossingNode = null;
+            NodeItem overlapNode = null;
             NodeItem mmm = null;
             NodeItem mmm1 = null;
             NodeItem xx3 = null;
             NodeItem xyz = null;
-            NodeItem ddd = null;
+            NodeItem multiRingNode = null;
             TopologyRules.CadCheckRules.CheckPolygonErrors(objs, true, others, RalvoDor.AppHost.AppContext.tp拓扑.tprc拓扑容差,
-            out kkk, out lll, out mmm, out mmm1, out xx3, out xyz, out ddd, new string[] { b });
+            out crossingNode, out overlapNode, out mmm, out mmm1, out xx3, out xyz, out multiRingNode, new string[] { b });
             NodeItem node = new NodeItem(c, true, false, false);
             List<NodeItem> nodes = new List<NodeItem>();
-            nodes.Add(kkk);
-            nodes.Add(lll);
+            nodes.Add(crossingNode);
+            nodes.Add(overlapNode);
             nodes.Add(mmm1);
             nodes.Add(xyz);
             foreach (var zz in nodes)

@@ -172,18 +172,18 @@ namespace TopologyRules {
 			}
 			ObjVer.取图形结果集(fw.ver, outs2, outs, qsx.ver, fw.ver);
 
-			foreach (var aaa in outs) {
-				if (aaa.typeInt >= 3) {
-					foreach (var aaa1 in aaa.vs) {
-						if (fw.ver.sfcd是否完全重叠(aaa1.vs)) {
+			foreach (var inter in outs) {
+				if (inter.typeInt >= 3) {
+					foreach (var part in inter.vs) {
+						if (fw.ver.sfcd是否完全重叠(part.vs)) {
 							return 2;
 						}
 						var ov1 = GetGeometryArea(outs2);
 						var ov2 = GetGeometryArea(fw.ver.g);
 						if (Math.Abs(ov1 - ov2) < 0.0000001)
 							return 2;
-						if (aaa1.Area > AppHost.AppContext.tp拓扑.tprc拓扑容差) {
-							aaa1.layer1 = (string)GetEntityLayer(qsx.en); aaa1.layer2 = ((Entity)GetEntity(fw)).Layer;
+						if (part.Area > AppHost.AppContext.tp拓扑.tprc拓扑容差) {
+							part.layer1 = (string)GetEntityLayer(qsx.en); part.layer2 = ((Entity)GetEntity(fw)).Layer;
 
 							try {
 								var curxx = ((IGeometry)GetVersionData(fw.ver)).Difference(outs2);
@@ -198,7 +198,7 @@ namespace TopologyRules {
 													ac1.vs = SimplifyPolyline(ac1.vs, ((RalvoDor.记忆)GetMemoryStore()).tp拓扑.tprc拓扑容差, AppHost.AppContext.tp拓扑.jjrc夹角容差, 3);
 													ac1.tag_fw = fw;
 													ac1.tag_qsx = qsx;
-													ac1.tag_fw重叠区域_当前 = aaa1;
+													ac1.tag_fw重叠区域_当前 = part;
 													ac1.tag_fw重叠区域_全部 = outs;
 													if (fw.tag == null)
 														fw.tag = new List<vsObj>();
@@ -220,7 +220,7 @@ namespace TopologyRules {
 								var aa2 = new vsObj(fw.ver.ps, fw.ver.g.Area);
 								aa2.tag_fw = fw;
 								aa2.tag_qsx = qsx;
-								aa2.tag_fw重叠区域_当前 = aaa1;
+								aa2.tag_fw重叠区域_当前 = part;
 								aa2.tag_fw重叠区域_全部 = outs;
 								ass.Add(aa2);
 								re.Add(aa2);
