@@ -9,32 +9,32 @@ namespace ParcelLabeling
 
     internal partial class BoundaryBuilder
     {
-        private void BuildBodies(ParcelBuilding aaa, bool antiClockwise = true)
+        private void BuildBodies(ParcelBuilding parcel, bool antiClockwise = true)
         {
-            if (antiClockwise && aaa.ParcelObject.PolDat != null)
+            if (antiClockwise && parcel.ParcelObject.PolDat != null)
             {
-                var old = aaa.ParcelObject;
-                foreach (ObjDat part in aaa.ParcelObject.PolDat.dats)
+                var old = parcel.ParcelObject;
+                foreach (ObjDat part in parcel.ParcelObject.PolDat.dats)
                 {
-                    aaa.ParcelObject = part;
-                    aaa.ParcelObject.DatLab = old.DatLab;
-                    BuildBodies(aaa, false);
+                    parcel.ParcelObject = part;
+                    parcel.ParcelObject.DatLab = old.DatLab;
+                    BuildBodies(parcel, false);
                 }
-                aaa.ParcelObject = old;
+                parcel.ParcelObject = old;
                 return;
             }
 
-            for (int i = 0; i < aaa.ParcelObject.ver.四至.lines.Count; i++)
+            for (int i = 0; i < parcel.ParcelObject.ver.四至.lines.Count; i++)
             {
-                var lineaaaaa = aaa.ParcelObject.ver.四至.lines[i];
-                if (lineaaaaa.p1.tem共点队列.Count == 0)
+                var line = parcel.ParcelObject.ver.四至.lines[i];
+                if (line.p1.tem共点队列.Count == 0)
                 {
                     continue;
                 }
 
-                var dat = lineaaaaa.jzd as ObjDat;
+                var dat = line.jzd as ObjDat;
                 var allchild = new List<AreaReport3>();
-                foreach (var item in lineaaaaa.p1.tem共点队列)
+                foreach (var item in line.p1.tem共点队列)
                 {
                     var jd = (item.tag as ObjDat).Lab.Copy();
                     jd.name = StringTable.StringTable.GetStringByToken(29656);
@@ -51,38 +51,38 @@ namespace ParcelLabeling
             }
         }
 
-        private void BuildParcelGroup(ParcelBuilding aaa, bool antiClockwise = true, int 组号 = 1)
+        private void BuildParcelGroup(ParcelBuilding parcel, bool antiClockwise = true, int 组号 = 1)
         {
-            BuildContext ccc = new BuildContext();
-            ccc.Owner = this;
-            ccc.Target = aaa;
-            ccc.组号 = 组号;
-            if (antiClockwise && ccc.Target.ParcelObject.PolDat != null)
+            BuildContext context = new BuildContext();
+            context.Owner = this;
+            context.Target = parcel;
+            context.组号 = 组号;
+            if (antiClockwise && context.Target.ParcelObject.PolDat != null)
             {
-                ccc.qsxCode = ccc.Target.ParcelObject;
-                ccc.初始组号 = 1;
-                ForEachBody(ccc.Target.ParcelObject, new ObjDat.bodyFunction(ccc.AssignGroups));
-                ccc.Target.ParcelObject = ccc.qsxCode;
+                context.qsxCode = context.Target.ParcelObject;
+                context.初始组号 = 1;
+                ForEachBody(context.Target.ParcelObject, new ObjDat.bodyFunction(context.AssignGroups));
+                context.Target.ParcelObject = context.qsxCode;
                 return;
             }
 
-            ccc.Target.ParcelObject.GetBodyDat();
-            BuildParcelLabels(ccc.Target, ccc.组号);
+            context.Target.ParcelObject.GetBodyDat();
+            BuildParcelLabels(context.Target, context.组号);
 
             V3dLine line1, line2bb;
             ObjDat b, prev;
             AreaReport3 d;
-            for (int i = 0; i < ccc.Target.ParcelObject.ver.四至.lines.Count; i++)
+            for (int i = 0; i < context.Target.ParcelObject.ver.四至.lines.Count; i++)
             {
-                line1 = ccc.Target.ParcelObject.ver.四至.lines[i];
+                line1 = context.Target.ParcelObject.ver.四至.lines[i];
                 line2bb = null;
                 if (i == 0)
                 {
-                    line2bb = ccc.Target.ParcelObject.ver.四至.lines[ccc.Target.ParcelObject.ver.四至.lines.Count - 1];
+                    line2bb = context.Target.ParcelObject.ver.四至.lines[context.Target.ParcelObject.ver.四至.lines.Count - 1];
                 }
                 else
                 {
-                    line2bb = ccc.Target.ParcelObject.ver.四至.lines[i - 1];
+                    line2bb = context.Target.ParcelObject.ver.四至.lines[i - 1];
                 }
 
                 if (line1.p1.tem共点队列.Count == 0)
@@ -91,26 +91,26 @@ namespace ParcelLabeling
                 }
 
                 b = new ObjDat();
-                ParcelBuilding.CreatePointLabelData(ccc.Target, b, line1, ccc.组号);
-                b.zd = BuildTagFromPoints(ccc.Target.ParcelObject, line1.p1, line2bb.p1, line1.p2);
+                ParcelBuilding.CreatePointLabelData(context.Target, b, line1, context.组号);
+                b.zd = BuildTagFromPoints(context.Target.ParcelObject, line1.p1, line2bb.p1, line1.p2);
                 foreach (ZDdat p in b.zd.xdat)
                 {
                     b.DatLab.dats.Add(new DataLabel(p.name, p.value, false));
                 }
                 line1.jzd = b;
 
-                var ddd = (line1.jzx as ObjDat).Lab.Copy();
-                ddd.bodys = new List<AreaReport3>();
-                ddd.name = StringTable.StringTable.GetStringByToken(29678);
-                b.Lab.parbodys.Add(ddd);
+                var jzxLab = (line1.jzx as ObjDat).Lab.Copy();
+                jzxLab.bodys = new List<AreaReport3>();
+                jzxLab.name = StringTable.StringTable.GetStringByToken(29678);
+                b.Lab.parbodys.Add(jzxLab);
 
                 if (i == 0)
                 {
-                    prev = ccc.Target.ParcelObject.ver.四至.lines[ccc.Target.ParcelObject.ver.四至.lines.Count - 1].jzx as ObjDat;
+                    prev = context.Target.ParcelObject.ver.四至.lines[context.Target.ParcelObject.ver.四至.lines.Count - 1].jzx as ObjDat;
                 }
                 else
                 {
-                    prev = ccc.Target.ParcelObject.ver.四至.lines[i - 1].jzx as ObjDat;
+                    prev = context.Target.ParcelObject.ver.四至.lines[i - 1].jzx as ObjDat;
                 }
 
                 d = prev.Lab.Copy();
@@ -121,17 +121,17 @@ namespace ParcelLabeling
             }
         }
 
-        private void AttachLabels(ParcelBuilding aaa)
+        private void AttachLabels(ParcelBuilding parcel)
         {
-            var zdDat = aaa.ParcelObject;
+            var zdDat = parcel.ParcelObject;
             var zdDats = zdDat.Lab.dats;
             zdDat.Lab.dats = MergeLabLists(StringTable.StringTable.GetStringByToken(464), CadLabelTag.BuildLabs(RalvoDor.AppHost.zd字段.宗地.dats, zdDat), zdDats);
             zdDat.Lab.SetDatsValue(StringTable.StringTable.GetStringByToken(29706), (string)RunLabScript(zdDat, StringTable.StringTable.GetStringByToken(27316)));
-            DatLabTertiary = aaa.ParcelObject.DatLab;
+            DatLabTertiary = parcel.ParcelObject.DatLab;
 
-            for (int e = 0; e < aaa.Buildings.Count; e++)
+            for (int e = 0; e < parcel.Buildings.Count; e++)
             {
-                var item = aaa.Buildings[e];
+                var item = parcel.Buildings[e];
                 var dats = item.ObjData.Lab.dats;
                 item.ObjData.Lab.dats = MergeLabLists(StringTable.StringTable.GetStringByToken(574), CadLabelTag.BuildLabs(RalvoDor.AppHost.zd字段.自然幢.dats, item.ObjData), dats);
 
@@ -190,39 +190,39 @@ namespace ParcelLabeling
             }
         }
 
-        private void RunPasses(ParcelBuilding aaa)
+        private void RunPasses(ParcelBuilding parcel)
         {
-            ApplyLabelScripts(aaa, true);
-            ApplyLabelScripts(aaa, true);
-            ApplyLabelScripts(aaa, false);
-            ApplyLabelScripts(aaa, true);
-            ApplyLabelScripts(aaa, true);
-            ApplyLabelScripts(aaa, false);
+            ApplyLabelScripts(parcel, true);
+            ApplyLabelScripts(parcel, true);
+            ApplyLabelScripts(parcel, false);
+            ApplyLabelScripts(parcel, true);
+            ApplyLabelScripts(parcel, true);
+            ApplyLabelScripts(parcel, false);
         }
 
-        private void ApplyLabelScripts(ParcelBuilding aaa, bool 是否保留)
+        private void ApplyLabelScripts(ParcelBuilding parcel, bool 是否保留)
         {
-            LineObjectWriter ccc = new LineObjectWriter();
-            ccc.Writer = this;
-            ccc.是否保留 = 是否保留;
-            RunDatScripts(aaa.ParcelObject, ccc.是否保留);
+            LineObjectWriter writer = new LineObjectWriter();
+            writer.Writer = this;
+            writer.是否保留 = 是否保留;
+            RunDatScripts(parcel.ParcelObject, writer.是否保留);
 
-            for (int d = 0; d < aaa.Buildings.Count; d++)
+            for (int d = 0; d < parcel.Buildings.Count; d++)
             {
-                var item = aaa.Buildings[d];
-                RunDatScripts(item.ObjData, ccc.是否保留);
+                var item = parcel.Buildings[d];
+                RunDatScripts(item.ObjData, writer.是否保留);
                 for (int f = 0; f < item.Entries.Count; f++)
                 {
                     var xg = item.Entries[f];
-                    RunDatScripts(xg.MainBuilding.BuildingObject, ccc.是否保留);
+                    RunDatScripts(xg.MainBuilding.BuildingObject, writer.是否保留);
                     for (int j = 0; j < xg.Annexes.Count; j++)
                     {
-                        RunDatScripts(xg.Annexes[j].SourceObj, ccc.是否保留);
+                        RunDatScripts(xg.Annexes[j].SourceObj, writer.是否保留);
                     }
                 }
             }
 
-            aaa.ParcelObject.ForBody(new ObjDat.bodyFunction(ccc.WriteObjects));
+            parcel.ParcelObject.ForBody(new ObjDat.bodyFunction(writer.WriteObjects));
         }
 
         private void RunDatScripts(ObjDat dat, bool 是否保留)

@@ -52,16 +52,16 @@ namespace PromptHelper
 
 		public bool EnsureValidated(){
 			if (IsClean) return true;
-			ConfirmDialog eg13 = new ConfirmDialog(ErrorCount);
-			eg13.ShowDialog();
+			ConfirmDialog confirmDialog = new ConfirmDialog(ErrorCount);
+			confirmDialog.ShowDialog();
 			Instance.ShowResultView();
-			if (!eg13.IsClosing) Instance = null;
-			return eg13.IsClosing;
+			if (!confirmDialog.IsClosing) Instance = null;
+			return confirmDialog.IsClosing;
 		}
 
 		//检查自然资源
 		public bool RunTopologyCheck(
-			bool isShow_I3F=true,
+			bool showLayerSelect=true,
 			string tMsg="",
 			string firstStep="",
 			string MsgOK="",
@@ -85,20 +85,20 @@ namespace PromptHelper
 					out tempMsg
 				)
 			);
-			if (needShowMsg) isShow_I3F = true;
+			if (needShowMsg) showLayerSelect = true;
 
-			if (isShow_I3F){
-				LayerSelectForm i3f10 = new LayerSelectForm(
+			if (showLayerSelect){
+				LayerSelectForm layerSelectForm = new LayerSelectForm(
 					tMsg,firstStep,MsgOK
 				);
 				if (tMsg == ""){
-					i3f10.optionsPanel.Visible = false;
+					layerSelectForm.optionsPanel.Visible = false;
 				}else{
-					i3f10.optionsPanel.Visible = true;
-					if (!farmLimitShow) i3f10.optionsPanel.Visible = false;
+					layerSelectForm.optionsPanel.Visible = true;
+					if (!farmLimitShow) layerSelectForm.optionsPanel.Visible = false;
 				}
-				i3f10.ShowDialog();
-				if (!i3f10.isOK) return false;
+				layerSelectForm.ShowDialog();
+				if (!layerSelectForm.isOK) return false;
 
 				qsLayers = RalvoDor.AppHost.AppContext.layer_qs.ToList();
 				fwLayers = LayerCheckForm.ExpandWithVariants(RalvoDor.AppHost.AppContext.layer_fw.ToList(), false);
