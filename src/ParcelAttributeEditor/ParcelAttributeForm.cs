@@ -96,28 +96,6 @@ namespace ParcelAttributeEditor
             }
             areaFactorSearch.SetTitle("平差类或全类参与面积计算");
             areaFactorSearch.ApplyFilter(b.mjxs面积系数);
-            string factor = b.mjxs面积系数;
-            double Ss = 0.0;
-            if (double.TryParse(factor, out Ss))
-            {
-                if (factor == "0")
-                {
-                    factor = "面积包含在轮廓内不计";
-                }
-                else if (factor == "1")
-                {
-                    factor = "面积包含在轮廓内需计";
-                }
-                else if (factor == StringTable.StringTable.GetStringByToken(3680))
-                {
-                    factor = StringTable.StringTable.GetStringByToken(6918);
-                }
-                else
-                {
-                    factor = string.Format("有一定分摊系数 {0}", factor);
-                }
-            }
-
             foreach (var item in sList)
             {
                 boundaryTypeComboBox.Items.Add(item);
