@@ -73,6 +73,19 @@ public class BuildingTypeTests
 			Assert.True(form.Accepted);
 			Assert.Equal("270100", form.SelectedCodes);
 		}
+		// with no 四至类别 they are listed in a group under the extra root node: ticked there, and all ticked with the root
+		Library().qb全部.ForEach(j => j.四至类别 = "");
+		using (var form = new BuildingTree.BuildingTreeForm("270100"))
+		{
+			form.Show();
+			TreeNodeCollection top = Field<CoreUI.SkyTree>(form, "tv").Nodes;
+			TreeNode group = top[top.Count - 1].Nodes[0];
+			Assert.Equal(new[] { false, true }, group.Nodes.Cast<TreeNode>().Select(n => n.Checked));
+			top[top.Count - 1].Checked = true;
+			Assert.True(group.Nodes.Cast<TreeNode>().All(n => n.Checked));
+			Field<Button>(form, "btnOK").PerformClick();
+			Assert.Equal("141101:270100", form.SelectedCodes);
+		}
 	}
 
 	[Fact]

@@ -18,7 +18,7 @@ namespace BuildingTree
 			this.InitializeComponent();
 			this.InitTree();
 			var selected = codes.Split(new[] { ':', ',' }, StringSplitOptions.RemoveEmptyEntries);
-			foreach (TreeNode top in this.tv.Nodes)
+			foreach (TreeNode top in this.tv.Nodes.Find("用作父用地", true))
 			{
 				foreach (TreeNode child in top.Nodes)
 				{
@@ -78,7 +78,7 @@ namespace BuildingTree
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			this.SelectedCodes = "";
-			foreach (TreeNode treeNode in this.tv.Nodes)
+			foreach (TreeNode treeNode in this.tv.Nodes.Find("用作父用地", true))
 			{
 				if (treeNode.Checked)
 				{
@@ -110,23 +110,24 @@ namespace BuildingTree
 		{
 			TreeNode node = e.Node;
 			this.tv.AfterCheck -= new TreeViewEventHandler(this.tv_AfterCheck);
-			if (node.Parent != null)
+			for (TreeNode parent = node.Parent; parent != null; parent = parent.Parent)
 			{
 				bool flag = true;
-				foreach (TreeNode sibling in node.Parent.Nodes)
+				foreach (TreeNode sibling in parent.Nodes)
 				{
 					if (!sibling.Checked)
 					{
 						flag = false;
 					}
 				}
-				node.Parent.Checked = flag;
+				parent.Checked = flag;
 			}
-			else
+			foreach (TreeNode child in node.Nodes)
 			{
-				foreach (TreeNode child in node.Nodes)
+				child.Checked = node.Checked;
+				foreach (TreeNode grandchild in child.Nodes)
 				{
-					child.Checked = node.Checked;
+					grandchild.Checked = node.Checked;
 				}
 			}
 			this.tv.AfterCheck += new TreeViewEventHandler(this.tv_AfterCheck);
