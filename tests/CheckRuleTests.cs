@@ -79,7 +79,7 @@ public class CheckRuleTests
 	[Fact]
 	public void ShortSegmentsAndClosePointsAreFound()
 	{
-		RalvoDor.AppHost.AppContext.tp拓扑.zdjl最短距离 = 0.05;
+		RalvoDor.AppHost.AppContext.tp拓扑.zdjl最短距离 = 0.001;
 		List<ObjDat> faulty = Draw(true, new[] { 0, 0, 10, 0, 10.01, 0, 10, 10, 0, 10 });
 		Assert.True(faulty.CheckPointSpacing(0.05, 0).body.Count > 0);
 		Assert.Empty(Draw(true, Square(0, 0, 10)).CheckPointSpacing(0.05, 0).body);

@@ -26,6 +26,7 @@ internal static partial class CadCheckRules
     private sealed class ShortSegmentChecker
     {
         public double 距离容差;
+        public double 最短距离;
         public NodeItem ParentNode;
 
         internal void CheckShortSegments(ObjDat d)
@@ -35,7 +36,7 @@ internal static partial class CadCheckRules
                 BoundaryPoint start = d.ver.ps[i - 1];
                 BoundaryPoint end = d.ver.ps[i];
                 double distance = Cal.Distance(start, end);
-                if (distance <= AppHost.AppContext.tp拓扑.zdjl最短距离 && distance > 距离容差)
+                if (distance <= 最短距离 && distance > 距离容差)
                 {
                     new NodeItem(new BoundaryPoint[]
                     {

@@ -292,6 +292,7 @@ namespace TopologyRules
 		{
 			ShortSegmentChecker checker = new ShortSegmentChecker();
 			checker.距离容差 = tolerance;
+			checker.最短距离 = minLength;
 			checker.ParentNode = new NodeItem(StringTable.StringTable.GetStringByToken(15570), true, false, false);
 			objects.ForEachWithProgress(StringTable.StringTable.GetStringByToken(15602), checker.CheckShortSegments, 100, true);
 			return checker.ParentNode;
