@@ -42,11 +42,11 @@ namespace TopologyRules
                 bool changed;
                 if (RalvoDor.AppHost.AppContext.fw重构为顺时针)
                 {
-                    OrientCounterClockwise(item.ver.ps, item.ver.z质心最佳点, out changed);
+                    OrientClockwise(item.ver.ps, item.ver.z质心最佳点, out changed);
                 }
                 else
                 {
-                    OrientClockwise(item.ver.ps, item.ver.z质心最佳点, out changed);
+                    OrientCounterClockwise(item.ver.ps, item.ver.z质心最佳点, out changed);
                 }
                 if (changed)
                 {

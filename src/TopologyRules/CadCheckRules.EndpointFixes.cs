@@ -12,7 +12,7 @@ namespace TopologyRules
     static partial class CadCheckRules
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static List<BoundaryPoint> OrientCounterClockwise(List<BoundaryPoint> ps, BoundaryPoint cen, out bool isBianXian)
+        public static List<BoundaryPoint> OrientClockwise(List<BoundaryPoint> ps, BoundaryPoint cen, out bool isBianXian)
         {
             isBianXian = false;
             if (GisMath.GisCalc.ClockWise(ps, cen) == -1)
@@ -31,7 +31,7 @@ namespace TopologyRules
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static List<BoundaryPoint> OrientClockwise(List<BoundaryPoint> ps, BoundaryPoint cen, out bool isBianXian)
+        public static List<BoundaryPoint> OrientCounterClockwise(List<BoundaryPoint> ps, BoundaryPoint cen, out bool isBianXian)
         {
             isBianXian = false;
             if (GisMath.GisCalc.ClockWise(ps, cen) == 1)

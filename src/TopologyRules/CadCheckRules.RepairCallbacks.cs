@@ -107,11 +107,11 @@ namespace TopologyRules
                 bool changed;
                 if (RalvoDor.AppHost.AppContext.fw重构为顺时针)
                 {
-                    obj.ver.ps = CadCheckRules.OrientCounterClockwise(obj.ver.ps, obj.ver.z质心最佳点, out changed);
+                    obj.ver.ps = CadCheckRules.OrientClockwise(obj.ver.ps, obj.ver.z质心最佳点, out changed);
                 }
                 else
                 {
-                    obj.ver.ps = CadCheckRules.OrientClockwise(obj.ver.ps, obj.ver.z质心最佳点, out changed);
+                    obj.ver.ps = CadCheckRules.OrientCounterClockwise(obj.ver.ps, obj.ver.z质心最佳点, out changed);
                 }
             }
 
